@@ -1,0 +1,7 @@
+namespace Bellavex.Restaurant.Entity.Dto.Clone
+{
+    public class CloneCreateDto
+    {
+        public bool Synchronous { get; set; }
+    }
+}

@@ -1,0 +1,13 @@
+namespace Bellavex.Restaurant.Entity.Dto.Kitchen
+{
+    public class KitchenCreateDto
+    {
+        public string Name { get; set; }
+
+        public int[] MonitorIds { get; set; }
+
+        public int[] PrinterIds { get; set; }
+
+        public int[] ProductIds { get; set; }
+    }
+}

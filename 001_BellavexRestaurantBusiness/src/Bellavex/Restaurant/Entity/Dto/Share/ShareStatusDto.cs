@@ -1,0 +1,7 @@
+namespace Bellavex.Restaurant.Entity.Dto.Share
+{
+    public class ShareStatusDto
+    {
+        public bool Share { get; set; }
+    }
+}

@@ -1,0 +1,12 @@
+namespace Bellavex.Restaurant.Business.Services.Dto {
+    /// <summary>
+    /// Same fields as the single create, plus the companies that receive the entry.
+    /// </summary>
+    public class CompanyApplicationConfigCreateDto {
+        public string Key { get; set; }
+        public string Value { get; set; }
+        public int ApplicationId { get; set; }
+        public bool Indelible { get; set; }
+        public int[] CompanyIds { get; set; }
+    }
+}

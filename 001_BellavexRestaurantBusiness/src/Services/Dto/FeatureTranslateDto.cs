@@ -1,0 +1,10 @@
+namespace Bellavex.Restaurant.Business.Services.Dto {
+    /// <summary>
+    /// Read form carries the full language object instead of its id.
+    /// </summary>
+    public class FeatureTranslateDto {
+        public int Id { get; set; }
+        public string NameTranslate { get; set; }
+        public LanguageDto Language { get; set; }
+    }
+}

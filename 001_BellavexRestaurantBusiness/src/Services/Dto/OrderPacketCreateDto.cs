@@ -1,0 +1,24 @@
+namespace Bellavex.Restaurant.Business.Services.Dto;
+
+/// <summary>
+/// Create shape for delivery orders, with no table or chair fields.
+/// </summary>
+public class OrderPacketCreateDto
+{
+    public int EmployeeId { get; set; }
+    public string Note { get; set; }
+    public DateTime? DeliveryDate { get; set; }
+    public int? CustomerId { get; set; }
+    /// <summary>
+    /// Delivery address, when given by id.
+    /// </summary>
+    public int? AddressId { get; set; }
+
+    public int OrderSourceId { get; set; }
+    public int EndOfDayId { get; set; }
+
+    /// <summary>
+    /// How the customer means to pay on delivery.
+    /// </summary>
+    public int PaymentPreferenceId { get; set; }
+}

@@ -1,0 +1,13 @@
+namespace Bellavex.Restaurant.Business.Services.Dto
+{
+    public class OrderStatusTranslateDto
+    {
+        public int Id { get; set; }
+        /// <summary>
+        /// Status name in the given language.
+        /// </summary>
+        public string Translate { get; set; }
+
+        public LanguageDto Language { get; set; }
+    }
+}

@@ -1,0 +1,10 @@
+namespace Bellavex.Restaurant.Business.Services.Dto
+{
+    /// <summary>
+    /// Nullable so a patch may leave the deleted flag untouched.
+    /// </summary>
+    public class ServingRecipePatchDto
+    {
+        public bool? Deleted { get; set; }
+    }
+}

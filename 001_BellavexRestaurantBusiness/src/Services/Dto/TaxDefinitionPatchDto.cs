@@ -1,0 +1,11 @@
+namespace Bellavex.Restaurant.Business.Services.Dto
+{
+    /// <summary>
+    /// Nullable so a patch may leave the deleted flag untouched.
+    /// </summary>
+    public class TaxDefinitionPatchDto
+    {
+        public bool? Deleted { get; set; }
+
+    }
+}

@@ -1,0 +1,533 @@
+using System;
+using System.Collections.Generic;
+using System.Linq;
+using System.Threading.Tasks;
+using Microsoft.EntityFrameworkCore;
+using Bellavex.Restaurant.Business.Helpers;
+using Bellavex.Restaurant.Business.ProxyServices.Transaction;
+using Bellavex.Restaurant.Business.Services.Dto;
+using Bellavex.Restaurant.Business.Services.Params;
+using Bellavex.Restaurant.Business.Services.Params.Delete;
+using Bellavex.Restaurant.Business.Services.Query;
+using Bellavex.Restaurant.Business.Services.Stock;
+using Bellavex.Restaurant.Business.Shared.Services.Validation;
+using Bellavex.Restaurant.Data;
+using Bellavex.Restaurant.Data.Dto.Transaction;
+using Bellavex.Restaurant.Entity.Common.Result;
+using Bellavex.Restaurant.Entity.Core.ExceptionHandler;
+using Bellavex.Restaurant.Entity.Enums;
+using Bellavex.Restaurants.Utils;
+using Serilog;
+using Bellavex.Restaurant.Data.Common.Exceptions;
+using Bellavex.Restaurant.Entity;
+using Bellavex.Restaurant.Entity.Common;
+using Bellavex.Restaurant.Entity.Resources;
+using Bellavex.Restaurant.Entity.Schema;
+using Bellavex.Restaurant.Utils;
+using BellavexCore.PriceEngine;
+
+namespace Bellavex.Restaurant.Business.Services
+{
+    /// <summary>
+    /// Reads orders, keeps table status and stock movements in step with order contents, and
+    /// recalculates stored order totals. Each public method opens its own context from the factory.
+    /// The private helpers work on a context the caller passes in.
+    /// </summary>
+    public class OrderService
+    {
+        private readonly DbContextFactory _factory;
+        private readonly OrderQuery _querySchema;
+        private readonly StockService _stockService;
+
+
+        public async Task<ServiceResult<List<OrderDto>>> GetAllPacketAsync(OrderGetAllParams prm)
+        {
+            using var context = _factory.CreateDbContext();
+            var result = new ServiceResult<List<OrderDto>>();
+
+            // Soft-deleted orders are always excluded before the caller's filters are applied.
+            var query = context.Orders.Where(x => x.Deleted == false).AsQueryable();
+
+            query = _querySchema.Filter(query, prm);
+
+            // This is applied after the shared filter, so a type filter in the params cannot widen
+            // the result beyond Packet orders.
+            query = query.Where(y => y.OrderTypeId == (int)OrderTypeEnums.Packet);
+
+
+
+            var queryOrder = _querySchema.Select(query);
+            // The paged path returns its result without the empty-list check. Only the full list
+            // goes through CheckGetAllError.
+            if (prm.Pagination == true)
+            {
+                var queryResult = context.GetAllPaginedAsync(queryOrder, prm);
+                return result.LoadFromPaginationResult(await queryResult);
+            }
+            else
+            {
+                result.Data = await queryOrder.ToListAsync();
+                // The full, unpaged list is passed to CheckGetAllError with OrderNotFound.
+                ProcessCheckManager.CheckGetAllError(result.Data, ErrorTypeEnum.OrderNotFound);
+                return result;
+            }
+        }
+
+        public async Task<ServiceResult<List<OrderDto>>> GetOrderWithProductsAsync(OrderGetAllParams prm,OrderTypeEnums orderType)
+        {
+            using var context = _factory.CreateDbContext();
+            var result = new ServiceResult<List<OrderDto>>();
+
+            var query = context.Orders.Where(x => x.Deleted == false).AsQueryable();
+
+            query = _querySchema.Filter(query, prm);
+
+            // The type filter from the argument is applied on top of whatever the params already
+            // filter.
+            query = query.Where(y => y.OrderTypeId == (int)orderType);
+
+
+
+            var queryOrder = _querySchema.Select(query);
+            if (prm.Pagination == true)
+            {
+                var queryResult = context.GetAllPaginedAsync(queryOrder, prm);
+                return result.LoadFromPaginationResult(await queryResult);
+            }
+            else
+            {
+                result.Data = await queryOrder.ToListAsync();
+                ProcessCheckManager.CheckGetAllError(result.Data, ErrorTypeEnum.OrderNotFound);
+                return result;
+            }
+        }
+
+
+        public async Task<ServiceResult<List<OrderDetailDto>>> GetAllDetailAsync(OrderGetAllParams prm)
+        {
+            using var context = _factory.CreateDbContext();
+            var result = new ServiceResult<List<OrderDetailDto>>();
+
+            var query = context.Orders.Where(x => x.Deleted == false).AsQueryable();
+
+            query = _querySchema.Filter(query, prm);
+
+             
+
+            var queryOrder = _querySchema.SelectDetail(query);
+            if (prm.Pagination == true)
+            {
+                var queryResult = context.GetAllPaginedAsync(queryOrder, prm);
+                return result.LoadFromPaginationResult(await queryResult);
+            }
+            else
+            {
+                result.Data = await queryOrder.ToListAsync();
+                ProcessCheckManager.CheckGetAllError(result.Data, ErrorTypeEnum.OrderNotFound);
+                return result;
+            }
+        }
+
+        public async Task<ServiceResult<List<OrderDto>>> GetAllSummaryAsync(OrderGetAllParams prm)
+        {
+            using var context = _factory.CreateDbContext();
+            var result = new ServiceResult<List<OrderDto>>();
+
+            var query = context.Orders.Where(x => x.Deleted == false).AsQueryable();
+
+            query = _querySchema.Filter(query, prm);
+
+            var queryOrder = _querySchema.SelectSummary(query);
+            if (prm.Pagination == true)
+            {
+                var queryResult = context.GetAllPaginedAsync(queryOrder, prm);
+                return result.LoadFromPaginationResult(await queryResult);
+            }
+            else
+            {
+                result.Data = await queryOrder.ToListAsync();
+                ProcessCheckManager.CheckGetAllError(result.Data, ErrorTypeEnum.OrderNotFound);
+                return result;
+            }
+        }
+
+        public async Task<ServiceResult<OrderDetailDto>> GetAsync(int id, OrderGetParams prm = null)
+        {
+            // The id is checked before any context is opened.
+            ProcessCheckManager.CheckIdError(id);
+            
+            using var context = _factory.CreateDbContext();
+            var result = new ServiceResult<OrderDetailDto>();
+
+            
+           
+
+            // Soft-deleted orders are not found, and CheckGetError reports them as OrderNotFound.
+            var query = context.Orders.Where(x => x.Deleted == false && x.Id == id).AsQueryable();
+
+            
+
+            var queryOrder = _querySchema.SelectDetail(query);
+            result.Data = await queryOrder.FirstOrDefaultAsync();
+
+            ProcessCheckManager.CheckGetError(result.Data, ErrorTypeEnum.OrderNotFound);
+
+            return result;
+        }
+
+
+        /// <summary>
+        /// This overload never touches LastOrderEditDate. It returns null when the table is missing
+        /// or its status is unchanged.
+        /// </summary>
+        private async Task<TableStatusEnums?> _UpdateTableStatusAsync(PrisarelContext ctx, int? tableId)
+        {
+            return await _UpdateTableStatusAsync(ctx, tableId, null, false);
+        }
+
+        private async Task<TableStatusEnums?> _UpdateTableStatusAsync(PrisarelContext ctx, int? tableId,
+            DateTime? lastOrderEditDate, bool updateLastOrderEditDate = true)
+        {
+            TableStatusEnums? updatedTableStatus = null;
+            if (tableId != null)
+            {
+                var table = await ctx.Tables
+                    .Where(t => t.Id == tableId)
+                    .FirstOrDefaultAsync();
+                if (table != null)
+                {
+                    // The latest order is the one with the highest Id, not the newest date, and
+                    // cancelled orders are skipped. FirstOrDefaultAsync on an int projection
+                    // yields 0 when no order matches.
+                    var lastOrderId = await ctx
+                        .Orders
+                        .Where(o => o.TableId == tableId && o.StatusEnum != OrderStatusEnums.Cancelled)
+                        .OrderByDescending(o => o.Id)
+                        .Select(o => o.Id)
+                        .FirstOrDefaultAsync();
+
+                    // Only items of that single latest order count. Cancelled items are left out,
+                    // so an order whose items are all cancelled leaves the table Prepared.
+                    var orderProds = await ctx.OrderProducts
+                        .Where(op => op.OrderId == lastOrderId && op.StatusEnum != OrderItemStatusEnum.Cancelled)
+                        .ToListAsync();
+
+                    // Local function, so it is evaluated again at each use. A lastOrderId of 0
+                    // means the table has no non-cancelled order, and the table is Empty. A latest
+                    // order with at least one non-cancelled item is Occupied. A latest order with
+                    // no such items is Prepared.
+                    TableStatusEnums tableStatus() =>
+                        lastOrderId == 0
+                            ? TableStatusEnums.Empty
+                            : orderProds.Count > 0
+                                ? TableStatusEnums.Occupied
+                                : TableStatusEnums.Prepared;
+                    
+                    if (table.StatusEnum != tableStatus())
+                    {
+                        table.Status = (int)tableStatus();
+                        updatedTableStatus = tableStatus();
+                    }
+
+                    // When the edit date is written, the current status is returned even if it did
+                    // not change. Callers then get a non-null value whenever the date was updated.
+                    if (updateLastOrderEditDate)
+                    {
+                        table.LastOrderEditDate = lastOrderEditDate;
+                        updatedTableStatus = tableStatus();
+                    }
+
+                    // The table is saved even when neither status nor date changed. Update marks
+                    // the entity modified, and a save that affects no row is treated as an error.
+                    ctx.Update(table);
+                    var tableUpdated = await ctx.SaveChangesAsync();
+                    if (tableUpdated == 0)
+                    {
+                        throw new Exception("Masa güncellenirken beklenmeyen hata.");
+                    }
+                }
+            }
+            return updatedTableStatus;
+        } 
+        
+        private async Task 
+            _CreateOrderProductStockTransactionsAsync(PrisarelContext ctx, List<OrderProduct> products, int endOfDayId, int organizationId)
+        {
+            var stockTransactions = new List<StockTransaction>();
+            if (products?.Count > 0)
+            {
+                // Unit prices are loaded once and shared by every product in the list. A null or
+                // empty list does nothing.
+                var materialUnitPrices = await _stockService.GetMaterialUnitPrices(organizationId);
+                foreach (var orderProduct in products)
+                {
+                    var orderProdStockTransactions = await _CreateOrderProductStockTransactionsAsync(
+                        ctx,
+                        orderProduct,
+                        endOfDayId,
+                        organizationId,
+                        materialUnitPrices
+                    );
+                    stockTransactions.SafeAddRange(orderProdStockTransactions);
+                }
+                if (stockTransactions.Count > 0)
+                {
+                    // The movements are only added to the context here. They are written when the
+                    // caller saves.
+                    await ctx.AddRangeAsyncExt(stockTransactions);
+                }
+            }
+        }
+
+        private async Task<List<StockTransaction>>
+            _CreateOrderProductStockTransactionsAsync(PrisarelContext ctx, OrderProduct orderProduct, int endOfDayId, int organizationId, List<MaterialUnitPrice> materialUnitPrices = null)
+        {
+            return await Task.Run(async () =>
+            {
+                var stockTransactions = new List<StockTransaction>();
+
+                // Unit prices are loaded again for each product when the caller did not pass them
+                // in.
+                var materialUnitPrices2 = materialUnitPrices ?? await _stockService.GetMaterialUnitPrices(organizationId);
+
+                var addStockTransaction = (
+                    StockTransactionTypeEnum transactionType,
+                    Product product,
+                    decimal quantity) => 
+                {
+                    // The price is matched on both material and unit. With no match the movement
+                    // is booked at price 0 rather than failing.
+                    var materialUnitPrice = materialUnitPrices2
+                        .FirstOrDefault(x => x.MaterialId == product.Id && x.UnitId == product.UnitId);
+                    return new StockTransaction
+                    {
+                        TransactionTypeEnum = transactionType,
+                        MaterialId = product.Id,
+                        OrganizationId = organizationId,
+                        Quantity = quantity,
+                        Price = materialUnitPrice?.Price ?? 0m,
+                        OrderId = orderProduct.OrderId,
+                        OrderProductId = orderProduct.Id,
+                        RowIndex = orderProduct.RowIndex,
+                        EndOfDayId = endOfDayId,
+                        Date = DateTimeUtil.Now()
+                    };
+                };
+
+                // Create StockTransaction for sold Product
+                var product = orderProduct.Product;
+                // Only Standard products book themselves. A Container books its Standard features
+                // instead, and other types book nothing here.
+                if (product.ProductTypeId == (int)ProductTypeEnum.Standard)
+                {
+                    var stockTransaction = addStockTransaction(
+                        StockTransactionTypeEnum.Sales,
+                        product,
+                        orderProduct.Quantity
+                    );
+                    stockTransactions.Add(stockTransaction);
+                }
+                // Create StockTransaction for Standard SubProducts
+                else if (product.ProductTypeId == (int)ProductTypeEnum.Container)
+                {
+                    orderProduct.Features.Where(x => x.Feature.ProductTypeId == (int)ProductTypeEnum.Standard)
+                        .ForEach(x =>
+                        {
+                            var feaProd = x.Feature.ChildProduct;
+                            // The stock quantity is the child's own quantity times the feature
+                            // quantity. Example: a child quantity of 0.5 chosen twice books 1
+                            // unit.
+                            var quantity = feaProd.Quantity * x.Quantity;
+                            var stockTransaction = addStockTransaction(
+                                StockTransactionTypeEnum.Sales,
+                                feaProd,
+                                quantity
+                            );
+                            stockTransactions.Add(stockTransaction);
+                        });
+                }
+
+                // Create StockTransaction for Standard Parents
+                var parents = await ctx.FeatureProducts
+                    .Include(x => x.Product)
+                    .Where(x => x.ChildId == orderProduct.ProductId)
+                    .ToListAsync();
+
+                parents.Where(x => x.Product.ProductTypeId == (int)ProductTypeEnum.Standard)
+                    .ForEach(x =>
+                    {
+                        var parentProduct = x.Product;
+                        // A missing link quantity counts as 0. Example: a parent linked with
+                        // quantity 2, on an order line of quantity 3, books 6 units of the parent.
+                        var quantity = (x.Quantity ?? 0m) * orderProduct.Quantity;
+                        var stockTransaction = addStockTransaction(
+                            StockTransactionTypeEnum.Sales,
+                            parentProduct,
+                            quantity);
+                        stockTransactions.Add(stockTransaction);
+                    });
+
+                return stockTransactions;
+            });
+        }
+
+        private async Task<bool> _DeleteStockTransactionsOfOrderProductAsync(PrisarelContext ctx, int orderProductId)
+        {
+            var stockTransactions =
+                await ctx.StockTransactions.Where(x => x.OrderProductId == orderProductId).ToListAsync();
+            ctx.StockTransactions.RemoveRange(stockTransactions);
+            // Returns false when there was nothing to delete, not only when the save fails.
+            return (await ctx.SaveChangesAsync() > 0);
+        }
+
+        private async Task<bool> _DeleteStockTransactionsOfOrderAsync(PrisarelContext ctx, int orderId)
+        {
+            var orderProductIds = await ctx.OrderProducts
+                .Where(x => x.OrderId == orderId)
+                .Select(x => x.Id)
+                .ToListAsync();
+            // This covers every item of the order, cancelled ones included, and ignores movements
+            // without an item.
+            var stockTransactions =
+                await ctx.StockTransactions
+                .Where(x => x.OrderProductId != null)
+                .Where(x => orderProductIds.Contains(x.OrderProductId.Value))
+                .ToListAsync();
+            ctx.StockTransactions.RemoveRange(stockTransactions);
+            // As above, false also means the order had no stock movements.
+            return (await ctx.SaveChangesAsync() > 0);
+        }
+        
+        public async Task RecalculateOrderPricesAsync(int orderId)
+        {
+            using var ctx = _factory.CreateDbContext();
+            // Any failure rolls back every change made during the recalculation. The exception is
+            // then rethrown to the caller.
+            var tx = ctx.BeginTransactionWrapper();
+            try
+            {
+                await _RecalculateOrderPricesAsync(ctx, orderId);
+                await tx.CommitAsync();
+            }
+            catch(Exception e)
+            {
+                Log.Error(e, "Error in _RecalculateOrderPricesAsync");
+                await tx.RollbackAsync();
+                throw;
+            }
+        }
+        
+        private async Task _RecalculateOrderPricesAsync(PrisarelContext ctx, int orderId)
+        {
+            // Items and their features must be loaded here. The loop below reads Features for the
+            // option price, and the missing order throws NotFoundException.
+            var order = await ctx.Orders
+                .Include(x => x.Priority)
+                .Include(x => x.OrderProduct)
+                .ThenInclude(x => x.Features).ThenInclude(x => x.Feature)
+                .FirstOrDefaultAsync(x => x.Id == orderId)
+                ?? throw new NotFoundException($"Order not found with ID {orderId}");
+            
+            // Tax key 0 matches the TaxTypeId of 0 set on every item. Prices are treated as
+            // already including tax.
+            var priceEngine = new OrderPriceEngine(new OrderConfig
+            {
+                TaxRates = new Dictionary<int, decimal> { {0, 0.18m} },
+                IsTaxInclusive = true,
+            });
+
+            // Add product items
+            foreach (var orderProduct in order.OrderProduct)
+            {
+                var productItem = new ProductItem
+                {
+                    Id = orderProduct.Id,
+                    Name = orderProduct.Product.Name,
+                    ItemTypeEnum = ItemTypeEnum.Product,
+                    Quantity = orderProduct.Quantity,
+                    BasePrice = orderProduct.Price,
+                    OptionPrice = orderProduct.Features.Sum(x => x.AdditionalPrice),
+                    TaxTypeId = 0,
+                    TaxAmount = orderProduct.TaxAmount
+                };
+                priceEngine.AddItem(productItem);
+            }
+
+            // Apply discount
+            if (order.Priority != null)
+            {
+                // A failure while building the discount is logged and swallowed. The totals are
+                // then calculated and saved without that discount.
+                try
+                {
+                    var discountId = 1;
+                    var ruleId = 1;
+                    // A percentage rate takes precedence. A fixed amount applies only when the
+                    // rate is not positive, so at most one order-level discount is added.
+                    if (order.Priority.Rate > 0)
+                    {
+                        // Rate is stored in percent and divided by 100 before being passed as
+                        // Percentage.
+                        var rate = order.Priority.Rate / 100;
+                        priceEngine.AddDiscount(new Discount
+                        {
+                            Id = discountId++,
+                            RuleId = ruleId++,
+                            Name = order.Priority.Comment,
+                            Percentage = rate,
+                            Scope = DiscountScopeEnum.Order,
+                        });
+                    }
+                    else if (order.Priority.Amount > 0)
+                    {
+                        var rule = new DiscountRule(order.Priority.Amount);
+                        priceEngine.AddDiscount(new Discount
+                        {
+                            Id = discountId++,
+                            RuleId = rule.Id,
+                            Name = order.Priority.Comment,
+                            Amount = rule.Amount,
+                            Scope = DiscountScopeEnum.Order,
+                        });
+                    }
+                }
+                catch (Exception ex)
+                {
+                    Log.Error(ex, $"Indirim uygulanırken hata oluştu. OrderId: {order.Id}");
+                }
+            }
+
+            // Calculate totals
+            var totals = priceEngine.CalculateOrderTotals();
+            // The discount total is taken from the order-level discount list. The tax total is the
+            // sum over items.
+            var discountTotal = totals.Discounts.Sum(x=>x.DiscountAmount);
+            var taxTotal = totals.Items.Sum(x=>x.TaxAmount);
+            var total = totals.FinalTotal;
+
+            order.Total = total;
+            order.DiscountTotal = discountTotal;
+            order.TaxTotal = taxTotal;
+
+            // Update order items
+            foreach (var itemTotal in totals.Items)
+            {
+                if (itemTotal.ItemType == ItemTypeEnum.Product)
+                {
+                    // Items are matched back by Id, because ItemId comes from the OrderProduct Id
+                    // set above. Items with no matching line are skipped.
+                    var orderProduct = order.OrderProduct.FirstOrDefault(x => x.Id == itemTotal.ItemId);
+                    if (orderProduct != null)
+                    {
+                        orderProduct.Total = itemTotal.FinalTotal;
+                        orderProduct.DiscountTotal = itemTotal.DiscountAmount;
+                        orderProduct.TaxTotal = itemTotal.TaxAmount;
+                    }
+                }
+            }
+
+            // Save changes
+            await ctx.SaveChangesAsync();
+        }
+    }
+}

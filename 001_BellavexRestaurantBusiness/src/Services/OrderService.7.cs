@@ -1,0 +1,132 @@
+using System.Linq.Expressions;
+using Microsoft.Extensions.Configuration;
+using Microsoft.Extensions.Logging;
+using Bellavex.Restoran.Guids;
+using Microsoft.EntityFrameworkCore;
+using Bellavex.Restaurant.Business.DataProcess.Reporting;
+using Bellavex.Restaurant.Business.Dto;
+using Bellavex.Restaurant.Business.Interface;
+using Bellavex.Restaurant.Business.Services.Dto;
+using Bellavex.Restaurant.Business.Services.Dto.PrintTemplate;
+using Bellavex.Restaurant.Business.Services.RestaurantOrder;
+using Bellavex.Restaurant.Data;
+using Bellavex.Restaurant.Entity;
+using Bellavex.Restaurant.Entity.Common.Result;
+using Bellavex.Restaurant.Entity.Core.ExceptionHandler;
+using Bellavex.Restaurant.Entity.Enums;
+using Bellavex.Restaurant.Entity.Requests;
+using Bellavex.Restaurant.Entity.Responses.Order;
+using System.Runtime.ExceptionServices;
+using Bellavex.Restoran.Contracts;
+using Serilog;
+using Bellavex.Restaurant.Entity.Common.Attributes;
+using Bellavex.Restaurant.Business.Config;
+using Bellavex.Restaurant.Business.WsHub;
+using AutoMapper;
+using Microsoft.Extensions.DependencyInjection;
+// ReSharper disable UseStringInterpolation
+
+namespace Bellavex.Restaurant.Business.Services
+{
+public partial class OrderService
+{
+#region ADD2PACK
+     public async Task<ProcessResult> PatchPacketOrderDeliveredAsync(ListPacketOrderPachDeliveredDto data)
+        {
+            await using var db = _factory.CreateDbContext();
+            var result = new ProcessResult();
+            var transaction = db.BeginTransactionWrapper();
+            try
+            {
+                List<Order> orders = new List<Order>();
+                List<Payment> payments = new List<Payment>();
+
+                var employee = await db.Users.Where(x =>
+                            x.Id == data.CourierId &&
+                            x.Roles.Any(y => y.RoleId == (int)RoleEnums.DeliveryMan))
+                        .Select(x => new
+                        {
+                            x.Id,
+                            x.Name,
+                            x.LastName
+                        })
+                        .FirstOrDefaultAsync()
+                    ;
+
+                foreach (var packetOrderPachDeliveredDto in data.Orders)
+                {
+                    var id = packetOrderPachDeliveredDto.OrderId;
+                    var order = await db.Orders
+                        .Where(x => x.Id == id)
+                        .FirstOrDefaultAsync();
+
+                    if (order.OrderTypeEnum != OrderTypeEnums.Packet2Deliver)
+                    {
+                        ProcessCheckManager.ThrowCustomException(ErrorTypeEnum.OPERATION_NOT_COMPLETED);
+                    }
+
+                    if (order.CourierId != null && order.CourierId != data.CourierId)
+                    {
+                        ProcessCheckManager.ThrowCustomException(ErrorTypeEnum.ORDER_COURIER_CONFLICTS);
+                    }
+
+                    order.CheckStatusAndThrowIfCanNotUpdate();
+
+                    order.OrderStatusId = (int)OrderStatusEnums.Delivered;
+                    order.DeliveryDate = packetOrderPachDeliveredDto.DeliveryDate;
+                    if (packetOrderPachDeliveredDto.SaveGpsData && packetOrderPachDeliveredDto.Latitude != null && packetOrderPachDeliveredDto.Longitude != null)
+                    {
+                        order.Latitude = packetOrderPachDeliveredDto.Latitude;
+                        order.Longitude = packetOrderPachDeliveredDto.Longitude;
+                        var updateGpsResult = await _addressService.UpdateGPSAsync(order.AddressId.Value,
+                            packetOrderPachDeliveredDto.Latitude.Value, packetOrderPachDeliveredDto.Longitude.Value);
+                    }
+
+                    var paymentMethods = await db.PaymentMethods.ToListAsync();
+
+                    var paymentType = await db.PaymentTypes.Where(x => x.Id == (int)PaymentTypeEnums.Collect).FirstOrDefaultAsync();
+                    for (int i = 0; i < packetOrderPachDeliveredDto.Payments.Count; i++)
+                    {
+                        var paymentMethodId = packetOrderPachDeliveredDto.Payments[i].PaymentMethodId;
+                        var paymentMethod = paymentMethods.FirstOrDefault(x => x.Id == paymentMethodId);
+                        payments.Add(new Payment
+                        {
+                            CreateDate = DateTime.Now,
+                            UpdateDate = DateTime.Now,
+                            CurrencyUnit = AppConfig.CurrencyUnitCode,
+                            EmployeeId = employee.Id,
+                            EmployeeName = employee.Name,
+                            EmployeeLastName = employee.LastName,
+                            PaymentMethodId = paymentMethod.Id,
+                            PaymentMethodName = paymentMethod.Name,
+                            OrderId = packetOrderPachDeliveredDto.OrderId,
+                            PaymentTypeId = paymentType.Id,
+                            PaymentTypeName = paymentType.Name,
+                            Price = packetOrderPachDeliveredDto.Payments[i].Price,
+                        });
+                        order.TotalPaidPrice += packetOrderPachDeliveredDto.Payments[i].Price;
+                    }
+
+                    orders.Add(order);
+
+                    await _AddOrderHistoryAsync(db, order);
+                }
+
+                ProcessCheckManager.CheckUpdateError(await db.UpdateRangeAsyncExt(orders));
+                ProcessCheckManager.CheckRangeSaveError(await db.AddRangeAsyncExt(payments));
+
+                await transaction.CommitAsync();
+            }
+            catch (Exception exception)
+            {
+                Log.Error(exception, "Error in PatchPacketOrderDeliveredAsync");
+                await transaction.RollbackAsync();
+                throw;
+            }
+
+            return result;
+        }
+
+#endregion
+}
+}

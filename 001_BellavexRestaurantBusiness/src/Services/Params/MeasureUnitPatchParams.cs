@@ -1,0 +1,10 @@
+namespace Bellavex.Restaurant.Business.Services.Params
+{
+	/// <summary>
+	/// A null Deleted leaves the value as it is.
+	/// </summary>
+	public class MeasureUnitPatchParams
+	{
+		public bool? Deleted { get; set; }
+	}
+}

@@ -1,0 +1,11 @@
+namespace Bellavex.Restaurant.Business.Services.Params
+{
+	/// <summary>
+	/// A null field leaves that value as it is.
+	/// </summary>
+	public class MonitorPatchParams
+	{
+		public bool? Deleted { get; set; }
+		public bool? Active { get; set; }
+	}
+}

@@ -1,0 +1,11 @@
+namespace Bellavex.Restaurant.Business.Services.Params
+{
+	/// <summary>
+	/// A null field leaves that value as it is.
+	/// </summary>
+	public class PrinterPatchParams
+	{
+		public bool? Deleted { get; set; }
+		public bool? IsActive { get; set; }
+	}
+}

@@ -1,0 +1,26 @@
+using System;
+using System.IO;
+using System.Text;
+
+namespace Bellavex.Restaurant.Utils.FileManagement
+{
+    public class JsonFileManager
+    {
+        /// <summary>
+        /// Intern Reading from json file in utf8 format.
+        /// </summary>
+        /// <param name="fileName"></param>
+        /// <param name="filePath"></param>
+        /// <returns></returns>
+        public string JsonFileReader(string fileName, string filePath = "")
+        {
+            // The folder comes from the first command-line argument, the program's own path, not
+            // the current working directory. With an empty filePath the second part starts with
+            // "/", which on Unix is a rooted path, so Path.Combine drops the base folder.
+            using (StreamReader JfileString = new StreamReader(Path.Combine(Path.GetDirectoryName(Environment.GetCommandLineArgs()[0]), filePath + "/" + fileName), Encoding.UTF8))
+            {
+                return JfileString.ReadToEnd();
+            }
+        }
+    }
+}

@@ -1,0 +1,8 @@
+#nullable disable
+
+namespace Bellavex.Restaurant.Data.Migrations
+{
+    public partial class versionV1007z12
+    {
+    }
+}

@@ -1,0 +1,16 @@
+using Microsoft.EntityFrameworkCore;
+using Microsoft.EntityFrameworkCore.Infrastructure;
+using Microsoft.EntityFrameworkCore.Migrations;
+using Microsoft.EntityFrameworkCore.Storage.ValueConversion;
+using Bellavex.Restaurant.Data;
+
+#nullable disable
+
+namespace Bellavex.Restaurant.Data.Migrations
+{
+    [DbContext(typeof(PrisarelContext))]
+    [Migration("20220512063240_PelvetroCashierConfig_IsSelfServiceModuleActive")]
+    public partial class PelvetroCashierConfig_IsSelfServiceModuleActive : Migration
+    {
+    }
+}

@@ -1,0 +1,8 @@
+using Microsoft.EntityFrameworkCore.Migrations;
+
+namespace Bellavex.Restaurant.Data.Migrations
+{
+    public partial class StockReceipt_UpdatedOn : Migration
+    {
+    }
+}

@@ -1,0 +1,17 @@
+using Microsoft.EntityFrameworkCore;
+using Microsoft.EntityFrameworkCore.Infrastructure;
+using Microsoft.EntityFrameworkCore.Migrations;
+using Microsoft.EntityFrameworkCore.Storage.ValueConversion;
+using Bellavex.Restaurant.Entity.Common;
+using Bellavex.Restaurant.Entity.Entities;
+
+#nullable disable
+
+namespace Bellavex.Restaurant.Data.Migrations
+{
+    [DbContext(typeof(PrisarelContext))]
+    [Migration("20220427150939_StockTransaction_Renama_MeasureUnit_To_BaseMeasureUnit")]
+    public partial class StockTransaction_Renama_MeasureUnit_To_BaseMeasureUnit : Migration
+    {
+    }
+}

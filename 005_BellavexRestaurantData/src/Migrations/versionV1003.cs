@@ -1,0 +1,11 @@
+using Microsoft.EntityFrameworkCore.Infrastructure;
+using Microsoft.EntityFrameworkCore.Migrations;
+
+#nullable disable
+
+namespace Bellavex.Restaurant.Data.Migrations
+{
+    public partial class versionV1003 : Migration
+    {
+    }
+}

@@ -1,0 +1,14 @@
+using Microsoft.EntityFrameworkCore;
+using Microsoft.EntityFrameworkCore.Infrastructure;
+using Microsoft.EntityFrameworkCore.Metadata;
+using Microsoft.EntityFrameworkCore.Migrations;
+using Bellavex.Restaurant.Data;
+
+#nullable disable
+
+namespace Bellavex.Restaurant.Data.Migrations
+{
+    public partial class versionV1007 : Migration
+    {
+    }
+}

@@ -1,0 +1,13 @@
+using Microsoft.EntityFrameworkCore;
+using Microsoft.EntityFrameworkCore.Infrastructure;
+using Microsoft.EntityFrameworkCore.Migrations;
+using Bellavex.Restaurant.Data;
+
+namespace Bellavex.Restaurant.Data.Migrations
+{
+    [DbContext(typeof(PrisarelContext))]
+    [Migration("20220423074249_z_OrderPaymentTransfers_RenemaPaid_Add_PaidOnDay")]
+    public partial class z_OrderPaymentTransfers_RenemaPaid_Add_PaidOnDay : Migration
+    {
+    }
+}

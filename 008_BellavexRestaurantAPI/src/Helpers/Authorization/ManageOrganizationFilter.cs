@@ -1,0 +1,46 @@
+using Microsoft.AspNetCore.Mvc;
+using Microsoft.AspNetCore.Mvc.Filters;
+using System.Collections.Generic;
+using System.Linq;
+using System.Security.Claims;
+
+namespace Bellavex.Restaurant.API.Helpers.Authorization
+{
+
+    public class ManageOrganizationFilter : ActionFilterAttribute
+    {
+        public override void OnActionExecuting(ActionExecutingContext context)
+        {
+            var organizationQuery = context.HttpContext.Request.Headers["OrganizationId"];
+
+            if (organizationQuery.Count == 0)
+            {
+                var resAna = new { Success = false, Code = 40003, Message = "'OrganizationId' Bilgisi Headerda Zorunludur." };
+                context.Result = new ObjectResult(resAna) { StatusCode = 400 };
+                return;
+            }
+            var role = context.HttpContext.Items["Role"].ToString();
+            if (role == "CentralOfficeAdmin") // Merkez admin den gelen isteklere müdahale edilmez.
+            {
+                return;
+            }
+
+
+            //Management Organization
+            var manageOrganization = (List<Claim>)context.HttpContext.Items["ManageOrganizations"];
+
+            // Managed organizations içinde request yapılan organizasyon var mı kontrol et.
+            var checkOrganizationRequest = manageOrganization.FirstOrDefault(x => x.Value == organizationQuery);
+            if (checkOrganizationRequest != null) 
+            {
+                //Organizasyon id si managed organizationsda bulunuyor.
+                return; //Authorize
+            }
+
+
+            var resAuth = new { Success = false, Code = 40004, Message = "Authorization Error" };
+            context.Result = new ObjectResult(resAuth) { StatusCode = 403 };
+            return;
+        }
+    }
+}
