@@ -28,9 +28,7 @@ namespace SharedConfig
             {
                 Directory.CreateDirectory(configPath);
             }
-            // The file name is joined with a backslash instead of Path.Combine, so the separator
-            // is fixed whatever the platform.
-            _filePath = configPath + "\\Config.json";
+            _filePath = Path.Combine(configPath, "Config.json");
         }
 
         public DataResult<string> GetConfig(string key)

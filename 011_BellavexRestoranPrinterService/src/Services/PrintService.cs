@@ -38,8 +38,8 @@ namespace Bellavex.Restoran.PrinterService.Services
         {
             var result = new Result<List<PrinterReportLogDto>>();
 
-            // Sent as a JSON body such as {"cpuId":"..."}.
-            var requestJson = JsonConvert.SerializeObject(new { cpuId = cpuId });
+            // Sent as a JSON body such as {"client_uuid":"..."}, the name the API's PrinterReportLogGetParams binds.
+            var requestJson = JsonConvert.SerializeObject(new { client_uuid = cpuId });
 
             // Disposing a factory-created client leaves the pooled handler alive for reuse.
             using (var client = _httpClientFactory.CreateClient())
