@@ -61,19 +61,19 @@ namespace Bellavex.Restaurant.Business
                           .Where(x => (x.UserName == login.UserNameOrMail || x.Email == login.UserNameOrMail) && (x.Deleted != true)).FirstOrDefaultAsync();
                 if (user == null)
                 {
-                    ProcessCheckManager.ThrowCustomException(ErrorTypeEnum.USER_NOT_FOUND);
+                    ProcessCheckManager.ThrowCustomException(ErrorTypeEnum.UserNotFound);
                 }
 
                 // check user active status
                 if (!user.Active)
                 {
-                    ProcessCheckManager.ThrowCustomException(ErrorTypeEnum.USER_PASSWORD_EDIT_NOT_PERMISSION);
+                    ProcessCheckManager.ThrowCustomException(ErrorTypeEnum.UserIsBlocked);
                 }
 
                 var passwordValid = await _userManager.CheckPasswordAsync(user: user, password: login.Password);
                 if (!passwordValid)
                 {
-                    ProcessCheckManager.ThrowCustomException(ErrorTypeEnum.USERNAME_PASS_WRONG);
+                    ProcessCheckManager.ThrowCustomException(ErrorTypeEnum.PasswordIsIncorrect);
                 }
 
                 await UpdateLastLoginDateAsync(user);
@@ -146,19 +146,19 @@ namespace Bellavex.Restaurant.Business
 
                 if (user == null)
                 {
-                    ProcessCheckManager.ThrowCustomException(ErrorTypeEnum.USER_NOT_FOUND);
+                    ProcessCheckManager.ThrowCustomException(ErrorTypeEnum.UserNotFound);
                 }
 
                 // check user active status
                 if (!user.Active)
                 {
-                    ProcessCheckManager.ThrowCustomException(ErrorTypeEnum.USER_PASSWORD_EDIT_NOT_PERMISSION);
+                    ProcessCheckManager.ThrowCustomException(ErrorTypeEnum.UserIsBlocked);
                 }
 
                 var pinValid = _crypto.CreateHash(login.Pin) == user.Pin;
                 if (!pinValid)
                 {
-                    ProcessCheckManager.ThrowCustomException(ErrorTypeEnum.USERNAME_PASS_WRONG);
+                    ProcessCheckManager.ThrowCustomException(ErrorTypeEnum.PasswordIsIncorrect);
                 }
 
                 await UpdateLastLoginDateAsync(user);
@@ -357,7 +357,7 @@ namespace Bellavex.Restaurant.Business
             var updateStatus = await _userManager.UpdateAsync(user);
             if (!updateStatus.Succeeded)
             {
-                ProcessCheckManager.ThrowCustomException(ErrorTypeEnum.USER_UPDATE_ERROR);
+                ProcessCheckManager.ThrowCustomException(ErrorTypeEnum.DataUpdateFailed);
             }
 
             return result;
@@ -375,13 +375,13 @@ namespace Bellavex.Restaurant.Business
 
             if (user == null)
             {
-                ProcessCheckManager.ThrowCustomException(ErrorTypeEnum.USER_NOT_FOUND);
+                ProcessCheckManager.ThrowCustomException(ErrorTypeEnum.UserNotFound);
             }
 
 
             if (!user.Active)
             {
-                ProcessCheckManager.ThrowCustomException(ErrorTypeEnum.USER_PASSWORD_EDIT_NOT_PERMISSION);
+                ProcessCheckManager.ThrowCustomException(ErrorTypeEnum.UserIsBlocked);
             }
 
             var userRoles = await _userManager.GetRolesAsync(user);
@@ -407,7 +407,7 @@ namespace Bellavex.Restaurant.Business
                 appClient = await _appClientService.GetClientByUuidAsync(login.AppClientUuid);
                 if (appClient == null)
                 {
-                    ProcessCheckManager.ThrowCustomException(ErrorTypeEnum.CLIENT_NOT_FOUND);
+                    ProcessCheckManager.ThrowCustomException(ErrorTypeEnum.AppClientNotFound);
                 }
             }
             var createTokenParam = new TokenParams

@@ -61,7 +61,7 @@ namespace Bellavex.Restaurant.Business
             }
 
             result.Data = await query.ToListAsync();
-            ProcessCheckManager.CheckGetAllError(result.Data, ErrorTypeEnum.Monitor);
+            ProcessCheckManager.CheckGetAllError(result.Data, ErrorTypeEnum.MonitorNotFound);
             return result;
         }
         #endregion
@@ -80,7 +80,7 @@ namespace Bellavex.Restaurant.Business
                 _querySchema.SelectDetail(query, 0, 0);
 
             result.Data = await query.FirstOrDefaultAsync();
-            ProcessCheckManager.CheckGetError(result.Data, ErrorTypeEnum.Monitor);
+            ProcessCheckManager.CheckGetError(result.Data, ErrorTypeEnum.MonitorNotFound);
             return result;
         }
         #endregion
@@ -148,7 +148,7 @@ namespace Bellavex.Restaurant.Business
             ServiceResult<Monitor> result = new ServiceResult<Monitor>();
 
             var entity = await context.GetAsync<Monitor>(id);
-            ProcessCheckManager.CheckGetError(entity, ErrorTypeEnum.Monitor);
+            ProcessCheckManager.CheckGetError(entity, ErrorTypeEnum.MonitorNotFound);
             // The existence check comes before validation, so an unknown id reports not-found even
             // when the payload is also invalid.
             ProcessCheckManager.CheckValidation(_validator.Validate<MonitorUpdateValidator>(data));
@@ -174,7 +174,7 @@ namespace Bellavex.Restaurant.Business
             // This is the only load that passes the extra arguments, which Patch needs so it can
             // also reach already-deleted rows to restore them.
             var entity = await context.GetAsync<Monitor>(id, null, true);
-            ProcessCheckManager.CheckGetError(entity, ErrorTypeEnum.Monitor);
+            ProcessCheckManager.CheckGetError(entity, ErrorTypeEnum.MonitorNotFound);
 
             // A null Deleted leaves the flag unchanged, so an empty patch still goes through the
             // update and change log.
@@ -195,7 +195,7 @@ namespace Bellavex.Restaurant.Business
             ServiceResult<Monitor> result = new ServiceResult<Monitor>();
 
             var entity = await context.GetAsync<Monitor>(id);
-            ProcessCheckManager.CheckGetError(entity, ErrorTypeEnum.Monitor);
+            ProcessCheckManager.CheckGetError(entity, ErrorTypeEnum.MonitorNotFound);
             // Soft delete keeps the row; the result returned carries no data.
             ProcessCheckManager.CheckDeleteError(await context.SoftDeleteAsync(entity));
 

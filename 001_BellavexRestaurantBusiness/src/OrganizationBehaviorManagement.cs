@@ -52,7 +52,7 @@ namespace Bellavex.Restaurant.Business
                 {
                     // ThrowCustomException is expected to end the call; the next line reads
                     // organization without another null check.
-                    ProcessCheckManager.ThrowCustomException(ErrorTypeEnum.OrganizationRecordNotFound);
+                    ProcessCheckManager.ThrowCustomException(ErrorTypeEnum.OrganizationNotFound);
                 }
                 result.DefaultLanguageId = organization.DefaultLanguageId;
                 result.DefaultCurrencyUnitId = organization.DefaultCurrencyUnitId;
@@ -61,7 +61,7 @@ namespace Bellavex.Restaurant.Business
                     result.CentralOrganization = true;
                     if (_config.CentralApi)
                     {
-                        result.RecordScopeId = (int)RecordScopeEnum.SystemDefinedForGlobal;
+                        result.RecordScopeId = (int)RecordScopeEnum.M;
                     }
                     else
                     {
@@ -77,11 +77,11 @@ namespace Bellavex.Restaurant.Business
                     // the organization: CentralOwned on the central API, BranchOwned otherwise.
                     if (_config.CentralApi)
                     {
-                        result.RecordScopeId = (int)RecordScopeEnum.CentralOwned;
+                        result.RecordScopeId = (int)RecordScopeEnum.MS;
                     }
                     else
                     {
-                        result.RecordScopeId = (int)RecordScopeEnum.BranchOwned;
+                        result.RecordScopeId = (int)RecordScopeEnum.S;
                     }
                 }
                 return result;
@@ -99,13 +99,13 @@ namespace Bellavex.Restaurant.Business
             SystemRecordScopeResult result = new SystemRecordScopeResult();
             if (_config.CentralApi)
             {
-                result.RecordScope = RecordScopeEnum.CentralOwned.ToString();
-                result.RecordScopeId = (int)RecordScopeEnum.CentralOwned;
+                result.RecordScope = RecordScopeEnum.MS.ToString();
+                result.RecordScopeId = (int)RecordScopeEnum.MS;
             }
             else
             {
-                result.RecordScope = RecordScopeEnum.BranchOwned.ToString();
-                result.RecordScopeId = (int)RecordScopeEnum.BranchOwned;
+                result.RecordScope = RecordScopeEnum.S.ToString();
+                result.RecordScopeId = (int)RecordScopeEnum.S;
             }
             return result;
         }
@@ -118,7 +118,7 @@ namespace Bellavex.Restaurant.Business
                 Organization organization = await context.Organizations.Where(x => x.Deleted == false && x.Id == organizationId).AsNoTracking().FirstOrDefaultAsync();
                 if (organization == null)
                 {
-                    ProcessCheckManager.ThrowCustomException(ErrorTypeEnum.OrganizationRecordNotFound);
+                    ProcessCheckManager.ThrowCustomException(ErrorTypeEnum.OrganizationNotFound);
                 }
                 result.DefaultLanguageId = organization.DefaultLanguageId;
                 result.DefaultCurrencyUnitId = organization.DefaultCurrencyUnitId;
@@ -127,11 +127,11 @@ namespace Bellavex.Restaurant.Business
                 // below.
                 if (_config.CentralApi)
                 {
-                    result.SystemRecordScopeId = (int)RecordScopeEnum.SystemDefinedForGlobal;
+                    result.SystemRecordScopeId = (int)RecordScopeEnum.M;
                 }
                 else
                 {
-                    result.SystemRecordScopeId = (int)RecordScopeEnum.BranchOwned;
+                    result.SystemRecordScopeId = (int)RecordScopeEnum.S;
                 }
                 // Same decision as RecordScopeCheck, but also returns the scope name; keep the two
                 // methods in step when changing the rules.
@@ -140,8 +140,8 @@ namespace Bellavex.Restaurant.Business
                     result.CentralOrganization = true;
                     if (_config.CentralApi)
                     {
-                        result.RecordScope = RecordScopeEnum.SystemDefinedForGlobal.ToString();
-                        result.RecordScopeId = (int)RecordScopeEnum.SystemDefinedForGlobal;
+                        result.RecordScope = RecordScopeEnum.M.ToString();
+                        result.RecordScopeId = (int)RecordScopeEnum.M;
 
                     }
                     else
@@ -154,13 +154,13 @@ namespace Bellavex.Restaurant.Business
                     result.CentralOrganization = false;
                     if (_config.CentralApi)
                     {
-                        result.RecordScope = RecordScopeEnum.CentralOwned.ToString();
-                        result.RecordScopeId = (int)RecordScopeEnum.CentralOwned;
+                        result.RecordScope = RecordScopeEnum.MS.ToString();
+                        result.RecordScopeId = (int)RecordScopeEnum.MS;
                     }
                     else
                     {
-                        result.RecordScope = RecordScopeEnum.BranchOwned.ToString();
-                        result.RecordScopeId = (int)RecordScopeEnum.BranchOwned;
+                        result.RecordScope = RecordScopeEnum.S.ToString();
+                        result.RecordScopeId = (int)RecordScopeEnum.S;
                     }
                 }
                 return result;
@@ -237,7 +237,7 @@ namespace Bellavex.Restaurant.Business
                 result.Status = true; ;
                 return result;
             }
-            result.ErrorCode=ErrorTypeEnum.GlobalScopeCloneNotAllowedForThisApi;
+            result.ErrorCode=ErrorTypeEnum.CannotClonedCentralApi;
             return result;
         }
 

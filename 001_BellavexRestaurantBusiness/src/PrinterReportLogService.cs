@@ -81,7 +81,7 @@ namespace Bellavex.Restaurant.Business
             result.Data = await qWork.ToListAsync();
             // An empty result is reported as error CUSTOM_06046 rather than returned as an empty
             // list.
-            ProcessCheckManager.CheckGetError(result.Data, ErrorTypeEnum.CUSTOM_06046);
+            ProcessCheckManager.CheckGetError(result.Data, ErrorTypeEnum.PrinterReportLogNotFound);
 
             return result;
         }
@@ -226,7 +226,7 @@ namespace Bellavex.Restaurant.Business
                     .Where(x => ids.Contains(x.Id))
                     .ToListAsync();
 
-                ProcessCheckManager.CheckGetError(entities, ErrorTypeEnum.CUSTOM_06046);
+                ProcessCheckManager.CheckGetError(entities, ErrorTypeEnum.PrinterReportLogNotFound);
 
                 entities.ForEach(x => { x.IsProcess = true; });
 
@@ -260,7 +260,7 @@ namespace Bellavex.Restaurant.Business
                     .FirstOrDefaultAsync();
 
                 // Fails here if the id is unknown or the job is still pending.
-                ProcessCheckManager.CheckGetError(entity, ErrorTypeEnum.CUSTOM_06046);
+                ProcessCheckManager.CheckGetError(entity, ErrorTypeEnum.PrinterReportLogNotFound);
 
                 var newEntity = new PrinterReportLog
                 {

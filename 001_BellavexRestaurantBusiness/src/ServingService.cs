@@ -55,7 +55,7 @@ namespace Bellavex.Restaurant.Business
             query = _querySchema.Filter(query, prm);
             var serving = _querySchema.SelectDetail(query, organizationId);
             result.Data = (await serving.ToListAsync());
-            ProcessCheckManager.CheckGetAllError(result.Data, ErrorTypeEnum.ServingGetsError);
+            ProcessCheckManager.CheckGetAllError(result.Data, ErrorTypeEnum.ServingNotFound);
             return result;
         }
 
@@ -72,7 +72,7 @@ namespace Bellavex.Restaurant.Business
             query = _querySchema.Filter(query, prm);
             var serving = _querySchema.SelectSummary(query, organizationId);
             result.Data = (await serving.ToListAsync());
-            ProcessCheckManager.CheckGetAllError(result.Data, ErrorTypeEnum.ServingGetsError);
+            ProcessCheckManager.CheckGetAllError(result.Data, ErrorTypeEnum.ServingNotFound);
             return result;
         }
 
@@ -89,7 +89,7 @@ namespace Bellavex.Restaurant.Business
             var query = context.Servings.Where(x => x.Deleted == false && x.Id == id).WhereIf(organizationId > 0, x => x.OrganizationId == organizationId).AsNoTracking().AsQueryable();
             var serving = _querySchema.SelectDetail(query, organizationId);
             result.Data = (await serving.FirstOrDefaultAsync());
-            ProcessCheckManager.CheckGetError(result.Data, ErrorTypeEnum.ServingGetsError);
+            ProcessCheckManager.CheckGetError(result.Data, ErrorTypeEnum.ServingNotFound);
             return result;
         }
 
@@ -178,7 +178,7 @@ namespace Bellavex.Restaurant.Business
             // Runs after the insert so the new row is part of the product's serving list when the
             // default is reassigned.
             if (!await _CheckAndUpdateDefaultServing(serving.Id, serving.Default, context))
-                ProcessCheckManager.ThrowCustomException(ErrorTypeEnum.DefaultServingNotFound);
+                ProcessCheckManager.ThrowCustomException(ErrorTypeEnum.ServingNotFound);
             result.Data = serving;
             return result;
         }
@@ -243,7 +243,7 @@ namespace Bellavex.Restaurant.Business
                 // A serving from another organization is treated as not found, unless
                 // organizationId is 0 or less.
                 var serving = servingx != null && (organizationId <= 0 || servingx.OrganizationId == organizationId) ? servingx : null;
-                ProcessCheckManager.CheckGetError(serving, ErrorTypeEnum.ServingGetsError);
+                ProcessCheckManager.CheckGetError(serving, ErrorTypeEnum.ServingNotFound);
                 // Awaited before any change so a failure here aborts the patch without writing.
                 await _management.UpdateProcessRuleSet(organizationId, serving.RecordScopeId);
                 if (prm.Deleted.HasValue)
@@ -260,7 +260,7 @@ namespace Bellavex.Restaurant.Business
                 // created serving.
                 if (prm.Default.HasValue)
                     if (!await _CheckAndUpdateDefaultServing(serving.Id, serving.Default, context))
-                        ProcessCheckManager.ThrowCustomException(ErrorTypeEnum.DefaultServingNotFound);
+                        ProcessCheckManager.ThrowCustomException(ErrorTypeEnum.ServingNotFound);
 
 
 
@@ -297,7 +297,7 @@ namespace Bellavex.Restaurant.Business
 
                 // Get the existing serving from the database
                 var serving = await context.Servings.Where(x => x.Id == id).WhereIf(organizationId > 0, x => x.OrganizationId == organizationId).FirstOrDefaultAsync();
-                ProcessCheckManager.CheckGetError(serving, ErrorTypeEnum.ServingGetsError);
+                ProcessCheckManager.CheckGetError(serving, ErrorTypeEnum.ServingNotFound);
 
                 // Map the updated model to the existing serving
                 serving.ServingTypeId = data.ServingTypeId;
@@ -313,7 +313,7 @@ namespace Bellavex.Restaurant.Business
                 // The rebalance runs inside the same transaction as the field update, so a false
                 // result rolls both back.
                 if (!await _CheckAndUpdateDefaultServing(serving.Id, serving.Default, context))
-                    ProcessCheckManager.ThrowCustomException(ErrorTypeEnum.DefaultServingNotFound);
+                    ProcessCheckManager.ThrowCustomException(ErrorTypeEnum.ServingNotFound);
                 await transactionWrapper.CommitAsync();
             }
             catch (Exception e)
@@ -336,12 +336,12 @@ namespace Bellavex.Restaurant.Business
             var ServingValueType = await context.GetAsync<Entity.Serving>(id, null, false);
             if (ServingValueType != null && organizationId > 0 && ServingValueType.OrganizationId != organizationId)
                 ServingValueType = null;
-            ProcessCheckManager.CheckGetError(ServingValueType, ErrorTypeEnum.ServingGetsError);
+            ProcessCheckManager.CheckGetError(ServingValueType, ErrorTypeEnum.ServingNotFound);
             // The default portion cannot be deleted directly; another serving must become default
             // first so the product always keeps one.
             if (ServingValueType.Default)
             {
-                ProcessCheckManager.ThrowCustomException(ErrorTypeEnum.DefaultServingCannotDelete);
+                ProcessCheckManager.ThrowCustomException(ErrorTypeEnum.ServingDefaultNotDelete);
             }
             ProcessCheckManager.CheckDeleteError(await context.SoftDeleteAndLogChangesAsync(ServingValueType));
             // result is returned without Data set, so callers only learn success from the absence

@@ -117,7 +117,7 @@ namespace Bellavex.Restaurant.Entity
         [NotMapped]
         public bool DoesStatusAllowToAddProduct
         {
-            get => OrderStatusId is (int) OrderStatusEnums.None or (int) OrderStatusEnums.Opened or (int) OrderStatusEnums.AddedProducts;
+            get => OrderStatusId is (int) OrderStatusEnums.None or (int) OrderStatusEnums.OpenOrder or (int) OrderStatusEnums.AddedProducts;
         }
         
         public int? AddressId { get; set; }
@@ -178,6 +178,11 @@ namespace Bellavex.Restaurant.Entity
         public string LastEditedByClientUuid { get; set; }
         
         public int? FreeProductCount { get; set; }
+
+        /// <summary>
+        /// Items of the order that are neither cancelled nor free.
+        /// </summary>
+        public int? OrderProductCount { get; set; }
         
         public decimal? FreeProductTotalPrice { get; set; }
         
@@ -201,9 +206,9 @@ namespace Bellavex.Restaurant.Entity
         {
             switch (OrderStatusId)
             {
-                case (int) OrderStatusEnums.Cancelled:
+                case (int) OrderStatusEnums.Canceled:
                     throw ExceptionBuilder.Build(ErrorTypeEnum.CancelOrderNotUpdate);
-                case (int) OrderStatusEnums.Closed:
+                case (int) OrderStatusEnums.OrderClosed:
                     throw ExceptionBuilder.Build(ErrorTypeEnum.CloseOrderNotUpdate);
             }
             return null;
@@ -219,9 +224,9 @@ namespace Bellavex.Restaurant.Entity
             {
                 case (int) OrderStatusEnums.Delivered:
                     throw ExceptionBuilder.Build(ErrorTypeEnum.DeliveredOrderNotUpdate);
-                case (int) OrderStatusEnums.Cancelled:
+                case (int) OrderStatusEnums.Canceled:
                     throw ExceptionBuilder.Build(ErrorTypeEnum.CancelOrderNotUpdate);
-                case (int) OrderStatusEnums.Closed:
+                case (int) OrderStatusEnums.OrderClosed:
                     throw ExceptionBuilder.Build(ErrorTypeEnum.CloseOrderNotUpdate);
             }
             return null;
@@ -233,9 +238,9 @@ namespace Bellavex.Restaurant.Entity
         {
             switch (OrderStatusId)
             {
-                case (int) OrderStatusEnums.Cancelled:
+                case (int) OrderStatusEnums.Canceled:
                     throw ExceptionBuilder.Build(ErrorTypeEnum.CancelOrderNotUpdate);
-                case (int) OrderStatusEnums.Closed:
+                case (int) OrderStatusEnums.OrderClosed:
                     throw ExceptionBuilder.Build(ErrorTypeEnum.CloseOrderNotUpdate);
             }
             return null;
@@ -247,9 +252,9 @@ namespace Bellavex.Restaurant.Entity
         {
             switch (OrderStatusId)
             {
-                case (int) OrderStatusEnums.Cancelled:
+                case (int) OrderStatusEnums.Canceled:
                     throw ExceptionBuilder.Build(ErrorTypeEnum.CancelOrderNotUpdate);
-                case (int) OrderStatusEnums.Closed:
+                case (int) OrderStatusEnums.OrderClosed:
                     throw ExceptionBuilder.Build(ErrorTypeEnum.CloseOrderNotUpdate);
             }
             return null;
@@ -259,6 +264,6 @@ namespace Bellavex.Restaurant.Entity
         /// Public instance field, not a property, so each Order instance carries its own delegate;
         /// it tests the argument passed in, not the instance it is on.
         /// </summary>
-        public Predicate<Order> IsCancelledOrClosed = x => x.OrderStatusId is (int)OrderStatusEnums.Closed or (int)OrderStatusEnums.Cancelled;
+        public Predicate<Order> IsCancelledOrClosed = x => x.OrderStatusId is (int)OrderStatusEnums.OrderClosed or (int)OrderStatusEnums.Canceled;
     }
 }

@@ -60,7 +60,7 @@ namespace Bellavex.Restaurant.Business.AutoMapper
                 .ForMember(
                     s => s.EndOfDayNo,
                     o => o.MapFrom(d => d.EndOfDay == null ? (int?)null : (int?)d.EndOfDay.DailyNo))
-                .ForMember(s => s.TableName, o => o.MapFrom(d => d.OrderTypeId != (int)OrderTypeDefaultEnum.ORDER_ON_TABLE ? d.OrderType.Type : d.TableName))
+                .ForMember(s => s.TableName, o => o.MapFrom(d => d.OrderTypeId != (int)Entity.Enums.OrderTypeEnums.Serve ? d.OrderType.Type : d.TableName))
                 .ForMember(s => s.OriginalSubTotalPrice, o => o.MapFrom(d => d.SubTotalPrice))
                 .ForMember(s => s.SubTotalPrice, o => o.MapFrom(d => d.TotalPrice))
                 .ForMember(s => s.Remainder, o => o.MapFrom(d => d.TotalPrice - d.TotalPaidPrice))
@@ -75,7 +75,7 @@ namespace Bellavex.Restaurant.Business.AutoMapper
             CreateMap<OrderProduct, OrderProductBo>()
 
                 .ForMember(s => s.Price,
-                    o => o.MapFrom(d => d.StatusId == (int)OrderItemStatusEnum.CANCELED
+                    o => o.MapFrom(d => d.StatusId == (int)Entity.Enums.OrderItemStatusEnum.Canceled
                         ? 0
                         : d.Price + d.Features.Sum(f => f.AdditionalPrice)))
                 .ForMember(s => s.Features, o =>

@@ -18,7 +18,7 @@ namespace Bellavex.Restaurant.Business.Config
         {
             if (string.IsNullOrEmpty(config))
             {
-                var prm = ErrorTypeDescriptionReader.Read(ErrorTypeEnum.ConfigMissing);
+                var prm = ErrorTypeDescriptionReader.Read(ErrorTypeEnum.NotReadFileConfig);
                 throw new CustomException(prm.Message, prm.Code, prm.StatusCode, "CustomException");
             }
         }
@@ -27,7 +27,7 @@ namespace Bellavex.Restaurant.Business.Config
         {
             if (string.IsNullOrEmpty(config))
             {
-                var prm = ErrorTypeDescriptionReader.Read(ErrorTypeEnum.ConfigInvalid);
+                var prm = ErrorTypeDescriptionReader.Read(ErrorTypeEnum.NotReadDatabaseConfig);
                 throw new CustomException(prm.Message, prm.Code, prm.StatusCode, "CustomException");
             }
         }
@@ -39,7 +39,7 @@ namespace Bellavex.Restaurant.Business.Config
         {
             if (config == 0)
             {
-                var prm = ErrorTypeDescriptionReader.Read(ErrorTypeEnum.ConfigInvalid);
+                var prm = ErrorTypeDescriptionReader.Read(ErrorTypeEnum.NotReadDatabaseConfig);
                 throw new CustomException(prm.Message, prm.Code, prm.StatusCode, "CustomException");
             }
         }
@@ -50,7 +50,7 @@ namespace Bellavex.Restaurant.Business.Config
         {
             if (config == null)
             {
-                var prm = ErrorTypeDescriptionReader.Read(ErrorTypeEnum.ConfigInvalid);
+                var prm = ErrorTypeDescriptionReader.Read(ErrorTypeEnum.NotReadDatabaseConfig);
                 throw new CustomException(prm.Message, prm.Code, prm.StatusCode, "CustomException");
             }
         }

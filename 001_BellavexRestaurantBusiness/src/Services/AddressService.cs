@@ -75,7 +75,7 @@ public class AddressService
         // Ids of zero or below are turned away before opening a context; this reports NoResult,
         // not the id error other methods use.
         if (countryId <= 0)
-            ProcessCheckManager.ThrowCustomException(ErrorTypeEnum.NoResult);
+            ProcessCheckManager.ThrowCustomException(ErrorTypeEnum.CountryIdQueryError);
         
         await using var context = _factory.CreateDbContext();
 
@@ -141,7 +141,7 @@ public class AddressService
 
             var organization =
                 await context.GetAsync<Organization>(data.OrganizationId);
-            ProcessCheckManager.CheckGetError(organization, ErrorTypeEnum.RestaurantNotFound);
+            ProcessCheckManager.CheckGetError(organization, ErrorTypeEnum.OrganizationNotFound);
             // The organization points at the new address by id; the address also carries
             // OrganizationId, so both sides of the link are written in one transaction.
             organization.AddressId = addedEntity.Id;

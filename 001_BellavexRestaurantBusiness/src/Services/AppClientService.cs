@@ -214,7 +214,7 @@ namespace Bellavex.Restaurant.Business.Services
       var items = _querySchema.SelectApplicationLicence(aktifKeys);
 
       result.Data = await items.ToListAsync();
-      ProcessCheckManager.CheckGetAllError(result.Data, ErrorTypeEnum.NoActivationKeyFound);
+      ProcessCheckManager.CheckGetAllError(result.Data, ErrorTypeEnum.LicenceNotFound);
 
       return result;
     }
@@ -227,7 +227,7 @@ namespace Bellavex.Restaurant.Business.Services
 
       if (checkEx != null)
       {
-        ProcessCheckManager.ThrowCustomException(ErrorTypeEnum.ActivationKeyExists);
+        ProcessCheckManager.ThrowCustomException(ErrorTypeEnum.LicenceConflict);
       }
 
       ApplicationLicence model = new()
@@ -255,7 +255,7 @@ namespace Bellavex.Restaurant.Business.Services
           .Where(x => x.ActivationKey == data.ActivationKey)
           .FirstOrDefaultAsync();
 
-      ProcessCheckManager.CheckGetError(licence, ErrorTypeEnum.NoActivationKeyFound);
+      ProcessCheckManager.CheckGetError(licence, ErrorTypeEnum.LicenceNotFound);
 
       licence.EndDate = endDate.DateTime;
       licence.UpdateDate = DateTime.Now;
@@ -280,7 +280,7 @@ namespace Bellavex.Restaurant.Business.Services
                 .Where(x => !x.Deleted)
                 .FirstOrDefaultAsync();
 
-        ProcessCheckManager.RaiseConditionalError(lic == null, ErrorTypeEnum.NoActivationKeyFound);
+        ProcessCheckManager.RaiseConditionalError(lic == null, ErrorTypeEnum.LicenceNotFound);
 
         lic.Deleted = true;
         await ctx.UpdateAsyncExt(lic);
@@ -384,7 +384,7 @@ namespace Bellavex.Restaurant.Business.Services
           }
           else
           {
-            ProcessCheckManager.ThrowCustomException(ErrorTypeEnum.SeatCountDoNotMatch);
+            ProcessCheckManager.ThrowCustomException(ErrorTypeEnum.LicenceConfigNotEquals);
           }
         }
 
@@ -479,7 +479,7 @@ namespace Bellavex.Restaurant.Business.Services
                       .Where(x => x.AppClient.ApplicationId == (int)SysApplication.WAITER));
 
       result.Data = await query.FirstOrDefaultAsync();
-      ProcessCheckManager.RaiseConditionalError(result.Data == null, ErrorTypeEnum.PelvetroAppConfigItemsNotFound);
+      ProcessCheckManager.RaiseConditionalError(result.Data == null, ErrorTypeEnum.ApplicationConfigNotFound);
 
       if (result.Data.MenuId == null)
       {
@@ -510,7 +510,7 @@ namespace Bellavex.Restaurant.Business.Services
                 .Where(x => x.OrganizationId == organizationId)
                 .FirstOrDefaultAsync();
 
-        ProcessCheckManager.CheckGetError(appClient, ErrorTypeEnum.NoAppClientAvailableForRegistration);
+        ProcessCheckManager.CheckGetError(appClient, ErrorTypeEnum.DeviceNotLimitedLicence);
 
         var licence = appClient.License;
         ProcessCheckManager.CheckGetError(licence);
@@ -597,7 +597,7 @@ namespace Bellavex.Restaurant.Business.Services
                       .Where(x => x.AppClientId == clientId));
 
       result.Data = await query.FirstOrDefaultAsync();
-      ProcessCheckManager.CheckGetError(result.Data, ErrorTypeEnum.PelvetroAppConfigItemsNotFound);
+      ProcessCheckManager.CheckGetError(result.Data, ErrorTypeEnum.ApplicationConfigNotFound);
 
       if (result.Data.MenuId == null)
       {
@@ -624,7 +624,7 @@ namespace Bellavex.Restaurant.Business.Services
             .Where(x => x.AppClientId == id)
             .FirstOrDefaultAsync();
 
-        ProcessCheckManager.CheckGetError(record, ErrorTypeEnum.PelvetroAppConfigItemsNotFound);
+        ProcessCheckManager.CheckGetError(record, ErrorTypeEnum.ApplicationConfigNotFound);
 
         record.MenuId = data.MenuId;
         record.WaiterId = data.WaiterId;
@@ -665,7 +665,7 @@ namespace Bellavex.Restaurant.Business.Services
             .Where(x => x.AppClient.UUID == uid && !x.AppClient.Deleted)
             .FirstOrDefaultAsync();
 
-        ProcessCheckManager.CheckGetError(record, ErrorTypeEnum.PelvetroAppConfigItemsNotFound);
+        ProcessCheckManager.CheckGetError(record, ErrorTypeEnum.ApplicationConfigNotFound);
 
         record.MenuId = data.MenuId;
         record.WaiterId = data.WaiterId;
@@ -694,7 +694,7 @@ namespace Bellavex.Restaurant.Business.Services
       var result = new ServiceResult<PelvetroApiConfig>();
       await using var ctx = _factory.CreateDbContext();
       result.Data = await ctx.PelvetroApiConfigs.Where(x => x.SystemDefined).FirstOrDefaultAsync();
-      ProcessCheckManager.CheckGetError(result.Data, ErrorTypeEnum.PelvetroAppConfigItemsNotFound);
+      ProcessCheckManager.CheckGetError(result.Data, ErrorTypeEnum.ApplicationConfigNotFound);
       return result;
     }
 
@@ -704,7 +704,7 @@ namespace Bellavex.Restaurant.Business.Services
       var record = await ctx.PelvetroApiConfigs
                 .Where(x => x.SystemDefined == true)
                 .FirstOrDefaultAsync();
-      ProcessCheckManager.CheckGetError(record, ErrorTypeEnum.PelvetroAppConfigItemsNotFound);
+      ProcessCheckManager.CheckGetError(record, ErrorTypeEnum.ApplicationConfigNotFound);
 
       record.SystemDefinedOrganizationId = organizationId;
       ProcessCheckManager.CheckUpdateError(await ctx.UpdateAsyncExt(record));
@@ -716,7 +716,7 @@ namespace Bellavex.Restaurant.Business.Services
       var record = await ctx.PelvetroApiConfigs
           .Where(x => x.SystemDefined)
           .FirstOrDefaultAsync();
-      ProcessCheckManager.CheckGetError(record, ErrorTypeEnum.PelvetroAppConfigItemsNotFound);
+      ProcessCheckManager.CheckGetError(record, ErrorTypeEnum.ApplicationConfigNotFound);
 
       record.SystemDefinedCompanyId = companyId;
       ProcessCheckManager.CheckUpdateError(await ctx.UpdateAsyncExt(record));
@@ -727,7 +727,7 @@ namespace Bellavex.Restaurant.Business.Services
       await using var ctx = _factory.CreateDbContext();
 
       var record = await ctx.PelvetroApiConfigs.Where(x => x.SystemDefined).FirstOrDefaultAsync();
-      ProcessCheckManager.CheckGetError(record, ErrorTypeEnum.PelvetroAppConfigItemsNotFound);
+      ProcessCheckManager.CheckGetError(record, ErrorTypeEnum.ApplicationConfigNotFound);
 
       CurrencyUnit currencyUnit = await ctx.CurrencyUnits.AsNoTracking().Where(x => x.Id == data.CurrencyUnitId).FirstOrDefaultAsync();
       ProcessCheckManager.CheckGetError(currencyUnit, ErrorTypeEnum.CurrencyUnitNotFound);
@@ -754,7 +754,7 @@ namespace Bellavex.Restaurant.Business.Services
 
       result.Data = await query.FirstOrDefaultAsync();
       ProcessCheckManager.CheckGetError(result.Data,
-              ErrorTypeEnum.PelvetroAppConfigItemsNotFound);
+              ErrorTypeEnum.ApplicationConfigNotFound);
 
       if (result.Data.MenuId == null)
       {
@@ -790,7 +790,7 @@ namespace Bellavex.Restaurant.Business.Services
               .Where(x => x.AppClient.ApplicationId == (int)SysApplication.CASHIER));
 
       result.Data = await query.FirstOrDefaultAsync();
-      ProcessCheckManager.RaiseConditionalError(result.Data == null, ErrorTypeEnum.PelvetroAppConfigItemsNotFound);
+      ProcessCheckManager.RaiseConditionalError(result.Data == null, ErrorTypeEnum.ApplicationConfigNotFound);
 
       if (result.Data.MenuId == null)
       {
@@ -814,7 +814,7 @@ namespace Bellavex.Restaurant.Business.Services
                 .Where(x => !x.AppClient.License.Deleted && x.AppClient.License.Active)
                 .Where(x => x.AppClientId == clientId)
                 .FirstOrDefaultAsync();
-        ProcessCheckManager.CheckGetError(record, ErrorTypeEnum.PelvetroAppConfigItemsNotFound);
+        ProcessCheckManager.CheckGetError(record, ErrorTypeEnum.ApplicationConfigNotFound);
 
         record.MenuId = data.MenuId;
         record.Editable = data.Editable;
@@ -860,7 +860,7 @@ namespace Bellavex.Restaurant.Business.Services
             .Where(x => x.AppClient.UUID == uid && !x.AppClient.Deleted)
             .FirstOrDefaultAsync();
 
-        ProcessCheckManager.CheckGetError(record, ErrorTypeEnum.PelvetroAppConfigItemsNotFound);
+        ProcessCheckManager.CheckGetError(record, ErrorTypeEnum.ApplicationConfigNotFound);
 
         record.MenuId = data.MenuId;
         record.CallerIdStatus = data.CalleridStatus;
@@ -900,7 +900,7 @@ namespace Bellavex.Restaurant.Business.Services
 
     private async Task<ServiceResult<PelvetroNumeratorConfigDto>> _GetPelvetroNumeratorConfigAsync(string uuid = null, int? appClientId = null)
     {
-      ProcessCheckManager.RaiseConditionalError(string.IsNullOrWhiteSpace(uuid) && !appClientId.HasValue, ErrorTypeEnum.InvalidParameters);
+      ProcessCheckManager.RaiseConditionalError(string.IsNullOrWhiteSpace(uuid) && !appClientId.HasValue, ErrorTypeEnum.DataValidationFailed);
       var result = new ServiceResult<PelvetroNumeratorConfigDto>();
       await using var context = _factory.CreateDbContext();
       var query = _querySchema.SelectPelvetroNumeratorConfig(context.PelvetroNumeratorConfigs
@@ -910,7 +910,7 @@ namespace Bellavex.Restaurant.Business.Services
               .WhereIf(!string.IsNullOrWhiteSpace(uuid), x => x.AppClient.UUID == uuid)
               .Where(x => x.AppClient.ApplicationId == (int)SysApplication.NUMERATOR));
       result.Data = await query.FirstOrDefaultAsync();
-      ProcessCheckManager.CheckGetError(result.Data, ErrorTypeEnum.PelvetroAppConfigItemsNotFound);
+      ProcessCheckManager.CheckGetError(result.Data, ErrorTypeEnum.ApplicationConfigNotFound);
       return result;
     }
 
@@ -940,7 +940,7 @@ namespace Bellavex.Restaurant.Business.Services
                 .Where(x => x.AppClientId == clientId)
                 .FirstOrDefaultAsync();
 
-        ProcessCheckManager.CheckGetError(record, ErrorTypeEnum.PelvetroAppConfigItemsNotFound);
+        ProcessCheckManager.CheckGetError(record, ErrorTypeEnum.ApplicationConfigNotFound);
         record.IsIncludePacketOrder = data.IsIncludePacketOrder;
         record.IsIncludeComeGetItOrder = data.IsIncludeComeGetItOrder;
         record.IsIncludeServeOrder = data.IsIncludeServeOrder;
@@ -972,7 +972,7 @@ namespace Bellavex.Restaurant.Business.Services
             .Where(x => x.AppClient.UUID == uid && !x.AppClient.Deleted)
             .FirstOrDefaultAsync();
 
-        ProcessCheckManager.CheckGetError(record, ErrorTypeEnum.PelvetroAppConfigItemsNotFound);
+        ProcessCheckManager.CheckGetError(record, ErrorTypeEnum.ApplicationConfigNotFound);
 
         record.IsIncludeServeOrder = data.IsIncludeServeOrder;
         record.IsIncludeComeGetItOrder = data.IsIncludeComeGetItOrder;

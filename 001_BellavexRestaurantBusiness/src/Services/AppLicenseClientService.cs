@@ -259,7 +259,7 @@ public class AppLicenseClientService
             var result = new ServiceResult<ProcessResult>();
             var entity = await context.AppClients.FirstOrDefaultAsync(_ =>
                 _.Deleted == false && _.OrganizationId == organizationId && _.SysLicenseServiceId == prm.SysLicenseServiceId);
-            ProcessCheckManager.CheckGetError(entity, ErrorTypeEnum.appLicenseClientNotFound);
+            ProcessCheckManager.CheckGetError(entity, ErrorTypeEnum.AppClientNotFound);
             // Clearing UUID and ClientName unbinds the device while leaving the row active; the
             // stored stamp still contains the old UUID, so it will no longer validate.
             entity!.UUID = null;

@@ -170,7 +170,7 @@ namespace Bellavex.Restaurant.Business.Services
 
             result.Data = await qSelect.FirstOrDefaultAsync();
 
-            ProcessCheckManager.CheckGetError(result.Data, ErrorTypeEnum.LicenseError);
+            ProcessCheckManager.CheckGetError(result.Data, ErrorTypeEnum.LicenceNotFound);
 
             return result;
         }
@@ -236,7 +236,7 @@ namespace Bellavex.Restaurant.Business.Services
                 if ((await ctx.ApplicationLicences.Where(lic => !lic.Deleted).Where(lic => lic.OrganizationId == organizationId)
                     .Where(lic => lic.ActivationKey == prm.ActivationKey).FirstOrDefaultAsync()) != null)
                 {
-                    ProcessCheckManager.ThrowCustomException(ErrorTypeEnum.LicenseDuplicateKeyError);
+                    ProcessCheckManager.ThrowCustomException(ErrorTypeEnum.LicenceConflict);
                 }
 
                 var addLic = new ApplicationLicence
@@ -410,7 +410,7 @@ namespace Bellavex.Restaurant.Business.Services
                 .Where(lic => lic.OrganizationId == organizationId)
                 .Where(lic => lic.ActivationKey == prm.ActivationKey)
                 .FirstOrDefaultAsync();
-            ProcessCheckManager.RaiseConditionalError(license == null, ErrorTypeEnum.LicenseError);
+            ProcessCheckManager.RaiseConditionalError(license == null, ErrorTypeEnum.LicenceNotFound);
 
             // Status "1" from the service means active. Any other value deactivates the licence,
             // and line 414 passes that state on to every client.
@@ -543,7 +543,7 @@ namespace Bellavex.Restaurant.Business.Services
         private async Task<(string HardwareId, string OrganizationKey)> _ValidateHardwareAndOrganizationAndThrow(PrisarelContext ctx, SysAppLicenseDto licDetail, int organizationId)
         {
             var org = await ctx.Organizations.AsNoTracking().FirstOrDefaultAsync(x => x.Id == organizationId);
-            ProcessCheckManager.RaiseConditionalError(org == null, ErrorTypeEnum.ErrorReadOrganization);
+            ProcessCheckManager.RaiseConditionalError(org == null, ErrorTypeEnum.OrganizationNotFound);
 
             // RaiseConditionalError is expected to throw when org is null, so this dereference
             // only runs for an existing organization.
@@ -555,7 +555,7 @@ namespace Bellavex.Restaurant.Business.Services
                 (!string.IsNullOrWhiteSpace(licDetail.HardwareId)
                     && licDetail.HardwareId != HardwareId))
             {
-                ProcessCheckManager.ThrowCustomException(ErrorTypeEnum.MachineIncorrectKeyError);
+                ProcessCheckManager.ThrowCustomException(ErrorTypeEnum.LicenceAlreadyUsed);
             }
 
             return (HardwareId, organizationKey);
@@ -568,7 +568,7 @@ namespace Bellavex.Restaurant.Business.Services
         private async Task<bool> IsLicenceHardwareAndOrganizationValid(PrisarelContext ctx, SysAppLicenseDto licDetail, int organizationId)
         {
             var org = await ctx.Organizations.AsNoTracking().FirstOrDefaultAsync(x => x.Id == organizationId);
-            ProcessCheckManager.RaiseConditionalError(org == null, ErrorTypeEnum.ErrorReadOrganization);
+            ProcessCheckManager.RaiseConditionalError(org == null, ErrorTypeEnum.OrganizationNotFound);
 
             var organizationKey = org.Key.ToString();
 
@@ -605,7 +605,7 @@ namespace Bellavex.Restaurant.Business.Services
                     .Where(lic => lic.OrganizationId == organizationId)
                     .Where(lic => lic.ActivationKey == prm.ActivationKey).FirstOrDefaultAsync();
 
-                ProcessCheckManager.CheckGetError(license, ErrorTypeEnum.LicenseError);
+                ProcessCheckManager.CheckGetError(license, ErrorTypeEnum.LicenceNotFound);
                 // Deletion is soft. The row stays, and the same key can be added again because the
                 // duplicate check ignores deleted rows.
                 license.Deleted = true;

@@ -48,7 +48,7 @@ namespace Bellavex.Restaurant.Business.Services
                     .ToListAsync()
             };
             // The read and its check run with no explicit transaction, unlike the user read below.
-            ProcessCheckManager.CheckGetAllError(result.Data, ErrorTypeEnum.ROLE_AUTHORITY_CLAIM_READ);
+            ProcessCheckManager.CheckGetAllError(result.Data, ErrorTypeEnum.RoleClaimNotFound);
             return result;
         }
 
@@ -96,7 +96,7 @@ namespace Bellavex.Restaurant.Business.Services
                             .ToListAsync();
                     }
                     // When the check throws, the catch below logs it, rolls back and rethrows.
-                    ProcessCheckManager.CheckGetAllError(result.Data, ErrorTypeEnum.USER_AUTHORITY_CLAIM_READ);
+                    ProcessCheckManager.CheckGetAllError(result.Data, ErrorTypeEnum.UserClaimNotFound);
                     await transactionWrapper.CommitAsync();
                     return result;
                 }
@@ -201,7 +201,7 @@ namespace Bellavex.Restaurant.Business.Services
                 // An empty input list saves nothing here, so the call throws and rolls back,
                 // leaving the old claims unremoved.
                 if (saveResult <= 0)
-                    ProcessCheckManager.ThrowCustomException(ErrorTypeEnum.SAVE_FAIL);
+                    ProcessCheckManager.ThrowCustomException(ErrorTypeEnum.DataSaveFailed);
 
                 await transactionWrapper.CommitAsync();
                 // The caller's list is returned as given, not reread from the store.
@@ -250,7 +250,7 @@ namespace Bellavex.Restaurant.Business.Services
                 int saveResult = await context.SaveChangesAsync();
 
                 if (saveResult <= 0)
-                    ProcessCheckManager.ThrowCustomException(ErrorTypeEnum.SAVE_FAIL);
+                    ProcessCheckManager.ThrowCustomException(ErrorTypeEnum.DataSaveFailed);
 
                 await transactionWrapper.CommitAsync();
                 result.Data = authorityClaims;
@@ -296,7 +296,7 @@ namespace Bellavex.Restaurant.Business.Services
                 // Zero affected rows means no stored rows matched, so the transaction is rolled
                 // back and the failure rethrown to the caller.
                 if (saveResult <= 0)
-                    ProcessCheckManager.ThrowCustomException(ErrorTypeEnum.SAVE_FAIL);
+                    ProcessCheckManager.ThrowCustomException(ErrorTypeEnum.DataSaveFailed);
 
                 await transactionWrapper.CommitAsync();
                 return result;

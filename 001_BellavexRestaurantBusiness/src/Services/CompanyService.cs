@@ -48,7 +48,7 @@ public class CompanyService
 
         result.Data = await query.ToListAsync();
 
-        ProcessCheckManager.CheckGetAllError(result.Data, ErrorTypeEnum.Companies);
+        ProcessCheckManager.CheckGetAllError(result.Data, ErrorTypeEnum.CompanyNotFound);
 
         return result;
     }
@@ -71,7 +71,7 @@ public class CompanyService
 
         result.Data = await query.FirstOrDefaultAsync();
 
-        ProcessCheckManager.CheckGetError(result.Data, ErrorTypeEnum.Companies);
+        ProcessCheckManager.CheckGetError(result.Data, ErrorTypeEnum.CompanyNotFound);
 
         return result;
     }
@@ -134,7 +134,7 @@ public class CompanyService
 
         var record = await context.GetAsync<Company>(id);
 
-        ProcessCheckManager.CheckGetError(record, ErrorTypeEnum.Companies);
+        ProcessCheckManager.CheckGetError(record, ErrorTypeEnum.CompanyNotFound);
 
         // The record is fetched before validation, so a missing id is reported ahead of invalid
         // data.
@@ -163,12 +163,12 @@ public class CompanyService
 
         if (dataCount == 1)
         {
-            ProcessCheckManager.ThrowCustomException(ErrorTypeEnum.LastCompanyError);
+            ProcessCheckManager.ThrowCustomException(ErrorTypeEnum.CompanyIsIndelible);
         }
 
         var record = await context.GetAsync<Company>(id);
 
-        ProcessCheckManager.CheckGetError(record, ErrorTypeEnum.Companies);
+        ProcessCheckManager.CheckGetError(record, ErrorTypeEnum.CompanyNotFound);
 
         ProcessCheckManager.CheckDeleteError(await context.SoftDeleteAsync(record));
 

@@ -35,7 +35,7 @@ public class ConfigService(DbContextFactory factory, ValidatorManager validator,
             Data = _mapper.Map<List<ApplicationConfigDto>>(applicationConfigs)
         };
 
-        ProcessCheckManager.CheckGetAllError(result.Data, ErrorTypeEnum.NoFoundRecordedForThisOperation);
+        ProcessCheckManager.CheckGetAllError(result.Data, ErrorTypeEnum.ApplicationConfigNotFound);
 
         return result;
     }
@@ -117,7 +117,7 @@ public class ConfigService(DbContextFactory factory, ValidatorManager validator,
         applicationConfig.Users = data.Users;
 
         if (data.Users.Count() <= 0)
-            ProcessCheckManager.ThrowCustomException(ErrorTypeEnum.InformationRequired);
+            ProcessCheckManager.ThrowCustomException(ErrorTypeEnum.DataValidationFailed);
         else if (data.Users.Count() == 1)
             applicationConfig.Shared = false;
         else
@@ -158,7 +158,7 @@ public class ConfigService(DbContextFactory factory, ValidatorManager validator,
 
 
         if (data.Organizations.Count() <= 0)
-            ProcessCheckManager.ThrowCustomException(ErrorTypeEnum.InformationRequired);
+            ProcessCheckManager.ThrowCustomException(ErrorTypeEnum.DataValidationFailed);
         else if (data.Organizations.Count() == 1)
             applicationConfig.Shared = false;
         else
@@ -200,7 +200,7 @@ public class ConfigService(DbContextFactory factory, ValidatorManager validator,
 
 
         if (data.Companies.Count() <= 0)
-            ProcessCheckManager.ThrowCustomException(ErrorTypeEnum.InformationRequired);
+            ProcessCheckManager.ThrowCustomException(ErrorTypeEnum.DataValidationFailed);
         else if (data.Companies.Count() == 1)
             applicationConfig.Shared = false;
         else
@@ -226,7 +226,7 @@ public class ConfigService(DbContextFactory factory, ValidatorManager validator,
                                               .Select(x => x.ApplicationConfig)
                                               .ToListAsync();
 
-        ProcessCheckManager.CheckGetAllError(applicationConfigs, ErrorTypeEnum.NoFoundRecordedForThisOperation);
+        ProcessCheckManager.CheckGetAllError(applicationConfigs, ErrorTypeEnum.ApplicationConfigNotFound);
 
 
         return new ServiceResult<List<ApplicationConfigDto>>
@@ -270,7 +270,7 @@ public class ConfigService(DbContextFactory factory, ValidatorManager validator,
                                               .Select(x => x.ApplicationConfig)
                                               .ToListAsync();
 
-        ProcessCheckManager.CheckGetAllError(applicationConfigs, ErrorTypeEnum.NoFoundRecordedForThisOperation);
+        ProcessCheckManager.CheckGetAllError(applicationConfigs, ErrorTypeEnum.ApplicationConfigNotFound);
 
 
         return new ServiceResult<List<ApplicationConfigDto>>
@@ -308,7 +308,7 @@ public class ConfigService(DbContextFactory factory, ValidatorManager validator,
                                               .Select(x => x.ApplicationConfig)
                                               .ToListAsync();
 
-        ProcessCheckManager.CheckGetAllError(applicationConfigs, ErrorTypeEnum.NoFoundRecordedForThisOperation);
+        ProcessCheckManager.CheckGetAllError(applicationConfigs, ErrorTypeEnum.ApplicationConfigNotFound);
 
 
         return new ServiceResult<List<ApplicationConfigDto>>
@@ -376,11 +376,11 @@ public class ConfigService(DbContextFactory factory, ValidatorManager validator,
         ProcessCheckManager.CheckGetError(description);
 
         if (description.Indelible)
-            ProcessCheckManager.ThrowCustomException(ErrorTypeEnum.UndeletableRecord);
+            ProcessCheckManager.ThrowCustomException(ErrorTypeEnum.ApplicationConfigIsIndelible);
 
 
         if (!await context.SoftDeleteAndLogChangesAsync(description))
-            ProcessCheckManager.ThrowCustomException(ErrorTypeEnum.DeletedOrExsistingRecord);
+            ProcessCheckManager.ThrowCustomException(ErrorTypeEnum.ApplicationConfigNotDeleted);
         
 
 

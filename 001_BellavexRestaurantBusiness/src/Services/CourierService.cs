@@ -53,7 +53,7 @@ public class CourierService
             .AsNoTracking()
             .Where(x => x.Id == courierId && x.Roles.Any(y => y.RoleId == RoleEnum.Courier.GetHashCode()));
         var courier = await _querySchema.SelectCourierDetail(query).FirstOrDefaultAsync();
-        ProcessCheckManager.CheckGetError(courier, ErrorTypeEnum.CourierGetError);
+        ProcessCheckManager.CheckGetError(courier, ErrorTypeEnum.CourierNotFound);
         result.Data = courier;
 
         return result;
@@ -78,7 +78,7 @@ public class CourierService
         }
 
         var courier = await _querySchema.SelectCourierDetail(query).ToListAsync();
-        ProcessCheckManager.CheckGetAllError(courier, ErrorTypeEnum.CourierGetError);
+        ProcessCheckManager.CheckGetAllError(courier, ErrorTypeEnum.CourierNotFound);
         result.Data = courier;
 
         return result;
@@ -121,7 +121,7 @@ public class CourierService
 
         var data = await query.ToListAsync();
 
-        ProcessCheckManager.CheckGetAllError(data, ErrorTypeEnum.CourierCashPaymentLogError);
+        ProcessCheckManager.CheckGetAllError(data, ErrorTypeEnum.DataNotFound);
         result.Data = data;
 
         return result;
@@ -137,7 +137,7 @@ public class CourierService
         try
         {
             var courierDetail = await context.CourierDetails.Where(x => x.CourierId == courierId).FirstOrDefaultAsync();
-            ProcessCheckManager.CheckGetError(courierDetail, ErrorTypeEnum.CourierCashPaymentLogError);
+            ProcessCheckManager.CheckGetError(courierDetail, ErrorTypeEnum.DataNotFound);
             // The sign of the request is discarded; direction comes only from Pay. For example,
             // ReceivedPayment -50 with Pay false lowers the balance by 50 and logs -50.
             if (data.ReceivedPayment < 0)
@@ -241,7 +241,7 @@ public class CourierService
         // id or creation stops here.
         var role = await _roleManager.Roles.Where(x => x.Id == RoleEnum.Courier.GetHashCode())
             .FirstOrDefaultAsync();
-        ProcessCheckManager.CheckGetError(role, ErrorTypeEnum.RoleGetError);
+        ProcessCheckManager.CheckGetError(role, ErrorTypeEnum.UserRoleNotFound);
 
         // The PIN is stored hashed on the user and also passed to Identity as the account
         // password.
@@ -270,7 +270,7 @@ public class CourierService
         // Identity creates the user and the detail row; the role and organisation links are added
         // afterwards in separate calls, so a failure there leaves a user without them.
         var createStatus = await _userManager.CreateAsync(user, data.Pin.ToString());
-        ProcessCheckManager.CheckIdentityValidation(createStatus, ErrorTypeEnum.IdentitySaveError);
+        ProcessCheckManager.CheckIdentityValidation(createStatus, ErrorTypeEnum.DataSaveFailed);
 
         await _userService.UserRoleAdd(user, role);
         await _userService.AssignOrganizationManagement(user, role);
@@ -294,7 +294,7 @@ public class CourierService
         user.UserName = data.UserName;
 
         var updateStatus = await _userManager.UpdateAsync(user);
-        ProcessCheckManager.CheckIdentityValidation(updateStatus, ErrorTypeEnum.IdentitySaveError);
+        ProcessCheckManager.CheckIdentityValidation(updateStatus, ErrorTypeEnum.DataSaveFailed);
 
         return await GetAsync(user.Id);
     }

@@ -30,7 +30,7 @@ public class CurrencyService
 
         result.Data = await query.ToListAsync();
 
-        ProcessCheckManager.CheckGetAllError(result.Data, ErrorTypeEnum.CurrencyGetError);
+        ProcessCheckManager.CheckGetAllError(result.Data, ErrorTypeEnum.CurrencyUnitNotFound);
 
         return result;
     }

@@ -64,7 +64,7 @@ public class EndOfDayService
       // Only one open day may exist at a time. This check does not filter by organization.
       if ((await ctx.EndOfDays.Where(x => x.Open == true).ToListAsync()).Count != 0)
       {
-        ProcessCheckManager.ThrowCustomException(ErrorTypeEnum.EndOfDayIsAlreadyStarted);
+        ProcessCheckManager.ThrowCustomException(ErrorTypeEnum.AvailableOpenDay);
       }
       // Each order counter starts from the organization's configured start value, so every day
       // resets its counters.
@@ -125,7 +125,7 @@ public class EndOfDayService
   {
     // The number is assigned once. A null entity or one that already has a DailyNo is rejected
     // rather than renumbered.
-    ProcessCheckManager.RaiseConditionalError(entity is null || entity.DailyNo.HasValue, ErrorTypeEnum.ProcessFailed);
+    ProcessCheckManager.RaiseConditionalError(entity is null || entity.DailyNo.HasValue, ErrorTypeEnum.ItemProcessError);
 
     var today = DateTime.Today;
 

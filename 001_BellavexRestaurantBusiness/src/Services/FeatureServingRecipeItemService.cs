@@ -38,7 +38,7 @@ namespace Bellavex.Restaurant.Business.Services
             // any context is opened.
             if (prm.FeatureServingRecipeId <= 0)
             {
-                ProcessCheckManager.ThrowCustomException(ErrorTypeEnum.CreatorUserIdNotGreaterThanZero);
+                ProcessCheckManager.ThrowCustomException(ErrorTypeEnum.IncorrectId);
             }
 
             await using PrisarelContext context = _factory.CreateDbContext();
@@ -124,7 +124,7 @@ namespace Bellavex.Restaurant.Business.Services
             // organization's material could never be read back through the organization filter, so
             // the GetAsync after commit would not find it.
             ProcessCheckManager.RaiseConditionalError(
-                await ctx.Materials.AnyAsync(x => x.Id == data.MaterialId && x.OrganizationId == organizationId) == false, ErrorTypeEnum.InvalidMaterialId);
+                await ctx.Materials.AnyAsync(x => x.Id == data.MaterialId && x.OrganizationId == organizationId) == false, ErrorTypeEnum.MaterialNotFound);
 
             featureServingRecipeItem.FeatureServingRecipeId = data.FeatureServingRecipeId;
             featureServingRecipeItem.MaterialId = data.MaterialId;
@@ -191,12 +191,12 @@ namespace Bellavex.Restaurant.Business.Services
 
             // A missing line and a soft-deleted one fail the same way, so a deleted line must be
             // restored through PatchAsync before it can be updated.
-            ProcessCheckManager.CheckGetError(featureServingRecipeItem, ErrorTypeEnum.CreatorUserNotFound);
+            ProcessCheckManager.CheckGetError(featureServingRecipeItem, ErrorTypeEnum.UserNotFound);
             ProcessCheckManager.CheckValidation(_validator.Validate<FeatureServingRecipeItemUpdateValidator>(data));
 
             // This is the same material ownership rule as on add, applied to the new MaterialId.
             ProcessCheckManager.RaiseConditionalError(
-                await context.Materials.AnyAsync(x => x.Id == data.MaterialId && x.OrganizationId == organizationId) == false, ErrorTypeEnum.InvalidMaterialId);
+                await context.Materials.AnyAsync(x => x.Id == data.MaterialId && x.OrganizationId == organizationId) == false, ErrorTypeEnum.MaterialNotFound);
 
             featureServingRecipeItem.MaterialId = data.MaterialId;
             featureServingRecipeItem.Quantity = data.Quantity;

@@ -50,7 +50,7 @@ namespace Bellavex.Restaurant.Business.Services
             // listing is scoped to one serving; the error raised names the serving mode id.
             if (prm.ServingId <= 0)
             {
-                ExceptionHandler.ProcessCheckManager.ThrowCustomException(ErrorTypeEnum.FeatureServingModeIdEmpty);
+                ExceptionHandler.ProcessCheckManager.ThrowCustomException(ErrorTypeEnum.ServingIdQueryError);
             }
 
             await using var context = _factory.CreateDbContext();

@@ -58,7 +58,7 @@ public class MaterialService
             result.Data = await customSelect.ToListAsync();
             // An empty result list is treated as an error (NoMaterialFound), not returned as an
             // empty success.
-            ProcessCheckManager.CheckGetAllError(result.Data, ErrorTypeEnum.NoMaterialFound);
+            ProcessCheckManager.CheckGetAllError(result.Data, ErrorTypeEnum.MaterialNotFound);
             return result;
         }
         catch (Exception)
@@ -91,7 +91,7 @@ public class MaterialService
 
             result.Data = await customSelect.FirstOrDefaultAsync();
 
-            ProcessCheckManager.CheckGetError(result.Data, ErrorTypeEnum.NoMaterialFound);
+            ProcessCheckManager.CheckGetError(result.Data, ErrorTypeEnum.MaterialNotFound);
             return result;
         }
         catch (Exception)
@@ -156,7 +156,7 @@ public class MaterialService
                 .Where(x => x.Name.ToLower().Equals(name.ToLower()));
             if (await query.FirstOrDefaultAsync() != null)
             {
-                ProcessCheckManager.ThrowCustomException(ErrorTypeEnum.MaterialAlreadyExists);
+                ProcessCheckManager.ThrowCustomException(ErrorTypeEnum.NameAlreadyExists);
             }
         }
         catch (Exception)
@@ -232,7 +232,7 @@ public class MaterialService
 
             // The existence check comes before validation and the name check, so an unknown or
             // foreign id reports NoMaterialFound even when the body is also invalid.
-            ProcessCheckManager.CheckGetError(material, ErrorTypeEnum.NoMaterialFound);
+            ProcessCheckManager.CheckGetError(material, ErrorTypeEnum.MaterialNotFound);
 
             // Validate (check request data is valid or not)
             ProcessCheckManager.CheckValidation(_validator.Validate<MaterialUpdateValidator>(data));
@@ -280,7 +280,7 @@ public class MaterialService
                 .Where(x => x.Id == id)
                 .Where(x => x.OrganizationId == organizationId)
                 .FirstOrDefaultAsync();
-            ProcessCheckManager.CheckGetError(material, ErrorTypeEnum.NoMaterialFound);
+            ProcessCheckManager.CheckGetError(material, ErrorTypeEnum.MaterialNotFound);
 
             // Update material
             if (prm.Deleted.HasValue)
@@ -321,7 +321,7 @@ public class MaterialService
                 .Where(x => x.Deleted == false)
                 .Where(x => x.OrganizationId == organizationId)
                 .FirstOrDefaultAsync();
-            ProcessCheckManager.CheckGetError(material, ErrorTypeEnum.NoMaterialFound);
+            ProcessCheckManager.CheckGetError(material, ErrorTypeEnum.MaterialNotFound);
 
             // This is a soft delete, so the row stays in place and still counts in the
             // name-uniqueness check.

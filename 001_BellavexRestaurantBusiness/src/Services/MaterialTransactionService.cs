@@ -35,7 +35,7 @@ namespace Bellavex.Restaurant.Business.Services
 
             // An organization with no stored rows is handed to the error check. GetAllAsync has no
             // such check and returns an empty list for a closing with no rows.
-            ProcessCheckManager.CheckGetAllError(result.Data, ErrorTypeEnum.EntityDoesNotExists);
+            ProcessCheckManager.CheckGetAllError(result.Data, ErrorTypeEnum.MaterialTransactionNotFound);
             return result;
         }
 

@@ -59,7 +59,7 @@ namespace Bellavex.Restaurant.Business.Services
             result.Data = await query.ToListAsync();
 
             // An empty list is treated as an error using the not-found error type.
-            ProcessCheckManager.CheckGetAllError(result.Data, ErrorTypeEnum.MeasureUnitNotFoundById);
+            ProcessCheckManager.CheckGetAllError(result.Data, ErrorTypeEnum.MeasureUnitNotFound);
 
             return result;
         }
@@ -77,7 +77,7 @@ namespace Bellavex.Restaurant.Business.Services
 
             if (rec != null)
             {
-                ProcessCheckManager.ThrowCustomException(ErrorTypeEnum.MeasureUnitNameAlreadyExists);
+                ProcessCheckManager.ThrowCustomException(ErrorTypeEnum.NameAlreadyExists);
 
             }
 
@@ -99,7 +99,7 @@ namespace Bellavex.Restaurant.Business.Services
 
             result.Data = await query.ToListAsync();
 
-            ProcessCheckManager.CheckGetAllError(result.Data, ErrorTypeEnum.MeasureUnitNotFoundById);
+            ProcessCheckManager.CheckGetAllError(result.Data, ErrorTypeEnum.MeasureUnitNotFound);
 
             return result;
         }
@@ -121,7 +121,7 @@ namespace Bellavex.Restaurant.Business.Services
             var query = _querySchema.SelectDetail(data);
             result.Data = await query.FirstOrDefaultAsync();
 
-            ProcessCheckManager.CheckGetError(result.Data, ErrorTypeEnum.MeasureUnitNotFoundById);
+            ProcessCheckManager.CheckGetError(result.Data, ErrorTypeEnum.MeasureUnitNotFound);
 
             return result;
 
@@ -202,12 +202,12 @@ namespace Bellavex.Restaurant.Business.Services
 
             var data = await context.GetAsync<MeasureUnit>(id, null, true);
 
-            ProcessCheckManager.CheckGetError(data, ErrorTypeEnum.MeasureUnitNotFoundById);
+            ProcessCheckManager.CheckGetError(data, ErrorTypeEnum.MeasureUnitNotFound);
 
             // Built-in units cannot be patched or soft-deleted.
             if (data.SystemDefined)
             {
-                ProcessCheckManager.ThrowCustomException(ErrorTypeEnum.MeasureUnitRecordIsSystem);
+                ProcessCheckManager.ThrowCustomException(ErrorTypeEnum.MeasureUnitCannotOperation);
             }
 
             // A null flag leaves Deleted unchanged, so the patch can also restore a soft-deleted
@@ -235,7 +235,7 @@ namespace Bellavex.Restaurant.Business.Services
 
             var rec = await context.GetAsync<MeasureUnit>(id);
 
-            ProcessCheckManager.CheckGetError(rec, ErrorTypeEnum.MeasureUnitNotFoundById);
+            ProcessCheckManager.CheckGetError(rec, ErrorTypeEnum.MeasureUnitNotFound);
 
             // Built-in units keep their name and language, but the integration key can still
             // change for any unit.
@@ -263,11 +263,11 @@ namespace Bellavex.Restaurant.Business.Services
 
             var rec = await context.GetAsync<MeasureUnit>(id);
 
-            ProcessCheckManager.CheckGetError(rec, ErrorTypeEnum.MeasureUnitNotFoundById);
+            ProcessCheckManager.CheckGetError(rec, ErrorTypeEnum.MeasureUnitNotFound);
 
             if (rec.SystemDefined)
             {
-                ProcessCheckManager.ThrowCustomException(ErrorTypeEnum.MeasureUnitRecordIsSystem);
+                ProcessCheckManager.ThrowCustomException(ErrorTypeEnum.MeasureUnitCannotOperation);
             }
 
             ProcessCheckManager.CheckDeleteError(
@@ -295,7 +295,7 @@ namespace Bellavex.Restaurant.Business.Services
         }
         private async Task SeedSystemDefinedAsync(PrisarelContext ctx, bool seedDataUpdate)
         {
-            ProcessCheckManager.RaiseConditionalError(ctx == null, ErrorTypeEnum.InvalidDbContext);
+            ProcessCheckManager.RaiseConditionalError(ctx == null, ErrorTypeEnum.DbContextIsRequired);
 
             IList<MeasureUnit> systemItems = new MeasureUnitDataSet().DataSet;
 

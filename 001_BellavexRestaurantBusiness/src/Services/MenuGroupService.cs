@@ -448,7 +448,7 @@ public class MenuGroupService
             {
                 if (!menuGroup.Deleted)
                 {
-                    ProcessCheckManager.ThrowCustomException(ErrorTypeEnum.MenuGroupHasSubRecords);
+                    ProcessCheckManager.ThrowCustomException(ErrorTypeEnum.MenuGroupDeletePermission);
                 }
             }
         }

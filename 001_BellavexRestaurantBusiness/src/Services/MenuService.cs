@@ -263,7 +263,7 @@ public class MenuService
 
     public async Task SeedSystemDefinedAsync(PrisarelContext ctx, int organizationId)
     {
-        ProcessCheckManager.RaiseConditionalError(ctx == null,ErrorTypeEnum.InstanceNullError);
+        ProcessCheckManager.RaiseConditionalError(ctx == null,ErrorTypeEnum.DbContextIsRequired);
 
         var value = "Menü";
 
@@ -304,7 +304,7 @@ public class MenuService
 
         if (any)
         {
-            ProcessCheckManager.ThrowCustomException(ErrorTypeEnum.NameAlreadyInDatabase);
+            ProcessCheckManager.ThrowCustomException(ErrorTypeEnum.NameAlreadyExists);
         }
     }
 

@@ -49,7 +49,7 @@ namespace Bellavex.Restaurant.Business.Services
                 .Where(x => x.ReportCategoryId == 1)
                 .Where(x => x.ReportTypeId == (int)reportType)
                 .SingleOrDefaultAsync();
-            ProcessCheckManager.RaiseConditionalError(data == null, ErrorTypeEnum.Report_NotFound);
+            ProcessCheckManager.RaiseConditionalError(data == null, ErrorTypeEnum.ReportNotFound);
             var result = new ServiceResult<PelvetroReports>()
             {
                 Data = data
@@ -114,7 +114,7 @@ namespace Bellavex.Restaurant.Business.Services
                     TableId = tableId ?? x.TableId,
                     OrderTypeId = x.OrderTypeId
                 }).FirstOrDefaultAsync();
-            ProcessCheckManager.CheckGetError(order, ErrorTypeEnum.Order_NotFound);
+            ProcessCheckManager.CheckGetError(order, ErrorTypeEnum.OrderNotFound);
             // The predicate starts as always-false, and each product id is ORed onto it. With an
             // empty product list it matches no ProductPrinter rows, so nothing gets printed.
             for (var index = 0; index < printedProducts.Count; index++)
@@ -127,7 +127,7 @@ namespace Bellavex.Restaurant.Business.Services
                 await context.ProductPrinters.Include(x => x.Printer)
                     .Where(predicate)
                     .Where(x => x.Printer.Deleted == false && x.Printer.IsActive == true)
-                    .Where(x => x.Printer.PrinterTypeId == PrinterTypesEnum.KitchenPrinter.GetHashCode())
+                    .Where(x => x.Printer.PrinterTypeId == PrinterTypesEnum.Order.GetHashCode())
                     .Select(x => new ProductPrinterParams
                     {
                         PrinterId = x.Printer.Id,
@@ -160,7 +160,7 @@ namespace Bellavex.Restaurant.Business.Services
             // entries per printer.
             foreach (var pp in printedProducts)
             {
-                if (order.OrderTypeEnum == OrderTypeEnums.Restaurant)
+                if (order.OrderTypeEnum == OrderTypeEnums.Serve)
                 {
                     // For a restaurant order, printers in the table's group come first. A printer
                     // tied to a group is used here only if it serves this exact group. When the
@@ -192,21 +192,21 @@ namespace Bellavex.Restaurant.Business.Services
                         ProductPrinterParams.CloneFor(pp.ProductId, pp.OrderProductId, p));
                     productSelectedPrinters.AddRange(packetPrinters);
                 }
-                else if (order.OrderTypeEnum == OrderTypeEnums.Rightaway)
+                else if (order.OrderTypeEnum == OrderTypeEnums.ComeGetIt)
                 {
                     var qrPrinters = productAllPrinters.Where(p => p.ComeGetWriter).Where(p =>
                         p.ProductId == pp.ProductId && p.AnyTimeWriter == false).Select(p =>
                         ProductPrinterParams.CloneFor(pp.ProductId, pp.OrderProductId, p));
                     productSelectedPrinters.AddRange(qrPrinters);
                 }
-                else if (order.OrderTypeEnum == OrderTypeEnums.QR)
+                else if (order.OrderTypeEnum == OrderTypeEnums.SelfService)
                 {
                     var qrPrinters = productAllPrinters.Where(p => p.SelfServiceWriter).Where(p =>
                         p.ProductId == pp.ProductId && p.AnyTimeWriter == false).Select(p =>
                         ProductPrinterParams.CloneFor(pp.ProductId, pp.OrderProductId, p));
                     productSelectedPrinters.AddRange(qrPrinters);
                 }
-                else if (order.OrderTypeEnum == OrderTypeEnums.Adisyon)
+                else if (order.OrderTypeEnum == OrderTypeEnums.NamedService)
                 {
                     var namedServicePrinters = productAllPrinters.Where(p => p.NamedServiceWriter).Where(p =>
                         p.ProductId == pp.ProductId && p.AnyTimeWriter == false).Select(p =>
@@ -222,11 +222,11 @@ namespace Bellavex.Restaurant.Business.Services
                 {
                     if (p.ProductId == pp.ProductId)
                     {
-                        if ((order.OrderTypeEnum == OrderTypeEnums.Restaurant && p.ServeWriter) ||
+                        if ((order.OrderTypeEnum == OrderTypeEnums.Serve && p.ServeWriter) ||
                             (order.OrderTypeEnum == OrderTypeEnums.Packet && p.PacketWriter) ||
-                            (order.OrderTypeEnum == OrderTypeEnums.Rightaway && p.ComeGetWriter) ||
-                            (order.OrderTypeEnum == OrderTypeEnums.QR && p.SelfServiceWriter) ||
-                            (order.OrderTypeEnum == OrderTypeEnums.Adisyon && p.NamedServiceWriter))
+                            (order.OrderTypeEnum == OrderTypeEnums.ComeGetIt && p.ComeGetWriter) ||
+                            (order.OrderTypeEnum == OrderTypeEnums.SelfService && p.SelfServiceWriter) ||
+                            (order.OrderTypeEnum == OrderTypeEnums.NamedService && p.NamedServiceWriter))
                         {
                             return true;
                         }
@@ -283,13 +283,13 @@ namespace Bellavex.Restaurant.Business.Services
                     TableId = x.TableId,
                     OrderTypeId = x.OrderTypeId
                 }).FirstOrDefaultAsync();
-            ProcessCheckManager.CheckGetError(order, ErrorTypeEnum.Order_NotFound);
+            ProcessCheckManager.CheckGetError(order, ErrorTypeEnum.OrderNotFound);
 
             var specificPrinter = await context.Printers
                 .Where(x => x.Id == specificPrinterId)
                 .FirstOrDefaultAsync();
 
-            ProcessCheckManager.CheckGetError(specificPrinter, ErrorTypeEnum.Printer_NotFound);
+            ProcessCheckManager.CheckGetError(specificPrinter, ErrorTypeEnum.PrinterNotFound);
 
             var printerInfo = new OrderPrinterParams();
             printerInfo.OrderId = orderId;
@@ -330,7 +330,7 @@ namespace Bellavex.Restaurant.Business.Services
 
             // For non-restaurant orders there is no table to show, so the table name field carries
             // the order type text instead.
-            if (orderBo.OrderTypeId != OrderTypeEnums.Restaurant.GetHashCode())
+            if (orderBo.OrderTypeId != OrderTypeEnums.Serve.GetHashCode())
                 orderBo.TableName = orderBo.Type;
 
             // A moved-order receipt takes priority over the cancel and extra titles.
@@ -388,7 +388,7 @@ namespace Bellavex.Restaurant.Business.Services
             // kitchen layout.
             var reportProcess = await _GetReport(orderBo.ReportType, config.OrganizationId);
             var reportEntity = reportProcess.Data;
-            ProcessCheckManager.CheckGetError(reportEntity, ErrorTypeEnum.Report_NotFound);
+            ProcessCheckManager.CheckGetError(reportEntity, ErrorTypeEnum.ReportNotFound);
             report.LoadFromJson(reportEntity.ContentJson);
 
             var printerReportLogList = new List<PrinterReportLogCreateDto>();
@@ -455,13 +455,13 @@ namespace Bellavex.Restaurant.Business.Services
                     OrderTypeId = x.OrderTypeId
                 })
                 .FirstOrDefaultAsync();
-            ProcessCheckManager.CheckGetError(order, ErrorTypeEnum.Order_NotFound);
+            ProcessCheckManager.CheckGetError(order, ErrorTypeEnum.OrderNotFound);
 
             // Bill printers are not linked to products. They are chosen per order from all active
             // bill printers.
             var productAllPrinters =
                 await context.Printers
-                    .Where(x => x.PrinterTypeId == PrinterTypesEnum.BillPrinter.GetHashCode())
+                    .Where(x => x.PrinterTypeId == PrinterTypesEnum.Bill.GetHashCode())
                     .Where(x => x.Deleted == false && x.IsActive == true)
                     .Select(x =>
                         new
@@ -495,7 +495,7 @@ namespace Bellavex.Restaurant.Business.Services
             // This uses the same selection rules as the kitchen routing. Table-group printers are
             // used first, then ungrouped non-any-time printers, then the per-type printers, and
             // finally the any-time printers for the matching type.
-            if (order.OrderTypeEnum == OrderTypeEnums.Restaurant)
+            if (order.OrderTypeEnum == OrderTypeEnums.Serve)
             {
                 var printersQuery = productAllPrinters
                     .Where(p => p.TableGroupId == tableGroupId).Where(p => p.ServeWriter)
@@ -520,19 +520,19 @@ namespace Bellavex.Restaurant.Business.Services
                     .Select(p => new OrderBillPrinterParams { PrinterName = p.PrinterName, ClientUUID = p.ClientUUID });
                 printersSelected.AddRange(packetPrinters);
             }
-            else if (order.OrderTypeEnum == OrderTypeEnums.Rightaway)
+            else if (order.OrderTypeEnum == OrderTypeEnums.ComeGetIt)
             {
                 var qrPrinters = productAllPrinters.Where(p => p.ComeGetWriter).Where(p => p.AnyTimeWriter == false)
                     .Select(p => new OrderBillPrinterParams { PrinterName = p.PrinterName, ClientUUID = p.ClientUUID });
                 printersSelected.AddRange(qrPrinters);
             }
-            else if (order.OrderTypeEnum == OrderTypeEnums.QR)
+            else if (order.OrderTypeEnum == OrderTypeEnums.SelfService)
             {
                 var qrPrinters = productAllPrinters.Where(p => p.SelfServiceWriter).Where(p => p.AnyTimeWriter == false)
                     .Select(p => new OrderBillPrinterParams { PrinterName = p.PrinterName, ClientUUID = p.ClientUUID });
                 printersSelected.AddRange(qrPrinters);
             }
-            else if (order.OrderTypeEnum == OrderTypeEnums.Adisyon)
+            else if (order.OrderTypeEnum == OrderTypeEnums.NamedService)
             {
                 var namedServicePrinters = productAllPrinters.Where(p => p.NamedServiceWriter)
                     .Where(p => p.AnyTimeWriter == false)
@@ -542,11 +542,11 @@ namespace Bellavex.Restaurant.Business.Services
 
             var defaultPrinters = productAllPrinters.Where(p => p.AnyTimeWriter).Where(p =>
             {
-                if ((order.OrderTypeEnum == OrderTypeEnums.Restaurant && p.ServeWriter) ||
+                if ((order.OrderTypeEnum == OrderTypeEnums.Serve && p.ServeWriter) ||
                     (order.OrderTypeEnum == OrderTypeEnums.Packet && p.PacketWriter) ||
-                    (order.OrderTypeEnum == OrderTypeEnums.Rightaway && p.ComeGetWriter) ||
-                    (order.OrderTypeEnum == OrderTypeEnums.QR && p.SelfServiceWriter) ||
-                    (order.OrderTypeEnum == OrderTypeEnums.Adisyon && p.NamedServiceWriter))
+                    (order.OrderTypeEnum == OrderTypeEnums.ComeGetIt && p.ComeGetWriter) ||
+                    (order.OrderTypeEnum == OrderTypeEnums.SelfService && p.SelfServiceWriter) ||
+                    (order.OrderTypeEnum == OrderTypeEnums.NamedService && p.NamedServiceWriter))
                 {
                     return true;
                 }
@@ -570,11 +570,11 @@ namespace Bellavex.Restaurant.Business.Services
                     OrderTypeId = x.OrderTypeId
                 })
                 .FirstOrDefaultAsync();
-            ProcessCheckManager.CheckGetError(order, ErrorTypeEnum.Order_NotFound);
+            ProcessCheckManager.CheckGetError(order, ErrorTypeEnum.OrderNotFound);
             var specificPrinter = await context1.Printers
                 .Where(x => x.Id == specificPrinterId)
                 .FirstOrDefaultAsync();
-            ProcessCheckManager.CheckGetError(specificPrinter, ErrorTypeEnum.Printer_NotFound);
+            ProcessCheckManager.CheckGetError(specificPrinter, ErrorTypeEnum.PrinterNotFound);
             var printersSelected = new List<OrderBillPrinterParams>
             {
                 new OrderBillPrinterParams
@@ -598,7 +598,7 @@ namespace Bellavex.Restaurant.Business.Services
             orderQuery = _orderQuery.SelectBillBo(orderQuery);
             var order = await orderQuery.FirstOrDefaultAsync();
 
-            ProcessCheckManager.RaiseConditionalError(order == null, ErrorTypeEnum.Order_NotFound);
+            ProcessCheckManager.RaiseConditionalError(order == null, ErrorTypeEnum.OrderNotFound);
             // Payments of type Veresiye are left off the printed bill.
             var payments = _mapper.Map<List<PaymentBo>>(order
                 .Payments.Where(x => x.OrderId == orderId && x.PaymentTypeId != PaymentTypeEnum.Veresiye.GetHashCode())
@@ -660,7 +660,7 @@ namespace Bellavex.Restaurant.Business.Services
             // The bill always uses the A4Invoice template type, whatever the order type is.
             var reportProcess = await _GetReport(ReportTypesEnum.A4Invoice, organizationId);
             var reportEntity = reportProcess.Data;
-            ProcessCheckManager.CheckGetError(reportEntity, ErrorTypeEnum.Report_NotFound);
+            ProcessCheckManager.CheckGetError(reportEntity, ErrorTypeEnum.ReportNotFound);
             report.LoadFromJson(reportEntity.ContentJson);
             report.Dictionary.Clear();
 

@@ -29,18 +29,18 @@ namespace Bellavex.Restaurant.Business.Services
 		/// </summary>
 		private async Task<ServiceResult<Order>> _AddAsync(OrderCreateDto data, int organizationId, PrisarelContext context)
 		{
-			CheckContextError(context);
+			context.CheckContextError();
 			var result = new ServiceResult<Order>();
 			var order = new Order();
 
-			CheckValidation(_validator.Validate<OrderCreateValidator>(data));
+			_validator.Validate<OrderCreateValidator>(data).CheckValidation();
 
 			var endOfDay = await context.EndOfDays.Where(x => x.Id == data.EndOfDayId).AsNoTracking().FirstOrDefaultAsync();
 
 			// A missing or closed end-of-day period rejects the order before any field is filled.
 			if (endOfDay == null || endOfDay.Open == false)
 			{
-				ThrowCustomException(ErrorTypeEnum.EndOfDayIsNotOpen);
+				ThrowCustomException(ErrorTypeEnum.NotStartDay);
 			}
 
 			order.EndOfDayId = data.EndOfDayId;
@@ -59,7 +59,7 @@ namespace Bellavex.Restaurant.Business.Services
 
 			// Only FastFood orders take a table; the chosen table is marked Full and saved here,
 			// before the order itself is added.
-			if (data.OrderTypeEnum == OrderTypeEnums.FastFood)
+			if (data.OrderTypeEnum == OrderTypeEnums.Serve)
 			{
 				if (data.TableId != null && data.TableId > 0)
 				{
@@ -74,7 +74,7 @@ namespace Bellavex.Restaurant.Business.Services
 					table.StatusEnum = TableStatusEnums.Full;
 					table.LastOrderEditDate = order.EditDate;
 
-					CheckUpdateError(await context.UpdateAsyncExt(table));
+					(await context.UpdateAsyncExt(table)).CheckUpdateError();
 				}
 			}
 
@@ -126,7 +126,7 @@ namespace Bellavex.Restaurant.Business.Services
 
 			// A saved address copies its fields and takeaway area minimum; a free-typed address
 			// has no area amount.
-			if (data.OrderTypeEnum == OrderTypeEnums.Delivery)
+			if (data.OrderTypeEnum == OrderTypeEnums.Packet)
 			{
 				if (data.AddressId != null && data.AddressId > 0)
 				{
@@ -168,11 +168,11 @@ namespace Bellavex.Restaurant.Business.Services
 			// past date starts it in Preparing.
 			if (data.DeliveryDate != null && data.DeliveryDate > DateTime.Now)
 			{
-				order.OrderStatusEnum = OrderStatusEnums.WaitingApproval;
+				order.OrderStatusEnum = OrderStatusEnums.PreOrder;
 			}
 			else
 			{
-				order.OrderStatusEnum = OrderStatusEnums.Preparing;
+				order.OrderStatusEnum = OrderStatusEnums.OpenOrder;
 			}
 
 			order.DoEndOfDay = false;
@@ -191,7 +191,7 @@ namespace Bellavex.Restaurant.Business.Services
 
 			result.Data = await context.AddAsyncExt(order);
 
-			CheckSaveError(result.Data);
+			result.Data.CheckSaveError();
 
 			// History is written after the save so it refers to the stored order.
 			await _AddOrderHistoryAsync(context, order);
@@ -212,9 +212,9 @@ namespace Bellavex.Restaurant.Business.Services
 				// Only orders with nothing left to pay can be moved; any remaining amount blocks
 				// the move.
 				RaiseConditionalError(order.RemainingPrice == decimal.Zero, ErrorTypeEnum.MoveOrderOnlyRemainingPriceIsZero);
-				RaiseConditionalError(order.OrderStatusEnum == OrderStatusEnums.OnTheWay ||
-					order.OrderStatusEnum == OrderStatusEnums.Completed ||
-					order.OrderStatusEnum == OrderStatusEnums.Cancelled, ErrorTypeEnum.MoveOrderStatusNotProper);
+				RaiseConditionalError(order.OrderStatusEnum == OrderStatusEnums.Delivery ||
+					order.OrderStatusEnum == OrderStatusEnums.OrderClosed ||
+					order.OrderStatusEnum == OrderStatusEnums.Canceled, ErrorTypeEnum.OrderStatusInvalid);
 
 				var prevType = order.OrderTypeEnum;
 				// The type changes only when a target type is given and differs from the current
@@ -229,11 +229,11 @@ namespace Bellavex.Restaurant.Business.Services
 				Table newTable = null;
 				// The branch follows the type after any change, so an order switched to FastFood
 				// must name a table, and any other type must name a table group.
-				if (order.OrderTypeEnum == OrderTypeEnums.FastFood)
+				if (order.OrderTypeEnum == OrderTypeEnums.Serve)
 				{
-					RaiseConditionalError(data.TableId.HasValue == false, ErrorTypeEnum.MoveOrderTableIdOrTableGroupIdRequired);
+					RaiseConditionalError(data.TableId.HasValue == false, ErrorTypeEnum.TargetTableRequired);
 					newTable = await ctx.Tables.Where(x => x.Id == data.TableId).Include(x => x.TableGroup).AsNoTracking().FirstOrDefaultAsync();
-					CheckGetError(newTable, ErrorTypeEnum.TableNotFound);
+					newTable.CheckGetError(ErrorTypeEnum.TableNotFound);
 
 
 					// New history lines are put in front of the existing status note, so the
@@ -249,7 +249,7 @@ namespace Bellavex.Restaurant.Business.Services
 				else
 				{
 					var tableGroup = await ctx.TableGroups.Where(x => x.Id == data.TableGroupId).AsNoTracking().FirstOrDefaultAsync();
-					RaiseConditionalError(tableGroup is null, ErrorTypeEnum.MoveOrderTableGroupNotFound);
+					RaiseConditionalError(tableGroup is null, ErrorTypeEnum.TableGroupNotFound);
 
 					order.StatusNote = !shouldChangeOrderType
 						? $"Sipariş taşındı\r\n{order.StatusNote}"
@@ -264,13 +264,13 @@ namespace Bellavex.Restaurant.Business.Services
 				// When a delivery order is turned into another type after it was delivered or
 				// completed, it is put back to Scheduled if its delivery date is still ahead,
 				// otherwise Preparing.
-				if (shouldChangeOrderType && prevType == OrderTypeEnums.Delivery && order.OrderStatusEnum is OrderStatusEnums.Delivered or OrderStatusEnums.Completed)
-					order.OrderStatusEnum = order.DeliveryDate is { } deliveryDate && deliveryDate > DateTime.Now ? OrderStatusEnums.Scheduled : OrderStatusEnums.Preparing;
+				if (shouldChangeOrderType && prevType == OrderTypeEnums.Packet && order.OrderStatusEnum is OrderStatusEnums.Delivered or OrderStatusEnums.OrderClosed)
+					order.OrderStatusEnum = order.DeliveryDate is { } deliveryDate && deliveryDate > DateTime.Now ? OrderStatusEnums.PreOrder : OrderStatusEnums.OpenOrder;
 
 				order.LastEditedByClientName = _currentUser.AppClientName;
 				order = await ctx.UpdateAndLogChangesAsync(order);
 
-				CheckUpdateError(order);
+				order.CheckUpdateError();
 
 				// Both the old and the new table get their status recomputed; either id may be
 				// null when the order had no table or the target is not a table.

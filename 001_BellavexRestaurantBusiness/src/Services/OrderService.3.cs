@@ -44,9 +44,9 @@ public partial class OrderService
                 .Where(x => orderProductIds.Contains(x.Id) && x.Order.OrganizationId == organizationId)
                 .ToListAsync();
         
-            ProcessCheckManager.RaiseConditionalError(orderProducts.Count == 0, ErrorTypeEnum.OrderProductCanNotBeNotFound);
+            ProcessCheckManager.RaiseConditionalError(orderProducts.Count == 0, ErrorTypeEnum.OrderProductNotFound);
             ProcessCheckManager.RaiseConditionalError(orderProducts.Count(x => x.Selected) > 0, ErrorTypeEnum.YouCanNotMoveProductOnWaitingSelection);
-            ProcessCheckManager.RaiseConditionalError(orderProducts.GroupBy(x => x.OrderId).Count() > 1, ErrorTypeEnum.MultiOrderRequestError);
+            ProcessCheckManager.RaiseConditionalError(orderProducts.GroupBy(x => x.OrderId).Count() > 1, ErrorTypeEnum.OrderProductsWithDifferentOrder);
 
             sourceOrder = orderProducts[0].Order;
             
@@ -58,17 +58,17 @@ public partial class OrderService
                     .Where(x => x.Id == data.TargetOrderId && x.OrganizationId == organizationId).FirstOrDefaultAsync();
 
                 ProcessCheckManager.RaiseConditionalError(targetOrder is null,
-                    ErrorTypeEnum.TheRecordYouAreWorkingOnCouldNotBeFound);
+                    ErrorTypeEnum.OrderNotFound);
 
-                ProcessCheckManager.RaiseConditionalError(targetOrder.OrderStatusEnum is OrderStatusEnums.Completed
+                ProcessCheckManager.RaiseConditionalError(targetOrder.OrderStatusEnum is OrderStatusEnums.OrderClosed
                                                           or OrderStatusEnums.Deleted or
-                                                          OrderStatusEnums.Cancelled,
-                    ErrorTypeEnum.ProductMoveShouldBeInProgressOrReady);
+                                                          OrderStatusEnums.Canceled,
+                    ErrorTypeEnum.OrderStatusInvalid);
 
                 ProcessCheckManager.RaiseConditionalError(
                     targetOrder.TableId is not null && sourceOrder.TableId is not null &&
                     targetOrder.TableId == sourceOrder.TableId,
-                    ErrorTypeEnum.CanNotMoveToTheSameTable);
+                    ErrorTypeEnum.CanNotMoveProductSourceAndTargetTablesAreSame);
 
                 targetTable = targetOrder.Table;
             }
@@ -77,15 +77,15 @@ public partial class OrderService
                 targetTable = await ctx.Tables.Include(x => x.TableGroup).AsNoTracking().Where(x => x.Id == data.TableId)
                     .FirstOrDefaultAsync();
 
-                if (data.TargetOrderType is OrderTypeEnums.Table)
+                if (data.TargetOrderType is OrderTypeEnums.Serve)
                 {
                     ProcessCheckManager.RaiseConditionalError(targetTable is null,
-                        ErrorTypeEnum.TableCanNotBeNotFound);
+                        ErrorTypeEnum.TableNotFound);
 
                     ProcessCheckManager.RaiseConditionalError(
-                        sourceOrder.OrderTypeEnum is OrderTypeEnums.Table &&
+                        sourceOrder.OrderTypeEnum is OrderTypeEnums.Serve &&
                         targetTable.Id == sourceOrder.TableId,
-                        ErrorTypeEnum.CanNotMoveToTheSameTable);
+                        ErrorTypeEnum.CanNotMoveProductSourceAndTargetTablesAreSame);
                 }
 
                 var dto = _mapper.Map<OrderCreateDto>(data);
@@ -99,12 +99,12 @@ public partial class OrderService
             ProcessCheckManager.RaiseConditionalError(
                 orderProducts.Sum(x => x.Price) + orderProducts.Sum(x => x.Features.Sum(f => f.AdditionalPrice)) >
                 sourceOrder.RemainingPrice,
-                ErrorTypeEnum.RemovedItemsPriceIsGreaterThanRemainingPrice);
+                ErrorTypeEnum.RemIsGreaterThanProductTotal);
             
-            ProcessCheckManager.RaiseConditionalError(sourceOrder.OrderStatusEnum is OrderStatusEnums.Completed or
-                    OrderStatusEnums.Cancelled or
+            ProcessCheckManager.RaiseConditionalError(sourceOrder.OrderStatusEnum is OrderStatusEnums.OrderClosed or
+                    OrderStatusEnums.Canceled or
                     OrderStatusEnums.Deleted,
-                ErrorTypeEnum.ProductMoveShouldBeInProgressOrReady);
+                ErrorTypeEnum.OrderStatusInvalid);
 
 
             orderProducts.ForEach(x => x.OrderId = targetOrder.Id);
@@ -114,7 +114,7 @@ public partial class OrderService
             var srcOrderHasAnyNonCancelledOrRemovedProduct = await ctx.OrderProducts
                 .AsNoTracking()
                 .Where(x => x.OrderId == sourceOrder.Id)
-                .AnyAsync(x => x.StatusId != (int)OrderProductStatusEnum.Deleted);
+                .AnyAsync(x => x.StatusId != (int)OrderItemStatusEnum.Deleted);
             
             if (!srcOrderHasAnyNonCancelledOrRemovedProduct)
             {
@@ -194,7 +194,7 @@ public partial class OrderService
         var moveReprintMode = await ctx.Organizations.Where(x => x.Id == organizationId)
             .Select(x => x.MovedOrderReprintMode).FirstOrDefaultAsync();
 
-        if (moveReprintMode is MovedOrderReprintModes.ReprintAfterProductMove || moveReprintMode is MovedOrderReprintModes.ReprintBased && reprintMovedOrder)
+        if (moveReprintMode is MovedOrderReprintModes.Always || moveReprintMode is MovedOrderReprintModes.Ask && reprintMovedOrder)
         {
             await _orderPrintService.PrintOrderReportAsync(orderId, organizationId, productIds, null,
                 true, tableId);
@@ -218,12 +218,12 @@ public partial class OrderService
                  var order = await context.Orders.Where(x => x.Id == id).FirstOrDefaultAsync();
                  if (order.OrderTypeEnum != OrderTypeEnums.Packet)
                  {
-                     ProcessCheckManager.ThrowCustomException(ErrorTypeEnum.YouCanOnlyDeliverPacketOrder);
+                     ProcessCheckManager.ThrowCustomException(ErrorTypeEnum.NotPacketOrder);
                  }
 
                  if (order.CourierId is not null && order.CourierId != data.CourierId)
                  {
-                     ProcessCheckManager.ThrowCustomException(ErrorTypeEnum.YouCanNotUpdateBecauseOfYouAreNotRegisteredOfThisPacketOrder);                    
+                     ProcessCheckManager.ThrowCustomException(ErrorTypeEnum.OtherCourierOrder);                    
                  }
 
                  order.CheckStatusAndThrowIfCanNotUpdate();
@@ -275,7 +275,7 @@ public partial class OrderService
 
         if(await context.Payments.AnyAsync(x => x.OrderId == orderId && x.PaymentTypeId != (int)PaymentTypeEnums.Free))
         {
-            ProcessCheckManager.ThrowCustomException(ErrorTypeEnum.YouCanNotUpdateBecauseOfPaymentOperationOfPacketOrder);
+            ProcessCheckManager.ThrowCustomException(ErrorTypeEnum.OrderHasPayment);
         }
     }
 

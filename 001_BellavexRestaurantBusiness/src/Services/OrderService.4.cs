@@ -43,7 +43,7 @@ namespace Bellavex.Restaurant.Business.Services
 
                 // Any amount already paid blocks cancellation, even a partial payment of 0.01.
                 ProcessCheckManager.RaiseConditionalError(order.TotalPaidPrice > decimal.Zero,
-                    ErrorTypeEnum.CurrentOrderHaveAPayment);
+                    ErrorTypeEnum.OrderNotCanceled);
 
                 // Status, note and client name are set before the save so the logged change and
                 // the history row capture the cancelled state.
@@ -124,12 +124,12 @@ namespace Bellavex.Restaurant.Business.Services
                 // difference and always passes.
                 if (order.TotalPrice - order.TotalPaidPrice > 0.05m)
                 {
-                    ProcessCheckManager.ThrowCustomException(ErrorTypeEnum.TheNetAmountCouldNotBePaid);
+                    ProcessCheckManager.ThrowCustomException(ErrorTypeEnum.UnderpaidOrderClosed);
                 }
 
                 // The order must be marked Closed before the history row is written so the history
                 // records the closed status.
-                order.OrderStatusEnum = OrderStatusEnums.Closed;
+                order.OrderStatusEnum = OrderStatusEnums.OrderClosed;
                 ProcessCheckManager.CheckUpdateError(await context.UpdateAndLogChangesAsync(order));
                 await _AddOrderHistoryAsync(context, order);
 
@@ -171,7 +171,7 @@ namespace Bellavex.Restaurant.Business.Services
 
             ProcessCheckManager.CheckIdError(orderId);
             var order = await context.Orders.Where(x => x.Id == orderId).FirstOrDefaultAsync();
-            ProcessCheckManager.CheckGetError(order, ErrorTypeEnum.ObjectCouldNotFound);
+            ProcessCheckManager.CheckGetError(order, ErrorTypeEnum.OrderNotFound);
 
 
             // Ids of zero or less mean "leave unchanged". Each field group is updated
@@ -241,20 +241,20 @@ namespace Bellavex.Restaurant.Business.Services
                     // is treated as not found.
                     var order = await context.Orders.Where(x => x.Id == orderId && x.CourierId == data.CourierId)
                         .FirstOrDefaultAsync();
-                    ProcessCheckManager.CheckGetError(order, ErrorTypeEnum.ObjectCouldNotFound);
+                    ProcessCheckManager.CheckGetError(order, ErrorTypeEnum.OrderNotFound);
                     // Repayment applies only to orders that are OnWay and of type
                     // FromCourierToShop. Both checks must pass.
-                    if (order.OrderStatusEnum != OrderStatusEnums.OnWay)
+                    if (order.OrderStatusEnum != OrderStatusEnums.Delivery)
                     {
-                        ProcessCheckManager.ThrowCustomException(ErrorTypeEnum.OrderStatusMustBeOnWayForRepayment);
+                        ProcessCheckManager.ThrowCustomException(ErrorTypeEnum.UndeliveredCannotBeRepayment);
                     }
 
-                    if (order.OrderTypeEnum != OrderTypeEnums.FromCourierToShop)
+                    if (order.OrderTypeEnum != OrderTypeEnums.Packet)
                     {
-                        ProcessCheckManager.ThrowCustomException(ErrorTypeEnum.OrderTypeMustBeFromCourierToShopForRepayment);
+                        ProcessCheckManager.ThrowCustomException(ErrorTypeEnum.NotPacketOrder);
                     }
 
-                    order.OrderStatusEnum = OrderStatusEnums.Closed;
+                    order.OrderStatusEnum = OrderStatusEnums.OrderClosed;
                     orderList.Add(order);
 
                     var payments = await context.Payments.Where(x => x.OrderId == orderId)
@@ -387,7 +387,7 @@ namespace Bellavex.Restaurant.Business.Services
                 orderProduct = await ctx.OrderProducts.Where(x => x.Id == orderProductId).FirstOrDefaultAsync();
 
                 // A missing item throws here, so the print below never receives a null item.
-                ProcessCheckManager.RaiseConditionalError(orderProduct==null, ErrorTypeEnum.OrderProductCouldNotFound);
+                ProcessCheckManager.RaiseConditionalError(orderProduct==null, ErrorTypeEnum.OrderProductNotFound);
             }
 
             await PrintOrderProductCancelReportAsync(new[] { orderProduct.Id }, orderProduct.OrderId);

@@ -30,38 +30,38 @@ namespace Bellavex.Restaurant.Business.Services
         {
             // Only Cancelled and Free are valid targets. Any other status throws before anything
             // is read.
-            if (orderItemStatus != OrderItemStatusEnum.Cancelled && orderItemStatus != OrderItemStatusEnum.Free)
+            if (orderItemStatus != OrderItemStatusEnum.Canceled && orderItemStatus != OrderItemStatusEnum.Free)
             {
                 throw new ArgumentOutOfRangeException(nameof(orderItemStatus));
             }
             var orderProduct = await ctx.OrderProducts
                                         .Include(y => y.Features).Where(x => x.Id == orderProductId)
                                         .FirstOrDefaultAsync();
-            ProcessCheckManager.RaiseConditionalError(orderProduct == null, ErrorTypeEnum.OrderProductCanNotFound);
-            ProcessCheckManager.CheckGetError(orderProduct, ErrorTypeEnum.OrderProductCanNotFound);
+            ProcessCheckManager.RaiseConditionalError(orderProduct == null, ErrorTypeEnum.OrderProductNotFound);
+            ProcessCheckManager.CheckGetError(orderProduct, ErrorTypeEnum.OrderProductNotFound);
             // Keeps the status from before the update, so later checks still see the old value
             // after StatusId is overwritten.
             var initialStatus = (OrderItemStatusEnum)orderProduct.StatusId;
-            if (orderItemStatus == OrderItemStatusEnum.Cancelled && initialStatus == OrderItemStatusEnum.Cancelled)
+            if (orderItemStatus == OrderItemStatusEnum.Canceled && initialStatus == OrderItemStatusEnum.Canceled)
             {
-                ProcessCheckManager.ThrowCustomException(ErrorTypeEnum.CanNotCancelTwice);
+                ProcessCheckManager.ThrowCustomException(ErrorTypeEnum.OrderProductCancelStatusProcessed);
             }
             // A Free item can be neither cancelled nor made Free again. Cancelling a Free item is
             // also blocked here.
             if (orderProduct.StatusId == (short)OrderItemStatusEnum.Free)
             {
-                ProcessCheckManager.ThrowCustomException(ErrorTypeEnum.CanNotFreeAndCancelFreeOrder);
+                ProcessCheckManager.ThrowCustomException(ErrorTypeEnum.OrderProductFreeStatusProcessed);
             }
             await _CheckPaymentProcess(orderProduct.OrderId, ctx);
             var order = await ctx.Orders.Include(x => x.Organization).Where(x => x.Id == orderProduct.OrderId).FirstOrDefaultAsync();
             // Rejects the change when the item's base price plus option prices is greater than
             // what is still unpaid on the order. Example: price 12.00 with options 1.50 and 0.50
             // gives 14.00, so a remaining price of 13.00 fails.
-            ProcessCheckManager.RaiseConditionalError(orderProduct.Price + orderProduct.Features.Sum(y => y.AdditionalPrice) > order.RemainingPrice, ErrorTypeEnum.CanNotFreeOrder);
+            ProcessCheckManager.RaiseConditionalError(orderProduct.Price + orderProduct.Features.Sum(y => y.AdditionalPrice) > order.RemainingPrice, ErrorTypeEnum.OrderRemTotalLessThanProdTotal);
             // Totals are reduced only when the item still counts toward them. A Free or Cancelled
             // item was already taken out of the totals, so deducting it again would lower them
             // twice.
-            if (initialStatus != OrderItemStatusEnum.Free && initialStatus != OrderItemStatusEnum.Cancelled)
+            if (initialStatus != OrderItemStatusEnum.Free && initialStatus != OrderItemStatusEnum.Canceled)
             {
                 decimal deducted = orderProduct.TaxAmount;
                 // The order total holds the base price plus option prices, so both have to come
@@ -76,7 +76,7 @@ namespace Bellavex.Restaurant.Business.Services
             ProcessCheckManager.CheckUpdateError(await ctx.UpdateAndLogChangesAsync(orderProduct));
             // Runs after the item update has been saved, so the count already sees the new status.
             // If every item is now Free or Cancelled, the order is marked as no longer received.
-            if (await ctx.OrderProducts.Where(x => x.OrderId == orderProduct.OrderId && x.StatusId != (short)OrderItemStatusEnum.Free && x.StatusId != (short)OrderItemStatusEnum.Cancelled).CountAsync() == 0)
+            if (await ctx.OrderProducts.Where(x => x.OrderId == orderProduct.OrderId && x.StatusId != (short)OrderItemStatusEnum.Free && x.StatusId != (short)OrderItemStatusEnum.Canceled).CountAsync() == 0)
             {
                 order.OrderReceived = false;
             }
@@ -108,17 +108,17 @@ namespace Bellavex.Restaurant.Business.Services
         /// </summary>
         private static async Task UpdateFreeOrCancelledProdCountAndPrice(PrisarelContext ctx, Order order, OrderItemStatusEnum orderItemStatus)
         {
-            if (orderItemStatus == OrderItemStatusEnum.Cancelled)
+            if (orderItemStatus == OrderItemStatusEnum.Canceled)
             {
-                order.OrderProductCount = await ctx.OrderProducts.Where(x => x.OrderId == order.Id && x.StatusId != (short)OrderItemStatusEnum.Cancelled && x.StatusId != (short)OrderItemStatusEnum.Free).CountAsync();
-                order.CancelledProductCount = await ctx.OrderProducts.Where(x => x.OrderId == order.Id && x.StatusId == (short)OrderItemStatusEnum.Cancelled).CountAsync();
-                order.CancelledProductPrice = await ctx.OrderProducts.Where(x => x.OrderId == order.Id && x.StatusId == (short)OrderItemStatusEnum.Cancelled).SumAsync(x => x.Price);
+                order.OrderProductCount = await ctx.OrderProducts.Where(x => x.OrderId == order.Id && x.StatusId != (short)OrderItemStatusEnum.Canceled && x.StatusId != (short)OrderItemStatusEnum.Free).CountAsync();
+                order.CancelledProductCount = await ctx.OrderProducts.Where(x => x.OrderId == order.Id && x.StatusId == (short)OrderItemStatusEnum.Canceled).CountAsync();
+                order.CancelledProductTotalPrice = await ctx.OrderProducts.Where(x => x.OrderId == order.Id && x.StatusId == (short)OrderItemStatusEnum.Canceled).SumAsync(x => x.Price);
             }
             if (orderItemStatus == OrderItemStatusEnum.Free)
             {
-                order.OrderProductCount = await ctx.OrderProducts.Where(x => x.OrderId == order.Id && x.StatusId != (short)OrderItemStatusEnum.Cancelled && x.StatusId != (short)OrderItemStatusEnum.Free).CountAsync();
+                order.OrderProductCount = await ctx.OrderProducts.Where(x => x.OrderId == order.Id && x.StatusId != (short)OrderItemStatusEnum.Canceled && x.StatusId != (short)OrderItemStatusEnum.Free).CountAsync();
                 order.FreeProductCount = await ctx.OrderProducts.Where(x => x.OrderId == order.Id && x.StatusId == (short)OrderItemStatusEnum.Free).CountAsync();
-                order.FreeProductPrice = await ctx.OrderProducts.Where(x => x.OrderId == order.Id && x.StatusId == (short)OrderItemStatusEnum.Free).SumAsync(x => x.Price);
+                order.FreeProductTotalPrice = await ctx.OrderProducts.Where(x => x.OrderId == order.Id && x.StatusId == (short)OrderItemStatusEnum.Free).SumAsync(x => x.Price);
             }
         }
 
@@ -134,7 +134,7 @@ namespace Bellavex.Restaurant.Business.Services
             // The new items' value is added to the earlier total. Example: old total 20.00 plus
             // new total 30.00 gives 50.00, which is compared with the area minimum.
             if (address.TakeawayArea != null && totalPrice + oldTotalPrice < address.TakeawayArea.MinimumPrice)
-                ProcessCheckManager.ThrowCustomException(ErrorTypeEnum.MinimumOrderCountExceeded);
+                ProcessCheckManager.ThrowCustomException(ErrorTypeEnum.LesThanMinPrice);
         }
         public async Task<ServiceResult<List<OrderProductDto>>> AddProductToOrderAsync(AddProductToOrderDto data)
         {
@@ -145,10 +145,10 @@ namespace Bellavex.Restaurant.Business.Services
                 {
                     var products = new List<OrderProduct>();
                     var order = await ctx.Orders.Include(x => x.Organization).Where(x => x.Id == data.OrderId).FirstOrDefaultAsync();
-                    ProcessCheckManager.CheckGetError(order, ErrorTypeEnum.OrderProductAdditionCanNotPerform);
+                    ProcessCheckManager.CheckGetError(order, ErrorTypeEnum.OrderNotFound);
                     if (!order.DoesStatusAllowToAddProduct)
                     {
-                        ProcessCheckManager.ThrowCustomException(ErrorTypeEnum.AddNewProductToOrderIsNotAllowed);
+                        ProcessCheckManager.ThrowCustomException(ErrorTypeEnum.OrderItemsStatusError);
                     }
                     decimal oldTotalPrice = order.TotalPrice;
                     decimal subTotalPrice = order.SubTotalPrice;
@@ -166,7 +166,7 @@ namespace Bellavex.Restaurant.Business.Services
                     {
                         var product = await ctx.Products.Include(x => x.TaxDefinition).Where(x => x.Id == productOrder.ProductId).AsNoTracking().FirstOrDefaultAsync();
                         var serving = await ctx.Servings.Include(x => x.ServingType).Include(x => x.CurrencyUnit).Where(x => x.Id == productOrder.ServingId).AsNoTracking().FirstOrDefaultAsync();
-                        ProcessCheckManager.RaiseConditionalError(serving == null, ErrorTypeEnum.ProductServingCanNotFound);
+                        ProcessCheckManager.RaiseConditionalError(serving == null, ErrorTypeEnum.ServingNotFound);
                         // The tax rate is stored as a percentage and prices include tax. A rate of
                         // 8 gives a divider of 1.08.
                         var taxDivider = decimal.One + ((decimal)product.TaxDefinition.Tax / 100);
@@ -184,7 +184,7 @@ namespace Bellavex.Restaurant.Business.Services
                             TaxAmount = taxAmount,
                             ServingId = productOrder.ServingId,
                             ServingName = serving.ServingType.Name,
-                            StatusId = (short)OrderItemStatusEnum.Ordered,
+                            StatusId = (short)OrderItemStatusEnum.Order,
                             ProductId = productOrder.ProductId,
                             CreateDate = DateTime.Now,
                             UpdateDate = DateTime.Now,
@@ -220,7 +220,7 @@ namespace Bellavex.Restaurant.Business.Services
                     // undone by the rollback in the catch block.
                     ProcessCheckManager.CheckRangeSaveError(await ctx.AddRangeAsyncExt(products));
                     // The minimum price rule applies only to partial orders that have an address.
-                    if(order.OrderTypeEnum == OrderTypeEnums.partial)
+                    if(order.OrderTypeEnum == OrderTypeEnums.Packet)
                     {
                         if (order.AddressId != null)
                         {
@@ -293,7 +293,7 @@ namespace Bellavex.Restaurant.Business.Services
             query = _querySchema.Filter(query, prm);
             // The dine-in list is limited to Normal orders after the caller's filters have been
             // applied.
-            var orderTypeId = (int)OrderTypeEnums.Normal;
+            var orderTypeId = (int)OrderTypeEnums.Serve;
             query = query.Where(y => y.OrderTypeId == orderTypeId);
             // apply sort and include
             var dto = _querySchema.Select(query);

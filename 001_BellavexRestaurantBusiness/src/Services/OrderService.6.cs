@@ -201,7 +201,7 @@ namespace Bellavex.Restaurant.Business.Services
                     // yields 0 when no order matches.
                     var lastOrderId = await ctx
                         .Orders
-                        .Where(o => o.TableId == tableId && o.StatusEnum != OrderStatusEnums.Cancelled)
+                        .Where(o => o.TableId == tableId && o.OrderStatusEnum != OrderStatusEnums.Canceled)
                         .OrderByDescending(o => o.Id)
                         .Select(o => o.Id)
                         .FirstOrDefaultAsync();
@@ -209,7 +209,7 @@ namespace Bellavex.Restaurant.Business.Services
                     // Only items of that single latest order count. Cancelled items are left out,
                     // so an order whose items are all cancelled leaves the table Prepared.
                     var orderProds = await ctx.OrderProducts
-                        .Where(op => op.OrderId == lastOrderId && op.StatusEnum != OrderItemStatusEnum.Cancelled)
+                        .Where(op => op.OrderId == lastOrderId && op.StatusEnum != OrderItemStatusEnum.Canceled)
                         .ToListAsync();
 
                     // Local function, so it is evaluated again at each use. A lastOrderId of 0
@@ -220,12 +220,12 @@ namespace Bellavex.Restaurant.Business.Services
                         lastOrderId == 0
                             ? TableStatusEnums.Empty
                             : orderProds.Count > 0
-                                ? TableStatusEnums.Occupied
-                                : TableStatusEnums.Prepared;
+                                ? TableStatusEnums.Full
+                                : TableStatusEnums.OrderTaken;
                     
                     if (table.StatusEnum != tableStatus())
                     {
-                        table.Status = (int)tableStatus();
+                        table.StatusId = (int)tableStatus();
                         updatedTableStatus = tableStatus();
                     }
 

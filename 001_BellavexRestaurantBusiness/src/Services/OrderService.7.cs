@@ -43,7 +43,7 @@ public partial class OrderService
 
                 var employee = await db.Users.Where(x =>
                             x.Id == data.CourierId &&
-                            x.Roles.Any(y => y.RoleId == (int)RoleEnums.DeliveryMan))
+                            x.Roles.Any(y => y.RoleId == (int)RoleEnum.Courier))
                         .Select(x => new
                         {
                             x.Id,
@@ -60,14 +60,14 @@ public partial class OrderService
                         .Where(x => x.Id == id)
                         .FirstOrDefaultAsync();
 
-                    if (order.OrderTypeEnum != OrderTypeEnums.Packet2Deliver)
+                    if (order.OrderTypeEnum != OrderTypeEnums.Packet)
                     {
-                        ProcessCheckManager.ThrowCustomException(ErrorTypeEnum.OPERATION_NOT_COMPLETED);
+                        ProcessCheckManager.ThrowCustomException(ErrorTypeEnum.NotPacketOrder);
                     }
 
                     if (order.CourierId != null && order.CourierId != data.CourierId)
                     {
-                        ProcessCheckManager.ThrowCustomException(ErrorTypeEnum.ORDER_COURIER_CONFLICTS);
+                        ProcessCheckManager.ThrowCustomException(ErrorTypeEnum.OtherCourierOrder);
                     }
 
                     order.CheckStatusAndThrowIfCanNotUpdate();

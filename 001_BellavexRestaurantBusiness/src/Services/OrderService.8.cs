@@ -26,7 +26,7 @@ namespace Bellavex.Restaurant.Business.Services
             await using (var ctx = _factory.CreateDbContext())
             {
                 var order = await ctx.Orders.FirstOrDefaultAsync(x => x.Id == orderId);
-                ProcessCheckManager.RaiseConditionalError(order == null, ErrorTypeEnum.OrderNotFoundError);
+                ProcessCheckManager.RaiseConditionalError(order == null, ErrorTypeEnum.OrderNotFound);
                 // Ids that do not belong to this order or do not exist are dropped silently; an
                 // empty id array sends an empty list on to printing.
                 var selectedOrderProducts =
@@ -47,7 +47,7 @@ namespace Bellavex.Restaurant.Business.Services
         private async System.Threading.Tasks.Task SetFreeOrCancelProduct(Order order, OrderItemStatusEnum orderItemStatus, PrisarelContext ctx)
         {
             // Only Cancelled and Free have fields on the order to fill.
-            if (orderItemStatus != OrderItemStatusEnum.Cancelled && orderItemStatus != OrderItemStatusEnum.Free)
+            if (orderItemStatus != OrderItemStatusEnum.Canceled && orderItemStatus != OrderItemStatusEnum.Free)
                 throw new ArgumentOutOfRangeException(nameof(orderItemStatus));
             // Grouping on a constant key puts every matching row in one group, so the count and
             // price sum come back from a single query.
@@ -63,7 +63,7 @@ namespace Bellavex.Restaurant.Business.Services
             {
                 switch (orderItemStatus)
                 {
-                    case OrderItemStatusEnum.Cancelled:
+                    case OrderItemStatusEnum.Canceled:
                         order.CancelledProductCount = result.itemCount;
                         order.CancelledProductTotalPrice = result.priceTotal;
                         break;

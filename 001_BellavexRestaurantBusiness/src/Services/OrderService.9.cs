@@ -27,7 +27,7 @@ namespace Bellavex.Restaurant.Business.Services
     {
         public async Task CalcOrderTotal(PrisarelContext ctx, int orderId)
         {
-            ProcessCheckManager.RaiseConditionalError(ctx == null, ErrorTypeEnum.InvalidParameter);
+            ProcessCheckManager.RaiseConditionalError(ctx == null, ErrorTypeEnum.DataValidationFailed);
 
             var order = await ctx.Orders.AsQueryable().Include(x => x.Products).ThenInclude(x => x.Features)
                 .FirstOrDefaultAsync(x => x.Id == orderId);
@@ -41,7 +41,7 @@ namespace Bellavex.Restaurant.Business.Services
             order.SubTotalPrice = orderProds.Sum(x => x.Price) + orderProds.Sum(x => x.Features.Sum(y => y.AdditionalPrice));
 
             var newOrderProds =
-                order.Products.Where((x => x.StatusEnum != OrderItemStatusEnum.Cancelled))
+                order.Products.Where((x => x.StatusEnum != OrderItemStatusEnum.Canceled))
                     .Where((x => x.StatusEnum != OrderItemStatusEnum.Deleted));
 
             // Example: items priced 10 and 20 with a 2 surcharge on the second, and the 20 item
@@ -76,7 +76,7 @@ namespace Bellavex.Restaurant.Business.Services
         public async Task<TableStatusEnums?> CalcOrderAndTableStatus(PrisarelContext ctx, int? tableId,
             bool updateLastOrderEditDate = false, DateTime? lastOrderEditDate = null)
         {
-            ProcessCheckManager.RaiseConditionalError(ctx == null, ErrorTypeEnum.InvalidParameter);
+            ProcessCheckManager.RaiseConditionalError(ctx == null, ErrorTypeEnum.DataValidationFailed);
 
             // A missing, zero or negative table id means there is no table to update, and the
             // caller gets null.
@@ -124,15 +124,15 @@ namespace Bellavex.Restaurant.Business.Services
             {
                 status = TableStatusEnums.OccupiedReadyToServe;
             }
-            else if (orderProds.All(x => x.StatusEnum == OrderItemStatusEnum.Cancelled))
+            else if (orderProds.All(x => x.StatusEnum == OrderItemStatusEnum.Canceled))
             {
                 status = TableStatusEnums.OccupiedCancelled1;
             }
-            else if (orderProds.All(x => x.StatusEnum is OrderItemStatusEnum.Received or OrderItemStatusEnum.Cancelled))
+            else if (orderProds.All(x => x.StatusEnum is OrderItemStatusEnum.Received or OrderItemStatusEnum.Canceled))
             {
                 status = TableStatusEnums.OccupiedReceivedByCustomer;
             }
-            else if (orderProds.All(x => x.StatusEnum is OrderItemStatusEnum.OrderCompleted or OrderItemStatusEnum.Cancelled))
+            else if (orderProds.All(x => x.StatusEnum is OrderItemStatusEnum.OrderCompleted or OrderItemStatusEnum.Canceled))
             {
                 status = TableStatusEnums.OccupiedPaymentCompleted;
             }

@@ -250,7 +250,7 @@ namespace Bellavex.Restaurant.Business.Services
 			var result = new ServiceResult<OrderDto>();
 			var prm = _mapper.Map<OrderCreateDto>(data);
 
-			prm.OrderTypeEnum = OrderTypeEnums.ComeGet;
+			prm.OrderTypeEnum = OrderTypeEnums.ComeGetIt;
 
 			var order = await AddAsync(prm, organizationId);
 			result.Data = _mapper.Map<OrderDto>(order.Data);
@@ -373,7 +373,7 @@ namespace Bellavex.Restaurant.Business.Services
 				eod.PacketMaxOrderNo = (eod.PacketMaxOrderNo ?? org.PacketMaxOrderNoStart) + 1;
 				orderNo = eod.PacketMaxOrderNo.Value;
 			}
-			else if (order.OrderTypeEnum == OrderTypeEnums.ComeGet && org.GenerateComeGetOrderNo)
+			else if (order.OrderTypeEnum == OrderTypeEnums.ComeGetIt && org.GenerateComeGetOrderNo)
 			{
 				eod.ComeGetMaxOrderNo = (eod.ComeGetMaxOrderNo ?? org.ComeGetMaxOrderNoStart) + 1;
 				orderNo = eod.ComeGetMaxOrderNo.Value;

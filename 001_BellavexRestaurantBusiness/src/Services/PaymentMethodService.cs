@@ -155,7 +155,7 @@ namespace Bellavex.Restaurant.Business.Services
             // Soft-deleted rows are not filtered out, so a deleted method's name stays reserved.
             if ((await context.PaymentMethods.Where(x => ((id == 0 || x.Id != id) && x.Name.ToLower().Equals(name.ToLower()))).FirstOrDefaultAsync()) != null)
             {
-                ProcessCheckManager.ThrowCustomException(ErrorTypeEnum.PaymentMethodNameAlreadyUse);
+                ProcessCheckManager.ThrowCustomException(ErrorTypeEnum.NameAlreadyExists);
             }
         }
 
@@ -197,7 +197,7 @@ namespace Bellavex.Restaurant.Business.Services
             // soft-deleted through this path.
             if (payMethod.SystemDefined)
             {
-                ProcessCheckManager.ThrowCustomException(ErrorTypeEnum.PaymentMethodSystemDefinedCannotBeDeleted);
+                ProcessCheckManager.ThrowCustomException(ErrorTypeEnum.PaymentMethodCannotOperation);
             }
             // Deletion only sets the flag; the row stays for history and can be restored through
             // PatchAsync.

@@ -116,7 +116,7 @@ public class PaymentService
             var unpaidOrderAmount = order.TotalPrice - order.TotalPaidPrice;
             if (payment.PaymentMethodId != 1 && payment.Price > unpaidOrderAmount)
             {
-                ProcessCheckManager.ThrowCustomException(ErrorTypeEnum.PaymentPriceError);
+                ProcessCheckManager.ThrowCustomException(ErrorTypeEnum.PaidMoreThanRemaining);
             }
 
             var ev = new Payment
@@ -162,13 +162,13 @@ public class PaymentService
                     order.TotalPrice += payment.Price;
                     order.SubDiscountPrice += payment.Price;
                     break;
-                case (int)PaymentTypeEnum.Surcharge:
+                case (int)PaymentTypeEnum.Increase:
                     order.TotalPrice += payment.Price;
                     break;
-                case (int)PaymentTypeEnum.OrderPayment:
+                case (int)PaymentTypeEnum.Payment:
                     order.TotalPaidPrice += payment.Price;
                     break;
-                case (int)PaymentTypeEnum.Roundings:
+                case (int)PaymentTypeEnum.Round:
                     order.TotalRound += payment.Price;
                     order.TotalPrice += payment.Price;
                     break;
@@ -237,15 +237,15 @@ public class PaymentService
                 order.TotalPrice += -1 * payment.Price;
                 order.SubDiscountPrice += -1 * payment.Price;
             }
-            else if (payment.PaymentTypeId == PaymentTypeEnum.Surcharge.GetHashCode())
+            else if (payment.PaymentTypeId == PaymentTypeEnum.Increase.GetHashCode())
             {
                 order.TotalPrice -= payment.Price;
             }
-            else if (payment.PaymentTypeId == PaymentTypeEnum.OrderPayment.GetHashCode())
+            else if (payment.PaymentTypeId == PaymentTypeEnum.Payment.GetHashCode())
             {
                 order.TotalPaidPrice -= payment.Price;
             }
-            else if (payment.PaymentTypeId == (int)PaymentTypeEnum.Roundings)
+            else if (payment.PaymentTypeId == (int)PaymentTypeEnum.Round)
             {
                 order.TotalPrice -= payment.Price;
                 order.TotalRound -= payment.Price;

@@ -33,7 +33,7 @@ namespace Bellavex.Restaurant.Business.Services
             { Id = x.Id, Name = x.Name }).ToListAsync();
             // An empty list is treated as an error and reported as a missing setting, not returned
             // as empty.
-            ProcessCheckManager.CheckGetError(result.Data, ErrorTypeEnum.SettingNotFound);
+            ProcessCheckManager.CheckGetError(result.Data, ErrorTypeEnum.PaymentSourceNotFound);
             return result;
         }
     }

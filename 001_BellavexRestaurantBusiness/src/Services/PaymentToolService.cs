@@ -108,7 +108,7 @@ namespace Bellavex.Restaurant.Business.Services
                 .FirstOrDefaultAsync();
 
             if (checkType != null)
-                ProcessCheckManager.ThrowCustomException(ErrorTypeEnum.NameIsAlreadyExist);
+                ProcessCheckManager.ThrowCustomException(ErrorTypeEnum.NameAlreadyExists);
         }
 
         public async Task<ServiceResult<PaymentTool>> AddActionAsync(PaymentToolCreateDto data, PrisarelContext context = null)

@@ -36,7 +36,7 @@ public class PaymentTransactionService
         var summaryQuery = _querySchema.SelectSummary(query, 0);
         result.Data = await summaryQuery.ToListAsync();
 
-        ProcessCheckManager.CheckGetAllError(result.Data, ErrorTypeEnum.PAYMENT_TRANSACTION_EXCEPTION);
+        ProcessCheckManager.CheckGetAllError(result.Data, ErrorTypeEnum.PaymentTransactionNotFound);
 
         return result;
     }
@@ -118,7 +118,7 @@ public class PaymentTransactionService
             // IssuingAndSalesService setting. If no settings row exists it falls back to the
             // RESTAURANT tool. Its ERP key is then the English localization whose KeyWord is the
             // tool id, or null if none is found.
-            if(payment.PaymentMethodId == (int)PaymentMethodEnum.RESTAURANT_SERVICE && payment.PaymentToolId == null)
+            if(payment.PaymentMethodId == (int)PaymentMethodEnum.FoodCard && payment.PaymentToolId == null)
             {
                 var resSettings = ctx.ResSettings.FirstOrDefault(x => x.OrganizationId == organizationId);
 
@@ -146,7 +146,7 @@ public class PaymentTransactionService
                 // added as Paid In, means they will debit cash register
                 new PaymentTransaction
                 {
-                    PaymentMethodId =  (int)PaymentMethodEnum.CASH,
+                    PaymentMethodId =  (int)PaymentMethodEnum.Cash,
                     PaymentMethodErpIntegrationKey = "NAKİT",
                     PaymentToolId = null,
                     PaymentInOut = (int)PaymentInOutEnum.PAID_IN,
@@ -155,7 +155,7 @@ public class PaymentTransactionService
                 // added as Paid Out, means they will credit transferring (defter mapping might be confusing)
                 new PaymentTransaction
                 {
-                    PaymentMethodId =  (int)PaymentMethodEnum.CASH,
+                    PaymentMethodId =  (int)PaymentMethodEnum.Cash,
                     PaymentMethodErpIntegrationKey = "NAKİT",
                     PaymentToolId = null,
                     PaymentInOut = (int)PaymentInOutEnum.PAID_OUT,
@@ -175,7 +175,7 @@ public class PaymentTransactionService
         {
             data.Add(new PaymentTransaction
             {
-                PaymentMethodId = (int)PaymentMethodEnum.CASH,
+                PaymentMethodId = (int)PaymentMethodEnum.Cash,
                 PaymentMethodErpIntegrationKey = "NAKİT",
                 PaymentToolId = null,
                 PaymentInOut = (int)PaymentInOutEnum.PAID_OUT,

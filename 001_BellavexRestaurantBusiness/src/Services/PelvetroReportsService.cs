@@ -67,7 +67,7 @@ public class PelvetroReportsService
 
     public async Task SeedForOrganizationAsync(PrisarelContext ctx, int organizationId)
     {
-        ProcessCheckManager.RaiseConditionalError(ctx == null, ErrorTypeEnum.InvalidEntityData);
+        ProcessCheckManager.RaiseConditionalError(ctx == null, ErrorTypeEnum.DataValidationFailed);
 
         var organization = await ctx.Organizations.FirstOrDefaultAsync(o => o.Id == organizationId);
         ProcessCheckManager.RaiseConditionalError(organization == null, ErrorTypeEnum.OrganizationNotFound);
@@ -187,7 +187,7 @@ public class PelvetroReportsService
             .Where(x => x.Id == id)
             .Where(x => x.OrganizationId == organizationId || x.IsTemplate)
             .FirstOrDefaultAsync();
-        ProcessCheckManager.CheckGetError(entity, ErrorTypeEnum.ReportTemplateNotFound);
+        ProcessCheckManager.CheckGetError(entity, ErrorTypeEnum.ReportNotFound);
 
         return entity!;
     }
@@ -206,8 +206,8 @@ public class PelvetroReportsService
             var entity = new PelvetroReports
             {
                 Name = dto.Name,
-                ReportCategoryEnum = ReportCategoriesEnum.General,
-                ReportTypeEnum = ReportTypesEnum.DesignReport,
+                ReportCategoryEnum = ReportCategoriesEnum.Customer,
+                ReportTypeEnum = ReportTypesEnum.Custom,
                 CreateDate = DateTime.Now,
                 OrganizationId = organizationId,
                 IsTemplate = false
@@ -228,14 +228,14 @@ public class PelvetroReportsService
             }
 
             await ctx.AddAsync(entity);
-            ProcessCheckManager.RaiseConditionalError(await ctx.SaveChangesAsync() == 0, ErrorTypeEnum.DbCreateError);
+            ProcessCheckManager.RaiseConditionalError(await ctx.SaveChangesAsync() == 0, ErrorTypeEnum.DataSaveFailed);
 
             await tx.CommitAsync();
             result.Data = _mapper.Map<PelvetroReportBaseDto>(entity);
         }
         catch (Exception e)
         {
-            result.ErrorCode = ErrorTypeEnum.DbCreateError;
+            result.ErrorCode = ErrorTypeEnum.DataSaveFailed;
             Serilog.Log.Error(e, "Can not create report");
             await tx.RollbackAsync();
         }
@@ -256,19 +256,19 @@ public class PelvetroReportsService
         try
         {
             var entity = await _GetAsync(ctx, dto.Id, organizationId);
-            ProcessCheckManager.RaiseConditionalError(entity.IsTemplate, ErrorTypeEnum.UpdatingSystemReportForbidden);
+            ProcessCheckManager.RaiseConditionalError(entity.IsTemplate, ErrorTypeEnum.TemplateUpdateNotAllowed);
 
             entity.Content = Convert.FromBase64String(dto.ContentBase64);
 
             ctx.Update(entity);
-            ProcessCheckManager.RaiseConditionalError(await ctx.SaveChangesAsync() == 0, ErrorTypeEnum.DbCreateError);
+            ProcessCheckManager.RaiseConditionalError(await ctx.SaveChangesAsync() == 0, ErrorTypeEnum.DataSaveFailed);
 
             await tx.CommitAsync();
             result.Data = _mapper.Map<PelvetroReportWithBase64ContentDto>(entity);
         }
         catch (Exception e)
         {
-            result.ErrorCode = ErrorTypeEnum.DbCreateError;
+            result.ErrorCode = ErrorTypeEnum.DataSaveFailed;
             Serilog.Log.Error(e, "Can not create report");
             await tx.RollbackAsync();
         }
@@ -287,13 +287,13 @@ public class PelvetroReportsService
         try
         {
             var targetEntity = await _GetAsync(ctx, id, organizationId);
-            ProcessCheckManager.RaiseConditionalError(targetEntity.IsTemplate, ErrorTypeEnum.UpdatingSystemReportForbidden);
+            ProcessCheckManager.RaiseConditionalError(targetEntity.IsTemplate, ErrorTypeEnum.TemplateUpdateNotAllowed);
 
             var sourceEntity = await ctx.PelvetroReports.FirstOrDefaultAsync(x =>
                 x.SystemDefinedKey == targetEntity.SystemDefinedKey
                 && x.IsTemplate
                 && x.Organization == null);
-            ProcessCheckManager.RaiseConditionalError(sourceEntity == null, ErrorTypeEnum.SystemReportTemplateNotFound);
+            ProcessCheckManager.RaiseConditionalError(sourceEntity == null, ErrorTypeEnum.TemplateNotFound);
 
             targetEntity.Content = sourceEntity!.Content;
             targetEntity.UpdateDate = DateTime.Now;
@@ -303,14 +303,14 @@ public class PelvetroReportsService
             targetEntity.ReportTypeEnum = sourceEntity.ReportTypeEnum;
 
             ctx.Update(targetEntity);
-            ProcessCheckManager.RaiseConditionalError(await ctx.SaveChangesAsync() == 0, ErrorTypeEnum.DbCreateError);
+            ProcessCheckManager.RaiseConditionalError(await ctx.SaveChangesAsync() == 0, ErrorTypeEnum.DataSaveFailed);
 
             await tx.CommitAsync();
             result.Data = _mapper.Map<PelvetroReportWithBase64ContentDto>(targetEntity);
         }
         catch (Exception e)
         {
-            result.ErrorCode = ErrorTypeEnum.DbCreateError;
+            result.ErrorCode = ErrorTypeEnum.DataSaveFailed;
             Serilog.Log.Error(e, "Can not synchronize report from system defined template");
             await tx.RollbackAsync();
         }
@@ -331,11 +331,11 @@ public class PelvetroReportsService
         try
         {
             var entity = await _GetAsync(ctx, dto.Id, organizationId);
-            ProcessCheckManager.RaiseConditionalError(entity.IsTemplate, ErrorTypeEnum.UpdatingSystemReportForbidden);
+            ProcessCheckManager.RaiseConditionalError(entity.IsTemplate, ErrorTypeEnum.TemplateUpdateNotAllowed);
 
             if (dto.PrintEndOfDay != null)
             {
-                ProcessCheckManager.RaiseConditionalError(entity.ReportCategoryEnum == ReportCategoriesEnum.System,
+                ProcessCheckManager.RaiseConditionalError(entity.ReportCategoryEnum == ReportCategoriesEnum.Receipt,
                     ErrorTypeEnum.NotEndOfDayReport);
             }
 
@@ -355,7 +355,7 @@ public class PelvetroReportsService
             }
 
             ctx.Update(entity);
-            ProcessCheckManager.RaiseConditionalError(await ctx.SaveChangesAsync() == 0, ErrorTypeEnum.DbCreateError);
+            ProcessCheckManager.RaiseConditionalError(await ctx.SaveChangesAsync() == 0, ErrorTypeEnum.DataSaveFailed);
 
             await tx.CommitAsync();
             result.Data = dto.ReturnBase64Content != true
@@ -364,7 +364,7 @@ public class PelvetroReportsService
         }
         catch (Exception e)
         {
-            result.ErrorCode = ErrorTypeEnum.DbCreateError;
+            result.ErrorCode = ErrorTypeEnum.DataSaveFailed;
             Serilog.Log.Error(e, "Can not update report");
             await tx.RollbackAsync();
             throw;
@@ -389,7 +389,7 @@ public class PelvetroReportsService
             .FirstOrDefaultAsync();
 
         if (q != null)
-            ProcessCheckManager.ThrowCustomException(ErrorTypeEnum.ReportNameExist);
+            ProcessCheckManager.ThrowCustomException(ErrorTypeEnum.NameAlreadyExists);
     }
 
     public async Task<ProcessResult> DeleteAsync(int id, int organizationId)
@@ -405,10 +405,10 @@ public class PelvetroReportsService
             var data = await context.PelvetroReports.FirstOrDefaultAsync(x => x.Id == id
                                                                          && x.OrganizationId == organizationId);
             // control id 
-            ProcessCheckManager.CheckGetError(data, ErrorTypeEnum.ReportTemplateNotFound);
-            ProcessCheckManager.RaiseConditionalError(data!.ReportCategoryEnum != ReportCategoriesEnum.General
-                                                      && data.ReportCategoryEnum != ReportCategoriesEnum.EndOfDay,
-                ErrorTypeEnum.DeleteNotAllowed);
+            ProcessCheckManager.CheckGetError(data, ErrorTypeEnum.ReportNotFound);
+            ProcessCheckManager.RaiseConditionalError(data!.ReportCategoryEnum != ReportCategoriesEnum.Customer
+                                                      && data.ReportCategoryEnum != ReportCategoriesEnum.ZReport,
+                ErrorTypeEnum.CanNotDeleteReceiptReport);
 
             result.Status = await context.SoftDeleteAndLogChangesAsync(data);
 
@@ -442,7 +442,7 @@ public class PelvetroReportsService
                 .Where(x => !x.Deleted)
                 .FirstOrDefaultAsync();
 
-            ProcessCheckManager.RaiseConditionalError(report == null, ErrorTypeEnum.ReportTemplateNotFound);
+            ProcessCheckManager.RaiseConditionalError(report == null, ErrorTypeEnum.ReportNotFound);
 
 
             var ordersSum = await _reportService.SumOrderPaymentSummary(prm, organizationId);

@@ -42,7 +42,7 @@ namespace Bellavex.Restaurant.Business.Services
             result.Data =
                 await selectQuery.ToListAsync();
 
-            ProcessCheckManager.CheckGetError(result.Data, ErrorTypeEnum.HasNoData);
+            ProcessCheckManager.CheckGetError(result.Data, ErrorTypeEnum.PrinterClientDeviceNotFound);
 
             return result;
         }
@@ -57,7 +57,7 @@ namespace Bellavex.Restaurant.Business.Services
             result.Data =
                 await selectQuery.ToListAsync();
 
-            ProcessCheckManager.CheckGetError(result.Data, ErrorTypeEnum.HasNoData);
+            ProcessCheckManager.CheckGetError(result.Data, ErrorTypeEnum.PrinterClientDeviceNotFound);
 
             return result;
         }

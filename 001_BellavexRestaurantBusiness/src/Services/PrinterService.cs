@@ -124,7 +124,7 @@ public class PrinterService
 
 
         var client = await context.PrinterClientDevices.FirstOrDefaultAsync(x => x.Id == data.PrinterClientDeviceId);
-        ProcessCheckManager.CheckGetError(client, ErrorTypeEnum.ClientDeviceMissed);
+        ProcessCheckManager.CheckGetError(client, ErrorTypeEnum.PrinterClientDeviceNotFound);
 
         printer.Name = data.Name;
         printer.PrinterName = client.PrinterName;
@@ -182,7 +182,7 @@ public class PrinterService
             ProcessCheckManager.CheckValidation(_validator.Validate<PrinterUpdateValidator>(data));
 
             var client = await context.PrinterClientDevices.FirstOrDefaultAsync(x => x.Id == data.PrinterClientDeviceId);
-            ProcessCheckManager.CheckGetError(client, ErrorTypeEnum.ClientDeviceMissed);
+            ProcessCheckManager.CheckGetError(client, ErrorTypeEnum.PrinterClientDeviceNotFound);
 
             printer.Name = data.Name;
             printer.PrinterClientDeviceId = data.PrinterClientDeviceId;

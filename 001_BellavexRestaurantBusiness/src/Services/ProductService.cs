@@ -328,7 +328,7 @@ public class ProductService
 
         if (productDto is null)
         {
-            ProcessCheckManager.BuildExceptionAndThrow(ErrorTypeEnum.NotFound);
+            ProcessCheckManager.BuildExceptionAndThrow(ErrorTypeEnum.ProductNotFound);
         }
 
         productDto.MenuGroups = await ctx.ProductMenuGroups.AsNoTracking()
@@ -573,7 +573,7 @@ public class ProductService
 
             if (product.OrganizationId != organizationId)
             {
-                ProcessCheckManager.BuildExceptionAndThrow(ErrorTypeEnum.NotFound);
+                ProcessCheckManager.BuildExceptionAndThrow(ErrorTypeEnum.ProductNotFound);
             }
 
             #region Product Attributes
@@ -630,7 +630,7 @@ public class ProductService
 
         if (product is not null && product.OrganizationId != organizationId)
         {
-            ProcessCheckManager.BuildExceptionAndThrow(ErrorTypeEnum.NotFound);
+            ProcessCheckManager.BuildExceptionAndThrow(ErrorTypeEnum.ProductNotFound);
         }
 
         if (prm.Deleted is not null)

@@ -132,7 +132,7 @@ public class ReportGroupService
         // count as the same name within one organisation.
         if (await context.ReportGroups.Where(x => id == 0 || x.Id != id).Where(x => x.OrganizationId == organizationId).Where(x => x.Name.ToLower().Equals(name.ToLower())).FirstOrDefaultAsync() is not null)
         {
-            ProcessCheckManager.ThrowCustomException(ErrorTypeEnum.UserNameAlreadyExist);
+            ProcessCheckManager.ThrowCustomException(ErrorTypeEnum.NameAlreadyExists);
         }
     }
 

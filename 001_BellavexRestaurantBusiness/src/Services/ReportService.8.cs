@@ -59,10 +59,10 @@ public partial class ReportService
         // the total. A category with no payments comes out as the default value, zero.
         result.Data=new SumPaymentMethodSummaryDto()
         {
-            TotalCash = totalPaymentsByMethod.Where(x=>x.SystemDefinedKey ==(int)PaymentTypedEnum.Cash).Select(y=>y.Total).FirstOrDefault(),
-            TotalCreditCard = totalPaymentsByMethod.Where(x=>x.SystemDefinedKey ==(int)PaymentTypedEnum.CreditCard).Select(y=>y.Total).FirstOrDefault(),
-            TotalOther = totalPaymentsByMethod.Where(x=>x.SystemDefinedKey ==(int)PaymentTypedEnum.Other).Select(y=>y.Total).FirstOrDefault(),
-            TotalFoodCard = totalPaymentsByMethod.Where(x=>x.SystemDefinedKey ==(int)PaymentTypedEnum.FoodCard).Select(y=>y.Total).FirstOrDefault()
+            TotalCash = totalPaymentsByMethod.Where(x=>x.SystemDefinedKey ==(int)Entity.Enums.PaymentMethodEnum.Cash).Select(y=>y.Total).FirstOrDefault(),
+            TotalCreditCard = totalPaymentsByMethod.Where(x=>x.SystemDefinedKey ==(int)Entity.Enums.PaymentMethodEnum.CreditCard).Select(y=>y.Total).FirstOrDefault(),
+            TotalOther = totalPaymentsByMethod.Where(x=>x.SystemDefinedKey ==(int)Entity.Enums.PaymentMethodEnum.Other).Select(y=>y.Total).FirstOrDefault(),
+            TotalFoodCard = totalPaymentsByMethod.Where(x=>x.SystemDefinedKey ==(int)Entity.Enums.PaymentMethodEnum.FoodCard).Select(y=>y.Total).FirstOrDefault()
         };
         return result;
     }

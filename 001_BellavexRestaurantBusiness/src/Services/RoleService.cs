@@ -67,7 +67,7 @@ public class RoleService
         var queryResult = await query.ToListAsync();
         
         // An empty list is passed to the check under the role-not-found error type.
-        ProcessCheckManager.CheckGetAllError(queryResult, ErrorTypeEnum.RoleNotFound);
+        ProcessCheckManager.CheckGetAllError(queryResult, ErrorTypeEnum.UserRoleNotFound);
       
         result.Data =  _mapper.Map<List<RoleDto>>(queryResult);
 

@@ -32,7 +32,7 @@ public class ServingRecipeItemService
     {
         if (prm.ServingRecipeId <= 0)
         {
-            ProcessCheckManager.ThrowCustomException(ErrorTypeEnum.ServingRecipeIdIsNotValid);
+            ProcessCheckManager.ThrowCustomException(ErrorTypeEnum.ServingRecipeIdQueryError);
         }
 
         await using PrisarelContext context = _factory.CreateDbContext();
@@ -45,7 +45,7 @@ public class ServingRecipeItemService
             
         var q = _querySchema.SelectSummary(query);
         result.Data = await q.ToListAsync();
-        ProcessCheckManager.CheckGetAllError(result.Data, ErrorTypeEnum.CanNotGetError);
+        ProcessCheckManager.CheckGetAllError(result.Data, ErrorTypeEnum.ServingRecipeItemNotFound);
         return result;
     }
 
@@ -63,7 +63,7 @@ public class ServingRecipeItemService
 
         var q = _querySchema.SelectSummary(query);
         result.Data = await q.FirstOrDefaultAsync();
-        ProcessCheckManager.CheckGetError(result.Data, ErrorTypeEnum.CanNotGetError);
+        ProcessCheckManager.CheckGetError(result.Data, ErrorTypeEnum.ServingRecipeItemNotFound);
         return result;
     }
 
@@ -145,7 +145,7 @@ public class ServingRecipeItemService
             .Where(x => x.Deleted == false)
             .FirstOrDefaultAsync();
 
-        ProcessCheckManager.CheckGetError(entity, ErrorTypeEnum.CanNotGetError);
+        ProcessCheckManager.CheckGetError(entity, ErrorTypeEnum.ServingRecipeItemNotFound);
         ProcessCheckManager.CheckValidation(_validator.Validate<ServingRecipeItemUpdateValidator>(data));
 
         // Update serving recipe item
@@ -171,7 +171,7 @@ public class ServingRecipeItemService
             .Where(x => x.Id == id)
             .Where(x => x.ServingRecipe!.Serving!.Product!.OrganizationId == organizationId)
             .FirstOrDefaultAsync();
-        ProcessCheckManager.CheckGetError(entity, ErrorTypeEnum.CanNotGetError);
+        ProcessCheckManager.CheckGetError(entity, ErrorTypeEnum.ServingRecipeItemNotFound);
 
         if (prm.Deleted != null) { entity!.Deleted = prm.Deleted.Value; entity.UpdateDate = DateTime.Now; }
 
@@ -193,7 +193,7 @@ public class ServingRecipeItemService
             .Where(x => x.Deleted == false)
             .FirstOrDefaultAsync();
 
-        ProcessCheckManager.CheckGetError(entity, ErrorTypeEnum.CanNotGetError);
+        ProcessCheckManager.CheckGetError(entity, ErrorTypeEnum.ServingRecipeItemNotFound);
         ProcessCheckManager.CheckDeleteError(await context.SoftDeleteAsync(entity!));
 
         return result;

@@ -41,7 +41,7 @@ namespace Bellavex.Restaurant.Business.Services
             // runs.
             if (prm.ServingId <= 0)
             {
-                ExceptionHandler.ProcessCheckManager.ThrowCustomException(ErrorTypeEnum.LocationHeaderIsEmpty);
+                ExceptionHandler.ProcessCheckManager.ThrowCustomException(ErrorTypeEnum.ServingIdQueryError);
 
             }
             await using PrisarelContext context = _factory.CreateDbContext();
@@ -59,7 +59,7 @@ namespace Bellavex.Restaurant.Business.Services
             }
             result.Data = await _querySchema.SelectSummary(queryable)
                 .ToListAsync();
-            ExceptionHandler.ProcessCheckManager.CheckGetAllError(result.Data, ErrorTypeEnum.RecipeNotFound);
+            ExceptionHandler.ProcessCheckManager.CheckGetAllError(result.Data, ErrorTypeEnum.ServingRecipeNotFound);
             return result;
         }
 
@@ -77,7 +77,7 @@ namespace Bellavex.Restaurant.Business.Services
                 .Where(x => x.OrganizationId == organizationId);
             result.Data = await _querySchema.SelectSummary(queryable)
                 .FirstOrDefaultAsync();
-            ExceptionHandler.ProcessCheckManager.CheckGetError(result.Data, ErrorTypeEnum.RecipeNotFound);
+            ExceptionHandler.ProcessCheckManager.CheckGetError(result.Data, ErrorTypeEnum.ServingRecipeNotFound);
             return result;
         }
 
@@ -153,7 +153,7 @@ namespace Bellavex.Restaurant.Business.Services
                 .ServingRecipes
                 .Where(x => x.Id == id && x.Deleted == false && x.OrganizationId == organizationId)
                 .FirstOrDefaultAsync();
-            ExceptionHandler.ProcessCheckManager.CheckGetError(entity, ErrorTypeEnum.RecipeNotFound);
+            ExceptionHandler.ProcessCheckManager.CheckGetError(entity, ErrorTypeEnum.ServingRecipeNotFound);
             entity.Name = data.Name;
             entity.UpdateDate = DateTime.Now;
             result.Data = await context.UpdateAsyncExt(entity);
@@ -177,7 +177,7 @@ namespace Bellavex.Restaurant.Business.Services
                 .ServingRecipes
                 .Where(x => x.Id == id && x.OrganizationId == organizationId)
                 .FirstOrDefaultAsync();
-            ExceptionHandler.ProcessCheckManager.CheckGetError(entity, ErrorTypeEnum.RecipeNotFound);
+            ExceptionHandler.ProcessCheckManager.CheckGetError(entity, ErrorTypeEnum.ServingRecipeNotFound);
 
             // A null Deleted leaves the flag unchanged; UpdateDate moves only when a value is
             // supplied.
@@ -206,7 +206,7 @@ namespace Bellavex.Restaurant.Business.Services
                 .Where(x => x.Deleted == false)
                 .Where(x => x.OrganizationId == organizationId)
                 .FirstOrDefaultAsync();
-            ExceptionHandler.ProcessCheckManager.CheckGetError(entity, ErrorTypeEnum.RecipeNotFound);
+            ExceptionHandler.ProcessCheckManager.CheckGetError(entity, ErrorTypeEnum.ServingRecipeNotFound);
 
             ExceptionHandler.ProcessCheckManager.CheckDeleteError(await context.SoftDeleteAsync(entity));
 

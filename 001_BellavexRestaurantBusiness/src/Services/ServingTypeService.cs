@@ -71,7 +71,7 @@ namespace Bellavex.Restaurant.Business.Services
                 else
                 {
                     result.Data = await queryToList.ToListAsync();
-                    ProcessCheckManager.CheckGetAllError(result.Data, ErrorTypeEnum.ServingType);
+                    ProcessCheckManager.CheckGetAllError(result.Data, ErrorTypeEnum.ServingTypeNotFound);
                     return result;
                 }
             }
@@ -98,7 +98,7 @@ namespace Bellavex.Restaurant.Business.Services
                 else
                 {
                     result.Data = await queryToList.ToListAsync();
-                    ProcessCheckManager.CheckGetAllError(result.Data, ErrorTypeEnum.ServingType);
+                    ProcessCheckManager.CheckGetAllError(result.Data, ErrorTypeEnum.ServingTypeNotFound);
                     return result;
                 }
             }
@@ -119,7 +119,7 @@ namespace Bellavex.Restaurant.Business.Services
                 var query = context.ServingTypes.Where(x => !x.Deleted && x.Id == id).WhereIf(organizationId > 0, x => x.OrganizationId == organizationId).AsNoTracking().AsQueryable();
                 var query2 = _querySchema.SelectDetail(query, organizationId);
                 result.Data = await query2.FirstOrDefaultAsync();
-                ProcessCheckManager.CheckGetError(result.Data, ErrorTypeEnum.ServingType);
+                ProcessCheckManager.CheckGetError(result.Data, ErrorTypeEnum.ServingTypeNotFound);
                 return result;
             }
             finally
@@ -137,7 +137,7 @@ namespace Bellavex.Restaurant.Business.Services
                 // When id is non-zero, that record is excluded, so a rename that keeps the current
                 // name passes.
                 if ((await context.ServingTypes.Where(x => id == 0 || x.Id != id).Where(x => x.Name.ToLower().Equals(name.ToLower())).AsNoTracking().FirstOrDefaultAsync()) != null)
-                    ProcessCheckManager.ThrowCustomException(ErrorTypeEnum.ServingTypeNameAlreadyRegistered);
+                    ProcessCheckManager.ThrowCustomException(ErrorTypeEnum.NameAlreadyExists);
             }
             finally
             {
@@ -225,7 +225,7 @@ namespace Bellavex.Restaurant.Business.Services
                 // organization filter is applied.
                 if (existingRecord != null && organizationId > 0 && existingRecord.OrganizationId != organizationId)
                     existingRecord = null;
-                ProcessCheckManager.CheckGetError(existingRecord, ErrorTypeEnum.ServingType);
+                ProcessCheckManager.CheckGetError(existingRecord, ErrorTypeEnum.ServingTypeNotFound);
                 // The organization's rule set is checked against the record's scope before any
                 // field is changed.
                 await _management.UpdateProcessRuleSet(organizationId, existingRecord.RecordScopeId);
@@ -255,11 +255,11 @@ namespace Bellavex.Restaurant.Business.Services
                 var existingRecord = await context.GetAsync<ServingType>(id, isTracking: true);
                 if (existingRecord != null && organizationId > 0 && existingRecord.OrganizationId != organizationId)
                     existingRecord = null;
-                ProcessCheckManager.CheckGetError(existingRecord, ErrorTypeEnum.ServingType);
+                ProcessCheckManager.CheckGetError(existingRecord, ErrorTypeEnum.ServingTypeNotFound);
                 // Built-in entries cannot be patched or deleted. They can only be changed by the
                 // seed.
                 if (existingRecord.SystemDefined)
-                    ProcessCheckManager.ThrowCustomException(ErrorTypeEnum.SystemDefinedCanNotBeChanged);
+                    ProcessCheckManager.ThrowCustomException(ErrorTypeEnum.ServingTypeDefinedNotDelete);
                 // Only Deleted can be patched. If it is null, the record is saved without changes.
                 if (prm.Deleted.HasValue)
                     existingRecord.Deleted = prm.Deleted.Value;
@@ -283,9 +283,9 @@ namespace Bellavex.Restaurant.Business.Services
                 var existingRecord = await context.GetAsync<ServingType>(id);
                 if (existingRecord != null && organizationId > 0 && existingRecord.OrganizationId != organizationId)
                     existingRecord = null;
-                ProcessCheckManager.CheckGetError(existingRecord, ErrorTypeEnum.ServingType);
+                ProcessCheckManager.CheckGetError(existingRecord, ErrorTypeEnum.ServingTypeNotFound);
                 if (existingRecord.SystemDefined)
-                    ProcessCheckManager.ThrowCustomException(ErrorTypeEnum.SystemDefinedCanNotBeChanged);
+                    ProcessCheckManager.ThrowCustomException(ErrorTypeEnum.ServingTypeDefinedNotDelete);
                 // This is a soft delete: the row stays in the table, and GetAsync no longer
                 // returns it because it filters on !Deleted.
                 bool controlDelete = await context.SoftDeleteAndLogChangesAsync(existingRecord);
@@ -346,7 +346,7 @@ namespace Bellavex.Restaurant.Business.Services
         /// </summary>
         public async Task SeedSystemDefinedAsync(PrisarelContext? ctx, int organizationId, bool seedDataUpdate)
         {
-            ProcessCheckManager.RaiseConditionalError(ctx == null, ErrorTypeEnum.InvalidContext);
+            ProcessCheckManager.RaiseConditionalError(ctx == null, ErrorTypeEnum.DbContextIsRequired);
             var dataSet = new ServingTypeDataSet().DataSet;
             foreach (var item in dataSet)
             {

@@ -81,7 +81,7 @@ namespace Bellavex.Restaurant.Business.Services
             // reports the detail service error.
             if (response.StatusCode != System.Net.HttpStatusCode.OK)
             {
-                ProcessCheckManager.ThrowCustomException(Entity.Enums.ErrorTypeEnum.SYS_LICENCE_DETAIL_SERVICE_ERROR);
+                ProcessCheckManager.ThrowCustomException(Entity.Enums.ErrorTypeEnum.LicenseServiceLicenseDetailNotFound);
             }
 
             var stringContent = await response.Content.ReadAsStringAsync();
@@ -96,7 +96,7 @@ namespace Bellavex.Restaurant.Business.Services
             var result = JsonConvert.DeserializeObject<SysAppLicenseDto>(stringContent, settings);
             if (result == null)
             {
-                ProcessCheckManager.ThrowCustomException(Entity.Enums.ErrorTypeEnum.SYS_LICENCE_DETAIL_SERVICE_ERROR);
+                ProcessCheckManager.ThrowCustomException(Entity.Enums.ErrorTypeEnum.LicenseServiceLicenseDetailNotFound);
             }
 
             return result;
@@ -116,7 +116,7 @@ namespace Bellavex.Restaurant.Business.Services
             var response = await client.PostAsync(baseUrl, content);
             if (response.StatusCode != System.Net.HttpStatusCode.OK)
             {
-                ProcessCheckManager.ThrowCustomException(Entity.Enums.ErrorTypeEnum.SYS_LICENCE_UPDATE_ERROR);
+                ProcessCheckManager.ThrowCustomException(Entity.Enums.ErrorTypeEnum.LicenseServiceAppLicenseUpdateFailed);
             }
 
             var stringContent = await response.Content.ReadAsStringAsync();
@@ -130,7 +130,7 @@ namespace Bellavex.Restaurant.Business.Services
             // A Status of false in a 200 response still counts as a failed update.
             if (!result.Status)
             {
-                ProcessCheckManager.ThrowCustomException(Entity.Enums.ErrorTypeEnum.SYS_LICENCE_UPDATE_ERROR);
+                ProcessCheckManager.ThrowCustomException(Entity.Enums.ErrorTypeEnum.LicenseServiceAppLicenseUpdateFailed);
             }
 
             return result;
@@ -147,7 +147,7 @@ namespace Bellavex.Restaurant.Business.Services
             var response = await client.PostAsync(baseUrl, content);
             if (response.StatusCode != System.Net.HttpStatusCode.OK)
             {
-                ProcessCheckManager.ThrowCustomException(Entity.Enums.ErrorTypeEnum.SYS_LICENCE_CLIENT_SERVICE_ERROR);
+                ProcessCheckManager.ThrowCustomException(Entity.Enums.ErrorTypeEnum.LicenseServiceAppLicenseClientNotFound);
             }
 
             var stringContent = await response.Content.ReadAsStringAsync();
@@ -162,7 +162,7 @@ namespace Bellavex.Restaurant.Business.Services
             // clients fails here with the client service error.
             if (!result.HasItems())
             {
-                ProcessCheckManager.ThrowCustomException(Entity.Enums.ErrorTypeEnum.SYS_LICENCE_CLIENT_SERVICE_ERROR);
+                ProcessCheckManager.ThrowCustomException(Entity.Enums.ErrorTypeEnum.LicenseServiceAppLicenseClientNotFound);
             }
 
             return result;
@@ -181,7 +181,7 @@ namespace Bellavex.Restaurant.Business.Services
             var response = await client.PostAsync(baseUrl, content);
             if (response.StatusCode != System.Net.HttpStatusCode.OK)
             {
-                ProcessCheckManager.ThrowCustomException(Entity.Enums.ErrorTypeEnum.SYS_LICENCE_CLIENT_ADD_ERROR);
+                ProcessCheckManager.ThrowCustomException(Entity.Enums.ErrorTypeEnum.LicenseServiceAppLicenseClientAddFailed);
             }
 
             var stringContent = await response.Content.ReadAsStringAsync();
@@ -195,7 +195,7 @@ namespace Bellavex.Restaurant.Business.Services
             // A null body means no client was created, even after a 200.
             if (result == null)
             {
-                ProcessCheckManager.ThrowCustomException(Entity.Enums.ErrorTypeEnum.SYS_LICENCE_CLIENT_ADD_ERROR);
+                ProcessCheckManager.ThrowCustomException(Entity.Enums.ErrorTypeEnum.LicenseServiceAppLicenseClientAddFailed);
             }
 
             return result;
@@ -213,7 +213,7 @@ namespace Bellavex.Restaurant.Business.Services
             var response = await client.PostAsync(baseUrl, content);
             if (response.StatusCode != System.Net.HttpStatusCode.OK)
             {
-                ProcessCheckManager.ThrowCustomException(Entity.Enums.ErrorTypeEnum.SYS_LICENCE_CLIENT_DELETE_ERROR);
+                ProcessCheckManager.ThrowCustomException(Entity.Enums.ErrorTypeEnum.LicenseServiceAppLicenseClientDeleteFailed);
             }
 
             var stringContent = await response.Content.ReadAsStringAsync();
@@ -227,7 +227,7 @@ namespace Bellavex.Restaurant.Business.Services
             // The server can answer 200 yet refuse the clear, so Status is checked separately.
             if (!result.Status)
             {
-                ProcessCheckManager.ThrowCustomException(Entity.Enums.ErrorTypeEnum.SYS_LICENCE_CLIENT_DELETE_ERROR);
+                ProcessCheckManager.ThrowCustomException(Entity.Enums.ErrorTypeEnum.LicenseServiceAppLicenseClientDeleteFailed);
             }
 
             return result;
@@ -246,7 +246,7 @@ namespace Bellavex.Restaurant.Business.Services
             var response = await client.PostAsync(baseUrl, content);
             if (response.StatusCode != System.Net.HttpStatusCode.OK)
             {
-                ProcessCheckManager.ThrowCustomException(Entity.Enums.ErrorTypeEnum.SYS_LICENCE_CLIENT_UPDATE_ERROR);
+                ProcessCheckManager.ThrowCustomException(Entity.Enums.ErrorTypeEnum.LicenseServiceAppLicenseClientUpdateFailed);
             }
 
             var stringContent = await response.Content.ReadAsStringAsync();
@@ -261,7 +261,7 @@ namespace Bellavex.Restaurant.Business.Services
             // empty response body does not dereference null.
             if (!(result?.Status ?? false))
             {
-                ProcessCheckManager.ThrowCustomException(Entity.Enums.ErrorTypeEnum.SYS_LICENCE_CLIENT_UPDATE_ERROR);
+                ProcessCheckManager.ThrowCustomException(Entity.Enums.ErrorTypeEnum.LicenseServiceAppLicenseClientUpdateFailed);
             }
 
             return result;
@@ -280,7 +280,7 @@ namespace Bellavex.Restaurant.Business.Services
             // token.
             if (response.StatusCode != System.Net.HttpStatusCode.OK)
             {
-                ProcessCheckManager.ThrowCustomException(Entity.Enums.ErrorTypeEnum.SYS_LICENCE_TOKEN_SERVICE_ERROR);
+                ProcessCheckManager.ThrowCustomException(Entity.Enums.ErrorTypeEnum.LicenseServiceTokenNotFound);
             }
 
             var stringContent = await response.Content.ReadAsStringAsync();
@@ -296,7 +296,7 @@ namespace Bellavex.Restaurant.Business.Services
             // failure, so callers never receive an unusable token.
             if (string.IsNullOrWhiteSpace(result?.Token))
             {
-                ProcessCheckManager.ThrowCustomException(Entity.Enums.ErrorTypeEnum.SYS_LICENCE_TOKEN_SERVICE_ERROR);
+                ProcessCheckManager.ThrowCustomException(Entity.Enums.ErrorTypeEnum.LicenseServiceTokenNotFound);
             }
 
             return result;

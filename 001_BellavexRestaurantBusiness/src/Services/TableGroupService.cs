@@ -143,7 +143,7 @@ namespace Bellavex.Restaurant.Business.Services
             var exist = await query.FirstOrDefaultAsync();
 
             if (exist != null)
-                ProcessCheckManager.ThrowCustomException(ErrorTypeEnum.GroupWithSameNameAlreadyExists);
+                ProcessCheckManager.ThrowCustomException(ErrorTypeEnum.TableGroupNameConflict);
 
             return result;
         }

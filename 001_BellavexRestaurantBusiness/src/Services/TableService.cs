@@ -55,7 +55,7 @@ namespace Bellavex.Restaurant.Business.Services
             }
             result.Data = await projectedQuery.ToListAsync();
 
-            ProcessCheckManager.CheckGetAllError(result.Data, ErrorTypeEnum.TABLE_CANNOT_GET_DATA);
+            ProcessCheckManager.CheckGetAllError(result.Data, ErrorTypeEnum.TableNotFound);
 
             return result;
         }
@@ -76,7 +76,7 @@ namespace Bellavex.Restaurant.Business.Services
             }
             result.Data = await projectedQuery.ToListAsync();
 
-            ProcessCheckManager.CheckGetAllError(result.Data, ErrorTypeEnum.TABLE_CANNOT_GET_DATA);
+            ProcessCheckManager.CheckGetAllError(result.Data, ErrorTypeEnum.TableNotFound);
 
             return result;
         }
@@ -108,7 +108,7 @@ namespace Bellavex.Restaurant.Business.Services
             var projectedQuery = _querySchema.SelectSummary(query);
             result.Data = await projectedQuery.FirstOrDefaultAsync();
 
-            ProcessCheckManager.CheckGetError(result.Data, ErrorTypeEnum.TABLE_CANNOT_GET_DATA);
+            ProcessCheckManager.CheckGetError(result.Data, ErrorTypeEnum.TableNotFound);
 
             return result;
         }
@@ -123,7 +123,7 @@ namespace Bellavex.Restaurant.Business.Services
             var query = await context.Tables.Where(x => (id == 0 || x.Id != id) && x.Name.ToLower().Equals(name.ToLower()))
                                                             .FirstOrDefaultAsync();
             if (query != null)
-                ProcessCheckManager.ThrowCustomException(ErrorTypeEnum.TABLE_NAME_ALREADY_EXIST);
+                ProcessCheckManager.ThrowCustomException(ErrorTypeEnum.NameAlreadyExists);
         }
         /// <summary>
         /// Sets DisplayOrder for each listed table id to the value sent by the caller.
@@ -168,7 +168,7 @@ namespace Bellavex.Restaurant.Business.Services
                 CombinedId = null,
                 Show = true,
                 Combining = false,
-                StatusEnum = TableStatusEnums.EMPTY
+                StatusEnum = TableStatusEnums.Empty
             };
             result.Data = await context.AddAsyncExt(table);
             ProcessCheckManager.CheckSaveError(result.Data);
@@ -193,7 +193,7 @@ namespace Bellavex.Restaurant.Business.Services
                 // counts exactly 1. Two entries "T1" and "t1" give 2 and throw.
                 if (data.Tables.Where(x => x.Name.ToLower().Equals(table.Name.ToLower())).ToList().Count > 1)
                 {
-                    ProcessCheckManager.ThrowCustomException(ErrorTypeEnum.TABLE_NAME_ALREADY_EXIST_2);
+                    ProcessCheckManager.ThrowCustomException(ErrorTypeEnum.NameAlreadyExists);
                 }
                 tables.Add(new Table
                 {
@@ -206,7 +206,7 @@ namespace Bellavex.Restaurant.Business.Services
                     Active = table.Active,
                     Show = true,
                     Combining = false,
-                    StatusId = TableStatusEnums.EMPTY.GetHashCode(),
+                    StatusId = TableStatusEnums.Empty.GetHashCode(),
                     CombinedLog = null,
                     CombinedId = null
                 });
@@ -229,7 +229,7 @@ namespace Bellavex.Restaurant.Business.Services
             
             // The extra arguments to GetAsync differ from the other lookups in this class.
             var _table = await context.GetAsync<Table>(id, null, true);
-            ProcessCheckManager.CheckGetError(_table, ErrorTypeEnum.TABLE_CANNOT_GET_DATA);
+            ProcessCheckManager.CheckGetError(_table, ErrorTypeEnum.TableNotFound);
 
             // Null leaves a flag as it is; only flags the caller sends are changed.
             if (prm.Deleted != null)
@@ -252,7 +252,7 @@ namespace Bellavex.Restaurant.Business.Services
             var result = new ServiceResult<Table>();
             
             var table = await context.GetAsync<Table>(id);
-            ProcessCheckManager.CheckGetError(table, ErrorTypeEnum.TABLE_CANNOT_GET_DATA);
+            ProcessCheckManager.CheckGetError(table, ErrorTypeEnum.TableNotFound);
             //check table name already exist
             await CheckNameAlreadyAsync(data.Name, id);
 
@@ -307,7 +307,7 @@ namespace Bellavex.Restaurant.Business.Services
             using var context = _factory.CreateDbContext();
 
             var table = await context.GetAsync<Table>(id);
-            ProcessCheckManager.CheckGetError(table, ErrorTypeEnum.TABLE_CANNOT_GET_DATA);
+            ProcessCheckManager.CheckGetError(table, ErrorTypeEnum.TableNotFound);
             // Soft delete: the row stays in place and the change is logged.
             ProcessCheckManager.CheckDeleteError(await context.SoftDeleteAndLogChangesAsync(table));
 

@@ -113,7 +113,7 @@ namespace Bellavex.Restaurant.Business.Services
             // its current name passes.
             if (await context.TaxDefinitions.Where(x => (id == 0 || x.Id != id) && x.Name.ToLower().Equals(name.ToLower())).FirstOrDefaultAsync() != null)
             {
-                @ProcessCheckManager.ThrowCustomException(ErrorTypeEnum.RecordNameCannotSameAsAnother);
+                @ProcessCheckManager.ThrowCustomException(ErrorTypeEnum.NameAlreadyExists);
             }
         }
 

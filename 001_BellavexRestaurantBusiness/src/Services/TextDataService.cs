@@ -241,7 +241,7 @@ public class TextDataService
             .FirstOrDefaultAsync();
 
         if (textKeyValue != null)
-            ProcessCheckManager.ThrowCustomException(ErrorTypeEnum.TextDataKeyValueExists);
+            ProcessCheckManager.ThrowCustomException(ErrorTypeEnum.KeyAlreadyExists);
     }
 
 
@@ -280,7 +280,7 @@ public class TextDataService
     public async Task SeedSystemDefinedAsync(PrisarelContext ctx, int organizationId, bool seedDataUpdate)
     {
         // A null ctx raises IllegalContext before any seed row is touched.
-        ProcessCheckManager.RaiseConditionalError(ctx == null, ErrorTypeEnum.IllegalContext);
+        ProcessCheckManager.RaiseConditionalError(ctx == null, ErrorTypeEnum.DbContextIsRequired);
 
         var textDataSet = new TextDataDataSet().DataSet;
         foreach (var item in textDataSet)

@@ -26,7 +26,7 @@ internal class OrganizationConfiguration : IEntityTypeConfiguration<Organization
 
         // Stored as the enum's integer value, so renumbering MovedOrderReprintModes changes what
         // existing rows mean.
-        builder.Property(x => x.MovedOrderReprintMode).HasConversion<int>().HasDefaultValue(MovedOrderReprintModes.AllOrders);
+        builder.Property(x => x.MovedOrderReprintMode).HasConversion<int>().HasDefaultValue(MovedOrderReprintModes.Always);
 
         builder.Property(p => p.GenerateServeOrderNo).HasDefaultValue(true);
         builder.Property(p => p.GeneratePacketOrderNo).HasDefaultValue(true);

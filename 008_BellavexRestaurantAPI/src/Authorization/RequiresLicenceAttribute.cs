@@ -55,7 +55,7 @@ namespace Bellavex.Restaurant.API.Authorization
 
             if (app is null)
             {
-                ProcessCheckManager.ThrowCustomException(ErrorTypeEnum.ErpHPProoductIDNotFound);
+                ProcessCheckManager.ThrowCustomException(ErrorTypeEnum.LicenceAppInvalid);
             }
 
             //Firma ID kontrolü
@@ -70,7 +70,7 @@ namespace Bellavex.Restaurant.API.Authorization
 
             if (appLicense == null)
             {
-                ProcessCheckManager.ThrowCustomException(ErrorTypeEnum.ProductIsNotAuthorized);
+                ProcessCheckManager.ThrowCustomException(ErrorTypeEnum.LicenceNotFound);
             }
             var dateTimeExpiry = appLicense.ExpiresOn.AddDays(10);
 
@@ -80,7 +80,7 @@ namespace Bellavex.Restaurant.API.Authorization
 
             if (currentDate > dateTimeExpiry)
             {
-                ProcessCheckManager.ThrowCustomException(ErrorTypeEnum.LicenceDateExpiration);
+                ProcessCheckManager.ThrowCustomException(ErrorTypeEnum.LicenceExpired);
             }
 
 

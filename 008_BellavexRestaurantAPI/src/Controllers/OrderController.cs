@@ -46,7 +46,7 @@ namespace Bellavex.Restaurant.API.Controllers
             {
                 return Ok(_res.Success(
                     await _orderService.GetOrderWithProductsAsync(prm,
-                        OrderTypeEnums.CarryAway)
+                        OrderTypeEnums.ComeGetIt)
                 ));
             }
             else if (prm.SelfService)

@@ -34,7 +34,7 @@ namespace Bellavex.Restaurant.API.Helpers
             var authorizationHeader = context.HttpContext.Request.Headers["Authorization"] as StringValues?;
             if (authorizationHeader?.Any() != true)
             {
-                ProcessCheckManager.ThrowCustomException(ErrorTypeEnum.LoginNotFound);
+                ProcessCheckManager.ThrowCustomException(ErrorTypeEnum.TokenNotFound);
             }
             var httpContext = context.HttpContext;
 
@@ -89,7 +89,7 @@ namespace Bellavex.Restaurant.API.Helpers
             var currentDateTimeClaimExp = dto.ToUnixTimeSeconds();
             if (claimExp < currentDateTimeClaimExp)
             {
-                ProcessCheckManager.ThrowCustomException(ErrorTypeEnum.TokenDatedOut);
+                ProcessCheckManager.ThrowCustomException(ErrorTypeEnum.TokenIsExpired);
             }
 
             await Task.WhenAll(CheckSecurityStamp(userId, tokenSecurityStamp), CheckPolicy(principal));
@@ -108,7 +108,7 @@ namespace Bellavex.Restaurant.API.Helpers
 
                 if (_authorityValidate == false)
                 {
-                    ProcessCheckManager.ThrowCustomException(ErrorTypeEnum.UserCanNotAccessThisAction);
+                    ProcessCheckManager.ThrowCustomException(ErrorTypeEnum.AuthorizationError);
                 }
             }
 
@@ -134,7 +134,7 @@ namespace Bellavex.Restaurant.API.Helpers
             var authorizeResult = await _authorizationService.AuthorizeAsync(user, _policy);
             if (!authorizeResult.Succeeded)
             {
-                ProcessCheckManager.ThrowCustomException(ErrorTypeEnum.UserCanNotAccessThisAction);
+                ProcessCheckManager.ThrowCustomException(ErrorTypeEnum.AuthorizationError);
             }
         }
     }

@@ -785,4 +785,28 @@ public enum ErrorTypeEnum
         
     [ErrorDescription(Code = 30120, Message = "Geçersiz bir uygulama ile işlem yapmaya çalışıyorsunuz",StatusCode = 403)]
     LicenceAppInvalid,
+
+    [ErrorDescription(Code = 20078, Message = "Merkez organizasyon kayıtları sadece merkez servis üzerinden tanımlanabilir.", StatusCode = 400)]
+    GlobalDefineNotBelongThisApi,
+
+    [ErrorDescription(Code = 20079, Message = "Seçilen ölçü birimi stok ölçü birimi ile uyumlu değil.", StatusCode = 400)]
+    NotSuitable,
+
+    [ErrorDescription(Code = 20080, Message = "Seçim bekleyen ürünler taşınamaz.", StatusCode = 400)]
+    YouCanNotMoveProductOnWaitingSelection,
+
+    [ErrorDescription(Code = 20081, Message = "Sadece kalan ödeme tutarı sıfır olan siparişler taşınabilir.", StatusCode = 400)]
+    MoveOrderOnlyRemainingPriceIsZero,
+
+    [ErrorDescription(Code = 20082, Message = "Rapor gün sonu raporu olarak kullanılamaz.", StatusCode = 400)]
+    NotEndOfDayReport,
+
+    [ErrorDescription(Code = 20083, Message = "Kullanıcı güvenlik mührü bulunamadı.", StatusCode = 401)]
+    SecurityStampNotFound,
+
+    [ErrorDescription(Code = 20084, Message = "Oturum için istemci kaydı oluşturulamadı.", StatusCode = 500)]
+    CLIENT_NOT_NULL,
+
+    [ErrorDescription(Code = 20085, Message = "İstemci oturumu kapatılamadı.", StatusCode = 500)]
+    CLIENT_LOGOUT_ERROR,
 }

@@ -18,5 +18,10 @@ namespace Bellavex.Restaurant.Entity.Enums
         Canceled = 3,
         [Description("İkram")]
         Free = 4,
+        /// <summary>
+        /// No seed row in OrderItemStatusDataSet.
+        /// </summary>
+        [Description("Silindi")]
+        Deleted = 5,
     }
 }

@@ -26,6 +26,18 @@ namespace Bellavex.Restaurant.Entity.Enums
         Delivered = 6,
         [Description("Kapalı Sipariş")]
         OrderClosed = 7,
+        /// <summary>
+        /// An order not saved yet (OrderStatusId 0); Order.DoesStatusAllowToAddProduct reads it.
+        /// </summary>
+        [Description("Tanımsız")]
+        None = 0,
+        /// <summary>
+        /// AddedProducts and Deleted have no seed row in OrderStatusDataSet.
+        /// </summary>
+        [Description("İlave Sipariş")]
+        AddedProducts = 8,
+        [Description("Silindi")]
+        Deleted = 9,
     }
     
 }

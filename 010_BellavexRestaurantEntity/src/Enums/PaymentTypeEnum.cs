@@ -11,5 +11,9 @@ namespace Bellavex.Restaurant.Entity.Enums {
         Remainder=5, //Olabilecek nedenler; 1) Yetersiz para verilip paranın hepsi işlenmiştir oda effective üzerinde sadece verilen miktar yer alır, daha fazlasını bilmek için.
         Cancel=6,
         Leakage=7, //Para Eksiği
+        // 8 to 10 have no seed row in PaymentTypeDataSet.
+        PaymentForProduct=8,
+        TipPayment=9,
+        Veresiye=10,
     }
 }

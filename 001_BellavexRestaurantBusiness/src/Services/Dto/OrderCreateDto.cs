@@ -34,15 +34,15 @@ namespace Bellavex.Restaurant.Business.Services.Dto
                 switch (OrderTypeEnum)
                 {
                     case OrderTypeEnums.Packet:
-                        return ReportTypesEnum.Packet;
+                        return ReportTypesEnum.PacketReceipt;
                     case OrderTypeEnums.Serve:
-                        return ReportTypesEnum.Serve;
-                    case OrderTypeEnums.ComeGet:
-                        return ReportTypesEnum.TakeAway;
+                        return ReportTypesEnum.PaymentReceipt;
+                    case OrderTypeEnums.ComeGetIt:
+                        return ReportTypesEnum.ComeGetReceipt;
                     case OrderTypeEnums.SelfService:
-                        return ReportTypesEnum.SelfService;
+                        return ReportTypesEnum.SelfServiceReceipt;
                     case OrderTypeEnums.NamedService:
-                        return ReportTypesEnum.NamedService;
+                        return ReportTypesEnum.NamedServiceReceipt;
                     default:
                         // Any OrderTypeId outside the five handled types throws here, so a new
                         // order type needs a case added.

@@ -38,7 +38,7 @@ namespace Bellavex.Restaurant.Business.Services.IncomeExpense
                 // Every entry must belong to the open business day; without one the create fails
                 // with NoOpenEndOfDay before anything is written.
                 var endOfDay = await ctx.EndOfDays.FirstOrDefaultAsync(x => x.Open);
-                ProcessCheckManager.RaiseConditionalError(endOfDay == null, ErrorTypeEnum.NoOpenEndOfDay);
+                ProcessCheckManager.RaiseConditionalError(endOfDay == null, ErrorTypeEnum.EndOfDayNotOpen);
 
                 // Only failures after the open-day check are logged and rolled back here; the
                 // NoOpenEndOfDay error propagates without an explicit rollback.
@@ -137,8 +137,8 @@ namespace Bellavex.Restaurant.Business.Services.IncomeExpense
                         .Select(g => new IncomeExpenseSumByEndOfDayDto()
                         {
                             EndOfDayId = g.Key,
-                            ExpenseTotal = g.Where(x => x.Multiplier == MoneyTransMultipliers.Outcome).Select(m => m.AmountSum * (int)m.Multiplier).Sum(),
-                            ExpenseCount = g.Where(x => x.Multiplier == MoneyTransMultipliers.Outcome).Select(m => m.ItemCount).Sum(),
+                            ExpenseTotal = g.Where(x => x.Multiplier == MoneyTransMultipliers.Expense).Select(m => m.AmountSum * (int)m.Multiplier).Sum(),
+                            ExpenseCount = g.Where(x => x.Multiplier == MoneyTransMultipliers.Expense).Select(m => m.ItemCount).Sum(),
 
                             IncomeTotal = g.Where(x => x.Multiplier == MoneyTransMultipliers.Income).Select(m => m.AmountSum * (int)m.Multiplier).Sum(),
                             IncomeCount = g.Where(x => x.Multiplier == MoneyTransMultipliers.Income).Select(m => m.ItemCount).Sum(),
@@ -200,8 +200,8 @@ namespace Bellavex.Restaurant.Business.Services.IncomeExpense
                             EmployeeId = g.Key.CreatedByUserId,
                             EmployeeName = g.Key.Name,
                             EmployeeLastName = g.Key.LastName,
-                            ExpenseTotal = g.Where(x => x.Multiplier == MoneyTransMultipliers.Outcome).Select(m => m.AmountSum).Sum(),
-                            ExpenseCount = g.Where(x => x.Multiplier == MoneyTransMultipliers.Outcome).Select(m => m.ItemCount).Sum(),
+                            ExpenseTotal = g.Where(x => x.Multiplier == MoneyTransMultipliers.Expense).Select(m => m.AmountSum).Sum(),
+                            ExpenseCount = g.Where(x => x.Multiplier == MoneyTransMultipliers.Expense).Select(m => m.ItemCount).Sum(),
 
                             IncomeTotal = g.Where(x => x.Multiplier == MoneyTransMultipliers.Income).Select(m => m.AmountSum).Sum(),
                             IncomeCount = g.Where(x => x.Multiplier == MoneyTransMultipliers.Income).Select(m => m.ItemCount).Sum(),
@@ -229,7 +229,7 @@ namespace Bellavex.Restaurant.Business.Services.IncomeExpense
                 var incomeExpense = await ctx.IncomeExpenseTransactions.FirstOrDefaultAsync(x => x.Id == id);
                 // A missing id raises NoContent before the multiplier is read, so the dereference
                 // below runs only on a found row.
-                ProcessCheckManager.RaiseConditionalError(incomeExpense == null, ErrorTypeEnum.NoContent);
+                ProcessCheckManager.RaiseConditionalError(incomeExpense == null, ErrorTypeEnum.DataNotFound);
                 // Soft-deleting an already deleted entry returns success without writing, which
                 // makes repeated calls harmless.
                 if (incomeExpense.Multiplier == MoneyTransMultipliers.Deleted)
@@ -239,7 +239,7 @@ namespace Bellavex.Restaurant.Business.Services.IncomeExpense
                 incomeExpense.Multiplier = MoneyTransMultipliers.Deleted;
                 incomeExpense = await ctx.UpdateAsyncExt(incomeExpense);
 
-                return incomeExpense != null ? ProcessResult.Success() : ProcessResult.Error(ErrorTypeEnum.CantUpdateRecord);
+                return incomeExpense != null ? ProcessResult.Success() : ProcessResult.Error(ErrorTypeEnum.DataUpdateFailed);
             }
             finally
             {
@@ -254,7 +254,7 @@ namespace Bellavex.Restaurant.Business.Services.IncomeExpense
             {
                 // Hard delete removes the row entirely; an id that does not exist raises NoContent
                 // rather than returning an error result.
-                ProcessCheckManager.RaiseConditionalError(!await ctx.DeleteAsync<Entity.IncomeExpenseTransaction>(id), ErrorTypeEnum.NoContent);
+                ProcessCheckManager.RaiseConditionalError(!await ctx.DeleteAsync<Entity.IncomeExpenseTransaction>(id), ErrorTypeEnum.DataNotFound);
                 return ProcessResult.Success();
             }
             finally

@@ -44,9 +44,9 @@ public class UserQuery
         {
             // GetHashCode on an enum returns its underlying integer, which is compared with
             // RoleId. This depends on the RoleEnum values matching the stored role ids.
-            query = query.Where(y => y.Roles.Any(x => x.RoleId == Entity.Enums.RoleEnum.CaseWaiter.GetHashCode())
-                                     || y.Roles.Any(x => x.RoleId == Entity.Enums.RoleEnum.CaseAdmin.GetHashCode())
-                                     || y.Roles.Any(x => x.RoleId == Entity.Enums.RoleEnum.CaseCashier.GetHashCode()));
+            query = query.Where(y => y.Roles.Any(x => x.RoleId == Entity.Enums.RoleEnum.Waiter.GetHashCode())
+                                     || y.Roles.Any(x => x.RoleId == Entity.Enums.RoleEnum.Admin.GetHashCode())
+                                     || y.Roles.Any(x => x.RoleId == Entity.Enums.RoleEnum.Cashier.GetHashCode()));
         }
 
         if (prm.Waiter)
@@ -56,7 +56,7 @@ public class UserQuery
 
         if (prm.Packet)
         {
-            query = query.Where(y => y.Roles.Any(x => x.RoleId == Entity.Enums.RoleEnum.Packet.GetHashCode()));
+            query = query.Where(y => y.Roles.Any(x => x.RoleId == Entity.Enums.RoleEnum.Courier.GetHashCode()));
         }
 
         return query;
@@ -253,19 +253,19 @@ public class UserQuery
         if (prm.AdminGroup)
         {
             query = query.Where(y => y.Roles.Any(x => x.RoleId == Entity.Enums.RoleEnum.Admin.GetHashCode())
-                                     || y.Roles.Any(x => x.RoleId == Entity.Enums.RoleEnum.CaseAdmin.GetHashCode())
-                                     || y.Roles.Any(x => x.RoleId == Entity.Enums.RoleEnum.CaseCashier.GetHashCode()));
+                                     || y.Roles.Any(x => x.RoleId == Entity.Enums.RoleEnum.Admin.GetHashCode())
+                                     || y.Roles.Any(x => x.RoleId == Entity.Enums.RoleEnum.Cashier.GetHashCode()));
         }
 
         if (prm.Employee)
         {
-            query = query.Where(y => y.Roles.Any(x => x.RoleId == Entity.Enums.RoleEnum.CaseWaiter.GetHashCode())
+            query = query.Where(y => y.Roles.Any(x => x.RoleId == Entity.Enums.RoleEnum.Waiter.GetHashCode())
                                      || y.Roles.Any(x => x.RoleId == Entity.Enums.RoleEnum.Waiter.GetHashCode()));
         }
 
         if (prm.Packet)
         {
-            query = query.Where(y => y.Roles.Any(x => x.RoleId == Entity.Enums.RoleEnum.Packet.GetHashCode()));
+            query = query.Where(y => y.Roles.Any(x => x.RoleId == Entity.Enums.RoleEnum.Courier.GetHashCode()));
         }
 
         if (prm.Customer)

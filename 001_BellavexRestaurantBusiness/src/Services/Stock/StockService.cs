@@ -148,7 +148,7 @@ public class StockService
             && x.OrganizationId == organizationId);
         ExceptionHandler.ProcessCheckManager.RaiseConditionalError(entity == null,ErrorTypeEnum.StockReceiptNotFound);
         // Processed receipts are frozen. They must be undone before they can be edited.
-        ExceptionHandler.ProcessCheckManager.RaiseConditionalError(entity.IsProcessed,ErrorTypeEnum.StockReceiptProcessed);
+        ExceptionHandler.ProcessCheckManager.RaiseConditionalError(entity.IsProcessed,ErrorTypeEnum.StockReceiptAlreadyProcessed);
         var tx = ctx.BeginTransactionWrapper();
         try
         {
@@ -181,12 +181,12 @@ public class StockService
             && x.OrganizationId == organizationId);
         MeasureUnit measureUnit = null;
         ExceptionHandler.ProcessCheckManager.RaiseConditionalError(receipt == null, ErrorTypeEnum.StockReceiptNotFound);
-        ExceptionHandler.ProcessCheckManager.RaiseConditionalError(receipt.IsProcessed, ErrorTypeEnum.StockReceiptProcessed);
+        ExceptionHandler.ProcessCheckManager.RaiseConditionalError(receipt.IsProcessed, ErrorTypeEnum.StockReceiptAlreadyProcessed);
 
         // The unit lookup is not filtered by organization.
         measureUnit = await ctx.MeasureUnits.FirstOrDefaultAsync(x => x.Id == dto.StockMeasureUnitId);
         ExceptionHandler.ProcessCheckManager
-            .RaiseConditionalError(measureUnit == null, ErrorTypeEnum.UnitNotFound);
+            .RaiseConditionalError(measureUnit == null, ErrorTypeEnum.MeasureUnitNotFound);
 
         MeasureUnit materialMeasureUnit = null;
         // MaterialId takes priority. ProductId is checked only when no material is given, and if
@@ -203,7 +203,7 @@ public class StockService
                 .FirstOrDefaultAsync(x => x.Id == dto.ProductId))?.StockMeasureUnit;
         }
         ExceptionHandler.ProcessCheckManager
-            .RaiseConditionalError(materialMeasureUnit == null, ErrorTypeEnum.StockMeasureUnitIsNotFound);
+            .RaiseConditionalError(materialMeasureUnit == null, ErrorTypeEnum.StockMeasureUnitNotDefined);
 
         // The line's unit must be the item's own stock unit. No conversion between units is done,
         // so any other unit is rejected.
@@ -213,7 +213,7 @@ public class StockService
 
         // A count receipt may hold each material or product only once, because each line records
         // the full counted quantity against current stock.
-        if(receipt.StockReceiptType == Entity.Enums.StockReceiptTypes.StockCount)
+        if(receipt.StockReceiptType == Entity.Enums.StockReceiptTypes.Adjustment)
         {
             StockReceiptItem receiptItem = null;
 
@@ -229,12 +229,12 @@ public class StockService
                     && x.ProductId == dto.ProductId);
             }
             ExceptionHandler.ProcessCheckManager.RaiseConditionalError(receiptItem != null,
-                ErrorTypeEnum.TransactionRecordAlreadyExist);
+                ErrorTypeEnum.DuplicateItemNotAllowedOnAdjustmentStockReceipt);
         }
 
         // Stock exits post negative movements; entrances and counts post positive ones, before the
         // count adjustment is applied.
-        var direction = receipt.StockReceiptType == Entity.Enums.StockReceiptTypes.StockExit ? -1 : 1;
+        var direction = receipt.StockReceiptType == Entity.Enums.StockReceiptTypes.Loss ? -1 : 1;
 
         var tx = ctx.BeginTransactionWrapper();
         try
@@ -256,7 +256,7 @@ public class StockService
             // The exchange rate is fixed at 1, so the currency total equals the total price.
             entity.CurrencyTotalPrice = entity.TotalPrice * entity.OrganizationCurrencyExchangeRate;
             // Only count receipts store the on-hand quantity the count is compared against.
-            entity.CurrentQuantity = receipt.StockReceiptType == Entity.Enums.StockReceiptTypes.StockCount ?
+            entity.CurrentQuantity = receipt.StockReceiptType == Entity.Enums.StockReceiptTypes.Adjustment ?
                 dto.CurrentQuantity : 0;
             // Quantity moved is the signed difference from the current stock. Example: a count of
             // 8 with 10 on hand gives 1 * (8 - 10) = -2. For entries and exits CurrentQuantity is
@@ -288,7 +288,7 @@ public class StockService
         var receipt = await ctx.StockReceipts.FirstOrDefaultAsync(x => x.Id == receiptId 
             && x.OrganizationId == organizationId);
         ExceptionHandler.ProcessCheckManager.RaiseConditionalError(receipt == null,ErrorTypeEnum.StockReceiptNotFound);
-        ExceptionHandler.ProcessCheckManager.RaiseConditionalError(receipt.IsProcessed,ErrorTypeEnum.StockReceiptProcessed);
+        ExceptionHandler.ProcessCheckManager.RaiseConditionalError(receipt.IsProcessed,ErrorTypeEnum.StockReceiptAlreadyProcessed);
         var tx = ctx.BeginTransactionWrapper();
         try
         {
@@ -297,9 +297,9 @@ public class StockService
             // its sign.
             var transactionType = receipt.StockReceiptType switch
             {
-                Entity.Enums.StockReceiptTypes.StockExit => Entity.Enums.StockTransactionTypes.StockExitTransaction,
-                Entity.Enums.StockReceiptTypes.StockEntrance => Entity.Enums.StockTransactionTypes.StockIncome,
-                _ => Entity.Enums.StockTransactionTypes.Unknown
+                Entity.Enums.StockReceiptTypes.Loss => Entity.Enums.StockTransactionTypes.Loss,
+                Entity.Enums.StockReceiptTypes.Entry => Entity.Enums.StockTransactionTypes.Entry,
+                _ => Entity.Enums.StockTransactionTypes.None
             };
             // Every item of the receipt becomes one transaction stamped with the processing time,
             // not the receipt's TranDate. A receipt with no items is still marked processed.
@@ -329,11 +329,11 @@ public class StockService
                 x.Id = _guidGenerator.Create();
                 // Count receipts get their type per line from the sign of the movement, because
                 // the receipt-level switch maps counts to Unknown.
-                if(receipt.StockReceiptType == Entity.Enums.StockReceiptTypes.StockCount)
+                if(receipt.StockReceiptType == Entity.Enums.StockReceiptTypes.Adjustment)
                 {
                     // A count line with zero difference is classed as an entrance.
-                    x.StockTransactionType = x.Quantity < 0 ? Entity.Enums.StockTransactionTypes.StockCountExitTransaction :
-                        Entity.Enums.StockTransactionTypes.StockCountEntranceTransaction;
+                    x.StockTransactionType = x.Quantity < 0 ? Entity.Enums.StockTransactionTypes.UnderAdjustment :
+                        Entity.Enums.StockTransactionTypes.OverAdjustment;
                 }
             });
 
@@ -407,7 +407,7 @@ public class StockService
         var receipt = await ctx.StockReceipts.FirstOrDefaultAsync(x => x.Id == receiptId
             && x.OrganizationId == organizationId);
         ExceptionHandler.ProcessCheckManager.RaiseConditionalError(receipt == null, ErrorTypeEnum.StockReceiptNotFound);
-        ExceptionHandler.ProcessCheckManager.RaiseConditionalError(receipt.IsProcessed, ErrorTypeEnum.StockReceiptProcessed);
+        ExceptionHandler.ProcessCheckManager.RaiseConditionalError(receipt.IsProcessed, ErrorTypeEnum.StockReceiptAlreadyProcessed);
         var tx = ctx.BeginTransactionWrapper();
         try
         {
@@ -491,10 +491,10 @@ public class StockService
 
         var record = await ctx.StockReceipts.FirstOrDefaultAsync(x => x.Id == id
             && x.OrganizationId == organizationId);
-        ExceptionHandler.ProcessCheckManager.RaiseConditionalError(record == null, Entity.Enums.ErrorTypeEnum.RecordNotFound);
+        ExceptionHandler.ProcessCheckManager.RaiseConditionalError(record == null, Entity.Enums.ErrorTypeEnum.DataNotFound);
         // Processed receipts cannot be deleted while their transactions exist. Undo them first.
         ExceptionHandler.ProcessCheckManager.RaiseConditionalError(record.IsProcessed, ErrorTypeEnum.NotSuitable);
-        ExceptionHandler.ProcessCheckManager.RaiseConditionalError(!(await ctx.DeleteAsync<StockReceipt>(id)),ErrorTypeEnum.RecordNotFound);
+        ExceptionHandler.ProcessCheckManager.RaiseConditionalError(!(await ctx.DeleteAsync<StockReceipt>(id)),ErrorTypeEnum.DataNotFound);
 
         return ProcessResult.Success();
     }
@@ -504,11 +504,11 @@ public class StockService
 
         var record = await ctx.StockReceiptItems.Include(x=>x.StockReceipt).FirstOrDefaultAsync(x =>x.Id == id
             && x.StockReceipt.OrganizationId == organizationId);  
-        ExceptionHandler.ProcessCheckManager.RaiseConditionalError(record == null, Entity.Enums.ErrorTypeEnum.RecordNotFound);
+        ExceptionHandler.ProcessCheckManager.RaiseConditionalError(record == null, Entity.Enums.ErrorTypeEnum.DataNotFound);
         // Lines can only be removed while their receipt is unprocessed. Otherwise posted
         // transactions would lose their source line.
         ExceptionHandler.ProcessCheckManager.RaiseConditionalError(record.StockReceipt.IsProcessed, ErrorTypeEnum.NotSuitable);
-        ExceptionHandler.ProcessCheckManager.RaiseConditionalError(!(await ctx.DeleteAsync<StockReceiptItem>(id)), ErrorTypeEnum.RecordNotFound);
+        ExceptionHandler.ProcessCheckManager.RaiseConditionalError(!(await ctx.DeleteAsync<StockReceiptItem>(id)), ErrorTypeEnum.DataNotFound);
 
         return ProcessResult.Success();
     }
@@ -567,7 +567,7 @@ public class StockService
             stockTrans => stockTrans.MaterialId,
             (material, stockTransaction) => new { Material = material, StockTransaction = stockTransaction })
             .Where(x=>x.StockTransaction.UnitPrice != null
-                && x.StockTransaction.StockTransactionType == Entity.Enums.StockTransactionTypes.StockIncome
+                && x.StockTransaction.StockTransactionType == Entity.Enums.StockTransactionTypes.Entry
                 && x.StockTransaction.OrganizationId == organizationId)
             .GroupBy(x => new { x.StockTransaction.MaterialId, x.StockTransaction.StockMeasureUnitId })
             .Select(x=>x.OrderByDescending(m=>m.StockTransaction.TranDate).Take(1))

@@ -60,7 +60,7 @@ public static class ProcessCheckManager
     /// <typeparam name="T"></typeparam>
     /// <param name="data"></param>
     /// <exception cref="ExceptionBuilder.Build(ErrorTypeEnum.DataSaveFailed)"></exception>
-    public static bool CheckSaveError<T>([NotNullWhen(true)] T? data) where T : class
+    public static bool CheckSaveError<T>([NotNullWhen(true)] this T? data) where T : class
     {
         return RaiseConditionalError(data == null, errorType: ErrorTypeEnum.DataSaveFailed);
     }
@@ -85,7 +85,7 @@ public static class ProcessCheckManager
     /// </summary>
     /// <param name="data"></param>
     /// <exception cref="ExceptionBuilder.Build(ErrorTypeEnum.DataSaveFailed)"></exception>
-    public static void CheckRangeSaveError(bool data)
+    public static void CheckRangeSaveError(this bool data)
     {
         RaiseConditionalError(data == false, errorType: ErrorTypeEnum.DataSaveFailed);
     }
@@ -95,7 +95,7 @@ public static class ProcessCheckManager
     /// </summary>
     /// <param name="data"></param>
     /// <exception cref="ExceptionBuilder.Build(ErrorTypeEnum.DataUpdateFailed)"></exception>
-    public static bool CheckUpdateError([NotNullWhen(true)] IEntityWithIntKey? data)
+    public static bool CheckUpdateError([NotNullWhen(true)] this IEntityWithIntKey? data)
     {
         return RaiseConditionalError(data == null, errorType: ErrorTypeEnum.DataUpdateFailed);
     }
@@ -118,7 +118,7 @@ public static class ProcessCheckManager
     /// </summary>
     /// <param name="data"></param>
     /// <exception cref="ExceptionBuilder.Build(ErrorTypeEnum.DataUpdateFailed)"></exception>
-    public static void CheckRangeUpdateError(bool data)
+    public static void CheckRangeUpdateError(this bool data)
     {
         RaiseConditionalError(data == false, errorType: ErrorTypeEnum.DataUpdateFailed);
     }
@@ -184,7 +184,7 @@ public static class ProcessCheckManager
     /// <param name="code"></param>
     /// <exception cref="ExceptionBuilder.Build(code)"></exception>
     /// <exception cref="ExceptionBuilder.Build(ErrorTypeEnum.DataNotFound)"></exception>
-    public static bool CheckGetError<T>([NotNullWhen(true)] T? data, ErrorTypeEnum code = ErrorTypeEnum.None) where T : class
+    public static bool CheckGetError<T>([NotNullWhen(true)] this T? data, ErrorTypeEnum code = ErrorTypeEnum.None) where T : class
     {
         // Without an explicit code, a missing value raises DataNotFound.
         if (data != null) return true;
@@ -215,7 +215,7 @@ public static class ProcessCheckManager
     /// <typeparam name="T"></typeparam>
     /// <param name="data"></param>
     /// <exception cref="ExceptionBuilder.Build(ErrorTypeEnum.DataNotFound)"></exception>
-    public static bool CheckGetAllError<T>([NotNullWhen(true)] List<T>? data, ErrorTypeEnum code = ErrorTypeEnum.None) where T : class
+    public static bool CheckGetAllError<T>([NotNullWhen(true)] this List<T>? data, ErrorTypeEnum code = ErrorTypeEnum.None) where T : class
     {
         // Null and empty lists both throw, so callers never get back an empty list through this
         // check.
@@ -244,7 +244,7 @@ public static class ProcessCheckManager
     /// </summary>
     /// <param name="data"></param>
     /// <exception cref="ExceptionBuilder.Build(ErrorTypeEnum.DataDeleteFailed)"></exception>
-    public static void CheckDeleteError(bool data)
+    public static void CheckDeleteError(this bool data)
     {
         RaiseConditionalError(data == false, errorType: ErrorTypeEnum.DataDeleteFailed);
     }
@@ -255,7 +255,7 @@ public static class ProcessCheckManager
         RaiseConditionalError(data == 0, errorType: ErrorTypeEnum.DataDeleteFailed);
     }
 
-    public static void CheckIdError(int id)
+    public static void CheckIdError(this int id)
     {
         RaiseConditionalError(id <= 0, errorType: ErrorTypeEnum.IncorrectId);
     }
@@ -271,12 +271,12 @@ public static class ProcessCheckManager
         RaiseConditionalError(id <= 0, errorType: ErrorTypeEnum.RequirementOrganizationId);
     }
 
-    public static bool CheckContextError([NotNullWhen(true)] DbContext? data)
+    public static bool CheckContextError([NotNullWhen(true)] this DbContext? data)
     {
         return RaiseConditionalError(data == null, errorType: ErrorTypeEnum.DbContextIsRequired);
     }
 
-    public static bool CheckValidation([NotNullWhen(true)] List<ValidationErrorResult>? validations)
+    public static bool CheckValidation([NotNullWhen(true)] this List<ValidationErrorResult>? validations)
     {
         // A null list passes; only a non-empty list throws.
         return RaiseConditionalError(validations?.Count > 0, errorType: ErrorTypeEnum.DataValidationFailed);
