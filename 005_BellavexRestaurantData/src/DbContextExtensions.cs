@@ -18,7 +18,7 @@ public static class DbContextExtensions
     /// </summary>
     private static DataChangeLogger _dataChangeLogger { get; set; }
 
-    public static void InitDataChangeLogger(DataChangeLogger dataChangeLogger)
+    public static void InitDataChangeLogger(this DataChangeLogger dataChangeLogger)
     {
         _dataChangeLogger = dataChangeLogger ?? throw new ArgumentNullException(nameof(dataChangeLogger));
     }
@@ -51,15 +51,18 @@ public static class DbContextExtensions
     }
 
     public static async Task<TEntity> GetAsync<TEntity>(this PrisarelContext context, int id = 0,
-        string[] includes = null, bool deletedRecord = false, Expression<Func<TEntity, bool>> predicate = null)
+        string[] includes = null, bool softDelete = false, Expression<Func<TEntity, bool>> whereExp = null,
+        bool isTracking = true)
         where TEntity : class, ISoftDeleteEntityWithIntKey
     {
         var query = context.Set<TEntity>().AsQueryable();
 
-        if (!deletedRecord) query = query.Where(x => !x.Deleted);
+        if (!isTracking) query = query.AsNoTracking();
 
-        if (predicate is not null)
-            query = query.Where(predicate);
+        if (!softDelete) query = query.Where(x => !x.Deleted);
+
+        if (whereExp is not null)
+            query = query.Where(whereExp);
 
         if (includes is not null)
             foreach (var include in includes)

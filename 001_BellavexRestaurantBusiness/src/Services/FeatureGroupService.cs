@@ -239,7 +239,7 @@ public class FeatureGroupService
         ProcessCheckManager.CheckOrganizationIdError(organizationId);
         await using var context = this._factory.CreateDbContext();
         var result = new ServiceResult<FeatureGroup>();
-        var entity = await context.GetAsync<FeatureGroup>(id, isTracked: true);
+        var entity = await context.GetAsync<FeatureGroup>(id, isTracking: true);
         if (entity != null && organizationId > 0 && entity.OrganizationId != organizationId)
             entity = null;
         ProcessCheckManager.CheckGetError(entity);

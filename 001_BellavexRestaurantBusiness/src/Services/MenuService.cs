@@ -408,7 +408,7 @@ public class MenuService
         {
             var result = new ServiceResult<Menu>();
 
-            var menu = await ctx.GetAsync<Menu>(id, whereExp: m => m.OrganizationId == organizationId, track: true);
+            var menu = await ctx.GetAsync<Menu>(id, whereExp: m => m.OrganizationId == organizationId, isTracking: true);
 
             ProcessCheckManager.CheckGetError(menu);
             

@@ -3,10 +3,13 @@ using Bellavex.Restaurant.Entity;
 namespace Bellavex.Restaurant.Data.Seed.Source
 {
     /// <summary>
-    /// No languages are seeded; DataSet stays null, although measure units refer to LanguageId 1.
+    /// The system language: Turkish has Id 1, which the API config and measure units refer to.
     /// </summary>
     public class LanguageDataSet
     {
-        public List<Language> DataSet { get; set; }
+        public List<Language> DataSet { get; set; } = new()
+        {
+            new Language { Id = 1, Name = "Turkish", NativeName = "Türkçe", Code = "tr", Deleted = false },
+        };
     }
 }
