@@ -657,8 +657,8 @@ namespace Bellavex.Restaurant.Business.Services
 
 
             var report = StiReport.CreateNewDashboard();
-            // The bill always uses the A4Invoice template type, whatever the order type is.
-            var reportProcess = await _GetReport(ReportTypesEnum.A4Invoice, organizationId);
+            // The bill always uses the PaymentReceipt template type, whatever the order type is.
+            var reportProcess = await _GetReport(ReportTypesEnum.PaymentReceipt, organizationId);
             var reportEntity = reportProcess.Data;
             ProcessCheckManager.CheckGetError(reportEntity, ErrorTypeEnum.ReportNotFound);
             report.LoadFromJson(reportEntity.ContentJson);

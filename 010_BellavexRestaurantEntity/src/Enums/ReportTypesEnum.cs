@@ -13,7 +13,6 @@ namespace Bellavex.Restaurant.Entity.Enums
         OrderReceipt=4,
         SelfServiceReceipt=5,
         NamedServiceReceipt = 6,
-        A4Invoice = 7,
         ZReport=20,
         ZReportA4 = 21,
         Custom=100,

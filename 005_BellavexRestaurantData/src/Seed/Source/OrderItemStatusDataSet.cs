@@ -31,6 +31,11 @@ namespace Bellavex.Restaurant.Data.Seed.Source
                 Id = 4,
                 Status = "İkram"
             },
+            new OrderItemStatus()
+            {
+                Id = 5,
+                Status = "Silindi"
+            },
         };
     }
 }

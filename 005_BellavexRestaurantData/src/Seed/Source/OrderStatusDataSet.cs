@@ -46,6 +46,16 @@ namespace Bellavex.Restaurant.Data.Seed.Source
                 Id = 7,
                 Status = "Sipariş Kapandı"
             },
+            new OrderStatus()
+            {
+                Id = 8,
+                Status = "İlave Sipariş"
+            },
+            new OrderStatus()
+            {
+                Id = 9,
+                Status = "Silindi"
+            },
         };
     }
 }
