@@ -18,9 +18,6 @@ namespace Bellavex.Restaurant.Entity.Enums
         Canceled = 3,
         [Description("İkram")]
         Free = 4,
-        /// <summary>
-        /// No seed row in OrderItemStatusDataSet.
-        /// </summary>
         [Description("Silindi")]
         Deleted = 5,
     }

@@ -31,9 +31,6 @@ namespace Bellavex.Restaurant.Entity.Enums
         /// </summary>
         [Description("Tanımsız")]
         None = 0,
-        /// <summary>
-        /// AddedProducts and Deleted have no seed row in OrderStatusDataSet.
-        /// </summary>
         [Description("İlave Sipariş")]
         AddedProducts = 8,
         [Description("Silindi")]
