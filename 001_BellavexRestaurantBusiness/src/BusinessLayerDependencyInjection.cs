@@ -202,7 +202,6 @@ namespace Bellavex.Restaurant.Business
             services.AddSingleton<AppConfig>();
             services.AddScoped<ConfigValidator>();
             // Scoped with Crypto, so both live for the same request.
-            services.AddScoped<EDManagement>();
             services.AddScoped<JsonFileManager>();
 
             // AutoMapper Helpers

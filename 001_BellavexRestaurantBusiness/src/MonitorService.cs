@@ -9,7 +9,6 @@ using Bellavex.Restaurant.Business.Services.Validation;
 using Bellavex.Restaurant.Data;
 using Bellavex.Restaurant.Entity;
 using Bellavex.Restaurant.Entity.Core.ExceptionHandler;
-using Bellavex.Restaurant.Entity.Core.Validator;
 using Bellavex.Restaurant.Entity.Enums;
 
 namespace Bellavex.Restaurant.Business

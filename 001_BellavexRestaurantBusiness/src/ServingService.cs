@@ -3,7 +3,6 @@ using Microsoft.EntityFrameworkCore;
 using Microsoft.EntityFrameworkCore.Storage;
 using Bellavex.Restaurant.Business.Common.Dto.Predicate;
 using Bellavex.Restaurant.Business.Core;
-using Bellavex.Restaurant.Business.Exceptions;
 using Bellavex.Restaurant.Business.Helpers;
 using Bellavex.Restaurant.Business.Query;
 using Bellavex.Restaurant.Business.Services;
@@ -13,10 +12,8 @@ using Bellavex.Restaurant.Business.Services.Query;
 using Bellavex.Restaurant.Business.Services.Validation;
 using Bellavex.Restaurant.Data;
 using Bellavex.Restaurant.Entity;
-using Bellavex.Restaurant.Entity.Collation;
 using Bellavex.Restaurant.Entity.Core.ExceptionHandler;
 using Bellavex.Restaurant.Entity.Enums;
-using static Bellavex.Restoran.Guids.SemanticDomainConstants;
 
 namespace Bellavex.Restaurant.Business
 {

@@ -1,5 +1,4 @@
 using System;
-using Bellavex.Restaurant.Business.Constants;
 
 namespace Bellavex.Restaurant.Business.Core
 {

@@ -1,5 +1,4 @@
 using FluentValidation;
-using Bellavex.Restaurant.Business.Services.Abstracts;
 using Bellavex.Restaurant.Entity.Common.Result;
 using System;
 using System.Collections.Generic;

@@ -4,7 +4,6 @@ using Bellavex.Restaurant.Business.Core;
 using Bellavex.Restaurant.Business.Helpers;
 using Bellavex.Restaurant.Business.Services.Dto;
 using Bellavex.Restaurant.Business.Services.Query;
-using Bellavex.Restaurant.Business.Services.Util;
 using Bellavex.Restaurant.Business.Services.Validation;
 using Bellavex.Restaurant.Data;
 using Bellavex.Restaurant.Entity;

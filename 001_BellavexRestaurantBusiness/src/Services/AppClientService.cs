@@ -9,14 +9,11 @@ using Bellavex.Restaurant.Business.Services.Query;
 using Bellavex.Restaurant.Business.Services.Validation;
 using Bellavex.Restaurant.Business.Validation;
 using Bellavex.Restaurant.Data;
-using Bellavex.Restaurant.Data.Logger;
 using Bellavex.Restaurant.Entity;
-using Bellavex.Restaurant.Entity.Attributes;
 using Bellavex.Restaurant.Entity.Common.Result;
 using Bellavex.Restaurant.Entity.Core.ExceptionHandler;
 using Bellavex.Restaurant.Entity.Enums;
 using Bellavex.Restaurant.Utils;
-using static Bellavex.Restaurant.Business.Services.Dto.PelvetroApiConfigDto;
 
 namespace Bellavex.Restaurant.Business.Services
 {
@@ -25,7 +22,6 @@ namespace Bellavex.Restaurant.Business.Services
     private readonly DbContextFactory _factory;
     private readonly ValidatorManager _validator;
     private readonly AppClientQuery _querySchema;
-    private readonly EDManagement _ed;
     private readonly Crypto _crypto;
     private readonly IHttpClientFactory _clientFactory;
     private readonly MenuService _menuService;
@@ -37,7 +33,6 @@ namespace Bellavex.Restaurant.Business.Services
         DbContextFactory factory,
         ValidatorManager validator,
         AppClientQuery querySchema,
-        EDManagement ed,
         Crypto crypto,
         IHttpClientFactory clientFactory,
         SysLicenseService sysLicenseService,
@@ -48,7 +43,6 @@ namespace Bellavex.Restaurant.Business.Services
       _factory = factory;
       _validator = validator;
       _querySchema = querySchema;
-      _ed = ed;
       _crypto = crypto;
       _clientFactory = clientFactory;
       _sysLicenseService = sysLicenseService;

@@ -4,7 +4,6 @@ using Microsoft.AspNetCore.Http;
 using Microsoft.AspNetCore.Identity;
 using Microsoft.EntityFrameworkCore;
 using Bellavex.Restaurant.Business.Helpers;
-using Bellavex.Restaurant.Business.Helpers.Auth;
 using Bellavex.Restaurant.Business.Services.Dto;
 using Bellavex.Restaurant.Data;
 using Bellavex.Restaurant.Entity;

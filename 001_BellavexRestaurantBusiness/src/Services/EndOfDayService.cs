@@ -2,7 +2,6 @@ using AutoMapper;
 using Microsoft.EntityFrameworkCore;
 using Serilog;
 using Bellavex.Restaurant.Business.Helpers;
-using Bellavex.Restaurant.Business.Services.Core;
 using Bellavex.Restaurant.Business.Services.Dto;
 using Bellavex.Restaurant.Business.Services.IncomeExpense;
 using Bellavex.Restaurant.Business.Services.IncomeExpense.Params;

@@ -12,16 +12,13 @@ using Bellavex.Restaurant.Business.Services.Query;
 using Bellavex.Restaurant.Business.Services.Validation;
 using Bellavex.Restaurant.Data;
 using Bellavex.Restaurant.Entity;
-using Bellavex.Restaurant.Entity.Common.Jwt;
 using Bellavex.Restaurant.Entity.Enums;
-using Bellavex.Restaurant.Entity.Common.Params;
 using Bellavex.Restaurant.Entity.Core.ExceptionHandler;
 using Microsoft.AspNetCore.Authorization;
 using System.Threading.Tasks;
 using Newtonsoft.Json;
 using Bellavex.Restaurant.Business.Config;
 using Bellavex.Restaurant.Business.Core;
-using Bellavex.Restaurant.Business.Helpers.Statistics;
 using Bellavex.Restaurant.Data.Seed.Source;
 
 namespace Bellavex.Restaurant.Business.Services

@@ -18,7 +18,6 @@ using Bellavex.Restaurant.Business.Services.Query;
 using Bellavex.Restaurant.Business.Services.Validation;
 using Serilog;
 using Microsoft.Extensions.Logging;
-using Bellavex.Restaurant.Business.Common.Extensions;
 using Bellavex.Restaurant.Business.Config;
 
 namespace Bellavex.Restaurant.Business.Services;

@@ -4,7 +4,6 @@ using Microsoft.EntityFrameworkCore;
 using Microsoft.Extensions.Configuration;
 using Bellavex.Restoran.Contracts;
 using Bellavex.Restaurant.Business.Core;
-using Bellavex.Restaurant.Business.Core.Context;
 using Bellavex.Restaurant.Business.Helpers;
 using Bellavex.Restaurant.Business.Services.Dto;
 using Bellavex.Restaurant.Business.Services.Validation;
@@ -16,7 +15,6 @@ using Bellavex.Restaurant.Entity.Core;
 using Bellavex.Restaurant.Entity.Enums;
 using Bellavex.Restaurant.Utils;
 using System.Linq.Expressions;
-using static Bellavex.Restaurant.Business.Core.EnumExtensions;
 using static Bellavex.Restaurant.Entity.Core.ExceptionHandler.ProcessCheckManager;
 
 namespace Bellavex.Restaurant.Business.Services

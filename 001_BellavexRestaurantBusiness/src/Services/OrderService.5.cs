@@ -7,18 +7,14 @@ using Bellavex.Restaurant.Business.Core;
 using Bellavex.Restaurant.Business.Services.Dto;
 using Bellavex.Restaurant.Business.Helpers;
 using Bellavex.Restaurant.Business.Services.Query;
-using Bellavex.Restaurant.Core.EventBus;
 using Bellavex.Restaurant.Data;
 using Bellavex.Restaurant.Data.Common;
 using Bellavex.Restaurant.Entity;
 using Bellavex.Restaurant.Business.Services.Params;
-using Bellavex.Restaurant.Business.Services.Response;
 using Bellavex.Restaurant.Entity.Enums;
 using System;
 using System.Security.Claims;
 using AutoMapper;
-using Bellavex.Restaurant.Business.Messages.Common;
-using Bellavex.Restaurant.Business.Messages.Order;
 using Bellavex.Restaurant.Entity.Core.ExceptionHandler;
 using Bellavex.Restaurant.Entity.Common.Result;
 

@@ -4,27 +4,18 @@ using System.Linq;
 using System.Threading.Tasks;
 using Microsoft.EntityFrameworkCore;
 using Bellavex.Restaurant.Business.Helpers;
-using Bellavex.Restaurant.Business.ProxyServices.Transaction;
 using Bellavex.Restaurant.Business.Services.Dto;
 using Bellavex.Restaurant.Business.Services.Params;
-using Bellavex.Restaurant.Business.Services.Params.Delete;
 using Bellavex.Restaurant.Business.Services.Query;
 using Bellavex.Restaurant.Business.Services.Stock;
-using Bellavex.Restaurant.Business.Shared.Services.Validation;
 using Bellavex.Restaurant.Data;
-using Bellavex.Restaurant.Data.Dto.Transaction;
 using Bellavex.Restaurant.Entity.Common.Result;
 using Bellavex.Restaurant.Entity.Core.ExceptionHandler;
 using Bellavex.Restaurant.Entity.Enums;
-using Bellavex.Restaurants.Utils;
 using Serilog;
-using Bellavex.Restaurant.Data.Common.Exceptions;
 using Bellavex.Restaurant.Entity;
 using Bellavex.Restaurant.Entity.Common;
-using Bellavex.Restaurant.Entity.Resources;
-using Bellavex.Restaurant.Entity.Schema;
 using Bellavex.Restaurant.Utils;
-using BellavexCore.PriceEngine;
 
 namespace Bellavex.Restaurant.Business.Services
 {
@@ -33,11 +24,8 @@ namespace Bellavex.Restaurant.Business.Services
     /// recalculates stored order totals. Each public method opens its own context from the factory.
     /// The private helpers work on a context the caller passes in.
     /// </summary>
-    public class OrderService
+    public partial class OrderService
     {
-        private readonly DbContextFactory _factory;
-        private readonly OrderQuery _querySchema;
-        private readonly StockService _stockService;
 
 
         public async Task<ServiceResult<List<OrderDto>>> GetAllPacketAsync(OrderGetAllParams prm)

@@ -8,14 +8,8 @@ using Newtonsoft.Json;
 using Bellavex.Restaurant.Entity;
 using Bellavex.Restaurant.Entity.Core;
 using Bellavex.Restaurant.Entity.Common.Result;
-using Bellavex.Restaurant.Entity.Common.Constants;
-using Bellavex.Restaurant.Entity.Base.Logger;
 using Bellavex.Restaurant.Business.Services.Params;
-using Bellavex.Restaurant.Entity.Common.Params;
 using Microsoft.EntityFrameworkCore.Query;
-using Bellavex.Restaurant.Business.Services.Printer;
-using Bellavex.Restaurant.Entity.Common.Attributes;
-using Bellavex.Restaurant.Business.Services.Core;
 using System;
 namespace Bellavex.Restaurant.Business.Services
 {

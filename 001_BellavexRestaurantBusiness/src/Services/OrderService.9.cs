@@ -9,17 +9,9 @@ using Bellavex.Restaurant.Data;
 using Bellavex.Restaurant.Entity;
 using Bellavex.Restaurant.Entity.Common;
 using Bellavex.Restaurant.Entity.Common.Result;
-using Bellavex.Restaurant.Entity.Constants;
 using Bellavex.Restaurant.Entity.Core.ExceptionHandler;
 using Bellavex.Restaurant.Entity.Enums;
 using Bellavex.Restaurant.Utils;
-using Bellavex.Restoran.Contracts.AttentionedInput;
-using Bellavex.Restoran.Contracts.AttentionedOutput;
-using Bellavex.Restoran.Contracts.Common;
-using Bellavex.Restoran.Contracts.Order.Input;
-using Bellavex.Restoran.Contracts.Product;
-using Bellavex.Restoran.Contracts.Request;
-using Bellavex.Restoran.Contracts.Table.Input;
 
 namespace Bellavex.Restaurant.Business.Services
 {

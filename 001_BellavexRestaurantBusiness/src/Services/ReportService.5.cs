@@ -2,7 +2,6 @@ using Microsoft.EntityFrameworkCore;
 using Bellavex.Restaurant.Business.Helpers;
 using Bellavex.Restaurant.Business.Services.Dto;
 using Bellavex.Restaurant.Entity.Enums;
-using Bellavex.Restaurant.Utils.Core;
 using System;
 using System.Collections.Generic;
 using System.Linq;

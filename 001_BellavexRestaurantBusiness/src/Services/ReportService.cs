@@ -16,7 +16,7 @@ namespace Bellavex.Restaurant.Business.Services;
 /// orders and restricts to the given organisation id. Each method opens and disposes its own
 /// context.
 /// </summary>
-public class ReportService
+public partial class ReportService
 {
     private readonly DbContextFactory _factory;
     private readonly ReportQuery _querySchema;

@@ -8,7 +8,6 @@ using Bellavex.Restaurant.Business.Services.Query;
 using Bellavex.Restaurant.Business.Services.Validation;
 using Bellavex.Restaurant.Data;
 using Bellavex.Restaurant.Entity;
-using Bellavex.Restaurant.Entity.Validation;
 using System;
 using System.Collections.Generic;
 using System.Linq;

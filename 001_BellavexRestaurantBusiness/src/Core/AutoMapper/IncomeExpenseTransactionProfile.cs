@@ -1,5 +1,4 @@
 using AutoMapper;
-using Bellavex.Restaurant.Business.Common.Enums;
 using Bellavex.Restaurant.Business.Services.Dto;
 using Bellavex.Restaurant.Entity;
 using Bellavex.Restaurant.Entity.Common;

@@ -1,5 +1,4 @@
 using System;
-using Bellavex.Restaurant.Business.Shared;
 using Bellavex.Restaurant.Entity.Enums;
 
 namespace Bellavex.Restaurant.Business.Services.IncomeExpense;

@@ -7,7 +7,6 @@ using Bellavex.Restaurant.Entity;
 using Bellavex.Restaurant.Entity.Common.Result;
 using Bellavex.Restaurant.Entity.Core.ExceptionHandler;
 using Bellavex.Restaurant.Entity.Enums;
-using Bellavex.Restaurant.Utils.Helpers;
 using Bellavex.Restaurant.Data;
 
 namespace Bellavex.Restaurant.Business.Services.IncomeExpense

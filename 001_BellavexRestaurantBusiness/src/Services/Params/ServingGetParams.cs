@@ -1,4 +1,3 @@
-using Bellavex.Restaurant.Entity.ViewModels;
 
 namespace Bellavex.Restaurant.Business.Services.Params;
 

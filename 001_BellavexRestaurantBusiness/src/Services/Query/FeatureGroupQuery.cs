@@ -5,7 +5,6 @@ using System.Linq.Expressions;
 using Microsoft.EntityFrameworkCore;
 using Bellavex.Restaurant.Business.Services.Dto;
 using Bellavex.Restaurant.Business.Services.Params;
-using Bellavex.Restaurant.Const.Enum;
 using Bellavex.Restaurant.Data;
 using Bellavex.Restaurant.Entity;
 

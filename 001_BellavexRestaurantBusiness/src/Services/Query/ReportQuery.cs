@@ -4,7 +4,6 @@ using Bellavex.Restaurant.Business.Services.Params;
 using Bellavex.Restaurant.Data;
 using Bellavex.Restaurant.Entity;
 using Bellavex.Restaurant.Entity.Enums;
-using Bellavex.Restaurant.Entity.Enums.PaymentEnums;
 
 namespace Bellavex.Restaurant.Business.Services.Query;
 

@@ -2,7 +2,6 @@ using AutoMapper;
 using Microsoft.EntityFrameworkCore;
 using Bellavex.Restaurant.Business.Services.Dto;
 using Bellavex.Restaurant.Business.Services.Params;
-using Bellavex.Restaurant.Entity.Constants;
 
 namespace Bellavex.Restaurant.Business.Services.Query;
 

@@ -1,13 +1,7 @@
-using Bellavex.Restaurant.Business.Shared;
 using Bellavex.Restaurant.Entity.Enums;
 using FluentValidation;
 
 namespace Bellavex.Restaurant.Business.Services.Stock;
-
-public class StockReceiptCreateDto : IValidatableDto {
-    public StockReceiptTypes StockReceiptType { get; set; }
-
-}
 
 public class StockReceiptCreateDtoValidator : AbstractValidator<StockReceiptCreateDto> {
     public StockReceiptCreateDtoValidator(){

@@ -1,18 +1,7 @@
-using Bellavex.Restaurant.Business.Shared;
 using Bellavex.Restaurant.Entity.Enums;
 using FluentValidation;
 
 namespace Bellavex.Restaurant.Business.Services.Stock;
-
-public class StockReceiptItemAddDto : IValidatableDto {
-    public decimal UnitPrice { get; set; }
-    public decimal Quantity { get; set; }
-    public int StockMeasureUnitId { get; set; }
-    public int? ProductId { get; set; }
-    public int? MaterialId { get; set; }
-}
-
-
 
 public class StockReceiptItemAddDtoValidator : AbstractValidator<StockReceiptItemAddDto> {
     public StockReceiptItemAddDtoValidator() {

@@ -1,6 +1,5 @@
 using FluentValidation;
 using Bellavex.Restaurant.Business.Services.Dto;
-using Bellavex.Restaurant.Business.Services.Interface;
 using Bellavex.Restoran.Contracts;
 
 namespace Bellavex.Restaurant.Business.Services.Validation;

@@ -1,0 +1,4 @@
+namespace Bellavex.Restaurant.Business.Helpers {
+    public class Crypto {
+    }
+}

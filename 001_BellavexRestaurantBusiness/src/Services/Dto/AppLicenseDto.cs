@@ -1,0 +1,5 @@
+namespace Bellavex.Restaurant.Business.Services.Dto {
+    public class AppLicenseDto : ApplicationLicenceDto {
+        public int OrganizationId { get; set; }
+    }
+}

@@ -1,0 +1,4 @@
+namespace Bellavex.Restaurant.Business.Services.Dto {
+    public class CallerCustomerUpdateDto : CallerCustomerCreateDto {
+    }
+}

@@ -1,0 +1,15 @@
+namespace Bellavex.Restaurant.Business.Services.Dto {
+    public class CourierDto {
+        public int Id { get; set; }
+        public string Name { get; set; }
+        public string LastName { get; set; }
+        public string UserName { get; set; }
+        public string Email { get; set; }
+        public string PhoneNumber { get; set; }
+        public bool Active { get; set; }
+        public DateTime CreateDate { get; set; }
+        public LanguageDto DefaultTranslateLanguage { get; set; }
+        public CourierDetailDto Detail { get; set; }
+        public RoleDto Roles { get; set; }
+    }
+}

@@ -1,0 +1,13 @@
+namespace Bellavex.Restaurant.Business.Services.Dto {
+    public class EmployeeCreateDto {
+        public string Name { get; set; }
+        public string LastName { get; set; }
+        public string UserName { get; set; }
+        public string Email { get; set; }
+        public string PhoneNumber { get; set; }
+        public string Password { get; set; }
+        public int Pin { get; set; }
+        public int RoleId { get; set; }
+        public bool Active { get; set; }
+    }
+}

@@ -1,0 +1,5 @@
+namespace Bellavex.Restaurant.Business.Services.Dto {
+    public class EmployeeUpdateDto : UserUpdateDto {
+        public bool Active { get; set; }
+    }
+}

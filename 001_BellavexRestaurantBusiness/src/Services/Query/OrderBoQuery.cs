@@ -1,0 +1,4 @@
+namespace Bellavex.Restaurant.Business.Services.Query {
+    public class OrderBoQuery {
+    }
+}

@@ -1,0 +1,4 @@
+namespace Bellavex.Restaurant.Business.Services {
+    public class UserService {
+    }
+}
