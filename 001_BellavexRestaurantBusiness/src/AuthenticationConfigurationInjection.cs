@@ -4,6 +4,7 @@ using Microsoft.AspNetCore.Authentication.JwtBearer;
 using Microsoft.Extensions.Configuration;
 using Microsoft.Extensions.DependencyInjection;
 using Microsoft.IdentityModel.Tokens;
+using Bellavex.Restaurant.Business.Config;
 
 namespace Bellavex.Restaurant.Business
 {
@@ -28,12 +29,13 @@ namespace Bellavex.Restaurant.Business
                         ValidateIssuer = false,
                         ValidateAudience = false,
                         ValidateLifetime = true,
-                        IssuerSigningKey =
-                            new SymmetricSecurityKey(
-                                Encoding.UTF8.GetBytes("YOUR_JWT_SIGNING_KEY_PLACEHOLDER_0000000000")),
                         ClockSkew = TimeSpan.Zero, // remove delay of token when expire
                     };
                 });
+            // Tokens are checked with the key TokenBuilder signs them with. The options are built at
+            // the first request, after Startup has run AppConfig.PullConfig.
+            services.AddOptions<JwtBearerOptions>("Bearer").Configure<AppConfig>((options, config) =>
+                options.TokenValidationParameters.IssuerSigningKey = new SymmetricSecurityKey(Encoding.UTF8.GetBytes(config.JwtSecretKey)));
         }
     }
 }

@@ -272,25 +272,22 @@ namespace Bellavex.Restaurant.Business
         public async Task<bool> UpdateAllClientSecurityStampAsync(int userId, bool onlyTokenSecurityStamp = false)
         {
             await using var context = _factory.CreateDbContext();
-            var token = await context.ClientSessions.Where(x => x.UserId == userId).FirstOrDefaultAsync();
-            if (token == null)
+            var tokens = await context.ClientSessions.Where(x => x.UserId == userId).ToListAsync();
+            if (tokens.Count == 0)
             {
                 return true;
             }
 
-            if (!onlyTokenSecurityStamp)
+            // Every session of the user gets new stamps, not only the first one found.
+            foreach (var token in tokens)
             {
-                token.RefreshSecurityStamp = _crypto.GenerateSecurityStamp();
+                if (!onlyTokenSecurityStamp)
+                {
+                    token.RefreshSecurityStamp = _crypto.GenerateSecurityStamp();
+                }
+                token.TokenSecurityStamp = _crypto.GenerateSecurityStamp();
             }
-            token.TokenSecurityStamp = _crypto.GenerateSecurityStamp();
-            context.ClientSessions.Update(token);
-            if (await context.SaveChangesAsync() == 0)
-            {
-                return false;
-            }
-
-            context.Entry(token).State = EntityState.Detached;
-            return true;
+            return await context.SaveChangesAsync() != 0;
         }
 
         private async Task<bool> RemoveClientAsync(int userId, string clientStamp)

@@ -204,9 +204,10 @@ namespace Bellavex.Restaurant.Business
             {
                 result = new ProcessResult();
                 bool isCentralApi = _config.CentralApi;
-                // FirstOrDefaultAsync returns null for a missing or deleted organization, and the
-                // next line dereferences it without a check.
+                // FirstOrDefaultAsync returns null for a missing or deleted organization, which is
+                // reported as OrganizationNotFound.
                 var organization = await context.Organizations.Where(x => x.Deleted == false && x.Id == organizationId).AsNoTracking().FirstOrDefaultAsync();
+                organization.CheckGetError(ErrorTypeEnum.OrganizationNotFound);
                 // isCentralApi and isBranch are read but do not affect the result; Status is
                 // always true when the organization exists.
                 bool isBranch = organization.IsBranch;
@@ -259,9 +260,10 @@ namespace Bellavex.Restaurant.Business
             {
                 result = new ProcessResult();
                 bool isCentralApi = _config.CentralApi;
-                // As in AddProcessRuleSet, a missing or deleted organization gives null here and
-                // the next line dereferences it.
+                // As in AddProcessRuleSet, a missing or deleted organization is reported as
+                // OrganizationNotFound.
                 var organization = await context.Organizations.Where(x => x.Deleted == false && x.Id == organizationId).AsNoTracking().FirstOrDefaultAsync();
+                organization.CheckGetError(ErrorTypeEnum.OrganizationNotFound);
                 bool isBranch = organization.IsBranch;
                 result.Status = true;
             }

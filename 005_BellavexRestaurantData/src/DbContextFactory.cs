@@ -1,5 +1,8 @@
 using System;
+using System.Data.Common;
 using System.IO;
+using System.Text;
+using System.Text.RegularExpressions;
 using Microsoft.EntityFrameworkCore;
 using Microsoft.EntityFrameworkCore.Design;
 using Microsoft.Extensions.Configuration;
@@ -43,6 +46,91 @@ public class DbContextFactory : IDesignTimeDbContextFactory<PrisarelContext>
         optionsBuilder.UseSqlServer(configuration.GetConnectionString("MSSQL"));
                 
         return  new PrisarelContext(optionsBuilder.Options);
+    }
+
+    /// <summary>
+    /// Runs a report query (T-SQL) and maps its rows to T by column name (every property of T needs
+    /// its column). Each arg adds a condition where the text has /*filters*/ (else at its end), its
+    /// value always sent as a parameter: a key "alias.Column" compares for equality (IS NULL for a
+    /// null value, IN for a comma-joined value), values like "%x%" are searched with LIKE, all of
+    /// them joined by OR into one condition; a key that starts with "AND " is written as given,
+    /// followed by the parameter ("AND x.Date >= ").
+    /// </summary>
+    public async Task<List<T>> ExecuteSql<T>(string sql, (string key, object? value)[] args)
+    {
+        await using var context = CreateDbContext();
+        using var command = context.Database.GetDbConnection().CreateCommand();
+        var parameters = new List<DbParameter>();
+        string Parameter(object? value)
+        {
+            var parameter = command.CreateParameter();
+            parameter.ParameterName = "@p" + parameters.Count;
+            parameter.Value = value ?? DBNull.Value;
+            parameters.Add(parameter);
+            return parameter.ParameterName;
+        }
+
+        var filters = new StringBuilder();
+        var searches = new List<string>();
+        foreach (var (key, value) in args)
+        {
+            var column = key.Trim();
+            if (column.StartsWith("AND ", StringComparison.OrdinalIgnoreCase))
+                filters.Append($" {column} {Parameter(value)}");
+            else if (!Regex.IsMatch(column, @"^\w+\.\w+$"))
+                throw new ArgumentException($"Not a column: {key}", nameof(args));
+            else if (value == null)
+                filters.Append($" AND {column} IS NULL");
+            else if (value is string like && like.Length > 1 && like.StartsWith('%') && like.EndsWith('%'))
+                searches.Add($"{column} LIKE {Parameter(like)}");
+            else if (value is string list && list.Contains(','))
+                filters.Append($" AND {column} IN ({string.Join(", ", list.Split(',').Select(x => Parameter(x.Trim())))})");
+            else
+                filters.Append($" AND {column} = {Parameter(value)}");
+        }
+        if (searches.Count > 0)
+            filters.Append($" AND ({string.Join(" OR ", searches)})");
+
+        sql = sql.Contains(SqlFilters) ? sql.Replace(SqlFilters, filters.ToString()) : sql + filters;
+        return await context.Database.SqlQueryRaw<T>(sql, parameters.ToArray()).ToListAsync();
+    }
+
+    /// <summary>Where ExecuteSql puts the conditions of its args.</summary>
+    public const string SqlFilters = "/*filters*/";
+
+    /// <summary>
+    /// Given SQL text, run as written by Map; each arg is sent as the parameter @alias_Column (for
+    /// "alias.Column"), for the text to use where it needs it.
+    /// </summary>
+    public SqlText ExecuteText(string sql, (string key, object? value)[] args) => new(this, sql, args);
+
+    public sealed class SqlText
+    {
+        private readonly DbContextFactory _factory;
+        private readonly string _sql;
+        private readonly (string key, object? value)[] _args;
+
+        internal SqlText(DbContextFactory factory, string sql, (string key, object? value)[] args)
+        {
+            _factory = factory;
+            _sql = sql;
+            _args = args;
+        }
+
+        /// <summary>Runs the text and maps its rows to T by column name (every property of T needs its column).</summary>
+        public async Task<List<T>> Map<T>()
+        {
+            await using var context = _factory.CreateDbContext();
+            using var command = context.Database.GetDbConnection().CreateCommand();
+            var parameters = _args.Select(arg =>
+            {
+                var parameter = command.CreateParameter();
+                parameter.ParameterName = "@" + Regex.Replace(arg.key.Trim(), @"\W", "_");
+                parameter.Value = arg.value ?? DBNull.Value;
+                return parameter;
+            }).ToArray<object>();
+            return await context.Database.SqlQueryRaw<T>(_sql, parameters).ToListAsync();
+        }
     }
 
     private static IConfigurationRoot BuildConfiguration()

@@ -1,7 +1,6 @@
 using Bellavex.Restaurant.Business.Helpers;
 using Bellavex.Restaurant.Data.Common;
 using Bellavex.Restaurant.Entity.Common.Result;
-using Bellavex.Restaurant.Entity.Core.Entity.Model.Base;
 using Bellavex.Restaurant.Entity.Enums;
 namespace Bellavex.Restaurant.API;
 

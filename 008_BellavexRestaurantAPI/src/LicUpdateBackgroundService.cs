@@ -27,7 +27,8 @@ public class LicUpdateBackgroundService : BackgroundService
     {
         try
         {
-            var appLicenseService = _serviceProvider!.GetService<AppLicenseService>();
+            using var scope = _serviceProvider.CreateScope();
+            var appLicenseService = scope.ServiceProvider.GetService<AppLicenseService>();
 
             if (appLicenseService is not null)
             {

@@ -41,7 +41,8 @@ public class PrinterReportLogPurgeBackgroundService : BackgroundService
     {
         try
         {
-            var printerReportLogService = _serviceProvider!.GetService<PrinterReportLogService>();
+            using var scope = _serviceProvider.CreateScope();
+            var printerReportLogService = scope.ServiceProvider.GetService<PrinterReportLogService>();
 
             if (printerReportLogService is not null)
             {

@@ -1,4 +1,5 @@
 using Autofac;
+using Autofac.Extensions.DependencyInjection;
 using Microsoft.OpenApi.Models;
 using Serilog;
 using Bellavex.Restaurant.API.Authorization;
@@ -30,7 +31,7 @@ public class Startup
         services.AddCurrentUser();
 
         // Configure Business Layer
-        services.Add(Configuration);
+        BusinessLayerDependencyInjection.Add(services, Configuration);
 
         // Authentication
         services.AddAuthenticationConfiguration(Configuration);

@@ -102,7 +102,7 @@ internal class Program
             .ConfigureServices((_, services) =>
             {
                 services.AddTransient<ICurrentUser, DbMigratorCurrentUser>();
-                services.Add(configuration);
+                BusinessLayerDependencyInjection.Add(services, configuration);
 
                 services.AddScoped<ApplicationInitializer>();
                 services.AddSingleton(configuration);

@@ -15,15 +15,16 @@ namespace Microsoft.EntityFrameworkCore
         {
             optionsBuilder.UseSqlite(ToSqliteConnectionString(connectionString));
             sqlServerOptionsAction?.Invoke(new SqlServerDbContextOptionsBuilder(optionsBuilder));
-            return SqliteServices.Apply(optionsBuilder).AddInterceptors(TSqlInterceptor.Instance);
+            return SqliteServices.Apply(optionsBuilder).AddInterceptors(TSqlInterceptor.Instance, SqliteLockingInterceptor.Instance);
         }
 
         public static DbContextOptionsBuilder<TContext> UseSqlServer<TContext>(this DbContextOptionsBuilder<TContext> optionsBuilder,
             string? connectionString, Action<SqlServerDbContextOptionsBuilder>? sqlServerOptionsAction = null) where TContext : DbContext
             => (DbContextOptionsBuilder<TContext>)UseSqlServer((DbContextOptionsBuilder)optionsBuilder, connectionString, sqlServerOptionsAction);
 
-        // "Database=NAME" / "Initial Catalog=NAME" -> the file NAME.db (in the current folder unless NAME is a path);
-        // without them a "Data Source=FILE" (SQLite form) is kept.
+        // "Database=NAME" / "Initial Catalog=NAME" -> the file NAME.db in the server's data folder (SQLSERVER_DATA_DIR,
+        // else ~/.local/share/SqlServerStandIn), so that every program reaches the same database wherever it starts,
+        // as with a server; a NAME that is a path is kept. Without them a "Data Source=FILE" (SQLite form) is kept.
         internal static string ToSqliteConnectionString(string? connectionString)
         {
             var b = new DbConnectionStringBuilder { ConnectionString = connectionString ?? "" };
@@ -31,7 +32,10 @@ namespace Microsoft.EntityFrameworkCore
             if (string.IsNullOrWhiteSpace(name))
                 return new SqliteConnectionStringBuilder { DataSource = (b.TryGetValue("Data Source", out var s) ? s as string : null) ?? "" }.ToString();
             if (!name.EndsWith(".db", StringComparison.OrdinalIgnoreCase)) name += ".db";
-            return new SqliteConnectionStringBuilder { DataSource = Path.GetFullPath(name) }.ToString();
+            var folder = Environment.GetEnvironmentVariable("SQLSERVER_DATA_DIR") is { Length: > 0 } dir ? dir
+                : Path.Combine(Environment.GetFolderPath(Environment.SpecialFolder.LocalApplicationData, Environment.SpecialFolderOption.Create), "SqlServerStandIn");
+            if (Path.GetFileName(name) == name) Directory.CreateDirectory(folder);
+            return new SqliteConnectionStringBuilder { DataSource = Path.GetFullPath(name, folder) }.ToString();
         }
     }
 

@@ -55,6 +55,8 @@ namespace Bellavex.Restaurant.Business.Helpers
 
     public class ServiceListResult<T> : ServiceResult<List<T>>
     {
+        public int TotalCount { get; set; }
+
         public ServiceListResult()
         {
         }

@@ -1,6 +1,7 @@
 using System.Runtime.CompilerServices;
 using Microsoft.EntityFrameworkCore;
 using Bellavex.Restaurant.Data;
+using Bellavex.Restaurant.Data.Seed.Source;
 using Bellavex.Restaurant.Entity;
 using Bellavex.Restaurant.Entity.Common.Result;
 using Bellavex.Restaurant.Entity.Core.ExceptionHandler;
@@ -38,7 +39,7 @@ namespace Bellavex.Restaurant.Business.Services
                 .Where(x=>x.License.ActivationKey == activationKey)
                 .Where(x=>!x.License.Deleted && x.License.Active && x.OrganizationId == organizationId)
                 .Where(x=>x.OrganizationId == organizationId)
-                .Where(x => x.ApplicationId == (int)PelvetroApplication.Waiter)
+                .Where(x => x.ApplicationId == ApplicationDataSet.Ids.Waiter)
                 .Where(x => !x.Deleted)
                 .WhereIf(clientIds!=null && clientIds.Count > 0, x => clientIds.Contains(x.Id))
                 .ToListAsync()).Select(client => PelvetroWaiterConfig.Default(client.Id)).ToList();
@@ -65,7 +66,7 @@ namespace Bellavex.Restaurant.Business.Services
                 .Where(x=>x.License.ActivationKey == activationKey)
                 .Where(x=>!x.License.Deleted && x.License.Active && x.OrganizationId == organizationId)
                 .Where(x=>x.OrganizationId == organizationId)
-                .Where(x => x.ApplicationId == (int)PelvetroApplication.Cashier)
+                .Where(x => x.ApplicationId == ApplicationDataSet.Ids.Cashier)
                 .Where(x => !x.Deleted)
                 .WhereIf(clientIds!=null && clientIds.Count > 0, x => clientIds.Contains(x.Id))
                 .ToListAsync()).Select(client => PelvetroCashierConfig.Default(client.Id)).ToList();
@@ -89,7 +90,7 @@ namespace Bellavex.Restaurant.Business.Services
                 .Where(x=>x.License.ActivationKey == activationKey)
                 .Where(x=>!x.License.Deleted && x.License.Active && x.OrganizationId == organizationId)
                 .Where(x=>x.OrganizationId == organizationId)
-                .Where(x => x.ApplicationId == (int)PelvetroApplication.Numerator)
+                .Where(x => x.ApplicationId == ApplicationDataSet.Ids.Numerator)
                 .Where(x => !x.Deleted)
                 .WhereIf(clientIds!=null && clientIds.Count > 0, x => clientIds.Contains(x.Id))
                 .ToListAsync()).Select(client => PelvetroNumeratorConfig.Default(client.Id)).ToList();

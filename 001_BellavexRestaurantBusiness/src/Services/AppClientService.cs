@@ -9,6 +9,7 @@ using Bellavex.Restaurant.Business.Services.Query;
 using Bellavex.Restaurant.Business.Services.Validation;
 using Bellavex.Restaurant.Business.Validation;
 using Bellavex.Restaurant.Data;
+using Bellavex.Restaurant.Data.Seed.Source;
 using Bellavex.Restaurant.Entity;
 using Bellavex.Restaurant.Entity.Common.Result;
 using Bellavex.Restaurant.Entity.Core.ExceptionHandler;
@@ -286,19 +287,19 @@ namespace Bellavex.Restaurant.Business.Services
             .ToListAsync();
 
         (await ctx.PelvetroCashierConfigs
-                .Where(x => x.AppClient.ApplicationId == (int)SysApplication.CASHIER)
+                .Where(x => x.AppClient.ApplicationId == ApplicationDataSet.Ids.Cashier)
                 .Where(x => x.AppClient.License.Id == lic.Id)
                 .ToListAsync())
                 .ForEach(x => ctx.Remove(x));
 
-        (await ctx.PelvetroCashierConfigs
-                .Where(x => x.AppClient.ApplicationId == (int)SysApplication.WAITER)
+        (await ctx.PelvetroWaiterConfigs
+                .Where(x => x.AppClient.ApplicationId == ApplicationDataSet.Ids.Waiter)
                 .Where(x => x.AppClient.License.Id == lic.Id)
                 .ToListAsync())
                 .ForEach(x => ctx.Remove(x));
 
-        (await ctx.PelvetroCashierConfigs
-                .Where(x => x.AppClient.ApplicationId == (int)SysApplication.NUMERATOR)
+        (await ctx.PelvetroNumeratorConfigs
+                .Where(x => x.AppClient.ApplicationId == ApplicationDataSet.Ids.Numerator)
                 .Where(x => x.AppClient.License.Id == lic.Id)
                 .ToListAsync())
                 .ForEach(x => ctx.Remove(x));
@@ -373,7 +374,7 @@ namespace Bellavex.Restaurant.Business.Services
             {
               item.EndDate = endDate.DateTime;
               item.UpdateDate = DateTime.Now;
-              item.IdentityStamp = _crypto.Encrypt(organizationId.ToString() + "|" + data.ActivationKey + "|" + appId.ToString() + "|" + endDate.DateTime.ToString());
+              item.IdentityStamp = _crypto.Encrypt(organizationId.ToString() + "|" + data.ActivationKey + "|" + appId.ToString() + "|" + endDate.DateTime.ToString() + "|" + item.UUID);
             }
           }
           else
@@ -437,7 +438,7 @@ namespace Bellavex.Restaurant.Business.Services
               CreateDate = DateTime.Now,
               UpdateDate = DateTime.Now,
               EndDate = endDate.DateTime,
-              IdentityStamp = _crypto.Encrypt(organizationId.ToString() + "|" + data.ActivationKey + "|" + appId.ToString() + "|" + endDate.DateTime.ToString()),
+              IdentityStamp = _crypto.Encrypt(organizationId.ToString() + "|" + data.ActivationKey + "|" + appId.ToString() + "|" + endDate.DateTime.ToString() + "|"),
             };
             appClients.Add(ap);
           }
@@ -470,7 +471,7 @@ namespace Bellavex.Restaurant.Business.Services
               .SelectPelvetroWaiterConfig(context.PelvetroWaiterConfigs.Where(x => !x.AppClient.License.Deleted && x.AppClient.License.Active)
                       .Where(x => !x.AppClient.Deleted)
                       .Where(x => x.AppClient.UUID == uid)
-                      .Where(x => x.AppClient.ApplicationId == (int)SysApplication.WAITER));
+                      .Where(x => x.AppClient.ApplicationId == ApplicationDataSet.Ids.Waiter));
 
       result.Data = await query.FirstOrDefaultAsync();
       ProcessCheckManager.RaiseConditionalError(result.Data == null, ErrorTypeEnum.ApplicationConfigNotFound);
@@ -570,7 +571,7 @@ namespace Bellavex.Restaurant.Business.Services
 
     public async Task<ServiceResult<PelvetroWaiterConfigDto>> RegisterWaiterAsync(AppClientRegistrationDto data, int organizationId)
     {
-      await _RegisterAppClientAsync(data, (int)SysApplication.WAITER, organizationId);
+      await _RegisterAppClientAsync(data, ApplicationDataSet.Ids.Waiter, organizationId);
       var config = await GetWaiterConfig(data.UUID);
       return config;
     }
@@ -744,7 +745,7 @@ namespace Bellavex.Restaurant.Business.Services
               .Where(x => x.AppClient.UUID == uid)
               .Where(x => !x.AppClient.License.Deleted && x.AppClient.License.Active)
               .Where(x => !x.AppClient.Deleted)
-              .Where(x => x.AppClient.ApplicationId == (int)SysApplication.CASHIER));
+              .Where(x => x.AppClient.ApplicationId == ApplicationDataSet.Ids.Cashier));
 
       result.Data = await query.FirstOrDefaultAsync();
       ProcessCheckManager.CheckGetError(result.Data,
@@ -760,7 +761,7 @@ namespace Bellavex.Restaurant.Business.Services
 
     public async Task<ServiceResult<PelvetroCashierConfigDto>> RegisterCashierAsync(AppClientRegistrationDto data, int organizationId)
     {
-      await _RegisterAppClientAsync(data, (int)SysApplication.CASHIER, organizationId);
+      await _RegisterAppClientAsync(data, ApplicationDataSet.Ids.Cashier, organizationId);
       return await GetCashierConfigAsync(data.UUID);
     }
 
@@ -781,7 +782,7 @@ namespace Bellavex.Restaurant.Business.Services
               .Where(x => !x.AppClient.License.Deleted && x.AppClient.License.Active)
               .Where(x => !x.AppClient.Deleted)
               .Where(x => x.AppClientId == clientId)
-              .Where(x => x.AppClient.ApplicationId == (int)SysApplication.CASHIER));
+              .Where(x => x.AppClient.ApplicationId == ApplicationDataSet.Ids.Cashier));
 
       result.Data = await query.FirstOrDefaultAsync();
       ProcessCheckManager.RaiseConditionalError(result.Data == null, ErrorTypeEnum.ApplicationConfigNotFound);
@@ -902,7 +903,7 @@ namespace Bellavex.Restaurant.Business.Services
               .Where(x => !x.AppClient.Deleted)
               .WhereIf(appClientId.HasValue, x => x.AppClientId == appClientId)
               .WhereIf(!string.IsNullOrWhiteSpace(uuid), x => x.AppClient.UUID == uuid)
-              .Where(x => x.AppClient.ApplicationId == (int)SysApplication.NUMERATOR));
+              .Where(x => x.AppClient.ApplicationId == ApplicationDataSet.Ids.Numerator));
       result.Data = await query.FirstOrDefaultAsync();
       ProcessCheckManager.CheckGetError(result.Data, ErrorTypeEnum.ApplicationConfigNotFound);
       return result;
@@ -910,7 +911,7 @@ namespace Bellavex.Restaurant.Business.Services
 
     public async Task<ServiceResult<PelvetroNumeratorConfigDto>> RegisterNumeratorAsync(AppClientRegistrationDto data, int organizationId)
     {
-      await _RegisterAppClientAsync(data, (int)SysApplication.NUMERATOR, organizationId);
+      await _RegisterAppClientAsync(data, ApplicationDataSet.Ids.Numerator, organizationId);
       return await GetPelvetroNumeratorConfigAsync(data.UUID);
     }
 

@@ -111,7 +111,7 @@ public class AppLicenseClientService
                 // equal to now counts as expired.
                 if (plain == clientKey && license.EndDate > now)
                 {
-                    result.Data.Add(license);
+                    (result.Data ??= new List<AppLicenseClientDto>()).Add(license);
                 }
             }
         }
@@ -148,10 +148,10 @@ public class AppLicenseClientService
                 await _sysLicenseService.AddAppLicenseClient(token.Token, prm.ActivationKey, prm.ApplicationId,
                     prm.UUID);
 
-            // Takes the organization's first active licence, not necessarily the one matching
-            // prm.ActivationKey.
+            // Takes the organization's active licence with prm.ActivationKey, the key the stamp is
+            // built from.
             var activationKey = await context.ApplicationLicences
-                .Where(_ => _.Deleted == false && _.OrganizationId == organizationId && _.Active == true)
+                .Where(_ => _.Deleted == false && _.OrganizationId == organizationId && _.Active == true && _.ActivationKey == prm.ActivationKey)
                 .FirstOrDefaultAsync();
             ProcessCheckManager.CheckGetError(activationKey, default(ErrorTypeEnum));
             ProcessCheckManager.CheckIdError(activationKey!.Id);
@@ -252,9 +252,8 @@ public class AppLicenseClientService
         {
             var sysToken = await _sysLicenseService.GetSysLicenceServiceTokenAsync(prm.ActivationKey);
 
-            // This call is not awaited, so its failure is not caught here and it may still be
-            // running when the local change commits or rolls back.
-            _sysLicenseService.ClearAppLicenseClient(sysToken.Token, prm.ActivationKey, prm.SysLicenseServiceId);
+            // Awaited, so a failure on the licence service rolls back the local change.
+            await _sysLicenseService.ClearAppLicenseClient(sysToken.Token, prm.ActivationKey, prm.SysLicenseServiceId);
 
             var result = new ServiceResult<ProcessResult>();
             var entity = await context.AppClients.FirstOrDefaultAsync(_ =>

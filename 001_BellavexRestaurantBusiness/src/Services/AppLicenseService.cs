@@ -9,6 +9,7 @@ using Bellavex.Restaurant.Business.Services.Params;
 using Bellavex.Restaurant.Business.Services.Query;
 using Bellavex.Restaurant.Business.Services.Validation;
 using Bellavex.Restaurant.Data;
+using Bellavex.Restaurant.Data.Seed.Source;
 using Bellavex.Restaurant.Entity;
 using Bellavex.Restaurant.Entity.Common.Result;
 using Bellavex.Restaurant.Entity.Core.ExceptionHandler;
@@ -154,7 +155,7 @@ namespace Bellavex.Restaurant.Business.Services
         }
 
         /// <summary>
-        /// Throws a LicenseError through CheckGetError when the organization has no undeleted
+        /// Throws LicenceNotFound through CheckGetError when the organization has no undeleted
         /// licence.
         /// </summary>
         public async Task<ServiceResult<AppLicenseDto>> GetAppLicense(int organizationId)
@@ -223,7 +224,7 @@ namespace Bellavex.Restaurant.Business.Services
             await using var ctx = _factory.CreateDbContext();
 
             // Runs before the transaction. A licence bound to another machine or organization
-            // throws MachineIncorrectKeyError with nothing written.
+            // throws LicenceAlreadyUsed with nothing written.
             var (HardwareId, OrganizationKey) = await _ValidateHardwareAndOrganizationAndThrow(ctx, licDetail, organizationId);
 
             await using var tx = ctx.BeginTransactionWrapper();
@@ -323,7 +324,7 @@ namespace Bellavex.Restaurant.Business.Services
             await using var ctx = _factory.CreateDbContext();
 
             // This query has no Deleted or Active filter. Licences that are deleted or inactive
-            // fail inside _UpdateAppLicenseAsync with LicenseError and are reported per item.
+            // fail inside _UpdateAppLicenseAsync with LicenceNotFound and are reported per item.
             var licKeys = await ctx.ApplicationLicences
                 .Include(x => x.Organization)
                 .Where(x => x.Organization.Key != null)
@@ -405,7 +406,7 @@ namespace Bellavex.Restaurant.Business.Services
 
             var endDate = licDetail.ExpiresOn;
             // Only undeleted, active rows match. Once a refresh sets Active to false, later
-            // updates of that key throw LicenseError.
+            // updates of that key throw LicenceNotFound.
             var license = await ctx.ApplicationLicences.Where(lic => !lic.Deleted && lic.Active)
                 .Where(lic => lic.OrganizationId == organizationId)
                 .Where(lic => lic.ActivationKey == prm.ActivationKey)
@@ -413,7 +414,7 @@ namespace Bellavex.Restaurant.Business.Services
             ProcessCheckManager.RaiseConditionalError(license == null, ErrorTypeEnum.LicenceNotFound);
 
             // Status "1" from the service means active. Any other value deactivates the licence,
-            // and line 414 passes that state on to every client.
+            // and the client loop below passes that state on to every client.
             license!.Active = licDetail.Status == "1";
             license.EndDate = endDate;
             license.UpdateDate = DateTime.Now;
@@ -445,13 +446,13 @@ namespace Bellavex.Restaurant.Business.Services
                     // Deleted, but no config deletion is queued for them.
                     switch (x.ApplicationId)
                     {
-                        case (int)AppEnum.Waiter:
+                        case ApplicationDataSet.Ids.Waiter:
                             deletedWaiterIds.Add(x.Id);
                             break;
-                        case (int)AppEnum.Cashier:
+                        case ApplicationDataSet.Ids.Cashier:
                             deletedCashierIds.Add(x.Id);
                             break;
-                        case (int)AppEnum.Numerator:
+                        case ApplicationDataSet.Ids.Numerator:
                             deletedNumeratorIds.Add(x.Id);
                             break;
                     }
@@ -522,9 +523,9 @@ namespace Bellavex.Restaurant.Business.Services
                 // configs of each app type are keyed to.
                 var insertResult = await ctx.AddRangeWithReturnEntityAsyncExt(newClients);
                 ProcessCheckManager.CheckGetAllError(insertResult);
-                var cashierNewClientIds = insertResult.Where(x => x.ApplicationId == (int)AppEnum.Cashier).Select(y => y.Id).ToList();
-                var newWaiterConfig = insertResult.Where(x => x.ApplicationId == (int)AppEnum.Waiter).Select(y => y.Id).ToList();
-                var newNumeratorConfig = insertResult.Where(x => x.ApplicationId == (int)AppEnum.Numerator).Select(y => y.Id).ToList();
+                var cashierNewClientIds = insertResult.Where(x => x.ApplicationId == ApplicationDataSet.Ids.Cashier).Select(y => y.Id).ToList();
+                var newWaiterConfig = insertResult.Where(x => x.ApplicationId == ApplicationDataSet.Ids.Waiter).Select(y => y.Id).ToList();
+                var newNumeratorConfig = insertResult.Where(x => x.ApplicationId == ApplicationDataSet.Ids.Numerator).Select(y => y.Id).ToList();
 
                 await _appClientConfigService.AddCashierDefaultConfigsAsync(organizationId, license.ActivationKey, ctx, cashierNewClientIds);
                 await _appClientConfigService.AddWaiterDefaultConfigsAsync(organizationId, license.ActivationKey, ctx, newWaiterConfig);
@@ -631,9 +632,9 @@ namespace Bellavex.Restaurant.Business.Services
 
                     ProcessCheckManager.CheckRangeUpdateError(clientDeleteResult);
 
-                    var cashierLicenseClientsIds = licenseClients.Where(client => client.ApplicationId == (int)AppEnum.Cashier).Select(x => x.Id).ToList();
-                    var waiterLicenseClientsIds = licenseClients.Where(client => client.ApplicationId == (int)AppEnum.Waiter).Select(x => x.Id).ToList();
-                    var numeratorLicenseClientsIds = licenseClients.Where(client => client.ApplicationId == (int)AppEnum.Numerator).Select(x => x.Id).ToList();
+                    var cashierLicenseClientsIds = licenseClients.Where(client => client.ApplicationId == ApplicationDataSet.Ids.Cashier).Select(x => x.Id).ToList();
+                    var waiterLicenseClientsIds = licenseClients.Where(client => client.ApplicationId == ApplicationDataSet.Ids.Waiter).Select(x => x.Id).ToList();
+                    var numeratorLicenseClientsIds = licenseClients.Where(client => client.ApplicationId == ApplicationDataSet.Ids.Numerator).Select(x => x.Id).ToList();
                     await _appClientConfigService.DeleteAppClientConfigAsync<PelvetroCashierConfig>(cashierLicenseClientsIds, ctx);
                     await _appClientConfigService.DeleteAppClientConfigAsync<PelvetroWaiterConfig>(waiterLicenseClientsIds, ctx);
                     await _appClientConfigService.DeleteAppClientConfigAsync<PelvetroNumeratorConfig>(numeratorLicenseClientsIds, ctx);
@@ -656,7 +657,7 @@ namespace Bellavex.Restaurant.Business.Services
                 var serviceToken = await _sysLicenseService.GetSysLicenceServiceTokenAsync(prm.ActivationKey);
                 // Null hardware and organization keys clear the binding on the service, so the key
                 // can be activated elsewhere.
-                await _sysLicenseService.EditAppLicenseDetail(serviceToken.Token, prm.ActivationKey, activeState: true, hardwareId: null, organizationKey: null);
+                await _sysLicenseService.EditAppLicenseDetail(serviceToken.Token, prm.ActivationKey, status: true, hardwareId: null, organizationKey: null);
             }
             else
             {

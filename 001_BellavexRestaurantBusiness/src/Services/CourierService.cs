@@ -249,7 +249,7 @@ public class CourierService
         var user = new User
         {
             Name = data.Name,
-            LastName = data.LastName,
+            LastName = data.LastName ?? string.Empty,
             UserName = data.UserName,
             Email = null,
             Deleted = false,
@@ -260,6 +260,8 @@ public class CourierService
             CreateDate = DateTime.Now.ToLocalTime(),
             UpdateDate = DateTime.Now.ToLocalTime(),
             PhoneNumber = null,
+            // The column takes no null; a courier has no alternative phone.
+            AltPhoneNumber = string.Empty,
             CourierDetail = new CourierDetail
             {
                 ReceivedPayment = 0

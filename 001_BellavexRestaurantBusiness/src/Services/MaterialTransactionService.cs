@@ -85,15 +85,13 @@ namespace Bellavex.Restaurant.Business.Services
         /// </summary>
         private async Task<List<OrderProductRecipes>?> GetMaterialRecipes(int endOfDayId, int organizationId, PrisarelContext ctx)
         {
+            // A join of the lines with the recipe items of their serving, rather than a nested
+            // SelectMany, so the query needs no APPLY (which SQLite lacks); deleted recipes and
+            // items consume nothing.
             var orderProductRecipes = await ctx.OrderProducts
-                            .Include(z => z.Order)
-                            .Include(z => z.Product)
-                            .Include(z => z.Serving)
-                                .ThenInclude(z => z.ServingRecipes)
-                                .ThenInclude(z => z.ServingRecipeItems)
-                                .ThenInclude(z => z.Material)
                             .Where(x => x.Order.EndOfDayId == endOfDayId && x.Order.OrganizationId == organizationId && x.Order.DoEndOfDay && x.StatusId != 3)
-                            .SelectMany(w => w.Serving.ServingRecipes.SelectMany(y => y.ServingRecipeItems.Select(i => new
+                            .Join(ctx.ServingRecipeItems.Where(i => !i.Deleted && !i.ServingRecipe.Deleted),
+                                w => w.ServingId, i => i.ServingRecipe.ServingId, (w, i) => new
                             {
                                 ProductId = w.ProductId,
                                 ProductName = w.ProductName,
@@ -107,7 +105,7 @@ namespace Bellavex.Restaurant.Business.Services
                                 MeasureUnitName = i.Material.StockMeasureUnit.Name,
                                 MeasureUnitErpIntegrationKey = i.Material.StockMeasureUnit.ErpIntegrationKey,
                                 Quantity = i.Quantity
-                            }))).ToListAsync();
+                            }).ToListAsync();
 
             // Grouping by product, serving, material and unit adds up the quantity of every sold
             // line. Example: three lines each using 0.2 of a material give a TotalQuantity of 0.6
@@ -218,27 +216,22 @@ namespace Bellavex.Restaurant.Business.Services
         /// </summary>
         private async Task<List<OrderProductFeatureRecipes>?> GetOrderProductFeatureRecipe(int endOfDayId, int organizationId, PrisarelContext context)
         {
+            // Joined on feature and serving rather than through nested SelectMany, so no APPLY
+            // is needed; deleted recipes and items consume nothing.
             var orderProductTypeValueRecipes = await context.OrderProductFeatures
-                                .Include(z => z.Products)
-                                    .ThenInclude(z => z.Order)
-                                .Include(z => z.Feature)
-                                    .ThenInclude(z => z.FeatureServingRecipes)
-                                    .ThenInclude(z => z.FeatureServingRecipeItems)
-                                    .ThenInclude(z => z.Material)
                                 .Where(x => x.Products.Order.EndOfDayId == endOfDayId && x.Products.Order.OrganizationId == organizationId && x.Products.Order.DoEndOfDay && x.Products.StatusId != 3)
-                                .SelectMany(z => z.Feature.FeatureServingRecipes
-                                     .Where(e => e.ServingId == z.Products.ServingId)
-                                     .SelectMany(r => r.FeatureServingRecipeItems.Select(i => new
+                                .Join(context.FeatureServingRecipeItems.Where(i => !i.Deleted && !i.FeatureServingRecipe.Deleted),
+                                     z => new { z.FeatureId, z.Products.ServingId },
+                                     i => new { i.FeatureServingRecipe.FeatureId, i.FeatureServingRecipe.ServingId },
+                                     (z, i) => new
                                      {
                                          ProductId = z.Products.ProductId,
-                                         ServingId = r.ServingId,
-                                         FeatureId = r.FeatureId,
+                                         ServingId = i.FeatureServingRecipe.ServingId,
+                                         FeatureId = i.FeatureServingRecipe.FeatureId,
                                          MaterialId = i.MaterialId,
                                          MeasureUnitId = i.Material.StockMeasureUnit.Id,
                                          Quantity = i.Quantity
                                      }
-                                     )
-                                     )
                                 ).ToListAsync();
 
 

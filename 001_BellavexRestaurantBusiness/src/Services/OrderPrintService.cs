@@ -504,10 +504,10 @@ namespace Bellavex.Restaurant.Business.Services
 
                 if (printersQuery.Count == 0)
                 {
-                    var defaultPrinters = productAllPrinters.Where(p => p.TableGroupId == null)
+                    var defaultPrinter = productAllPrinters.Where(p => p.TableGroupId == null)
                         .Where(p => p.ServeWriter).Where(p => p.AnyTimeWriter == false).Select(p =>
                             new OrderBillPrinterParams { PrinterName = p.PrinterName, ClientUUID = p.ClientUUID });
-                    printersSelected.AddRange(defaultPrinters);
+                    printersSelected.AddRange(defaultPrinter);
                 }
                 else
                 {
@@ -744,12 +744,12 @@ namespace Bellavex.Restaurant.Business.Services
                 .RuleFor(fake => fake.OrderId, orderId)
                 .RuleFor(fake => fake.CurrencyUnit, fake => "TRY")
                 .RuleFor(fake => fake.Features, fake => string.Join("\r\n", fake.Lorem.Words(2)))
-                .RuleFor(fake => fake.Note, fake => fake.Lorem.Sentence(wordCount: 0))
+                .RuleFor(fake => fake.Note, fake => fake.Lorem.Sentence(wordCount: 1, range: 4))
                 .RuleFor(fake => fake.ClientName, fake => fake.Lorem.Word())
                 .RuleFor(fake => fake.PayState, fake => fake.Lorem.Word())
                 .RuleFor(fake => fake.ProductName, fake => fake.Commerce.ProductName())
                 .RuleFor(fake => fake.ServingName, fake => fake.Lorem.Word())
-                .RuleFor(fake => fake.StatusNote, fake => fake.Lorem.Sentence(wordCount: 0))
+                .RuleFor(fake => fake.StatusNote, fake => fake.Lorem.Sentence(wordCount: 1, range: 4))
                 .RuleFor(fake => fake.Count, fake => fake.Random.Int(1, 5))
                 .RuleFor(fake => fake.StatusId, fake => (int)fake.PickRandom<OrderItemStatusEnum>())
                 .Generate(count)

@@ -268,7 +268,7 @@ public partial class OrderService
     {
         if (!_checkPaymentProcess) return;
 
-        if(await context.Payments.AnyAsync(x => x.OrderId == orderId && x.PaymentTypeId != (int)PaymentTypeEnums.Free))
+        if(await context.Payments.AnyAsync(x => x.OrderId == orderId && x.PaymentTypeId != (int)PaymentTypeEnum.Free))
         {
             ProcessCheckManager.ThrowCustomException(ErrorTypeEnum.OrderHasPayment);
         }

@@ -91,7 +91,7 @@ namespace Bellavex.Restaurant.Business.Services
                 {
                     // Printed as a void slip. It uses the ids gathered before the statuses
                     // changed.
-                    await _orderPrintService.GroupByForPrintOrderProductAsync(orderId, productIds, order.OrganizationId, isVoid: true);
+                    await _orderPrintService.GroupByForPrintOrderProductAsync(orderId, productIds, order.OrganizationId, orderCanceled: true);
                 }
             }
             catch (Exception e)
@@ -361,7 +361,7 @@ namespace Bellavex.Restaurant.Business.Services
                 {
                     var eventType = orderItemStatus == OrderItemStatusEnum.Canceled
                         ? SmrEventTypes.OrderProductCancelled
-                        : SmrEventTypes.OrderProductFreed;
+                        : SmrEventTypes.OrderProductFree;
 
                     await _SendWebHookEvent(eventType, order, orderProducts);
                 }
@@ -394,6 +394,36 @@ namespace Bellavex.Restaurant.Business.Services
         }
 
         /// <summary>
+        /// Prints the cancel kitchen slip for the given items of one order on the printers that
+        /// print those products. Ids that are not items of the order are left out; when none is
+        /// left, nothing is printed.
+        /// </summary>
+        private async Task PrintOrderProductCancelReportAsync(int[] orderProductIds, int orderId)
+        {
+            int organizationId;
+            List<SelectForPrintOrderProductParams> printedProducts;
+            using (var ctx = _factory.CreateDbContext())
+            {
+                var order = await ctx.Orders.Where(x => x.Id == orderId).Select(x => new { x.OrganizationId }).FirstOrDefaultAsync();
+                ProcessCheckManager.RaiseConditionalError(order == null, ErrorTypeEnum.OrderNotFound);
+                organizationId = order.OrganizationId;
+
+                printedProducts = await ctx.OrderProducts
+                    .Where(x => x.OrderId == orderId && orderProductIds.Contains(x.Id))
+                    .Select(x => new SelectForPrintOrderProductParams
+                    {
+                        ProductId = x.ProductId,
+                        OrderProductId = x.Id
+                    })
+                    .ToListAsync();
+            }
+
+            if (printedProducts.Count == 0) return;
+
+            await _orderPrintService.GroupByForPrintOrderProductAsync(orderId, printedProducts, organizationId, orderCanceled: true);
+        }
+
+        /// <summary>
         /// Single-item variant that owns its context and transaction. The batch method calls the
         /// context overload directly to share one transaction.
         /// </summary>
@@ -411,7 +441,7 @@ namespace Bellavex.Restaurant.Business.Services
 
                 var eventType = orderItemStatus == OrderItemStatusEnum.Canceled
                     ? SmrEventTypes.OrderProductCancelled
-                    : SmrEventTypes.OrderProductFreed;
+                    : SmrEventTypes.OrderProductFree;
 
                 // The event is sent after commit with the updated item and its order.
                 await _SendWebHookEvent(eventType, orderProduct, order);

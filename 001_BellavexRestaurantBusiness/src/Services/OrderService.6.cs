@@ -174,7 +174,7 @@ namespace Bellavex.Restaurant.Business.Services
         }
 
         private async Task<TableStatusEnums?> _UpdateTableStatusAsync(PrisarelContext ctx, int? tableId,
-            DateTime? lastOrderEditDate, bool updateLastOrderEditDate = true)
+            DateTime? lastOrderEditDate, bool updateLastOrderEditDate = true, bool logChanges = false)
         {
             TableStatusEnums? updatedTableStatus = null;
             if (tableId != null)
@@ -185,11 +185,13 @@ namespace Bellavex.Restaurant.Business.Services
                 if (table != null)
                 {
                     // The latest order is the one with the highest Id, not the newest date, and
-                    // cancelled orders are skipped. FirstOrDefaultAsync on an int projection
-                    // yields 0 when no order matches.
+                    // cancelled, closed and deleted orders are skipped, so closing the last order
+                    // frees the table. FirstOrDefaultAsync on an int projection yields 0 when no
+                    // order matches.
                     var lastOrderId = await ctx
                         .Orders
-                        .Where(o => o.TableId == tableId && o.OrderStatusEnum != OrderStatusEnums.Canceled)
+                        .Where(o => o.TableId == tableId && o.OrderStatusId != (int)OrderStatusEnums.Canceled
+                                    && o.OrderStatusId != (int)OrderStatusEnums.OrderClosed && o.OrderStatusId != (int)OrderStatusEnums.Deleted)
                         .OrderByDescending(o => o.Id)
                         .Select(o => o.Id)
                         .FirstOrDefaultAsync();
@@ -197,11 +199,11 @@ namespace Bellavex.Restaurant.Business.Services
                     // Only items of that single latest order count. Cancelled items are left out,
                     // so an order whose items are all cancelled leaves the table Prepared.
                     var orderProds = await ctx.OrderProducts
-                        .Where(op => op.OrderId == lastOrderId && op.StatusEnum != OrderItemStatusEnum.Canceled)
+                        .Where(op => op.OrderId == lastOrderId && op.StatusId != (int)OrderItemStatusEnum.Canceled)
                         .ToListAsync();
 
                     // Local function, so it is evaluated again at each use. A lastOrderId of 0
-                    // means the table has no non-cancelled order, and the table is Empty. A latest
+                    // means the table has no open order, and the table is Empty. A latest
                     // order with at least one non-cancelled item is Occupied. A latest order with
                     // no such items is Prepared.
                     TableStatusEnums tableStatus() =>
@@ -227,8 +229,17 @@ namespace Bellavex.Restaurant.Business.Services
 
                     // The table is saved even when neither status nor date changed. Update marks
                     // the entity modified, and a save that affects no row is treated as an error.
-                    ctx.Update(table);
-                    var tableUpdated = await ctx.SaveChangesAsync();
+                    // With logChanges the changed columns also go to the data change log.
+                    int tableUpdated;
+                    if (logChanges)
+                    {
+                        tableUpdated = await ctx.UpdateAndLogChangesAsync(table) != null ? 1 : 0;
+                    }
+                    else
+                    {
+                        ctx.Update(table);
+                        tableUpdated = await ctx.SaveChangesAsync();
+                    }
                     if (tableUpdated == 0)
                     {
                         throw new Exception("Masa güncellenirken beklenmeyen hata.");
@@ -260,103 +271,114 @@ namespace Bellavex.Restaurant.Business.Services
                 }
                 if (stockTransactions.Count > 0)
                 {
-                    // The movements are only added to the context here. They are written when the
-                    // caller saves.
+                    // The movements are saved here, inside the caller's transaction.
                     await ctx.AddRangeAsyncExt(stockTransactions);
                 }
             }
         }
 
+        /// <summary>
+        /// Stock movements of one sold line, built from the recipes of its serving and of its
+        /// chosen features, the same recipes the end-of-day material totals read. The materials of
+        /// the serving recipe and of each feature's recipe for that serving are booked as
+        /// Consumption. A serving without a recipe books the product itself as Sales, by the
+        /// serving's value. Every movement takes stock out, so its Quantity is negative.
+        /// </summary>
         private async Task<List<StockTransaction>>
             _CreateOrderProductStockTransactionsAsync(PrisarelContext ctx, OrderProduct orderProduct, int endOfDayId, int organizationId, List<MaterialUnitPrice> materialUnitPrices = null)
         {
-            return await Task.Run(async () =>
+            var stockTransactions = new List<StockTransaction>();
+
+            // Unit prices are loaded again for each product when the caller did not pass them
+            // in.
+            var materialUnitPrices2 = materialUnitPrices ?? await _stockService.GetMaterialUnitPrices(organizationId);
+            var now = DateTime.Now;
+
+            var addStockTransaction = (
+                StockTransactionTypes transactionType,
+                int? productId,
+                int? materialId,
+                int stockMeasureUnitId,
+                decimal quantity) =>
             {
-                var stockTransactions = new List<StockTransaction>();
-
-                // Unit prices are loaded again for each product when the caller did not pass them
-                // in.
-                var materialUnitPrices2 = materialUnitPrices ?? await _stockService.GetMaterialUnitPrices(organizationId);
-
-                var addStockTransaction = (
-                    StockTransactionTypeEnum transactionType,
-                    Product product,
-                    decimal quantity) => 
+                // The price is matched on both material and unit. With no match, and for products,
+                // the movement is booked without a price rather than failing.
+                var materialUnitPrice = materialUnitPrices2
+                    .FirstOrDefault(x => materialId != null && x.MaterialId == materialId && x.StockMeasureUnitId == stockMeasureUnitId);
+                var exchangeRate = materialUnitPrice?.OrganizationCurrencyExchangeRate ?? 1m;
+                return new StockTransaction
                 {
-                    // The price is matched on both material and unit. With no match the movement
-                    // is booked at price 0 rather than failing.
-                    var materialUnitPrice = materialUnitPrices2
-                        .FirstOrDefault(x => x.MaterialId == product.Id && x.UnitId == product.UnitId);
-                    return new StockTransaction
-                    {
-                        TransactionTypeEnum = transactionType,
-                        MaterialId = product.Id,
-                        OrganizationId = organizationId,
-                        Quantity = quantity,
-                        Price = materialUnitPrice?.Price ?? 0m,
-                        OrderId = orderProduct.OrderId,
-                        OrderProductId = orderProduct.Id,
-                        RowIndex = orderProduct.RowIndex,
-                        EndOfDayId = endOfDayId,
-                        Date = DateTimeUtil.Now()
-                    };
+                    Id = _guidGenerator.Create(),
+                    StockTransactionType = transactionType,
+                    ProductId = productId,
+                    MaterialId = materialId,
+                    OrderProductId = orderProduct.Id,
+                    StockMeasureUnitId = stockMeasureUnitId,
+                    UnitPrice = materialUnitPrice?.UnitPrice,
+                    QuantityReceipt = quantity,
+                    Quantity = -quantity,
+                    TotalPrice = materialUnitPrice?.UnitPrice * quantity,
+                    CurrencyTotalPrice = materialUnitPrice?.UnitPrice * quantity * exchangeRate,
+                    OrganizationCurrencyExchangeRate = exchangeRate,
+                    Description = $"Sipariş {orderProduct.OrderId}: {orderProduct.ProductName} {orderProduct.ServingName}",
+                    EndOfDayId = endOfDayId,
+                    TranDate = now,
+                    CreatedByUserId = _currentUser.Id,
+                    CreatedOn = now,
+                    OrganizationId = organizationId
                 };
+            };
 
-                // Create StockTransaction for sold Product
-                var product = orderProduct.Product;
-                // Only Standard products book themselves. A Container books its Standard features
-                // instead, and other types book nothing here.
-                if (product.ProductTypeId == (int)ProductTypeEnum.Standard)
-                {
-                    var stockTransaction = addStockTransaction(
-                        StockTransactionTypeEnum.Sales,
-                        product,
-                        orderProduct.Quantity
-                    );
-                    stockTransactions.Add(stockTransaction);
-                }
-                // Create StockTransaction for Standard SubProducts
-                else if (product.ProductTypeId == (int)ProductTypeEnum.Container)
-                {
-                    orderProduct.Features.Where(x => x.Feature.ProductTypeId == (int)ProductTypeEnum.Standard)
-                        .ForEach(x =>
-                        {
-                            var feaProd = x.Feature.ChildProduct;
-                            // The stock quantity is the child's own quantity times the feature
-                            // quantity. Example: a child quantity of 0.5 chosen twice books 1
-                            // unit.
-                            var quantity = feaProd.Quantity * x.Quantity;
-                            var stockTransaction = addStockTransaction(
-                                StockTransactionTypeEnum.Sales,
-                                feaProd,
-                                quantity
-                            );
-                            stockTransactions.Add(stockTransaction);
-                        });
-                }
+            var servingRecipeItems = await ctx.ServingRecipeItems
+                .Include(x => x.Material)
+                .Where(x => x.ServingRecipe.ServingId == orderProduct.ServingId && !x.ServingRecipe.Deleted && !x.Deleted)
+                .AsNoTracking()
+                .ToListAsync();
 
-                // Create StockTransaction for Standard Parents
-                var parents = await ctx.FeatureProducts
+            foreach (var item in servingRecipeItems)
+            {
+                stockTransactions.Add(addStockTransaction(StockTransactionTypes.Consumption, null, item.MaterialId,
+                    item.Material.StockMeasureUnitId, item.Quantity));
+            }
+
+            if (servingRecipeItems.Count == 0)
+            {
+                var serving = await ctx.Servings
                     .Include(x => x.Product)
-                    .Where(x => x.ChildId == orderProduct.ProductId)
+                    .Where(x => x.Id == orderProduct.ServingId)
+                    .AsNoTracking()
+                    .FirstOrDefaultAsync();
+                if (serving?.Product != null)
+                {
+                    stockTransactions.Add(addStockTransaction(StockTransactionTypes.Sales, serving.ProductId, null,
+                        serving.Product.StockMeasureUnitId, serving.Value));
+                }
+            }
+
+            // Only the recipe of a feature for this line's serving counts; a feature chosen
+            // without a recipe for the serving consumes nothing.
+            var featureIds = orderProduct.Features?.Select(x => x.FeatureId).ToList() ?? new List<int>();
+            if (featureIds.Count > 0)
+            {
+                var featureRecipeItems = await ctx.FeatureServingRecipeItems
+                    .Include(x => x.Material)
+                    .Include(x => x.FeatureServingRecipe)
+                    .Where(x => featureIds.Contains(x.FeatureServingRecipe.FeatureId)
+                                && x.FeatureServingRecipe.ServingId == orderProduct.ServingId
+                                && !x.FeatureServingRecipe.Deleted && !x.Deleted)
+                    .AsNoTracking()
                     .ToListAsync();
 
-                parents.Where(x => x.Product.ProductTypeId == (int)ProductTypeEnum.Standard)
-                    .ForEach(x =>
-                    {
-                        var parentProduct = x.Product;
-                        // A missing link quantity counts as 0. Example: a parent linked with
-                        // quantity 2, on an order line of quantity 3, books 6 units of the parent.
-                        var quantity = (x.Quantity ?? 0m) * orderProduct.Quantity;
-                        var stockTransaction = addStockTransaction(
-                            StockTransactionTypeEnum.Sales,
-                            parentProduct,
-                            quantity);
-                        stockTransactions.Add(stockTransaction);
-                    });
+                foreach (var item in featureRecipeItems)
+                {
+                    // A feature chosen twice on the line consumes its recipe twice.
+                    var times = featureIds.Count(x => x == item.FeatureServingRecipe.FeatureId);
+                    stockTransactions.Add(addStockTransaction(StockTransactionTypes.Consumption, null, item.MaterialId,
+                        item.Material.StockMeasureUnitId, item.Quantity * times));
+                }
+            }
 
-                return stockTransactions;
-            });
+            return stockTransactions;
         }
 
         private async Task<bool> _DeleteStockTransactionsOfOrderProductAsync(PrisarelContext ctx, int orderProductId)
@@ -405,117 +427,13 @@ namespace Bellavex.Restaurant.Business.Services
             }
         }
         
+        /// <summary>
+        /// Recomputes the stored totals of the order from its lines and payments on the caller's
+        /// context (see CalcOrderTotal); a missing order throws OrderNotFound.
+        /// </summary>
         private async Task _RecalculateOrderPricesAsync(PrisarelContext ctx, int orderId)
         {
-            // Items and their features must be loaded here. The loop below reads Features for the
-            // option price, and the missing order throws NotFoundException.
-            var order = await ctx.Orders
-                .Include(x => x.Priority)
-                .Include(x => x.OrderProduct)
-                .ThenInclude(x => x.Features).ThenInclude(x => x.Feature)
-                .FirstOrDefaultAsync(x => x.Id == orderId)
-                ?? throw new NotFoundException($"Order not found with ID {orderId}");
-            
-            // Tax key 0 matches the TaxTypeId of 0 set on every item. Prices are treated as
-            // already including tax.
-            var priceEngine = new OrderPriceEngine(new OrderConfig
-            {
-                TaxRates = new Dictionary<int, decimal> { {0, 0.18m} },
-                IsTaxInclusive = true,
-            });
-
-            // Add product items
-            foreach (var orderProduct in order.OrderProduct)
-            {
-                var productItem = new ProductItem
-                {
-                    Id = orderProduct.Id,
-                    Name = orderProduct.Product.Name,
-                    ItemTypeEnum = ItemTypeEnum.Product,
-                    Quantity = orderProduct.Quantity,
-                    BasePrice = orderProduct.Price,
-                    OptionPrice = orderProduct.Features.Sum(x => x.AdditionalPrice),
-                    TaxTypeId = 0,
-                    TaxAmount = orderProduct.TaxAmount
-                };
-                priceEngine.AddItem(productItem);
-            }
-
-            // Apply discount
-            if (order.Priority != null)
-            {
-                // A failure while building the discount is logged and swallowed. The totals are
-                // then calculated and saved without that discount.
-                try
-                {
-                    var discountId = 1;
-                    var ruleId = 1;
-                    // A percentage rate takes precedence. A fixed amount applies only when the
-                    // rate is not positive, so at most one order-level discount is added.
-                    if (order.Priority.Rate > 0)
-                    {
-                        // Rate is stored in percent and divided by 100 before being passed as
-                        // Percentage.
-                        var rate = order.Priority.Rate / 100;
-                        priceEngine.AddDiscount(new Discount
-                        {
-                            Id = discountId++,
-                            RuleId = ruleId++,
-                            Name = order.Priority.Comment,
-                            Percentage = rate,
-                            Scope = DiscountScopeEnum.Order,
-                        });
-                    }
-                    else if (order.Priority.Amount > 0)
-                    {
-                        var rule = new DiscountRule(order.Priority.Amount);
-                        priceEngine.AddDiscount(new Discount
-                        {
-                            Id = discountId++,
-                            RuleId = rule.Id,
-                            Name = order.Priority.Comment,
-                            Amount = rule.Amount,
-                            Scope = DiscountScopeEnum.Order,
-                        });
-                    }
-                }
-                catch (Exception ex)
-                {
-                    Log.Error(ex, $"Indirim uygulanırken hata oluştu. OrderId: {order.Id}");
-                }
-            }
-
-            // Calculate totals
-            var totals = priceEngine.CalculateOrderTotals();
-            // The discount total is taken from the order-level discount list. The tax total is the
-            // sum over items.
-            var discountTotal = totals.Discounts.Sum(x=>x.DiscountAmount);
-            var taxTotal = totals.Items.Sum(x=>x.TaxAmount);
-            var total = totals.FinalTotal;
-
-            order.Total = total;
-            order.DiscountTotal = discountTotal;
-            order.TaxTotal = taxTotal;
-
-            // Update order items
-            foreach (var itemTotal in totals.Items)
-            {
-                if (itemTotal.ItemType == ItemTypeEnum.Product)
-                {
-                    // Items are matched back by Id, because ItemId comes from the OrderProduct Id
-                    // set above. Items with no matching line are skipped.
-                    var orderProduct = order.OrderProduct.FirstOrDefault(x => x.Id == itemTotal.ItemId);
-                    if (orderProduct != null)
-                    {
-                        orderProduct.Total = itemTotal.FinalTotal;
-                        orderProduct.DiscountTotal = itemTotal.DiscountAmount;
-                        orderProduct.TaxTotal = itemTotal.TaxAmount;
-                    }
-                }
-            }
-
-            // Save changes
-            await ctx.SaveChangesAsync();
+            await CalcOrderTotal(ctx, orderId);
         }
     }
 }

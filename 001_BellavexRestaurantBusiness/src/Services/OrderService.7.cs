@@ -75,7 +75,7 @@ public partial class OrderService
 
                     var paymentMethods = await db.PaymentMethods.ToListAsync();
 
-                    var paymentType = await db.PaymentTypes.Where(x => x.Id == (int)PaymentTypeEnums.Collect).FirstOrDefaultAsync();
+                    var paymentType = await db.PaymentTypes.Where(x => x.Id == (int)PaymentTypeEnum.Payment).FirstOrDefaultAsync();
                     for (int i = 0; i < packetOrderPachDeliveredDto.Payments.Count; i++)
                     {
                         var paymentMethodId = packetOrderPachDeliveredDto.Payments[i].PaymentMethodId;
@@ -91,6 +91,7 @@ public partial class OrderService
                             PaymentMethodId = paymentMethod.Id,
                             PaymentMethodName = paymentMethod.Name,
                             OrderId = packetOrderPachDeliveredDto.OrderId,
+                            EndOfDayId = order.EndOfDayId,
                             PaymentTypeId = paymentType.Id,
                             PaymentTypeName = paymentType.Name,
                             Price = packetOrderPachDeliveredDto.Payments[i].Price,

@@ -34,7 +34,7 @@ namespace Bellavex.Restaurant.Business.Services
                     })
                     .ToList();
                 // The organization comes from the loaded order, not from the caller.
-                await _orderPrintService.GroupByForPrintOrderProductAsync(orderId, organizationId: order.OrganizationId, orderProducts: selectedOrderProducts);
+                await _orderPrintService.GroupByForPrintOrderProductAsync(orderId, organizationId: order.OrganizationId, printedProducts: selectedOrderProducts);
             }
 
         }
@@ -69,9 +69,10 @@ namespace Bellavex.Restaurant.Business.Services
             }
         }
         /// <summary>
-        /// The status text is copied into the history row, together with the status id.
+        /// Writes one OrderStatusHistory row for the order's current status; the status text is
+        /// copied into the history row, together with the status id and the status note.
         /// </summary>
-        private async Task ArrangeOrderStatusByOrder(Order order, PrisarelContext ctx)
+        private async Task _AddOrderHistoryAsync(PrisarelContext ctx, Order order)
         {
             // status
             string status = (await ctx.OrderStatuses.Where(x => x.Id == order.OrderStatusId).Select(x => new

@@ -28,13 +28,15 @@ namespace Bellavex.Restaurant.Business.Services
 
             var orderProds = order.Products;
 
-            // SubTotalPrice counts every item and its feature surcharges, cancelled and deleted
-            // ones included; TotalPrice below leaves those two statuses out.
+            // SubTotalPrice counts every item and its feature surcharges, cancelled, deleted and
+            // free ones included; TotalPrice below leaves those three statuses out, as freeing or
+            // cancelling an item takes it off the total.
             order.SubTotalPrice = orderProds.Sum(x => x.Price) + orderProds.Sum(x => x.Features.Sum(y => y.AdditionalPrice));
 
             var newOrderProds =
                 order.Products.Where((x => x.StatusEnum != OrderItemStatusEnum.Canceled))
-                    .Where((x => x.StatusEnum != OrderItemStatusEnum.Deleted));
+                    .Where((x => x.StatusEnum != OrderItemStatusEnum.Deleted))
+                    .Where((x => x.StatusEnum != OrderItemStatusEnum.Free));
 
             // Example: items priced 10 and 20 with a 2 surcharge on the second, and the 20 item
             // cancelled, give SubTotalPrice 32 and TotalPrice 10.
@@ -49,8 +51,10 @@ namespace Bellavex.Restaurant.Business.Services
             // Reset before summing so that a recalculation replaces the paid amount rather than
             // adding to it; with no payments it stays 0.
             order.TotalPaidPrice = 0;
-            // Payments are grouped by type and then totalled again, so TotalPaidPrice is the sum
-            // of all payments on the order.
+            // Payments are totalled per type and each type is applied as taking the payment
+            // applies it: discounts, increases and roundings change the total, money taken in
+            // (payment, payment for product, tip) is paid, and cancelled and other record-only
+            // types count for nothing.
             var orderPaymentsSummaryList = await ctx.Payments
                 .Where((x => x.OrderId == orderId))
                 .GroupBy((x => x.PaymentTypeId))
@@ -58,13 +62,33 @@ namespace Bellavex.Restaurant.Business.Services
 
             orderPaymentsSummaryList.ForEach(x =>
                 {
-                    order.TotalPaidPrice += x.Price;
+                    switch (x.PaymentTypeId)
+                    {
+                        case (int)PaymentTypeEnum.Discount:
+                            order.TotalPrice += x.Price;
+                            order.SubDiscountPrice += x.Price;
+                            break;
+                        case (int)PaymentTypeEnum.Increase:
+                            order.TotalPrice += x.Price;
+                            break;
+                        case (int)PaymentTypeEnum.Round:
+                            order.TotalRound += x.Price;
+                            order.TotalPrice += x.Price;
+                            break;
+                        case (int)PaymentTypeEnum.Payment:
+                        case (int)PaymentTypeEnum.PaymentForProduct:
+                        case (int)PaymentTypeEnum.TipPayment:
+                            order.TotalPaidPrice += x.Price;
+                            break;
+                    }
                 }
             );
 
             await ctx.UpdateAsyncExt(order);
         }
 
+        // Another code base's model (its table and item states, StockTransactionItem, Product.Materials); nothing calls these.
+#if FOREIGN_CODE
         public async Task<TableStatusEnums?> CalcOrderAndTableStatus(PrisarelContext ctx, int? tableId,
             bool updateLastOrderEditDate = false, DateTime? lastOrderEditDate = null)
         {
@@ -188,5 +212,6 @@ namespace Bellavex.Restaurant.Business.Services
 
             return returnTransactions;
         }
+#endif
     }
 }

@@ -171,7 +171,7 @@ namespace Bellavex.Restaurant.Business.Services
                 await context.DisposeAsync();
             }
         }
-        public async Task<ServiceResult<OrganizationDetailDto>> AddAsync(OrganizationCreateDto data, bool validate = true, bool systemDefined = false)
+        public async Task<ServiceResult<OrganizationDetailDto>> AddAsync(OrganizationCreateDto data, bool validate = true, bool systemDefined = false, bool seeding = false)
         {
             await using PrisarelContext ctx = _factory.CreateDbContext();
             var transactionWrapper = ctx.BeginTransactionWrapper();
@@ -195,8 +195,10 @@ namespace Bellavex.Restaurant.Business.Services
                 throw;
             }
             
-            // organization saved, now add any system defaults which this organization requires
-            await SeedSystemDefinedDataAsync(result.Data.Id);
+            // organization saved, now add any system defaults which this organization requires;
+            // the setup seeding run (seeding) adds them itself in its own later steps.
+            if (!seeding)
+                await SeedSystemDefinedDataAsync(result.Data.Id);
             // The branch is reread through GetAsync so the caller gets the same detail shape as a
             // fetch by id, including the defaults seeded just before.
             return await GetAsync(result.Data.Id);

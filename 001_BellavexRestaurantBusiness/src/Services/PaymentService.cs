@@ -223,7 +223,6 @@ public class PaymentService
         {
             paymentId.CheckIdError();
             var payment = await context.Payments
-                .Include(x => x.Order)
                 .Where(x => x.Id == paymentId)
                 .FirstOrDefaultAsync();
             payment.CheckGetError(ErrorTypeEnum.PaymentNotFound);
@@ -274,13 +273,13 @@ public class PaymentService
             {
                 paymentId = payment.Id,
                 orderId = payment.OrderId,
-                orderTableId = payment.Order.TableId,
-                subTotalPrice = payment.Order.SubTotalPrice,
-                totalPrice = payment.Order.TotalPrice,
-                totalPaidPrice = payment.Order.TotalPaidPrice,
-                totalRound = payment.Order.TotalRound,
-                totalTaxAmount = payment.Order.TotalTaxAmount,
-                subDiscountPrice = payment.Order.SubDiscountPrice,
+                orderTableId = order.TableId,
+                subTotalPrice = order.SubTotalPrice,
+                totalPrice = order.TotalPrice,
+                totalPaidPrice = order.TotalPaidPrice,
+                totalRound = order.TotalRound,
+                totalTaxAmount = order.TotalTaxAmount,
+                subDiscountPrice = order.SubDiscountPrice,
                 appClientName = _currentUser.AppClientName,
                 appClientUuid = _currentUser.AppClientUuid
             }));

@@ -67,128 +67,75 @@ public class PaymentTransactionService
         return result;
     }
 
-    // The payment orders has closed after endOfDay is closed will add on the next endOfDay
+    /// <summary>
+    /// Records the money taken during the end of day: the organization's payments booked on this
+    /// end of day, of the types that count as paid (payment, payment for product, tip), summed
+    /// per payment type, method, tool and source, with their names and ERP keys. A payment
+    /// belongs to the end of day its order was in when it was taken, so a payment on an order
+    /// that is carried over stays with the day it was taken. Cancelled payments and the types
+    /// that only adjust the total are left out. Uses the caller's context and saves the new rows
+    /// there, inside the caller's transaction.
+    /// </summary>
     public async Task<ServiceResult<PaymentTransactionDto>> AddAsync(PrisarelContext ctx, int endOfDayId, int organizationId)
     {
-        var currentEndOfDayPayments = await ctx.PaymentTransactions.Where(x => x.EndOfDayId == endOfDayId && x.OrganizationId == organizationId).ToListAsync();
+        ProcessCheckManager.CheckContextError(ctx);
 
-        // Paid-in rows come from OrderPayments with EndOfDayStatus true, skipping any payment
-        // method that already has a transaction in this end of day. The rows are not filtered by
-        // endOfDayId.
-        var paidIn = await ctx.OrderPayments.Where(x => x.EndOfDayStatus == true && x.OrganizationId == organizationId
-        && !currentEndOfDayPayments.Select(m => m.PaymentMethodId).Contains(x.PaymentMethodId)
-        ).Select(x => new
-        {
-            x.PaymentMethodId,
-            x.PaymentMethod.ErpIntegrationKey,
-            x.PaymentToolId,
-            PaymentToolErpIntegrationKey = x.PaymentToolId != null ? x.PaymentTool.ErpIntegrationKey : string.Empty,
-            PaymentInOut = (int)PaymentInOutEnum.PAID_IN,
-            x.PaidTotal
-        }).ToListAsync();
+        var paidTypes = new List<int> { (int)PaymentTypeEnum.Payment, (int)PaymentTypeEnum.PaymentForProduct, (int)PaymentTypeEnum.TipPayment };
 
-        // Cashier operations not yet tied to an end of day are the paid-out side. TotalPayment is
-        // negated, so a 25 paid out is stored as -25.
-        var paidOut = await ctx.CashierOperations.Where(x => x.EndOfDayId == null && x.OrganizationId == organizationId).Select(x => new
-        {
-            x.PaymentMethodId,
-            x.PaymentMethod.ErpIntegrationKey,
-            x.PaymentToolId,
-            PaymentToolErpIntegrationKey = x.PaymentToolId != null ? x.PaymentTool.ErpIntegrationKey : string.Empty,
-            PaymentInOut = (int)PaymentInOutEnum.PAID_OUT,
-            PaidTotal = x.TotalPayment * -1
-        }).ToListAsync();
-
-        // Union removes duplicate anonymous rows, so two payments with the same method, tool,
-        // keys, direction and total become a single transaction.
-        var allPayments = paidIn.Union(paidOut).Select(x => new PaymentTransaction
-        {
-            PaymentMethodId = x.PaymentMethodId,
-            PaymentMethodErpIntegrationKey = x.ErpIntegrationKey,
-            PaymentToolId = x.PaymentToolId,
-            PaymentToolErpIntegrationKey = x.PaymentToolErpIntegrationKey,
-            PaymentInOut = x.PaymentInOut,
-            Amount = x.PaidTotal
-        }).ToList();
-
-        //Override Service Payment on End of day paymentss
-        foreach (var payment in allPayments)
-        {
-            // A restaurant-service payment without a tool gets one chosen from the organization's
-            // IssuingAndSalesService setting. If no settings row exists it falls back to the
-            // RESTAURANT tool. Its ERP key is then the English localization whose KeyWord is the
-            // tool id, or null if none is found.
-            if(payment.PaymentMethodId == (int)PaymentMethodEnum.FoodCard && payment.PaymentToolId == null)
+        var payments = await ctx.Payments
+            .Join(ctx.Orders, payment => payment.OrderId, order => order.Id, (payment, order) => new { payment, order })
+            .Where(x => x.payment.EndOfDayId == endOfDayId)
+            .Where(x => x.order.OrganizationId == organizationId)
+            .Where(x => paidTypes.Contains(x.payment.PaymentTypeId))
+            .Select(x => new
             {
-                var resSettings = ctx.ResSettings.FirstOrDefault(x => x.OrganizationId == organizationId);
+                x.payment.PaymentTypeId,
+                x.payment.PaymentMethodId,
+                PaymentMethodName = x.payment.PaymentMethod.Name,
+                PaymentMethodErpIntegrationKey = x.payment.PaymentMethod.ErpIntegrationKey,
+                x.payment.PaymentToolId,
+                PaymentToolName = x.payment.PaymentToolId != null ? x.payment.PaymentTool.Name : null,
+                PaymentToolErpIntegrationKey = x.payment.PaymentToolId != null ? x.payment.PaymentTool.ErpIntegrationKey : null,
+                x.payment.PaymentMethod.PaymentSourceId,
+                PaymentSourceName = x.payment.PaymentMethod.PaymentSource.Name,
+                x.payment.Price
+            }).ToListAsync();
 
-                var issuingService = resSettings != null ? resSettings.IssuingAndSalesService : false;
-
-                payment.PaymentToolId = issuingService ? (int)PaymentToolEnum.KEPE : (int)PaymentToolEnum.RESTAURANT;
-
-                var name = ctx.DataLocalizations.Where(x => x.LanguageId == LanguageIdEnum.English).FirstOrDefault(x => x.KeyWord == payment.PaymentToolId.ToString());
-
-                payment.PaymentToolErpIntegrationKey = name?.Translation;
-            }
-        }
-
-        var data = new List<PaymentTransaction>(allPayments);
-
-        var totalOpenOrderPaymentsTransferredFromEndOfDay = await GetOpenOrderPaymentsTransferredFromEndOfDayAsync(endOfDayId, organizationId);
-
-        // The carried-out total becomes a cash paid-in and an equal negative cash paid-out marked
-        // IsTransferred, so the pair nets to zero for the day. A null sum fails the comparison and
-        // adds no rows. Example: 40 carried out gives +40 in and -40 out.
-        if (totalOpenOrderPaymentsTransferredFromEndOfDay > 0)
-        {
-            data.AddRange(new List<PaymentTransaction>
+        // Grouping happens in memory after the query; each distinct type, method, tool and source
+        // becomes one record.
+        var entities = payments
+            .GroupBy(g => new
             {
-                // added as Paid In, means they will debit cash register
-                new PaymentTransaction
-                {
-                    PaymentMethodId =  (int)PaymentMethodEnum.Cash,
-                    PaymentMethodErpIntegrationKey = "NAKİT",
-                    PaymentToolId = null,
-                    PaymentInOut = (int)PaymentInOutEnum.PAID_IN,
-                    Amount = totalOpenOrderPaymentsTransferredFromEndOfDay
-                },
-                // added as Paid Out, means they will credit transferring (defter mapping might be confusing)
-                new PaymentTransaction
-                {
-                    PaymentMethodId =  (int)PaymentMethodEnum.Cash,
-                    PaymentMethodErpIntegrationKey = "NAKİT",
-                    PaymentToolId = null,
-                    PaymentInOut = (int)PaymentInOutEnum.PAID_OUT,
-                    Amount = totalOpenOrderPaymentsTransferredFromEndOfDay * -1,
-                    IsTransferred = true
-                }
-            });
-        }
-
-        // This total need to be handled when closing order
-        var totalOpenOrderPaymentsTransferredToEndOfDay = await GetOpenOrderPaymentsTransferredToEndOfDayAsync(endOfDayId, organizationId);
-
-        // Only a negative sum is booked, as one cash paid-out row marked IsTransferred; a zero or
-        // positive PaidOnDay total for orders carried into this day adds nothing. The value
-        // already has the sign of a paid-out amount, so it is not negated.
-        if (totalOpenOrderPaymentsTransferredToEndOfDay < 0)
-        {
-            data.Add(new PaymentTransaction
+                g.PaymentTypeId,
+                g.PaymentMethodId,
+                g.PaymentMethodName,
+                g.PaymentMethodErpIntegrationKey,
+                g.PaymentToolId,
+                g.PaymentToolName,
+                g.PaymentToolErpIntegrationKey,
+                g.PaymentSourceId,
+                g.PaymentSourceName
+            })
+            .Select(y => new PaymentTransaction
             {
-                PaymentMethodId = (int)PaymentMethodEnum.Cash,
-                PaymentMethodErpIntegrationKey = "NAKİT",
-                PaymentToolId = null,
-                PaymentInOut = (int)PaymentInOutEnum.PAID_OUT,
-                Amount = totalOpenOrderPaymentsTransferredToEndOfDay,
-                IsTransferred = true
-            });
-        }
+                PaymentTypeId = y.Key.PaymentTypeId,
+                PaymentMethodId = y.Key.PaymentMethodId,
+                PaymentMethodName = y.Key.PaymentMethodName,
+                PaymentMethodErpIntegrationKey = y.Key.PaymentMethodErpIntegrationKey,
+                PaymentToolId = y.Key.PaymentToolId,
+                PaymentToolName = y.Key.PaymentToolName,
+                PaymentToolErpIntegrationKey = y.Key.PaymentToolErpIntegrationKey,
+                PaymentSourceId = y.Key.PaymentSourceId,
+                PaymentSourceName = y.Key.PaymentSourceName,
+                TotalPrice = y.Sum(w => w.Price),
+                EndOfDayId = endOfDayId,
+                OrganizationId = organizationId
+            }).ToList();
 
-        // Rows are only added to ctx and are not saved here. The caller owns the context and
-        // decides when to save.
-        await ctx.PaymentTransactions.AddRangeAsync(data);
+        // When no payment matches, an empty list is passed on.
+        await ctx.AddRangeAsyncExt(entities);
 
-        return new ServiceResult<PaymentTransactionDto>("");
+        return new ServiceResult<PaymentTransactionDto>();
     }
 
     /// <summary>
@@ -202,7 +149,9 @@ public class PaymentTransactionService
         // 1. initialize new day OrderPaymentTransfers
         var fromOrders = await ctx.Orders.Where(o => o.EndOfDayId == endOfDayId)
                                          .Where(o => o.OrganizationId == organizationId)
-                                         .Where(o => o.OrderStatusId == OrderStatusEnum.Ongoing)
+                                         .Where(o => o.OrderStatusId != (int)OrderStatusEnums.OrderClosed
+                                                     && o.OrderStatusId != (int)OrderStatusEnums.Canceled
+                                                     && o.OrderStatusId != (int)OrderStatusEnums.Deleted)
                                          .Where(o => o.TotalPrice - o.TotalPaidPrice >= 0)
                                          .Select(o => new OrderPaymentTransfer
                                          {

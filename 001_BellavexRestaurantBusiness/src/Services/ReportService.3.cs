@@ -18,7 +18,7 @@ namespace Bellavex.Restaurant.Business.Services
         /// conditions always apply; every other filter applies only when it has a value. Date
         /// bounds are inclusive at both ends.
         /// </summary>
-        public async Task<ServiceResult<object>> ProductSummary(StockReceiptSummaryFilterDto filter, Guid organizationId)
+        public async Task<ServiceResult<object>> ProductSummary(StockReceiptSummaryFilterDto filter, int organizationId)
         {
             await using var _db = _factory.CreateDbContext();
 

@@ -27,7 +27,7 @@ namespace Bellavex.Restaurant.Business.Services
             return new ServiceResult<object>(await context.StockTransactions.Include(x => x.Product).Include(x => x.Material)
                 .Where(stockTran => stockTran.OrganizationId == organizationId)
                 .Where(stockTran => !filter.EndOfDayId.HasValue || stockTran.EndOfDayId == filter.EndOfDayId)
-                .Where(stockTran => !filter.ProductId.HasValue || stockTran.ProductId == filter.ProductId)
+                .Where(stockTran => filter.ProductId.IsNotAny() || filter.ProductId.Contains(stockTran.ProductId.Value))
                 .Where(stockTran => !filter.MaterialId.HasValue || stockTran.MaterialId == filter.MaterialId)
                 .Where(stockTran => !filter.StockMeasureUnitId.HasValue || stockTran.StockMeasureUnitId == filter.StockMeasureUnitId)
                 .Where(stockTran => !filter.StockTransactionType.HasValue || stockTran.StockTransactionType == filter.StockTransactionType)

@@ -13,6 +13,8 @@ namespace Bellavex.Restaurant.Business.Services
 {
     public partial class ReportService
     {
+#if FOREIGN_CODE
+        // Another code base's model (VisitOrders, VisitCheckLists, ctx.OrderTypeSums, ServiceResult(errorMessage:, ex:)); nothing calls it.
         /// <summary>
         /// Returns payment totals per order type for one end-of-day close; the result is wrapped as
         /// an untyped object.
@@ -49,6 +51,7 @@ namespace Bellavex.Restaurant.Business.Services
 
 
         }
+#endif
         public async Task<ServiceResult<SumOrderProductSummaryDto>> GetEndOfDayReportCounts(int organizationId, int endOfDayId)
         {
             await using var _rs = _factory.CreateDbContext();

@@ -77,6 +77,8 @@ public partial class ReportService
 		return new ServiceListResult<SumOrderTypePaymentDto>(data);
 	}
 
+#if FOREIGN_CODE
+	// Another code base's model (Order.CurCloseTypeId/Period, SumReportParams.PeriodId/PaymentMethodId, a per-status SumPaymentMethodSummaryDto, _logger); nothing calls it.
 	/// <summary>
 	/// Summarises orders per status and payment method. The end-of-day, period, status and
 	/// payment-method filters each apply only when they are set.
@@ -176,4 +178,5 @@ public partial class ReportService
 			throw;
 		}
 	}
+#endif
 }

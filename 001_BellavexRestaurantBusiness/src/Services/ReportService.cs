@@ -5,6 +5,7 @@ using Bellavex.Restaurant.Business.Helpers;
 using Bellavex.Restaurant.Business.Services.Dto;
 using Bellavex.Restaurant.Business.Services.Params;
 using Bellavex.Restaurant.Business.Services.Query;
+using Bellavex.Restaurant.Business.Services.Stock;
 using Bellavex.Restaurant.Data;
 using Bellavex.Restaurant.Entity;
 using static Bellavex.Restaurant.Business.Helpers.Constants;

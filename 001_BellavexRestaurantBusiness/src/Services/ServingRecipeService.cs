@@ -14,6 +14,7 @@ using System.Linq;
 using System.Threading.Tasks;
 using Serilog;
 using Bellavex.Restaurant.Entity.Core;
+using ExceptionHandler = Bellavex.Restaurant.Entity.Core.ExceptionHandler;
 using Bellavex.Restaurant.Entity.Enums;
 
 namespace Bellavex.Restaurant.Business.Services

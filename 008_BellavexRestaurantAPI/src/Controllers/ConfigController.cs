@@ -4,7 +4,6 @@ using Microsoft.AspNetCore.Mvc;
 using Bellavex.Restaurant.API.Authorization;
 using Bellavex.Restaurant.API.Core;
 using Bellavex.Restaurant.API.Helpers.Attributes;
-using Bellavex.Restaurant.API.Helpers.Extensions;
 using Bellavex.Restaurant.Business.Services;
 using Bellavex.Restaurant.Business.Services.Dto;
 using Bellavex.Restaurant.Entity;

@@ -1,6 +1,5 @@
 using Microsoft.AspNetCore.Mvc;
 using Bellavex.Restaurant.API.Core;
-using Bellavex.Restaurant.API.Helpers.Extensions;
 using Bellavex.Restaurant.Business.Helpers;
 using Bellavex.Restaurant.Business.Params;
 using Bellavex.Restaurant.Business.Services;

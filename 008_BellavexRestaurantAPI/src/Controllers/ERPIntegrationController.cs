@@ -3,7 +3,6 @@ using Microsoft.AspNetCore.Authorization;
 using Microsoft.AspNetCore.Mvc;
 using Bellavex.Restaurant.Business.Helpers;
 using Bellavex.Restaurant.API.Core;
-using Bellavex.Restaurant.API.Helpers.Extensions;
 using Bellavex.Restaurant.Business.Services;
 
 namespace Bellavex.Restaurant.API.Controllers;

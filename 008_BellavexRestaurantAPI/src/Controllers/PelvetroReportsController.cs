@@ -7,7 +7,6 @@ using Bellavex.Restaurant.Entity.Enums;
 using Bellavex.Restaurant.Business.Services.Dto;
 using System.Threading.Tasks;
 using Bellavex.Restaurant.API.Helpers.Authorization;
-using Bellavex.Restaurant.Entity.Common.Definitions;
 using Bellavex.Restaurant.Business.Helpers;
 using Microsoft.AspNetCore.Mvc;
 using System.Text.Json;

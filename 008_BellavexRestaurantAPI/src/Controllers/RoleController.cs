@@ -1,7 +1,6 @@
 using Microsoft.AspNetCore.Mvc;
 using Bellavex.Restaurant.API.Authorization;
 using Bellavex.Restaurant.API.Core;
-using Bellavex.Restaurant.API.Core.Abstract;
 using Bellavex.Restaurant.API.Helpers.Attributes;
 using Bellavex.Restaurant.Business.Services;
 using Bellavex.Restaurant.Business.Services.Params;

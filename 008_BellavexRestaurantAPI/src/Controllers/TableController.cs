@@ -5,7 +5,6 @@ using Bellavex.Restaurant.Business.Common.Dto.Predicate;
 using Bellavex.Restaurant.Business.Services;
 using Bellavex.Restaurant.Business.Services.Dto;
 using Bellavex.Restaurant.Business.Services.Params;
-using Bellavex.Restaurant.Entity.Common.Definitions;
 using Bellavex.Restaurant.Entity.Enums;
 using Microsoft.AspNetCore.Mvc;
 using Bellavex.Restaurant.Business.Helpers;

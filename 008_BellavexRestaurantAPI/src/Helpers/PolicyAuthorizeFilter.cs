@@ -3,7 +3,6 @@ using Microsoft.AspNetCore.Mvc.Filters;
 using Microsoft.Extensions.Primitives;
 using Bellavex.Restaurant.Business;
 using Bellavex.Restaurant.Entity.Core.ExceptionHandler;
-using Bellavex.Restaurant.Entity.Core.ExceptionHandler.CustomExceptions;
 using Bellavex.Restaurant.Entity.Enums;
 using System;
 using System.Collections.Generic;

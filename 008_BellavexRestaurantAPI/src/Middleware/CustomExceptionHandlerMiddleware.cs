@@ -17,18 +17,12 @@ public class CustomExceptionHandlerMiddleware
     /// <summary>Sonraki request delegesi</summary>
     private readonly RequestDelegate _next;
 
-    /// <summary>
-    /// Hataları kaydetmek için kullanılan AppLogger.
-    /// </summary>
-    private readonly AppLogger _logger;
-
     #endregion Attribute
 
     #region Constructor
 
-    public CustomExceptionHandlerMiddleware(RequestDelegate next, AppLogger logger)
+    public CustomExceptionHandlerMiddleware(RequestDelegate next)
     {
-        _logger = logger;
         _next = next;
     }
 
@@ -40,7 +34,8 @@ public class CustomExceptionHandlerMiddleware
     /// Request gönderme asenkron çalışan metodu
     /// </summary>
     /// <param name="httpContext">HttpContext</param>
-    public async Task InvokeAsync(HttpContext httpContext)
+    // AppLogger is scoped: it is taken per request here, not by the constructor of this singleton.
+    public async Task InvokeAsync(HttpContext httpContext, AppLogger logger)
     {
         try
         {
@@ -48,14 +43,14 @@ public class CustomExceptionHandlerMiddleware
         }
         catch (Exception exception)
         {
-            await HandleExceptionAsync(httpContext, exception);
+            await HandleExceptionAsync(httpContext, exception, logger);
         }
     }
 
     /// <summary>Hata yakalama metodu</summary>
     /// <param name="context">HttpContext</param>
     /// <param name="exception">Hata nesnesi</param>
-    private async Task HandleExceptionAsync(HttpContext context, Exception exception)
+    private async Task HandleExceptionAsync(HttpContext context, Exception exception, AppLogger _logger)
     {
         context.Response.ContentType = "application/json";
         var errorName = "UndefinedError";

@@ -15,5 +15,6 @@ namespace Bellavex.Restaurant.Entity.Enums {
         PaymentForProduct=8,
         TipPayment=9,
         Veresiye=10,
+        Free=11, // ikram; no seed row either
     }
 }

@@ -5,5 +5,6 @@ namespace Bellavex.Restaurant.Business.Services.Dto {
         public string Description { get; set; }
         public bool Activate { get; set; }
         public bool Configuration { get; set; }
+        public List<AppClientDto> AppClients { get; set; }
     }
 }

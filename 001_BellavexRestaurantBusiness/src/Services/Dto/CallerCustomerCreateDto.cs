@@ -7,6 +7,9 @@ namespace Bellavex.Restaurant.Business.Services.Dto {
         public string LastName { get; set; }
         public string PhoneNumber { get; set; }
         public string AltPhoneNumber { get; set; }
-        public AddressDto Address { get; set; }
+        /// <summary>
+        /// Optional; when given it is saved as one of the customer's addresses.
+        /// </summary>
+        public AddressCreateDto Address { get; set; }
     }
 }

@@ -1,5 +1,5 @@
 namespace Bellavex.Restaurant.Business.Services.Dto {
     public class MenuDetailDto : MenuDto {
-        public List<MenuGroupKeyValueDto> MenuGroups { get; set; }
+        public List<MenuGroupForMenuDto> MenuGroups { get; set; }
     }
 }

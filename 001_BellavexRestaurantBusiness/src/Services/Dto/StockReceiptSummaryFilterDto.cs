@@ -28,6 +28,15 @@ namespace Bellavex.Restaurant.Business.Services.Dto
 
         public DateTime? CreatedOnEnd { get; set; }
 
+        /// <summary>
+        /// Searched in the receipt description.
+        /// </summary>
+        public string Search { get; set; }
+        /// <summary>
+        /// Inclusive bounds on the receipt's transaction date.
+        /// </summary>
+        public DateTime? StartDate { get; set; }
+        public DateTime? EndDate { get; set; }
 
     }
 

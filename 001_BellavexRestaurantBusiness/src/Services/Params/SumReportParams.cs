@@ -17,5 +17,16 @@ namespace Bellavex.Restaurant.Business.Services.Params
 		public bool? DoEndOfDay { get; set; }
 		public int? EndOfDayId { get; set; }
 		public bool QueryOpenEndOfDay { get; set; }
+		/// <summary>
+		/// Only orders still as they were created (open or pre-order); otherwise the others.
+		/// </summary>
+		public bool CreatedOnly { get; set; }
+		public List<int>? OrderStatusIds { get; set; }
+		public int? OrganizationId { get; set; }
+		/// <summary>
+		/// Inclusive bounds on the order's creation date.
+		/// </summary>
+		public DateTime? StartDate { get; set; }
+		public DateTime? EndDate { get; set; }
 	}
 }

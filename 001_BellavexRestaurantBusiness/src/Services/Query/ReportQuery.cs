@@ -208,9 +208,9 @@ public class ReportQuery
                 x = x,
                 y = y
             })
-            .Where(x => x.y.PaymentTypeId == (int)PaymentTypeEnums.IndirectPayment ||
-                        x.y.PaymentTypeId == (int)PaymentTypeEnums.ForeignPayment ||
-                        x.y.PaymentTypeId == (int)PaymentTypeEnums.DirectPayment)
+            .Where(x => x.y.PaymentTypeId == (int)PaymentTypeEnum.Increase ||
+                        x.y.PaymentTypeId == (int)PaymentTypeEnum.Remainder ||
+                        x.y.PaymentTypeId == (int)PaymentTypeEnum.Payment)
             .GroupBy(x => new
             {
                 PaymentMethodName = x.y.PaymentMethodName,

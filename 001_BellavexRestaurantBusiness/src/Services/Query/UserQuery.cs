@@ -110,6 +110,8 @@ public class UserQuery
                     GeneralAddress = z.Address.GeneralAddress,
                     Latitude = z.Address.Latitude,
                     Longitude = z.Address.Longitude,
+                    PhoneNumber = z.Address.PhoneNumber,
+                    AltPhoneNumber = z.Address.AltPhoneNumber,
                     TakeawayArea = z.Address.TakeawayArea != null
                         ? new TakeawayAreaDto()
                         {
@@ -248,7 +250,7 @@ public class UserQuery
             query = query.Where(x => x.Active == prm.Active);
         }
 
-        // AdminGroup matches Admin, CaseAdmin or CaseCashier. Any one of these roles is enough.
+        // AdminGroup matches Admin or Cashier. Any one of these roles is enough.
         if (prm.AdminGroup)
         {
             query = query.Where(y => y.Roles.Any(x => x.RoleId == Entity.Enums.RoleEnum.Admin.GetHashCode())

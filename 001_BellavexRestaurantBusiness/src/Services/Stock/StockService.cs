@@ -6,8 +6,10 @@ using Bellavex.Restaurant.Business.Helpers;
 using Bellavex.Restaurant.Data;
 using Bellavex.Restaurant.Entity;
 using Bellavex.Restaurant.Entity.Common.Result;
+using Bellavex.Restaurant.Entity.Core.ExceptionHandler;
 using Bellavex.Restaurant.Entity.Enums;
 using Bellavex.Restoran.Contracts;
+using ExceptionHandler = Bellavex.Restaurant.Entity.Core.ExceptionHandler;
 
 
 namespace Bellavex.Restaurant.Business.Services.Stock;
@@ -525,12 +527,12 @@ public class StockService
             .Select(x=>x.Id)
             .ToList();
 
-        // The procedure output is filtered in memory or composed by EF, depending on provider
-        // support. The organization id is passed as a parameter because FromSql turns the
-        // interpolation into one.
-        var records = await ctx.StockSummaryResults.FromSql($"exec spGetMaterialStockSummary @organizationId={organizationId}")
-            .Where(x=>materialIds.Contains(x.MaterialId.Value))
-            .ToListAsync();
+        // A procedure's output cannot be composed in SQL, so its rows are brought in and filtered in
+        // memory; rows with a null MaterialId are excluded. The organization id is passed as a
+        // parameter because SqlQuery turns the interpolation into one.
+        var records = (await ctx.Database.SqlQuery<StockSummaryDto>($"exec spGetMaterialStockSummary @organizationId={organizationId}").ToListAsync())
+            .Where(x=>x.MaterialId is int id && materialIds.Contains(id))
+            .ToList();
 
         return new ServiceListResult<StockSummaryDto>(records);
     }
@@ -545,9 +547,9 @@ public class StockService
 
         // Products use the same material summary procedure and are filtered by ProductId. Rows
         // with a null ProductId are excluded.
-        var records = await ctx.StockSummaryResults.FromSql($"exec spGetMaterialStockSummary @organizationId={organizationId}")
-            .Where(x => productIds.Contains(x.ProductId.Value))
-            .ToListAsync();
+        var records = (await ctx.Database.SqlQuery<StockSummaryDto>($"exec spGetMaterialStockSummary @organizationId={organizationId}").ToListAsync())
+            .Where(x => x.ProductId is int id && productIds.Contains(id))
+            .ToList();
 
         return new ServiceListResult<StockSummaryDto>(records);
     }

@@ -16,5 +16,14 @@ namespace Bellavex.Restaurant.Business.Services.Stock
         public decimal Quantity { get; set; }
 
         public decimal QuantityOriginal { get; set; }
+
+        /// <summary>
+        /// One of them is set: the row is a material's or a product's.
+        /// </summary>
+        public int? MaterialId { get; set; }
+
+        public int? ProductId { get; set; }
+
+        public decimal StockPrice { get; set; }
     }
 }

@@ -9,6 +9,8 @@ namespace Bellavex.Restaurant.Business.Services.Validation
         {
             RuleFor(x => x.Name).NotEmpty().Length(2, 100);
             RuleFor(x => x.PhoneNumber).NotEmpty();
+            // A null address is skipped; a given one follows the address rules.
+            RuleFor(x => x.Address).SetValidator(new AddressCreateValidator());
         }
     }
 

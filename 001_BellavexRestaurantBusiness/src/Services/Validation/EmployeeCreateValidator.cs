@@ -8,7 +8,8 @@ namespace Bellavex.Restaurant.Business.Services.Validation
         public EmployeeCreateValidator()
         {
             RuleFor(x => x.Name).NotEmpty().Length(2, 100);
-            RuleFor(x => x.LastName).NotEmpty();
+            // Length only, not NotEmpty: the seeded staff have a blank last name of two spaces.
+            RuleFor(x => x.LastName).NotNull().Length(2, 100);
             RuleFor(x => x.UserName).NotEmpty().Length(2, 100);
             RuleFor(x => x.Email).EmailAddress().When(x => !string.IsNullOrEmpty(x.Email));
             RuleFor(x => x.Password).NotEmpty();

@@ -31,7 +31,6 @@ namespace Bellavex.Restaurant.Data.Migrations
                     SqlServerPropertyBuilderExtensions.UseIdentityColumn(b.Property<int>("Id"));
 
                     b.Property<string>("AltPhoneNumber")
-                        .IsRequired()
                         .HasColumnType("nvarchar(450)");
 
                     b.Property<int>("CountryId")
@@ -44,11 +43,9 @@ namespace Bellavex.Restaurant.Data.Migrations
                         .HasColumnType("bit");
 
                     b.Property<string>("District")
-                        .IsRequired()
                         .HasColumnType("nvarchar(max)");
 
                     b.Property<string>("GeneralAddress")
-                        .IsRequired()
                         .HasColumnType("nvarchar(max)");
 
                     b.Property<decimal?>("Latitude")
@@ -63,11 +60,9 @@ namespace Bellavex.Restaurant.Data.Migrations
                         .HasColumnType("int");
 
                     b.Property<string>("Name")
-                        .IsRequired()
                         .HasColumnType("nvarchar(max)");
 
                     b.Property<string>("PhoneNumber")
-                        .IsRequired()
                         .HasColumnType("nvarchar(450)");
 
                     b.Property<int>("ProvinceId")
@@ -115,7 +110,6 @@ namespace Bellavex.Restaurant.Data.Migrations
                         .HasColumnType("int");
 
                     b.Property<string>("ClientName")
-                        .IsRequired()
                         .HasMaxLength(255)
                         .HasColumnType("nvarchar(255)");
 
@@ -129,7 +123,6 @@ namespace Bellavex.Restaurant.Data.Migrations
                         .HasColumnType("datetime2");
 
                     b.Property<string>("IdentityStamp")
-                        .IsRequired()
                         .HasColumnType("nvarchar(max)");
 
                     b.Property<int>("OrganizationId")
@@ -139,7 +132,6 @@ namespace Bellavex.Restaurant.Data.Migrations
                         .HasColumnType("int");
 
                     b.Property<string>("UUID")
-                        .IsRequired()
                         .HasMaxLength(255)
                         .HasColumnType("nvarchar(255)");
 
@@ -176,11 +168,9 @@ namespace Bellavex.Restaurant.Data.Migrations
                         .HasColumnType("bit");
 
                     b.Property<string>("Description")
-                        .IsRequired()
                         .HasColumnType("nvarchar(max)");
 
                     b.Property<string>("Name")
-                        .IsRequired()
                         .HasColumnType("nvarchar(max)");
 
                     b.HasKey("Id");
@@ -212,7 +202,6 @@ namespace Bellavex.Restaurant.Data.Migrations
                         .HasColumnType("bit");
 
                     b.Property<string>("Key")
-                        .IsRequired()
                         .HasColumnType("nvarchar(max)");
 
                     b.Property<bool>("Shared")
@@ -222,7 +211,6 @@ namespace Bellavex.Restaurant.Data.Migrations
                         .HasColumnType("datetime2");
 
                     b.Property<string>("Value")
-                        .IsRequired()
                         .HasColumnType("nvarchar(max)");
 
                     b.HasKey("Id");
@@ -286,7 +274,6 @@ namespace Bellavex.Restaurant.Data.Migrations
                     SqlServerPropertyBuilderExtensions.UseIdentityColumn(b.Property<int>("Id"));
 
                     b.Property<string>("ActivationKey")
-                        .IsRequired()
                         .HasColumnType("nvarchar(max)");
 
                     b.Property<bool>("Active")
@@ -305,11 +292,9 @@ namespace Bellavex.Restaurant.Data.Migrations
                         .HasColumnType("int");
 
                     b.Property<byte[]>("RawClients")
-                        .IsRequired()
                         .HasColumnType("varbinary(max)");
 
                     b.Property<byte[]>("RawLic")
-                        .IsRequired()
                         .HasColumnType("varbinary(max)");
 
                     b.Property<DateTime>("UpdateDate")
@@ -328,11 +313,9 @@ namespace Bellavex.Restaurant.Data.Migrations
                         .HasColumnType("int");
 
                     b.Property<string>("Claim")
-                        .IsRequired()
                         .HasColumnType("nvarchar(max)");
 
                     b.Property<string>("ClaimType")
-                        .IsRequired()
                         .HasColumnType("nvarchar(max)");
 
                     b.Property<bool>("Deleted")
@@ -399,22 +382,18 @@ namespace Bellavex.Restaurant.Data.Migrations
                     SqlServerPropertyBuilderExtensions.UseIdentityColumn(b.Property<int>("Id"));
 
                     b.Property<string>("ClientStamp")
-                        .IsRequired()
                         .HasColumnType("nvarchar(max)");
 
                     b.Property<bool>("Deleted")
                         .HasColumnType("bit");
 
                     b.Property<string>("Ip")
-                        .IsRequired()
                         .HasColumnType("nvarchar(max)");
 
                     b.Property<string>("RefreshSecurityStamp")
-                        .IsRequired()
                         .HasColumnType("nvarchar(max)");
 
                     b.Property<string>("TokenSecurityStamp")
-                        .IsRequired()
                         .HasColumnType("nvarchar(max)");
 
                     b.Property<int>("UserId")
@@ -442,7 +421,6 @@ namespace Bellavex.Restaurant.Data.Migrations
                         .HasColumnType("bit");
 
                     b.Property<string>("Name")
-                        .IsRequired()
                         .HasColumnType("nvarchar(max)");
 
                     b.Property<DateTime>("UpdateDate")
@@ -459,7 +437,6 @@ namespace Bellavex.Restaurant.Data.Migrations
                         .HasColumnType("int");
 
                     b.Property<string>("Name")
-                        .IsRequired()
                         .HasColumnType("nvarchar(max)");
 
                     b.HasKey("Id");
@@ -502,11 +479,9 @@ namespace Bellavex.Restaurant.Data.Migrations
                         .HasColumnType("int");
 
                     b.Property<string>("CourierLastName")
-                        .IsRequired()
                         .HasColumnType("nvarchar(max)");
 
                     b.Property<string>("CourierName")
-                        .IsRequired()
                         .HasColumnType("nvarchar(max)");
 
                     b.Property<DateTime>("CreateDate")
@@ -526,7 +501,6 @@ namespace Bellavex.Restaurant.Data.Migrations
                         .HasColumnType("int");
 
                     b.Property<string>("PaymentMethodName")
-                        .IsRequired()
                         .HasColumnType("nvarchar(max)");
 
                     b.HasKey("Id");
@@ -540,25 +514,21 @@ namespace Bellavex.Restaurant.Data.Migrations
                         .HasColumnType("int");
 
                     b.Property<string>("Code")
-                        .IsRequired()
                         .HasColumnType("nvarchar(max)");
 
                     b.Property<bool>("Deleted")
                         .HasColumnType("bit");
 
                     b.Property<string>("Name")
-                        .IsRequired()
                         .HasColumnType("nvarchar(max)");
 
                     b.Property<int>("Number")
                         .HasColumnType("int");
 
                     b.Property<string>("UnitName")
-                        .IsRequired()
                         .HasColumnType("nvarchar(max)");
 
                     b.Property<string>("UnitSymbol")
-                        .IsRequired()
                         .HasColumnType("nvarchar(max)");
 
                     b.HasKey("Id");
@@ -576,31 +546,24 @@ namespace Bellavex.Restaurant.Data.Migrations
                         .HasColumnType("datetime2");
 
                     b.Property<string>("Field")
-                        .IsRequired()
                         .HasColumnType("nvarchar(450)");
 
                     b.Property<string>("NewValue")
-                        .IsRequired()
                         .HasColumnType("nvarchar(max)");
 
                     b.Property<string>("OldValue")
-                        .IsRequired()
                         .HasColumnType("nvarchar(max)");
 
                     b.Property<string>("Operation")
-                        .IsRequired()
                         .HasColumnType("nvarchar(450)");
 
                     b.Property<string>("RecordId")
-                        .IsRequired()
                         .HasColumnType("nvarchar(450)");
 
                     b.Property<string>("RecordTable")
-                        .IsRequired()
                         .HasColumnType("nvarchar(450)");
 
                     b.Property<string>("UserFullName")
-                        .IsRequired()
                         .HasColumnType("nvarchar(max)");
 
                     b.Property<int>("UserId")
@@ -635,7 +598,6 @@ namespace Bellavex.Restaurant.Data.Migrations
                         .HasColumnType("datetime2");
 
                     b.Property<string>("EndDateNote")
-                        .IsRequired()
                         .HasColumnType("nvarchar(max)");
 
                     b.Property<int?>("MaxOrderNo")
@@ -663,7 +625,6 @@ namespace Bellavex.Restaurant.Data.Migrations
                         .HasColumnType("datetime2");
 
                     b.Property<string>("StartDateNote")
-                        .IsRequired()
                         .HasColumnType("nvarchar(max)");
 
                     b.HasKey("Id");
@@ -712,7 +673,6 @@ namespace Bellavex.Restaurant.Data.Migrations
                         .HasColumnType("int");
 
                     b.Property<string>("Name")
-                        .IsRequired()
                         .HasColumnType("nvarchar(max)");
 
                     b.Property<int>("OrganizationId")
@@ -779,7 +739,6 @@ namespace Bellavex.Restaurant.Data.Migrations
                         .HasColumnType("bit");
 
                     b.Property<string>("Name")
-                        .IsRequired()
                         .HasColumnType("nvarchar(max)");
 
                     b.Property<int>("OrganizationId")
@@ -841,7 +800,6 @@ namespace Bellavex.Restaurant.Data.Migrations
                         .HasColumnType("int");
 
                     b.Property<string>("Name")
-                        .IsRequired()
                         .HasColumnType("nvarchar(max)");
 
                     b.Property<int>("OrganizationId")
@@ -921,7 +879,6 @@ namespace Bellavex.Restaurant.Data.Migrations
                         .HasColumnType("datetime2");
 
                     b.Property<string>("Description")
-                        .IsRequired()
                         .HasColumnType("nvarchar(max)");
 
                     b.Property<int>("EndOfDayId")
@@ -950,18 +907,15 @@ namespace Bellavex.Restaurant.Data.Migrations
                         .HasColumnType("int");
 
                     b.Property<string>("Code")
-                        .IsRequired()
                         .HasColumnType("nvarchar(max)");
 
                     b.Property<bool>("Deleted")
                         .HasColumnType("bit");
 
                     b.Property<string>("Name")
-                        .IsRequired()
                         .HasColumnType("nvarchar(max)");
 
                     b.Property<string>("NativeName")
-                        .IsRequired()
                         .HasColumnType("nvarchar(max)");
 
                     b.HasKey("Id");
@@ -978,17 +932,14 @@ namespace Bellavex.Restaurant.Data.Migrations
                     SqlServerPropertyBuilderExtensions.UseIdentityColumn(b.Property<int>("Id"));
 
                     b.Property<string>("Category")
-                        .IsRequired()
                         .HasMaxLength(255)
                         .HasColumnType("nvarchar(255)");
 
                     b.Property<string>("Code")
-                        .IsRequired()
                         .HasMaxLength(255)
                         .HasColumnType("nvarchar(255)");
 
                     b.Property<string>("Name")
-                        .IsRequired()
                         .HasColumnType("nvarchar(max)");
 
                     b.Property<int>("Value")
@@ -1034,11 +985,9 @@ namespace Bellavex.Restaurant.Data.Migrations
                         .HasColumnType("bit");
 
                     b.Property<string>("ErpIntegrationKey")
-                        .IsRequired()
                         .HasColumnType("nvarchar(max)");
 
                     b.Property<string>("Name")
-                        .IsRequired()
                         .HasColumnType("nvarchar(max)");
 
                     b.Property<int>("OrganizationId")
@@ -1080,46 +1029,39 @@ namespace Bellavex.Restaurant.Data.Migrations
                         .HasColumnType("int");
 
                     b.Property<string>("MaterialErpIntegrationKey")
-                        .IsRequired()
                         .HasColumnType("nvarchar(max)");
 
                     b.Property<int?>("MaterialId")
                         .HasColumnType("int");
 
                     b.Property<string>("MaterialName")
-                        .IsRequired()
                         .HasColumnType("nvarchar(max)");
 
                     b.Property<string>("MeasureUnitErpIntegrationKey")
-                        .IsRequired()
                         .HasColumnType("nvarchar(max)");
 
                     b.Property<int>("MeasureUnitId")
                         .HasColumnType("int");
 
                     b.Property<string>("MeasureUnitName")
-                        .IsRequired()
                         .HasColumnType("nvarchar(max)");
 
                     b.Property<int>("OrganizationId")
                         .HasColumnType("int");
 
                     b.Property<string>("ProductErpIntegrationKey")
-                        .IsRequired()
                         .HasColumnType("nvarchar(max)");
 
                     b.Property<int>("ProductId")
                         .HasColumnType("int");
 
                     b.Property<string>("ProductName")
-                        .IsRequired()
                         .HasColumnType("nvarchar(max)");
 
                     b.Property<int>("ServingId")
                         .HasColumnType("int");
 
                     b.Property<string>("ServingTypeName")
-                        .IsRequired()
                         .HasColumnType("nvarchar(max)");
 
                     b.Property<decimal>("TotalQuantity")
@@ -1197,7 +1139,6 @@ namespace Bellavex.Restaurant.Data.Migrations
                         .HasColumnType("bit");
 
                     b.Property<string>("ErpIntegrationKey")
-                        .IsRequired()
                         .HasColumnType("nvarchar(max)");
 
                     b.Property<int>("LanguageId")
@@ -1207,7 +1148,6 @@ namespace Bellavex.Restaurant.Data.Migrations
                         .HasColumnType("int");
 
                     b.Property<string>("Name")
-                        .IsRequired()
                         .HasColumnType("nvarchar(max)");
 
                     b.Property<int?>("OriginId")
@@ -1266,7 +1206,6 @@ namespace Bellavex.Restaurant.Data.Migrations
                         .HasColumnType("int");
 
                     b.Property<string>("Name")
-                        .IsRequired()
                         .HasColumnType("nvarchar(max)");
 
                     b.Property<int>("OrganizationId")
@@ -1325,7 +1264,6 @@ namespace Bellavex.Restaurant.Data.Migrations
                         .HasColumnType("int");
 
                     b.Property<string>("Name")
-                        .IsRequired()
                         .HasColumnType("nvarchar(max)");
 
                     b.Property<int>("OrganizationId")
@@ -1397,7 +1335,6 @@ namespace Bellavex.Restaurant.Data.Migrations
                         .HasColumnType("bit");
 
                     b.Property<string>("Name")
-                        .IsRequired()
                         .HasColumnType("nvarchar(max)");
 
                     b.Property<int>("OrganizationId")
@@ -1438,18 +1375,15 @@ namespace Bellavex.Restaurant.Data.Migrations
                         .HasColumnType("int");
 
                     b.Property<string>("Country")
-                        .IsRequired()
                         .HasColumnType("nvarchar(max)");
 
                     b.Property<int?>("CourierId")
                         .HasColumnType("int");
 
                     b.Property<string>("CourierLastName")
-                        .IsRequired()
                         .HasColumnType("nvarchar(max)");
 
                     b.Property<string>("CourierName")
-                        .IsRequired()
                         .HasColumnType("nvarchar(max)");
 
                     b.Property<DateTime>("CreateDate")
@@ -1459,15 +1393,12 @@ namespace Bellavex.Restaurant.Data.Migrations
                         .HasColumnType("int");
 
                     b.Property<string>("CustomerLastName")
-                        .IsRequired()
                         .HasColumnType("nvarchar(max)");
 
                     b.Property<string>("CustomerName")
-                        .IsRequired()
                         .HasColumnType("nvarchar(max)");
 
                     b.Property<string>("CustomerPhoneNumber")
-                        .IsRequired()
                         .HasColumnType("nvarchar(max)");
 
                     b.Property<bool>("Deleted")
@@ -1477,7 +1408,6 @@ namespace Bellavex.Restaurant.Data.Migrations
                         .HasColumnType("datetime2");
 
                     b.Property<string>("District")
-                        .IsRequired()
                         .HasColumnType("nvarchar(max)");
 
                     b.Property<bool>("DoEndOfDay")
@@ -1490,11 +1420,9 @@ namespace Bellavex.Restaurant.Data.Migrations
                         .HasColumnType("int");
 
                     b.Property<string>("EmployeeLastName")
-                        .IsRequired()
                         .HasColumnType("nvarchar(max)");
 
                     b.Property<string>("EmployeeName")
-                        .IsRequired()
                         .HasColumnType("nvarchar(max)");
 
                     b.Property<int>("EndOfDayId")
@@ -1508,7 +1436,6 @@ namespace Bellavex.Restaurant.Data.Migrations
                         .HasColumnType("decimal(18,2)");
 
                     b.Property<string>("GeneralAddress")
-                        .IsRequired()
                         .HasColumnType("nvarchar(max)");
 
                     b.Property<bool>("IsBillPrinted")
@@ -1518,12 +1445,10 @@ namespace Bellavex.Restaurant.Data.Migrations
                         .HasColumnType("int");
 
                     b.Property<string>("LastEditedByClientName")
-                        .IsRequired()
                         .HasMaxLength(255)
                         .HasColumnType("nvarchar(255)");
 
                     b.Property<string>("LastEditedByClientUuid")
-                        .IsRequired()
                         .HasMaxLength(255)
                         .HasColumnType("nvarchar(255)");
 
@@ -1565,7 +1490,6 @@ namespace Bellavex.Restaurant.Data.Migrations
                         .HasColumnType("int");
 
                     b.Property<string>("PaymentMethodPreference")
-                        .IsRequired()
                         .HasColumnType("nvarchar(max)");
 
                     b.Property<int?>("PaymentPreferenceId")
@@ -1575,7 +1499,6 @@ namespace Bellavex.Restaurant.Data.Migrations
                         .HasColumnType("bit");
 
                     b.Property<string>("Province")
-                        .IsRequired()
                         .HasColumnType("nvarchar(max)");
 
                     b.Property<decimal>("ShippingPrice")
@@ -1603,7 +1526,6 @@ namespace Bellavex.Restaurant.Data.Migrations
                         .HasColumnType("int");
 
                     b.Property<string>("TableName")
-                        .IsRequired()
                         .HasColumnType("nvarchar(max)");
 
                     b.Property<decimal?>("TakeAwayAreaAmount")
@@ -1664,7 +1586,6 @@ namespace Bellavex.Restaurant.Data.Migrations
                         .HasColumnType("int");
 
                     b.Property<string>("Status")
-                        .IsRequired()
                         .HasColumnType("nvarchar(max)");
 
                     b.HasKey("Id");
@@ -1728,7 +1649,6 @@ namespace Bellavex.Restaurant.Data.Migrations
                         .HasColumnType("datetime2");
 
                     b.Property<string>("CurrencyUnit")
-                        .IsRequired()
                         .HasColumnType("nvarchar(max)");
 
                     b.Property<int>("CurrencyUnitId")
@@ -1738,7 +1658,6 @@ namespace Bellavex.Restaurant.Data.Migrations
                         .HasColumnType("bit");
 
                     b.Property<string>("LastEditedByClientName")
-                        .IsRequired()
                         .HasColumnType("nvarchar(max)");
 
                     b.Property<bool>("LastOrder")
@@ -1761,7 +1680,6 @@ namespace Bellavex.Restaurant.Data.Migrations
                         .HasColumnType("int");
 
                     b.Property<string>("ProductName")
-                        .IsRequired()
                         .HasColumnType("nvarchar(max)");
 
                     b.Property<bool>("Selected")
@@ -1771,7 +1689,6 @@ namespace Bellavex.Restaurant.Data.Migrations
                         .HasColumnType("int");
 
                     b.Property<string>("ServingName")
-                        .IsRequired()
                         .HasColumnType("nvarchar(max)");
 
                     b.Property<int>("StatusId")
@@ -1816,14 +1733,12 @@ namespace Bellavex.Restaurant.Data.Migrations
                         .HasColumnType("decimal(18,2)");
 
                     b.Property<string>("CurrencyUnit")
-                        .IsRequired()
                         .HasColumnType("nvarchar(max)");
 
                     b.Property<int>("FeatureId")
                         .HasColumnType("int");
 
                     b.Property<string>("FeatureName")
-                        .IsRequired()
                         .HasColumnType("nvarchar(max)");
 
                     b.Property<int>("OrderProductId")
@@ -1847,7 +1762,6 @@ namespace Bellavex.Restaurant.Data.Migrations
                         .HasColumnType("int");
 
                     b.Property<string>("Source")
-                        .IsRequired()
                         .HasColumnType("nvarchar(max)");
 
                     b.HasKey("Id");
@@ -1861,7 +1775,6 @@ namespace Bellavex.Restaurant.Data.Migrations
                         .HasColumnType("int");
 
                     b.Property<string>("Status")
-                        .IsRequired()
                         .HasColumnType("nvarchar(max)");
 
                     b.HasKey("Id");
@@ -1887,7 +1800,6 @@ namespace Bellavex.Restaurant.Data.Migrations
                         .HasColumnType("int");
 
                     b.Property<string>("Status")
-                        .IsRequired()
                         .HasColumnType("nvarchar(max)");
 
                     b.Property<string>("StatusNote")
@@ -1906,7 +1818,6 @@ namespace Bellavex.Restaurant.Data.Migrations
                         .HasColumnType("int");
 
                     b.Property<string>("Type")
-                        .IsRequired()
                         .HasColumnType("nvarchar(max)");
 
                     b.HasKey("Id");
@@ -1989,7 +1900,6 @@ namespace Bellavex.Restaurant.Data.Migrations
                         .HasDefaultValue(1);
 
                     b.Property<string>("Name")
-                        .IsRequired()
                         .HasColumnType("nvarchar(max)");
 
                     b.Property<int>("NamedServiceMaxOrderNoStart")
@@ -2001,7 +1911,6 @@ namespace Bellavex.Restaurant.Data.Migrations
                         .HasDefaultValue(0);
 
                     b.Property<string>("PermissionKey")
-                        .IsRequired()
                         .HasColumnType("nvarchar(max)");
 
                     b.Property<int>("RecordIdentity")
@@ -2011,7 +1920,6 @@ namespace Bellavex.Restaurant.Data.Migrations
                         .HasColumnType("int");
 
                     b.Property<string>("ReferenceKey")
-                        .IsRequired()
                         .HasColumnType("nvarchar(450)");
 
                     b.Property<int>("SelfServiceMaxOrderNoStart")
@@ -2034,7 +1942,6 @@ namespace Bellavex.Restaurant.Data.Migrations
                         .HasColumnType("datetime2");
 
                     b.Property<string>("WarehouseCode")
-                        .IsRequired()
                         .HasColumnType("nvarchar(max)");
 
                     b.HasKey("Id");
@@ -2050,7 +1957,8 @@ namespace Bellavex.Restaurant.Data.Migrations
                     b.HasIndex("HeadOfficeId");
 
                     b.HasIndex("ReferenceKey")
-                        .IsUnique();
+                        .IsUnique()
+                        .HasFilter("[ReferenceKey] IS NOT NULL");
 
                     b.ToTable("Organizations");
                 });
@@ -2082,18 +1990,15 @@ namespace Bellavex.Restaurant.Data.Migrations
                         .HasColumnType("datetime2");
 
                     b.Property<string>("CurrencyUnit")
-                        .IsRequired()
                         .HasColumnType("nvarchar(max)");
 
                     b.Property<int>("EmployeeId")
                         .HasColumnType("int");
 
                     b.Property<string>("EmployeeLastName")
-                        .IsRequired()
                         .HasColumnType("nvarchar(max)");
 
                     b.Property<string>("EmployeeName")
-                        .IsRequired()
                         .HasColumnType("nvarchar(max)");
 
                     b.Property<int>("EndOfDayId")
@@ -2106,21 +2011,18 @@ namespace Bellavex.Restaurant.Data.Migrations
                         .HasColumnType("int");
 
                     b.Property<string>("PaymentMethodName")
-                        .IsRequired()
                         .HasColumnType("nvarchar(max)");
 
                     b.Property<int?>("PaymentToolId")
                         .HasColumnType("int");
 
                     b.Property<string>("PaymentToolName")
-                        .IsRequired()
                         .HasColumnType("nvarchar(max)");
 
                     b.Property<int>("PaymentTypeId")
                         .HasColumnType("int");
 
                     b.Property<string>("PaymentTypeName")
-                        .IsRequired()
                         .HasColumnType("nvarchar(max)");
 
                     b.Property<decimal>("Price")
@@ -2162,7 +2064,6 @@ namespace Bellavex.Restaurant.Data.Migrations
                         .HasColumnType("nvarchar(max)");
 
                     b.Property<string>("Name")
-                        .IsRequired()
                         .HasColumnType("nvarchar(max)");
 
                     b.Property<int>("PaymentSourceId")
@@ -2199,7 +2100,6 @@ namespace Bellavex.Restaurant.Data.Migrations
                         .HasColumnType("bit");
 
                     b.Property<string>("Name")
-                        .IsRequired()
                         .HasColumnType("nvarchar(max)");
 
                     b.HasKey("Id");
@@ -2225,7 +2125,6 @@ namespace Bellavex.Restaurant.Data.Migrations
                         .HasColumnType("nvarchar(max)");
 
                     b.Property<string>("Name")
-                        .IsRequired()
                         .HasColumnType("nvarchar(max)");
 
                     b.Property<int>("PaymentMethodId")
@@ -2265,14 +2164,12 @@ namespace Bellavex.Restaurant.Data.Migrations
                         .HasColumnType("int");
 
                     b.Property<string>("PaymentMethodName")
-                        .IsRequired()
                         .HasColumnType("nvarchar(max)");
 
                     b.Property<int>("PaymentSourceId")
                         .HasColumnType("int");
 
                     b.Property<string>("PaymentSourceName")
-                        .IsRequired()
                         .HasColumnType("nvarchar(max)");
 
                     b.Property<string>("PaymentToolErpIntegrationKey")
@@ -2282,7 +2179,6 @@ namespace Bellavex.Restaurant.Data.Migrations
                         .HasColumnType("int");
 
                     b.Property<string>("PaymentToolName")
-                        .IsRequired()
                         .HasColumnType("nvarchar(max)");
 
                     b.Property<int?>("PaymentTypeId")
@@ -2305,7 +2201,6 @@ namespace Bellavex.Restaurant.Data.Migrations
                         .HasColumnType("int");
 
                     b.Property<string>("Name")
-                        .IsRequired()
                         .HasColumnType("nvarchar(max)");
 
                     b.HasKey("Id");
@@ -2322,7 +2217,6 @@ namespace Bellavex.Restaurant.Data.Migrations
                     SqlServerPropertyBuilderExtensions.UseIdentityColumn(b.Property<int>("Id"));
 
                     b.Property<string>("Authority")
-                        .IsRequired()
                         .HasColumnType("nvarchar(max)");
 
                     b.Property<bool>("BranchAdminManageCentral")
@@ -2344,14 +2238,12 @@ namespace Bellavex.Restaurant.Data.Migrations
                         .HasColumnType("bit");
 
                     b.Property<string>("CurrencyUnitCode")
-                        .IsRequired()
                         .HasColumnType("nvarchar(max)");
 
                     b.Property<int>("CurrencyUnitId")
                         .HasColumnType("int");
 
                     b.Property<string>("ErrorMessageLanguageCode")
-                        .IsRequired()
                         .HasColumnType("nvarchar(max)");
 
                     b.Property<bool>("SystemDefined")
@@ -2364,7 +2256,6 @@ namespace Bellavex.Restaurant.Data.Migrations
                         .HasColumnType("int");
 
                     b.Property<string>("SystemLanguageCode")
-                        .IsRequired()
                         .HasColumnType("nvarchar(max)");
 
                     b.Property<int>("SystemLanguageId")
@@ -2390,7 +2281,6 @@ namespace Bellavex.Restaurant.Data.Migrations
                         .HasColumnType("bit");
 
                     b.Property<string>("CallerIdUrl")
-                        .IsRequired()
                         .HasColumnType("nvarchar(max)");
 
                     b.Property<bool>("Editable")
@@ -2509,7 +2399,6 @@ namespace Bellavex.Restaurant.Data.Migrations
                         .HasColumnType("int");
 
                     b.Property<string>("Name")
-                        .IsRequired()
                         .HasMaxLength(2048)
                         .HasColumnType("nvarchar(2048)");
 
@@ -2524,7 +2413,6 @@ namespace Bellavex.Restaurant.Data.Migrations
                         .HasColumnType("int");
 
                     b.Property<string>("Name")
-                        .IsRequired()
                         .HasMaxLength(2048)
                         .HasColumnType("nvarchar(2048)");
 
@@ -2545,7 +2433,6 @@ namespace Bellavex.Restaurant.Data.Migrations
                         .HasColumnType("int");
 
                     b.Property<byte[]>("Content")
-                        .IsRequired()
                         .HasColumnType("varbinary(max)");
 
                     b.Property<DateTime>("CreateDate")
@@ -2558,7 +2445,6 @@ namespace Bellavex.Restaurant.Data.Migrations
                         .HasColumnType("bit");
 
                     b.Property<string>("Name")
-                        .IsRequired()
                         .HasMaxLength(2048)
                         .HasColumnType("nvarchar(2048)");
 
@@ -2581,7 +2467,6 @@ namespace Bellavex.Restaurant.Data.Migrations
                         .HasColumnType("int");
 
                     b.Property<string>("SeedFileName")
-                        .IsRequired()
                         .HasColumnType("nvarchar(max)");
 
                     b.Property<int?>("SystemDefinedKey")
@@ -2647,7 +2532,6 @@ namespace Bellavex.Restaurant.Data.Migrations
                         .HasColumnType("bit");
 
                     b.Property<string>("PushNotificationToken")
-                        .IsRequired()
                         .HasColumnType("nvarchar(max)");
 
                     b.Property<int?>("WaiterId")
@@ -2689,7 +2573,6 @@ namespace Bellavex.Restaurant.Data.Migrations
                         .HasDefaultValue(true);
 
                     b.Property<string>("Name")
-                        .IsRequired()
                         .HasColumnType("nvarchar(max)");
 
                     b.Property<bool>("NamedServiceWriter")
@@ -2705,7 +2588,6 @@ namespace Bellavex.Restaurant.Data.Migrations
                         .HasColumnType("int");
 
                     b.Property<string>("PrinterName")
-                        .IsRequired()
                         .HasColumnType("nvarchar(max)");
 
                     b.Property<int?>("PrinterTypeId")
@@ -2748,7 +2630,6 @@ namespace Bellavex.Restaurant.Data.Migrations
                         .HasColumnType("int");
 
                     b.Property<string>("ClientUuid")
-                        .IsRequired()
                         .HasColumnType("nvarchar(max)");
 
                     b.Property<DateTime>("CreateDate")
@@ -2758,7 +2639,6 @@ namespace Bellavex.Restaurant.Data.Migrations
                         .HasColumnType("bit");
 
                     b.Property<string>("PrinterName")
-                        .IsRequired()
                         .HasColumnType("nvarchar(max)");
 
                     b.HasKey("Id");
@@ -2778,7 +2658,6 @@ namespace Bellavex.Restaurant.Data.Migrations
                         .HasColumnType("int");
 
                     b.Property<string>("ClientUuid")
-                        .IsRequired()
                         .HasColumnType("nvarchar(max)");
 
                     b.Property<DateTime>("CreateDate")
@@ -2794,11 +2673,9 @@ namespace Bellavex.Restaurant.Data.Migrations
                         .HasColumnType("int");
 
                     b.Property<string>("MrtContent")
-                        .IsRequired()
                         .HasColumnType("nvarchar(max)");
 
                     b.Property<string>("MrtName")
-                        .IsRequired()
                         .HasColumnType("nvarchar(max)");
 
                     b.Property<int>("OrderId")
@@ -2824,7 +2701,6 @@ namespace Bellavex.Restaurant.Data.Migrations
                         .HasColumnType("int");
 
                     b.Property<string>("Name")
-                        .IsRequired()
                         .HasMaxLength(2048)
                         .HasColumnType("nvarchar(2048)");
 
@@ -2875,7 +2751,6 @@ namespace Bellavex.Restaurant.Data.Migrations
                         .HasColumnType("int");
 
                     b.Property<string>("Name")
-                        .IsRequired()
                         .HasColumnType("nvarchar(max)");
 
                     b.Property<int>("OrganizationId")
@@ -2996,7 +2871,6 @@ namespace Bellavex.Restaurant.Data.Migrations
                         .HasColumnType("int");
 
                     b.Property<string>("Name")
-                        .IsRequired()
                         .HasColumnType("nvarchar(max)");
 
                     b.HasKey("Id");
@@ -3015,7 +2889,6 @@ namespace Bellavex.Restaurant.Data.Migrations
                         .HasColumnType("bit");
 
                     b.Property<string>("Name")
-                        .IsRequired()
                         .HasColumnType("nvarchar(max)");
 
                     b.HasKey("Id");
@@ -3035,7 +2908,6 @@ namespace Bellavex.Restaurant.Data.Migrations
                         .HasColumnType("bit");
 
                     b.Property<string>("Name")
-                        .IsRequired()
                         .HasColumnType("nvarchar(max)");
 
                     b.Property<int>("OrganizationId")
@@ -3133,21 +3005,18 @@ namespace Bellavex.Restaurant.Data.Migrations
                         .HasColumnType("int");
 
                     b.Property<string>("ProductErpIntegrationKey")
-                        .IsRequired()
                         .HasColumnType("nvarchar(max)");
 
                     b.Property<int>("ProductId")
                         .HasColumnType("int");
 
                     b.Property<string>("ProductName")
-                        .IsRequired()
                         .HasColumnType("nvarchar(max)");
 
                     b.Property<int>("ServingId")
                         .HasColumnType("int");
 
                     b.Property<string>("ServingTypeName")
-                        .IsRequired()
                         .HasColumnType("nvarchar(max)");
 
                     b.Property<decimal>("TotalFeaturePrice")
@@ -3181,7 +3050,6 @@ namespace Bellavex.Restaurant.Data.Migrations
                         .HasColumnType("bit");
 
                     b.Property<string>("Barcode")
-                        .IsRequired()
                         .HasColumnType("nvarchar(max)");
 
                     b.Property<bool>("Clone")
@@ -3269,7 +3137,6 @@ namespace Bellavex.Restaurant.Data.Migrations
                         .HasColumnType("bit");
 
                     b.Property<string>("Name")
-                        .IsRequired()
                         .HasColumnType("nvarchar(max)");
 
                     b.Property<int>("OrganizationId")
@@ -3352,7 +3219,6 @@ namespace Bellavex.Restaurant.Data.Migrations
                         .HasColumnType("int");
 
                     b.Property<string>("Name")
-                        .IsRequired()
                         .HasColumnType("nvarchar(max)");
 
                     b.Property<int>("OrganizationId")
@@ -3396,7 +3262,6 @@ namespace Bellavex.Restaurant.Data.Migrations
                         .HasColumnType("datetime2");
 
                     b.Property<string>("Description")
-                        .IsRequired()
                         .HasColumnType("nvarchar(max)");
 
                     b.Property<int>("EndOfDayId")
@@ -3509,7 +3374,6 @@ namespace Bellavex.Restaurant.Data.Migrations
                         .HasColumnType("decimal(18,6)");
 
                     b.Property<string>("Description")
-                        .IsRequired()
                         .HasColumnType("nvarchar(max)");
 
                     b.Property<int>("EndOfDayId")
@@ -3596,7 +3460,6 @@ namespace Bellavex.Restaurant.Data.Migrations
                         .HasColumnType("int");
 
                     b.Property<string>("CombinedLog")
-                        .IsRequired()
                         .HasColumnType("nvarchar(max)");
 
                     b.Property<bool>("Combining")
@@ -3618,7 +3481,6 @@ namespace Bellavex.Restaurant.Data.Migrations
                         .HasColumnType("datetime2");
 
                     b.Property<string>("Name")
-                        .IsRequired()
                         .HasColumnType("nvarchar(max)");
 
                     b.Property<bool>("Show")
@@ -3668,7 +3530,6 @@ namespace Bellavex.Restaurant.Data.Migrations
                         .HasColumnType("int");
 
                     b.Property<string>("Name")
-                        .IsRequired()
                         .HasColumnType("nvarchar(max)");
 
                     b.Property<DateTime>("UpdateDate")
@@ -3687,7 +3548,6 @@ namespace Bellavex.Restaurant.Data.Migrations
                         .HasColumnType("int");
 
                     b.Property<string>("Status")
-                        .IsRequired()
                         .HasColumnType("nvarchar(max)");
 
                     b.HasKey("Id");
@@ -3714,7 +3574,6 @@ namespace Bellavex.Restaurant.Data.Migrations
                         .HasColumnType("decimal(18,6)");
 
                     b.Property<string>("Name")
-                        .IsRequired()
                         .HasColumnType("nvarchar(max)");
 
                     b.Property<int?>("OrganizationId")
@@ -3745,7 +3604,6 @@ namespace Bellavex.Restaurant.Data.Migrations
                         .HasColumnType("bit");
 
                     b.Property<string>("Name")
-                        .IsRequired()
                         .HasColumnType("nvarchar(max)");
 
                     b.Property<int?>("OrganizationId")
@@ -3782,7 +3640,6 @@ namespace Bellavex.Restaurant.Data.Migrations
                         .HasColumnType("bit");
 
                     b.Property<string>("Key")
-                        .IsRequired()
                         .HasColumnType("nvarchar(max)");
 
                     b.Property<int>("LanguageId")
@@ -3795,7 +3652,6 @@ namespace Bellavex.Restaurant.Data.Migrations
                         .HasColumnType("int");
 
                     b.Property<string>("Value")
-                        .IsRequired()
                         .HasColumnType("nvarchar(max)");
 
                     b.HasKey("Id");
@@ -3824,7 +3680,6 @@ namespace Bellavex.Restaurant.Data.Migrations
                         .HasColumnType("bit");
 
                     b.Property<string>("AltPhoneNumber")
-                        .IsRequired()
                         .HasColumnType("nvarchar(450)");
 
                     b.Property<string>("ConcurrencyStamp")
@@ -3851,7 +3706,6 @@ namespace Bellavex.Restaurant.Data.Migrations
                         .HasColumnType("datetime2");
 
                     b.Property<string>("LastName")
-                        .IsRequired()
                         .HasColumnType("nvarchar(max)");
 
                     b.Property<bool>("LockoutEnabled")
@@ -3861,7 +3715,6 @@ namespace Bellavex.Restaurant.Data.Migrations
                         .HasColumnType("datetimeoffset");
 
                     b.Property<string>("Name")
-                        .IsRequired()
                         .HasColumnType("nvarchar(max)");
 
                     b.Property<string>("NormalizedEmail")
@@ -3885,7 +3738,6 @@ namespace Bellavex.Restaurant.Data.Migrations
                         .HasColumnType("bit");
 
                     b.Property<string>("Pin")
-                        .IsRequired()
                         .HasColumnType("nvarchar(max)");
 
                     b.Property<string>("SecurityStamp")
@@ -5702,20 +5554,17 @@ namespace Bellavex.Restaurant.Data.Migrations
 
                     b.Navigation("AuthorityClaims");
 
-                    b.Navigation("CashierDetail")
-                        .IsRequired();
+                    b.Navigation("CashierDetail");
 
                     b.Navigation("ClientSessions");
 
-                    b.Navigation("CourierDetail")
-                        .IsRequired();
+                    b.Navigation("CourierDetail");
 
                     b.Navigation("ManageOrganizations");
 
                     b.Navigation("Roles");
 
-                    b.Navigation("WaiterDetail")
-                        .IsRequired();
+                    b.Navigation("WaiterDetail");
                 });
 #pragma warning restore 612, 618
         }

@@ -19,7 +19,8 @@ namespace Bellavex.Restaurant.API.Helpers.Authorization
                 context.Result = new ObjectResult(resAna) { StatusCode = 400 };
                 return;
             }
-            var role = context.HttpContext.Items["Role"].ToString();
+            // Items are set by PolicyAuthorizeFilter; an action without it reads the same claims from the user.
+            var role = context.HttpContext.Items["Role"]?.ToString() ?? context.HttpContext.User.FindFirst(ClaimTypes.Role)?.Value;
             if (role == "CentralOfficeAdmin") // Merkez admin den gelen isteklere müdahale edilmez.
             {
                 return;
@@ -27,7 +28,7 @@ namespace Bellavex.Restaurant.API.Helpers.Authorization
 
 
             //Management Organization
-            var manageOrganization = (List<Claim>)context.HttpContext.Items["ManageOrganizations"];
+            var manageOrganization = (List<Claim>)context.HttpContext.Items["ManageOrganizations"] ?? context.HttpContext.User.FindAll("ManageOrganizations").ToList();
 
             // Managed organizations içinde request yapılan organizasyon var mı kontrol et.
             var checkOrganizationRequest = manageOrganization.FirstOrDefault(x => x.Value == organizationQuery);

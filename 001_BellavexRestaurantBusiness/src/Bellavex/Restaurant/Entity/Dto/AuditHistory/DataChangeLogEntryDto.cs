@@ -4,7 +4,7 @@ namespace Bellavex.Restaurant.Entity.Dto.AuditHistory
 {
     public class DataChangeLogEntryDto
     {
-        public int Id { get; set; }
+        public Guid Id { get; set; }
         public string Field { get; set; }
         public string Operation { get; set; }
         public string NewValue { get; set; }

@@ -12,7 +12,7 @@ using Microsoft.EntityFrameworkCore.Storage.ValueConversion;
 namespace Bellavex.Restaurant.Data.Migrations
 {
     [DbContext(typeof(PrisarelContext))]
-    [Migration("20261214065549_Baseline")]
+    [Migration("20261214073648_Baseline")]
     partial class Baseline
     {
         /// <inheritdoc />
@@ -34,7 +34,6 @@ namespace Bellavex.Restaurant.Data.Migrations
                     SqlServerPropertyBuilderExtensions.UseIdentityColumn(b.Property<int>("Id"));
 
                     b.Property<string>("AltPhoneNumber")
-                        .IsRequired()
                         .HasColumnType("nvarchar(450)");
 
                     b.Property<int>("CountryId")
@@ -47,11 +46,9 @@ namespace Bellavex.Restaurant.Data.Migrations
                         .HasColumnType("bit");
 
                     b.Property<string>("District")
-                        .IsRequired()
                         .HasColumnType("nvarchar(max)");
 
                     b.Property<string>("GeneralAddress")
-                        .IsRequired()
                         .HasColumnType("nvarchar(max)");
 
                     b.Property<decimal?>("Latitude")
@@ -66,11 +63,9 @@ namespace Bellavex.Restaurant.Data.Migrations
                         .HasColumnType("int");
 
                     b.Property<string>("Name")
-                        .IsRequired()
                         .HasColumnType("nvarchar(max)");
 
                     b.Property<string>("PhoneNumber")
-                        .IsRequired()
                         .HasColumnType("nvarchar(450)");
 
                     b.Property<int>("ProvinceId")
@@ -118,7 +113,6 @@ namespace Bellavex.Restaurant.Data.Migrations
                         .HasColumnType("int");
 
                     b.Property<string>("ClientName")
-                        .IsRequired()
                         .HasMaxLength(255)
                         .HasColumnType("nvarchar(255)");
 
@@ -132,7 +126,6 @@ namespace Bellavex.Restaurant.Data.Migrations
                         .HasColumnType("datetime2");
 
                     b.Property<string>("IdentityStamp")
-                        .IsRequired()
                         .HasColumnType("nvarchar(max)");
 
                     b.Property<int>("OrganizationId")
@@ -142,7 +135,6 @@ namespace Bellavex.Restaurant.Data.Migrations
                         .HasColumnType("int");
 
                     b.Property<string>("UUID")
-                        .IsRequired()
                         .HasMaxLength(255)
                         .HasColumnType("nvarchar(255)");
 
@@ -179,11 +171,9 @@ namespace Bellavex.Restaurant.Data.Migrations
                         .HasColumnType("bit");
 
                     b.Property<string>("Description")
-                        .IsRequired()
                         .HasColumnType("nvarchar(max)");
 
                     b.Property<string>("Name")
-                        .IsRequired()
                         .HasColumnType("nvarchar(max)");
 
                     b.HasKey("Id");
@@ -215,7 +205,6 @@ namespace Bellavex.Restaurant.Data.Migrations
                         .HasColumnType("bit");
 
                     b.Property<string>("Key")
-                        .IsRequired()
                         .HasColumnType("nvarchar(max)");
 
                     b.Property<bool>("Shared")
@@ -225,7 +214,6 @@ namespace Bellavex.Restaurant.Data.Migrations
                         .HasColumnType("datetime2");
 
                     b.Property<string>("Value")
-                        .IsRequired()
                         .HasColumnType("nvarchar(max)");
 
                     b.HasKey("Id");
@@ -289,7 +277,6 @@ namespace Bellavex.Restaurant.Data.Migrations
                     SqlServerPropertyBuilderExtensions.UseIdentityColumn(b.Property<int>("Id"));
 
                     b.Property<string>("ActivationKey")
-                        .IsRequired()
                         .HasColumnType("nvarchar(max)");
 
                     b.Property<bool>("Active")
@@ -308,11 +295,9 @@ namespace Bellavex.Restaurant.Data.Migrations
                         .HasColumnType("int");
 
                     b.Property<byte[]>("RawClients")
-                        .IsRequired()
                         .HasColumnType("varbinary(max)");
 
                     b.Property<byte[]>("RawLic")
-                        .IsRequired()
                         .HasColumnType("varbinary(max)");
 
                     b.Property<DateTime>("UpdateDate")
@@ -331,11 +316,9 @@ namespace Bellavex.Restaurant.Data.Migrations
                         .HasColumnType("int");
 
                     b.Property<string>("Claim")
-                        .IsRequired()
                         .HasColumnType("nvarchar(max)");
 
                     b.Property<string>("ClaimType")
-                        .IsRequired()
                         .HasColumnType("nvarchar(max)");
 
                     b.Property<bool>("Deleted")
@@ -402,22 +385,18 @@ namespace Bellavex.Restaurant.Data.Migrations
                     SqlServerPropertyBuilderExtensions.UseIdentityColumn(b.Property<int>("Id"));
 
                     b.Property<string>("ClientStamp")
-                        .IsRequired()
                         .HasColumnType("nvarchar(max)");
 
                     b.Property<bool>("Deleted")
                         .HasColumnType("bit");
 
                     b.Property<string>("Ip")
-                        .IsRequired()
                         .HasColumnType("nvarchar(max)");
 
                     b.Property<string>("RefreshSecurityStamp")
-                        .IsRequired()
                         .HasColumnType("nvarchar(max)");
 
                     b.Property<string>("TokenSecurityStamp")
-                        .IsRequired()
                         .HasColumnType("nvarchar(max)");
 
                     b.Property<int>("UserId")
@@ -445,7 +424,6 @@ namespace Bellavex.Restaurant.Data.Migrations
                         .HasColumnType("bit");
 
                     b.Property<string>("Name")
-                        .IsRequired()
                         .HasColumnType("nvarchar(max)");
 
                     b.Property<DateTime>("UpdateDate")
@@ -462,7 +440,6 @@ namespace Bellavex.Restaurant.Data.Migrations
                         .HasColumnType("int");
 
                     b.Property<string>("Name")
-                        .IsRequired()
                         .HasColumnType("nvarchar(max)");
 
                     b.HasKey("Id");
@@ -505,11 +482,9 @@ namespace Bellavex.Restaurant.Data.Migrations
                         .HasColumnType("int");
 
                     b.Property<string>("CourierLastName")
-                        .IsRequired()
                         .HasColumnType("nvarchar(max)");
 
                     b.Property<string>("CourierName")
-                        .IsRequired()
                         .HasColumnType("nvarchar(max)");
 
                     b.Property<DateTime>("CreateDate")
@@ -529,7 +504,6 @@ namespace Bellavex.Restaurant.Data.Migrations
                         .HasColumnType("int");
 
                     b.Property<string>("PaymentMethodName")
-                        .IsRequired()
                         .HasColumnType("nvarchar(max)");
 
                     b.HasKey("Id");
@@ -543,25 +517,21 @@ namespace Bellavex.Restaurant.Data.Migrations
                         .HasColumnType("int");
 
                     b.Property<string>("Code")
-                        .IsRequired()
                         .HasColumnType("nvarchar(max)");
 
                     b.Property<bool>("Deleted")
                         .HasColumnType("bit");
 
                     b.Property<string>("Name")
-                        .IsRequired()
                         .HasColumnType("nvarchar(max)");
 
                     b.Property<int>("Number")
                         .HasColumnType("int");
 
                     b.Property<string>("UnitName")
-                        .IsRequired()
                         .HasColumnType("nvarchar(max)");
 
                     b.Property<string>("UnitSymbol")
-                        .IsRequired()
                         .HasColumnType("nvarchar(max)");
 
                     b.HasKey("Id");
@@ -579,31 +549,24 @@ namespace Bellavex.Restaurant.Data.Migrations
                         .HasColumnType("datetime2");
 
                     b.Property<string>("Field")
-                        .IsRequired()
                         .HasColumnType("nvarchar(450)");
 
                     b.Property<string>("NewValue")
-                        .IsRequired()
                         .HasColumnType("nvarchar(max)");
 
                     b.Property<string>("OldValue")
-                        .IsRequired()
                         .HasColumnType("nvarchar(max)");
 
                     b.Property<string>("Operation")
-                        .IsRequired()
                         .HasColumnType("nvarchar(450)");
 
                     b.Property<string>("RecordId")
-                        .IsRequired()
                         .HasColumnType("nvarchar(450)");
 
                     b.Property<string>("RecordTable")
-                        .IsRequired()
                         .HasColumnType("nvarchar(450)");
 
                     b.Property<string>("UserFullName")
-                        .IsRequired()
                         .HasColumnType("nvarchar(max)");
 
                     b.Property<int>("UserId")
@@ -638,7 +601,6 @@ namespace Bellavex.Restaurant.Data.Migrations
                         .HasColumnType("datetime2");
 
                     b.Property<string>("EndDateNote")
-                        .IsRequired()
                         .HasColumnType("nvarchar(max)");
 
                     b.Property<int?>("MaxOrderNo")
@@ -666,7 +628,6 @@ namespace Bellavex.Restaurant.Data.Migrations
                         .HasColumnType("datetime2");
 
                     b.Property<string>("StartDateNote")
-                        .IsRequired()
                         .HasColumnType("nvarchar(max)");
 
                     b.HasKey("Id");
@@ -715,7 +676,6 @@ namespace Bellavex.Restaurant.Data.Migrations
                         .HasColumnType("int");
 
                     b.Property<string>("Name")
-                        .IsRequired()
                         .HasColumnType("nvarchar(max)");
 
                     b.Property<int>("OrganizationId")
@@ -782,7 +742,6 @@ namespace Bellavex.Restaurant.Data.Migrations
                         .HasColumnType("bit");
 
                     b.Property<string>("Name")
-                        .IsRequired()
                         .HasColumnType("nvarchar(max)");
 
                     b.Property<int>("OrganizationId")
@@ -844,7 +803,6 @@ namespace Bellavex.Restaurant.Data.Migrations
                         .HasColumnType("int");
 
                     b.Property<string>("Name")
-                        .IsRequired()
                         .HasColumnType("nvarchar(max)");
 
                     b.Property<int>("OrganizationId")
@@ -924,7 +882,6 @@ namespace Bellavex.Restaurant.Data.Migrations
                         .HasColumnType("datetime2");
 
                     b.Property<string>("Description")
-                        .IsRequired()
                         .HasColumnType("nvarchar(max)");
 
                     b.Property<int>("EndOfDayId")
@@ -953,18 +910,15 @@ namespace Bellavex.Restaurant.Data.Migrations
                         .HasColumnType("int");
 
                     b.Property<string>("Code")
-                        .IsRequired()
                         .HasColumnType("nvarchar(max)");
 
                     b.Property<bool>("Deleted")
                         .HasColumnType("bit");
 
                     b.Property<string>("Name")
-                        .IsRequired()
                         .HasColumnType("nvarchar(max)");
 
                     b.Property<string>("NativeName")
-                        .IsRequired()
                         .HasColumnType("nvarchar(max)");
 
                     b.HasKey("Id");
@@ -981,17 +935,14 @@ namespace Bellavex.Restaurant.Data.Migrations
                     SqlServerPropertyBuilderExtensions.UseIdentityColumn(b.Property<int>("Id"));
 
                     b.Property<string>("Category")
-                        .IsRequired()
                         .HasMaxLength(255)
                         .HasColumnType("nvarchar(255)");
 
                     b.Property<string>("Code")
-                        .IsRequired()
                         .HasMaxLength(255)
                         .HasColumnType("nvarchar(255)");
 
                     b.Property<string>("Name")
-                        .IsRequired()
                         .HasColumnType("nvarchar(max)");
 
                     b.Property<int>("Value")
@@ -1037,11 +988,9 @@ namespace Bellavex.Restaurant.Data.Migrations
                         .HasColumnType("bit");
 
                     b.Property<string>("ErpIntegrationKey")
-                        .IsRequired()
                         .HasColumnType("nvarchar(max)");
 
                     b.Property<string>("Name")
-                        .IsRequired()
                         .HasColumnType("nvarchar(max)");
 
                     b.Property<int>("OrganizationId")
@@ -1083,46 +1032,39 @@ namespace Bellavex.Restaurant.Data.Migrations
                         .HasColumnType("int");
 
                     b.Property<string>("MaterialErpIntegrationKey")
-                        .IsRequired()
                         .HasColumnType("nvarchar(max)");
 
                     b.Property<int?>("MaterialId")
                         .HasColumnType("int");
 
                     b.Property<string>("MaterialName")
-                        .IsRequired()
                         .HasColumnType("nvarchar(max)");
 
                     b.Property<string>("MeasureUnitErpIntegrationKey")
-                        .IsRequired()
                         .HasColumnType("nvarchar(max)");
 
                     b.Property<int>("MeasureUnitId")
                         .HasColumnType("int");
 
                     b.Property<string>("MeasureUnitName")
-                        .IsRequired()
                         .HasColumnType("nvarchar(max)");
 
                     b.Property<int>("OrganizationId")
                         .HasColumnType("int");
 
                     b.Property<string>("ProductErpIntegrationKey")
-                        .IsRequired()
                         .HasColumnType("nvarchar(max)");
 
                     b.Property<int>("ProductId")
                         .HasColumnType("int");
 
                     b.Property<string>("ProductName")
-                        .IsRequired()
                         .HasColumnType("nvarchar(max)");
 
                     b.Property<int>("ServingId")
                         .HasColumnType("int");
 
                     b.Property<string>("ServingTypeName")
-                        .IsRequired()
                         .HasColumnType("nvarchar(max)");
 
                     b.Property<decimal>("TotalQuantity")
@@ -1200,7 +1142,6 @@ namespace Bellavex.Restaurant.Data.Migrations
                         .HasColumnType("bit");
 
                     b.Property<string>("ErpIntegrationKey")
-                        .IsRequired()
                         .HasColumnType("nvarchar(max)");
 
                     b.Property<int>("LanguageId")
@@ -1210,7 +1151,6 @@ namespace Bellavex.Restaurant.Data.Migrations
                         .HasColumnType("int");
 
                     b.Property<string>("Name")
-                        .IsRequired()
                         .HasColumnType("nvarchar(max)");
 
                     b.Property<int?>("OriginId")
@@ -1269,7 +1209,6 @@ namespace Bellavex.Restaurant.Data.Migrations
                         .HasColumnType("int");
 
                     b.Property<string>("Name")
-                        .IsRequired()
                         .HasColumnType("nvarchar(max)");
 
                     b.Property<int>("OrganizationId")
@@ -1328,7 +1267,6 @@ namespace Bellavex.Restaurant.Data.Migrations
                         .HasColumnType("int");
 
                     b.Property<string>("Name")
-                        .IsRequired()
                         .HasColumnType("nvarchar(max)");
 
                     b.Property<int>("OrganizationId")
@@ -1400,7 +1338,6 @@ namespace Bellavex.Restaurant.Data.Migrations
                         .HasColumnType("bit");
 
                     b.Property<string>("Name")
-                        .IsRequired()
                         .HasColumnType("nvarchar(max)");
 
                     b.Property<int>("OrganizationId")
@@ -1441,18 +1378,15 @@ namespace Bellavex.Restaurant.Data.Migrations
                         .HasColumnType("int");
 
                     b.Property<string>("Country")
-                        .IsRequired()
                         .HasColumnType("nvarchar(max)");
 
                     b.Property<int?>("CourierId")
                         .HasColumnType("int");
 
                     b.Property<string>("CourierLastName")
-                        .IsRequired()
                         .HasColumnType("nvarchar(max)");
 
                     b.Property<string>("CourierName")
-                        .IsRequired()
                         .HasColumnType("nvarchar(max)");
 
                     b.Property<DateTime>("CreateDate")
@@ -1462,15 +1396,12 @@ namespace Bellavex.Restaurant.Data.Migrations
                         .HasColumnType("int");
 
                     b.Property<string>("CustomerLastName")
-                        .IsRequired()
                         .HasColumnType("nvarchar(max)");
 
                     b.Property<string>("CustomerName")
-                        .IsRequired()
                         .HasColumnType("nvarchar(max)");
 
                     b.Property<string>("CustomerPhoneNumber")
-                        .IsRequired()
                         .HasColumnType("nvarchar(max)");
 
                     b.Property<bool>("Deleted")
@@ -1480,7 +1411,6 @@ namespace Bellavex.Restaurant.Data.Migrations
                         .HasColumnType("datetime2");
 
                     b.Property<string>("District")
-                        .IsRequired()
                         .HasColumnType("nvarchar(max)");
 
                     b.Property<bool>("DoEndOfDay")
@@ -1493,11 +1423,9 @@ namespace Bellavex.Restaurant.Data.Migrations
                         .HasColumnType("int");
 
                     b.Property<string>("EmployeeLastName")
-                        .IsRequired()
                         .HasColumnType("nvarchar(max)");
 
                     b.Property<string>("EmployeeName")
-                        .IsRequired()
                         .HasColumnType("nvarchar(max)");
 
                     b.Property<int>("EndOfDayId")
@@ -1511,7 +1439,6 @@ namespace Bellavex.Restaurant.Data.Migrations
                         .HasColumnType("decimal(18,2)");
 
                     b.Property<string>("GeneralAddress")
-                        .IsRequired()
                         .HasColumnType("nvarchar(max)");
 
                     b.Property<bool>("IsBillPrinted")
@@ -1521,12 +1448,10 @@ namespace Bellavex.Restaurant.Data.Migrations
                         .HasColumnType("int");
 
                     b.Property<string>("LastEditedByClientName")
-                        .IsRequired()
                         .HasMaxLength(255)
                         .HasColumnType("nvarchar(255)");
 
                     b.Property<string>("LastEditedByClientUuid")
-                        .IsRequired()
                         .HasMaxLength(255)
                         .HasColumnType("nvarchar(255)");
 
@@ -1568,7 +1493,6 @@ namespace Bellavex.Restaurant.Data.Migrations
                         .HasColumnType("int");
 
                     b.Property<string>("PaymentMethodPreference")
-                        .IsRequired()
                         .HasColumnType("nvarchar(max)");
 
                     b.Property<int?>("PaymentPreferenceId")
@@ -1578,7 +1502,6 @@ namespace Bellavex.Restaurant.Data.Migrations
                         .HasColumnType("bit");
 
                     b.Property<string>("Province")
-                        .IsRequired()
                         .HasColumnType("nvarchar(max)");
 
                     b.Property<decimal>("ShippingPrice")
@@ -1606,7 +1529,6 @@ namespace Bellavex.Restaurant.Data.Migrations
                         .HasColumnType("int");
 
                     b.Property<string>("TableName")
-                        .IsRequired()
                         .HasColumnType("nvarchar(max)");
 
                     b.Property<decimal?>("TakeAwayAreaAmount")
@@ -1667,7 +1589,6 @@ namespace Bellavex.Restaurant.Data.Migrations
                         .HasColumnType("int");
 
                     b.Property<string>("Status")
-                        .IsRequired()
                         .HasColumnType("nvarchar(max)");
 
                     b.HasKey("Id");
@@ -1731,7 +1652,6 @@ namespace Bellavex.Restaurant.Data.Migrations
                         .HasColumnType("datetime2");
 
                     b.Property<string>("CurrencyUnit")
-                        .IsRequired()
                         .HasColumnType("nvarchar(max)");
 
                     b.Property<int>("CurrencyUnitId")
@@ -1741,7 +1661,6 @@ namespace Bellavex.Restaurant.Data.Migrations
                         .HasColumnType("bit");
 
                     b.Property<string>("LastEditedByClientName")
-                        .IsRequired()
                         .HasColumnType("nvarchar(max)");
 
                     b.Property<bool>("LastOrder")
@@ -1764,7 +1683,6 @@ namespace Bellavex.Restaurant.Data.Migrations
                         .HasColumnType("int");
 
                     b.Property<string>("ProductName")
-                        .IsRequired()
                         .HasColumnType("nvarchar(max)");
 
                     b.Property<bool>("Selected")
@@ -1774,7 +1692,6 @@ namespace Bellavex.Restaurant.Data.Migrations
                         .HasColumnType("int");
 
                     b.Property<string>("ServingName")
-                        .IsRequired()
                         .HasColumnType("nvarchar(max)");
 
                     b.Property<int>("StatusId")
@@ -1819,14 +1736,12 @@ namespace Bellavex.Restaurant.Data.Migrations
                         .HasColumnType("decimal(18,2)");
 
                     b.Property<string>("CurrencyUnit")
-                        .IsRequired()
                         .HasColumnType("nvarchar(max)");
 
                     b.Property<int>("FeatureId")
                         .HasColumnType("int");
 
                     b.Property<string>("FeatureName")
-                        .IsRequired()
                         .HasColumnType("nvarchar(max)");
 
                     b.Property<int>("OrderProductId")
@@ -1850,7 +1765,6 @@ namespace Bellavex.Restaurant.Data.Migrations
                         .HasColumnType("int");
 
                     b.Property<string>("Source")
-                        .IsRequired()
                         .HasColumnType("nvarchar(max)");
 
                     b.HasKey("Id");
@@ -1864,7 +1778,6 @@ namespace Bellavex.Restaurant.Data.Migrations
                         .HasColumnType("int");
 
                     b.Property<string>("Status")
-                        .IsRequired()
                         .HasColumnType("nvarchar(max)");
 
                     b.HasKey("Id");
@@ -1890,7 +1803,6 @@ namespace Bellavex.Restaurant.Data.Migrations
                         .HasColumnType("int");
 
                     b.Property<string>("Status")
-                        .IsRequired()
                         .HasColumnType("nvarchar(max)");
 
                     b.Property<string>("StatusNote")
@@ -1909,7 +1821,6 @@ namespace Bellavex.Restaurant.Data.Migrations
                         .HasColumnType("int");
 
                     b.Property<string>("Type")
-                        .IsRequired()
                         .HasColumnType("nvarchar(max)");
 
                     b.HasKey("Id");
@@ -1992,7 +1903,6 @@ namespace Bellavex.Restaurant.Data.Migrations
                         .HasDefaultValue(1);
 
                     b.Property<string>("Name")
-                        .IsRequired()
                         .HasColumnType("nvarchar(max)");
 
                     b.Property<int>("NamedServiceMaxOrderNoStart")
@@ -2004,7 +1914,6 @@ namespace Bellavex.Restaurant.Data.Migrations
                         .HasDefaultValue(0);
 
                     b.Property<string>("PermissionKey")
-                        .IsRequired()
                         .HasColumnType("nvarchar(max)");
 
                     b.Property<int>("RecordIdentity")
@@ -2014,7 +1923,6 @@ namespace Bellavex.Restaurant.Data.Migrations
                         .HasColumnType("int");
 
                     b.Property<string>("ReferenceKey")
-                        .IsRequired()
                         .HasColumnType("nvarchar(450)");
 
                     b.Property<int>("SelfServiceMaxOrderNoStart")
@@ -2037,7 +1945,6 @@ namespace Bellavex.Restaurant.Data.Migrations
                         .HasColumnType("datetime2");
 
                     b.Property<string>("WarehouseCode")
-                        .IsRequired()
                         .HasColumnType("nvarchar(max)");
 
                     b.HasKey("Id");
@@ -2053,7 +1960,8 @@ namespace Bellavex.Restaurant.Data.Migrations
                     b.HasIndex("HeadOfficeId");
 
                     b.HasIndex("ReferenceKey")
-                        .IsUnique();
+                        .IsUnique()
+                        .HasFilter("[ReferenceKey] IS NOT NULL");
 
                     b.ToTable("Organizations");
                 });
@@ -2085,18 +1993,15 @@ namespace Bellavex.Restaurant.Data.Migrations
                         .HasColumnType("datetime2");
 
                     b.Property<string>("CurrencyUnit")
-                        .IsRequired()
                         .HasColumnType("nvarchar(max)");
 
                     b.Property<int>("EmployeeId")
                         .HasColumnType("int");
 
                     b.Property<string>("EmployeeLastName")
-                        .IsRequired()
                         .HasColumnType("nvarchar(max)");
 
                     b.Property<string>("EmployeeName")
-                        .IsRequired()
                         .HasColumnType("nvarchar(max)");
 
                     b.Property<int>("EndOfDayId")
@@ -2109,21 +2014,18 @@ namespace Bellavex.Restaurant.Data.Migrations
                         .HasColumnType("int");
 
                     b.Property<string>("PaymentMethodName")
-                        .IsRequired()
                         .HasColumnType("nvarchar(max)");
 
                     b.Property<int?>("PaymentToolId")
                         .HasColumnType("int");
 
                     b.Property<string>("PaymentToolName")
-                        .IsRequired()
                         .HasColumnType("nvarchar(max)");
 
                     b.Property<int>("PaymentTypeId")
                         .HasColumnType("int");
 
                     b.Property<string>("PaymentTypeName")
-                        .IsRequired()
                         .HasColumnType("nvarchar(max)");
 
                     b.Property<decimal>("Price")
@@ -2165,7 +2067,6 @@ namespace Bellavex.Restaurant.Data.Migrations
                         .HasColumnType("nvarchar(max)");
 
                     b.Property<string>("Name")
-                        .IsRequired()
                         .HasColumnType("nvarchar(max)");
 
                     b.Property<int>("PaymentSourceId")
@@ -2202,7 +2103,6 @@ namespace Bellavex.Restaurant.Data.Migrations
                         .HasColumnType("bit");
 
                     b.Property<string>("Name")
-                        .IsRequired()
                         .HasColumnType("nvarchar(max)");
 
                     b.HasKey("Id");
@@ -2228,7 +2128,6 @@ namespace Bellavex.Restaurant.Data.Migrations
                         .HasColumnType("nvarchar(max)");
 
                     b.Property<string>("Name")
-                        .IsRequired()
                         .HasColumnType("nvarchar(max)");
 
                     b.Property<int>("PaymentMethodId")
@@ -2268,14 +2167,12 @@ namespace Bellavex.Restaurant.Data.Migrations
                         .HasColumnType("int");
 
                     b.Property<string>("PaymentMethodName")
-                        .IsRequired()
                         .HasColumnType("nvarchar(max)");
 
                     b.Property<int>("PaymentSourceId")
                         .HasColumnType("int");
 
                     b.Property<string>("PaymentSourceName")
-                        .IsRequired()
                         .HasColumnType("nvarchar(max)");
 
                     b.Property<string>("PaymentToolErpIntegrationKey")
@@ -2285,7 +2182,6 @@ namespace Bellavex.Restaurant.Data.Migrations
                         .HasColumnType("int");
 
                     b.Property<string>("PaymentToolName")
-                        .IsRequired()
                         .HasColumnType("nvarchar(max)");
 
                     b.Property<int?>("PaymentTypeId")
@@ -2308,7 +2204,6 @@ namespace Bellavex.Restaurant.Data.Migrations
                         .HasColumnType("int");
 
                     b.Property<string>("Name")
-                        .IsRequired()
                         .HasColumnType("nvarchar(max)");
 
                     b.HasKey("Id");
@@ -2325,7 +2220,6 @@ namespace Bellavex.Restaurant.Data.Migrations
                     SqlServerPropertyBuilderExtensions.UseIdentityColumn(b.Property<int>("Id"));
 
                     b.Property<string>("Authority")
-                        .IsRequired()
                         .HasColumnType("nvarchar(max)");
 
                     b.Property<bool>("BranchAdminManageCentral")
@@ -2347,14 +2241,12 @@ namespace Bellavex.Restaurant.Data.Migrations
                         .HasColumnType("bit");
 
                     b.Property<string>("CurrencyUnitCode")
-                        .IsRequired()
                         .HasColumnType("nvarchar(max)");
 
                     b.Property<int>("CurrencyUnitId")
                         .HasColumnType("int");
 
                     b.Property<string>("ErrorMessageLanguageCode")
-                        .IsRequired()
                         .HasColumnType("nvarchar(max)");
 
                     b.Property<bool>("SystemDefined")
@@ -2367,7 +2259,6 @@ namespace Bellavex.Restaurant.Data.Migrations
                         .HasColumnType("int");
 
                     b.Property<string>("SystemLanguageCode")
-                        .IsRequired()
                         .HasColumnType("nvarchar(max)");
 
                     b.Property<int>("SystemLanguageId")
@@ -2393,7 +2284,6 @@ namespace Bellavex.Restaurant.Data.Migrations
                         .HasColumnType("bit");
 
                     b.Property<string>("CallerIdUrl")
-                        .IsRequired()
                         .HasColumnType("nvarchar(max)");
 
                     b.Property<bool>("Editable")
@@ -2512,7 +2402,6 @@ namespace Bellavex.Restaurant.Data.Migrations
                         .HasColumnType("int");
 
                     b.Property<string>("Name")
-                        .IsRequired()
                         .HasMaxLength(2048)
                         .HasColumnType("nvarchar(2048)");
 
@@ -2527,7 +2416,6 @@ namespace Bellavex.Restaurant.Data.Migrations
                         .HasColumnType("int");
 
                     b.Property<string>("Name")
-                        .IsRequired()
                         .HasMaxLength(2048)
                         .HasColumnType("nvarchar(2048)");
 
@@ -2548,7 +2436,6 @@ namespace Bellavex.Restaurant.Data.Migrations
                         .HasColumnType("int");
 
                     b.Property<byte[]>("Content")
-                        .IsRequired()
                         .HasColumnType("varbinary(max)");
 
                     b.Property<DateTime>("CreateDate")
@@ -2561,7 +2448,6 @@ namespace Bellavex.Restaurant.Data.Migrations
                         .HasColumnType("bit");
 
                     b.Property<string>("Name")
-                        .IsRequired()
                         .HasMaxLength(2048)
                         .HasColumnType("nvarchar(2048)");
 
@@ -2584,7 +2470,6 @@ namespace Bellavex.Restaurant.Data.Migrations
                         .HasColumnType("int");
 
                     b.Property<string>("SeedFileName")
-                        .IsRequired()
                         .HasColumnType("nvarchar(max)");
 
                     b.Property<int?>("SystemDefinedKey")
@@ -2650,7 +2535,6 @@ namespace Bellavex.Restaurant.Data.Migrations
                         .HasColumnType("bit");
 
                     b.Property<string>("PushNotificationToken")
-                        .IsRequired()
                         .HasColumnType("nvarchar(max)");
 
                     b.Property<int?>("WaiterId")
@@ -2692,7 +2576,6 @@ namespace Bellavex.Restaurant.Data.Migrations
                         .HasDefaultValue(true);
 
                     b.Property<string>("Name")
-                        .IsRequired()
                         .HasColumnType("nvarchar(max)");
 
                     b.Property<bool>("NamedServiceWriter")
@@ -2708,7 +2591,6 @@ namespace Bellavex.Restaurant.Data.Migrations
                         .HasColumnType("int");
 
                     b.Property<string>("PrinterName")
-                        .IsRequired()
                         .HasColumnType("nvarchar(max)");
 
                     b.Property<int?>("PrinterTypeId")
@@ -2751,7 +2633,6 @@ namespace Bellavex.Restaurant.Data.Migrations
                         .HasColumnType("int");
 
                     b.Property<string>("ClientUuid")
-                        .IsRequired()
                         .HasColumnType("nvarchar(max)");
 
                     b.Property<DateTime>("CreateDate")
@@ -2761,7 +2642,6 @@ namespace Bellavex.Restaurant.Data.Migrations
                         .HasColumnType("bit");
 
                     b.Property<string>("PrinterName")
-                        .IsRequired()
                         .HasColumnType("nvarchar(max)");
 
                     b.HasKey("Id");
@@ -2781,7 +2661,6 @@ namespace Bellavex.Restaurant.Data.Migrations
                         .HasColumnType("int");
 
                     b.Property<string>("ClientUuid")
-                        .IsRequired()
                         .HasColumnType("nvarchar(max)");
 
                     b.Property<DateTime>("CreateDate")
@@ -2797,11 +2676,9 @@ namespace Bellavex.Restaurant.Data.Migrations
                         .HasColumnType("int");
 
                     b.Property<string>("MrtContent")
-                        .IsRequired()
                         .HasColumnType("nvarchar(max)");
 
                     b.Property<string>("MrtName")
-                        .IsRequired()
                         .HasColumnType("nvarchar(max)");
 
                     b.Property<int>("OrderId")
@@ -2827,7 +2704,6 @@ namespace Bellavex.Restaurant.Data.Migrations
                         .HasColumnType("int");
 
                     b.Property<string>("Name")
-                        .IsRequired()
                         .HasMaxLength(2048)
                         .HasColumnType("nvarchar(2048)");
 
@@ -2878,7 +2754,6 @@ namespace Bellavex.Restaurant.Data.Migrations
                         .HasColumnType("int");
 
                     b.Property<string>("Name")
-                        .IsRequired()
                         .HasColumnType("nvarchar(max)");
 
                     b.Property<int>("OrganizationId")
@@ -2999,7 +2874,6 @@ namespace Bellavex.Restaurant.Data.Migrations
                         .HasColumnType("int");
 
                     b.Property<string>("Name")
-                        .IsRequired()
                         .HasColumnType("nvarchar(max)");
 
                     b.HasKey("Id");
@@ -3018,7 +2892,6 @@ namespace Bellavex.Restaurant.Data.Migrations
                         .HasColumnType("bit");
 
                     b.Property<string>("Name")
-                        .IsRequired()
                         .HasColumnType("nvarchar(max)");
 
                     b.HasKey("Id");
@@ -3038,7 +2911,6 @@ namespace Bellavex.Restaurant.Data.Migrations
                         .HasColumnType("bit");
 
                     b.Property<string>("Name")
-                        .IsRequired()
                         .HasColumnType("nvarchar(max)");
 
                     b.Property<int>("OrganizationId")
@@ -3136,21 +3008,18 @@ namespace Bellavex.Restaurant.Data.Migrations
                         .HasColumnType("int");
 
                     b.Property<string>("ProductErpIntegrationKey")
-                        .IsRequired()
                         .HasColumnType("nvarchar(max)");
 
                     b.Property<int>("ProductId")
                         .HasColumnType("int");
 
                     b.Property<string>("ProductName")
-                        .IsRequired()
                         .HasColumnType("nvarchar(max)");
 
                     b.Property<int>("ServingId")
                         .HasColumnType("int");
 
                     b.Property<string>("ServingTypeName")
-                        .IsRequired()
                         .HasColumnType("nvarchar(max)");
 
                     b.Property<decimal>("TotalFeaturePrice")
@@ -3184,7 +3053,6 @@ namespace Bellavex.Restaurant.Data.Migrations
                         .HasColumnType("bit");
 
                     b.Property<string>("Barcode")
-                        .IsRequired()
                         .HasColumnType("nvarchar(max)");
 
                     b.Property<bool>("Clone")
@@ -3272,7 +3140,6 @@ namespace Bellavex.Restaurant.Data.Migrations
                         .HasColumnType("bit");
 
                     b.Property<string>("Name")
-                        .IsRequired()
                         .HasColumnType("nvarchar(max)");
 
                     b.Property<int>("OrganizationId")
@@ -3355,7 +3222,6 @@ namespace Bellavex.Restaurant.Data.Migrations
                         .HasColumnType("int");
 
                     b.Property<string>("Name")
-                        .IsRequired()
                         .HasColumnType("nvarchar(max)");
 
                     b.Property<int>("OrganizationId")
@@ -3399,7 +3265,6 @@ namespace Bellavex.Restaurant.Data.Migrations
                         .HasColumnType("datetime2");
 
                     b.Property<string>("Description")
-                        .IsRequired()
                         .HasColumnType("nvarchar(max)");
 
                     b.Property<int>("EndOfDayId")
@@ -3512,7 +3377,6 @@ namespace Bellavex.Restaurant.Data.Migrations
                         .HasColumnType("decimal(18,6)");
 
                     b.Property<string>("Description")
-                        .IsRequired()
                         .HasColumnType("nvarchar(max)");
 
                     b.Property<int>("EndOfDayId")
@@ -3599,7 +3463,6 @@ namespace Bellavex.Restaurant.Data.Migrations
                         .HasColumnType("int");
 
                     b.Property<string>("CombinedLog")
-                        .IsRequired()
                         .HasColumnType("nvarchar(max)");
 
                     b.Property<bool>("Combining")
@@ -3621,7 +3484,6 @@ namespace Bellavex.Restaurant.Data.Migrations
                         .HasColumnType("datetime2");
 
                     b.Property<string>("Name")
-                        .IsRequired()
                         .HasColumnType("nvarchar(max)");
 
                     b.Property<bool>("Show")
@@ -3671,7 +3533,6 @@ namespace Bellavex.Restaurant.Data.Migrations
                         .HasColumnType("int");
 
                     b.Property<string>("Name")
-                        .IsRequired()
                         .HasColumnType("nvarchar(max)");
 
                     b.Property<DateTime>("UpdateDate")
@@ -3690,7 +3551,6 @@ namespace Bellavex.Restaurant.Data.Migrations
                         .HasColumnType("int");
 
                     b.Property<string>("Status")
-                        .IsRequired()
                         .HasColumnType("nvarchar(max)");
 
                     b.HasKey("Id");
@@ -3717,7 +3577,6 @@ namespace Bellavex.Restaurant.Data.Migrations
                         .HasColumnType("decimal(18,6)");
 
                     b.Property<string>("Name")
-                        .IsRequired()
                         .HasColumnType("nvarchar(max)");
 
                     b.Property<int?>("OrganizationId")
@@ -3748,7 +3607,6 @@ namespace Bellavex.Restaurant.Data.Migrations
                         .HasColumnType("bit");
 
                     b.Property<string>("Name")
-                        .IsRequired()
                         .HasColumnType("nvarchar(max)");
 
                     b.Property<int?>("OrganizationId")
@@ -3785,7 +3643,6 @@ namespace Bellavex.Restaurant.Data.Migrations
                         .HasColumnType("bit");
 
                     b.Property<string>("Key")
-                        .IsRequired()
                         .HasColumnType("nvarchar(max)");
 
                     b.Property<int>("LanguageId")
@@ -3798,7 +3655,6 @@ namespace Bellavex.Restaurant.Data.Migrations
                         .HasColumnType("int");
 
                     b.Property<string>("Value")
-                        .IsRequired()
                         .HasColumnType("nvarchar(max)");
 
                     b.HasKey("Id");
@@ -3827,7 +3683,6 @@ namespace Bellavex.Restaurant.Data.Migrations
                         .HasColumnType("bit");
 
                     b.Property<string>("AltPhoneNumber")
-                        .IsRequired()
                         .HasColumnType("nvarchar(450)");
 
                     b.Property<string>("ConcurrencyStamp")
@@ -3854,7 +3709,6 @@ namespace Bellavex.Restaurant.Data.Migrations
                         .HasColumnType("datetime2");
 
                     b.Property<string>("LastName")
-                        .IsRequired()
                         .HasColumnType("nvarchar(max)");
 
                     b.Property<bool>("LockoutEnabled")
@@ -3864,7 +3718,6 @@ namespace Bellavex.Restaurant.Data.Migrations
                         .HasColumnType("datetimeoffset");
 
                     b.Property<string>("Name")
-                        .IsRequired()
                         .HasColumnType("nvarchar(max)");
 
                     b.Property<string>("NormalizedEmail")
@@ -3888,7 +3741,6 @@ namespace Bellavex.Restaurant.Data.Migrations
                         .HasColumnType("bit");
 
                     b.Property<string>("Pin")
-                        .IsRequired()
                         .HasColumnType("nvarchar(max)");
 
                     b.Property<string>("SecurityStamp")
@@ -5705,20 +5557,17 @@ namespace Bellavex.Restaurant.Data.Migrations
 
                     b.Navigation("AuthorityClaims");
 
-                    b.Navigation("CashierDetail")
-                        .IsRequired();
+                    b.Navigation("CashierDetail");
 
                     b.Navigation("ClientSessions");
 
-                    b.Navigation("CourierDetail")
-                        .IsRequired();
+                    b.Navigation("CourierDetail");
 
                     b.Navigation("ManageOrganizations");
 
                     b.Navigation("Roles");
 
-                    b.Navigation("WaiterDetail")
-                        .IsRequired();
+                    b.Navigation("WaiterDetail");
                 });
 #pragma warning restore 612, 618
         }

@@ -16,8 +16,8 @@ namespace Bellavex.Restaurant.Data.Migrations
                 columns: table => new
                 {
                     Id = table.Column<int>(type: "int", nullable: false),
-                    Name = table.Column<string>(type: "nvarchar(max)", nullable: false),
-                    Description = table.Column<string>(type: "nvarchar(max)", nullable: false),
+                    Name = table.Column<string>(type: "nvarchar(max)", nullable: true),
+                    Description = table.Column<string>(type: "nvarchar(max)", nullable: true),
                     Deleted = table.Column<bool>(type: "bit", nullable: false),
                     Configuration = table.Column<bool>(type: "bit", nullable: false),
                     Activate = table.Column<bool>(type: "bit", nullable: false)
@@ -51,8 +51,8 @@ namespace Bellavex.Restaurant.Data.Migrations
                 columns: table => new
                 {
                     Id = table.Column<int>(type: "int", nullable: false),
-                    ClaimType = table.Column<string>(type: "nvarchar(max)", nullable: false),
-                    Claim = table.Column<string>(type: "nvarchar(max)", nullable: false),
+                    ClaimType = table.Column<string>(type: "nvarchar(max)", nullable: true),
+                    Claim = table.Column<string>(type: "nvarchar(max)", nullable: true),
                     Deleted = table.Column<bool>(type: "bit", nullable: false)
                 },
                 constraints: table =>
@@ -66,7 +66,7 @@ namespace Bellavex.Restaurant.Data.Migrations
                 {
                     Id = table.Column<int>(type: "int", nullable: false)
                         .Annotation("SqlServer:Identity", "1, 1"),
-                    Name = table.Column<string>(type: "nvarchar(max)", nullable: false),
+                    Name = table.Column<string>(type: "nvarchar(max)", nullable: true),
                     Deleted = table.Column<bool>(type: "bit", nullable: false),
                     CreateDate = table.Column<DateTime>(type: "datetime2", nullable: false),
                     UpdateDate = table.Column<DateTime>(type: "datetime2", nullable: false)
@@ -81,7 +81,7 @@ namespace Bellavex.Restaurant.Data.Migrations
                 columns: table => new
                 {
                     Id = table.Column<int>(type: "int", nullable: false),
-                    Name = table.Column<string>(type: "nvarchar(max)", nullable: false)
+                    Name = table.Column<string>(type: "nvarchar(max)", nullable: true)
                 },
                 constraints: table =>
                 {
@@ -97,11 +97,11 @@ namespace Bellavex.Restaurant.Data.Migrations
                     PaymentAmount = table.Column<decimal>(type: "decimal(18,6)", precision: 18, scale: 6, nullable: false),
                     OrderId = table.Column<int>(type: "int", nullable: true),
                     CourierId = table.Column<int>(type: "int", nullable: false),
-                    CourierName = table.Column<string>(type: "nvarchar(max)", nullable: false),
-                    CourierLastName = table.Column<string>(type: "nvarchar(max)", nullable: false),
+                    CourierName = table.Column<string>(type: "nvarchar(max)", nullable: true),
+                    CourierLastName = table.Column<string>(type: "nvarchar(max)", nullable: true),
                     IsOrderTransaction = table.Column<bool>(type: "bit", nullable: false),
                     PaymentMethodId = table.Column<int>(type: "int", nullable: false),
-                    PaymentMethodName = table.Column<string>(type: "nvarchar(max)", nullable: false),
+                    PaymentMethodName = table.Column<string>(type: "nvarchar(max)", nullable: true),
                     CreateDate = table.Column<DateTime>(type: "datetime2", nullable: false)
                 },
                 constraints: table =>
@@ -114,11 +114,11 @@ namespace Bellavex.Restaurant.Data.Migrations
                 columns: table => new
                 {
                     Id = table.Column<int>(type: "int", nullable: false),
-                    Name = table.Column<string>(type: "nvarchar(max)", nullable: false),
+                    Name = table.Column<string>(type: "nvarchar(max)", nullable: true),
                     Number = table.Column<int>(type: "int", nullable: false),
-                    UnitName = table.Column<string>(type: "nvarchar(max)", nullable: false),
-                    Code = table.Column<string>(type: "nvarchar(max)", nullable: false),
-                    UnitSymbol = table.Column<string>(type: "nvarchar(max)", nullable: false),
+                    UnitName = table.Column<string>(type: "nvarchar(max)", nullable: true),
+                    Code = table.Column<string>(type: "nvarchar(max)", nullable: true),
+                    UnitSymbol = table.Column<string>(type: "nvarchar(max)", nullable: true),
                     Deleted = table.Column<bool>(type: "bit", nullable: false)
                 },
                 constraints: table =>
@@ -131,14 +131,14 @@ namespace Bellavex.Restaurant.Data.Migrations
                 columns: table => new
                 {
                     Id = table.Column<Guid>(type: "uniqueidentifier", nullable: false),
-                    RecordTable = table.Column<string>(type: "nvarchar(450)", nullable: false),
-                    RecordId = table.Column<string>(type: "nvarchar(450)", nullable: false),
-                    Field = table.Column<string>(type: "nvarchar(450)", nullable: false),
-                    Operation = table.Column<string>(type: "nvarchar(450)", nullable: false),
-                    OldValue = table.Column<string>(type: "nvarchar(max)", nullable: false),
-                    NewValue = table.Column<string>(type: "nvarchar(max)", nullable: false),
+                    RecordTable = table.Column<string>(type: "nvarchar(450)", nullable: true),
+                    RecordId = table.Column<string>(type: "nvarchar(450)", nullable: true),
+                    Field = table.Column<string>(type: "nvarchar(450)", nullable: true),
+                    Operation = table.Column<string>(type: "nvarchar(450)", nullable: true),
+                    OldValue = table.Column<string>(type: "nvarchar(max)", nullable: true),
+                    NewValue = table.Column<string>(type: "nvarchar(max)", nullable: true),
                     UserId = table.Column<int>(type: "int", nullable: false),
-                    UserFullName = table.Column<string>(type: "nvarchar(max)", nullable: false),
+                    UserFullName = table.Column<string>(type: "nvarchar(max)", nullable: true),
                     CreateDate = table.Column<DateTime>(type: "datetime2", nullable: false)
                 },
                 constraints: table =>
@@ -151,9 +151,9 @@ namespace Bellavex.Restaurant.Data.Migrations
                 columns: table => new
                 {
                     Id = table.Column<int>(type: "int", nullable: false),
-                    Name = table.Column<string>(type: "nvarchar(max)", nullable: false),
-                    NativeName = table.Column<string>(type: "nvarchar(max)", nullable: false),
-                    Code = table.Column<string>(type: "nvarchar(max)", nullable: false),
+                    Name = table.Column<string>(type: "nvarchar(max)", nullable: true),
+                    NativeName = table.Column<string>(type: "nvarchar(max)", nullable: true),
+                    Code = table.Column<string>(type: "nvarchar(max)", nullable: true),
                     Deleted = table.Column<bool>(type: "bit", nullable: false)
                 },
                 constraints: table =>
@@ -167,10 +167,10 @@ namespace Bellavex.Restaurant.Data.Migrations
                 {
                     Id = table.Column<int>(type: "int", nullable: false)
                         .Annotation("SqlServer:Identity", "1, 1"),
-                    Category = table.Column<string>(type: "nvarchar(255)", maxLength: 255, nullable: false),
-                    Code = table.Column<string>(type: "nvarchar(255)", maxLength: 255, nullable: false),
+                    Category = table.Column<string>(type: "nvarchar(255)", maxLength: 255, nullable: true),
+                    Code = table.Column<string>(type: "nvarchar(255)", maxLength: 255, nullable: true),
                     Value = table.Column<int>(type: "int", nullable: false),
-                    Name = table.Column<string>(type: "nvarchar(max)", nullable: false)
+                    Name = table.Column<string>(type: "nvarchar(max)", nullable: true)
                 },
                 constraints: table =>
                 {
@@ -200,7 +200,7 @@ namespace Bellavex.Restaurant.Data.Migrations
                 columns: table => new
                 {
                     Id = table.Column<int>(type: "int", nullable: false),
-                    Status = table.Column<string>(type: "nvarchar(max)", nullable: false)
+                    Status = table.Column<string>(type: "nvarchar(max)", nullable: true)
                 },
                 constraints: table =>
                 {
@@ -212,7 +212,7 @@ namespace Bellavex.Restaurant.Data.Migrations
                 columns: table => new
                 {
                     Id = table.Column<int>(type: "int", nullable: false),
-                    Source = table.Column<string>(type: "nvarchar(max)", nullable: false),
+                    Source = table.Column<string>(type: "nvarchar(max)", nullable: true),
                     DisplayOrder = table.Column<int>(type: "int", nullable: false)
                 },
                 constraints: table =>
@@ -225,7 +225,7 @@ namespace Bellavex.Restaurant.Data.Migrations
                 columns: table => new
                 {
                     Id = table.Column<int>(type: "int", nullable: false),
-                    Status = table.Column<string>(type: "nvarchar(max)", nullable: false)
+                    Status = table.Column<string>(type: "nvarchar(max)", nullable: true)
                 },
                 constraints: table =>
                 {
@@ -237,7 +237,7 @@ namespace Bellavex.Restaurant.Data.Migrations
                 columns: table => new
                 {
                     Id = table.Column<int>(type: "int", nullable: false),
-                    Type = table.Column<string>(type: "nvarchar(max)", nullable: false)
+                    Type = table.Column<string>(type: "nvarchar(max)", nullable: true)
                 },
                 constraints: table =>
                 {
@@ -249,7 +249,7 @@ namespace Bellavex.Restaurant.Data.Migrations
                 columns: table => new
                 {
                     Id = table.Column<int>(type: "int", nullable: false),
-                    Name = table.Column<string>(type: "nvarchar(max)", nullable: false),
+                    Name = table.Column<string>(type: "nvarchar(max)", nullable: true),
                     Deleted = table.Column<bool>(type: "bit", nullable: false)
                 },
                 constraints: table =>
@@ -262,7 +262,7 @@ namespace Bellavex.Restaurant.Data.Migrations
                 columns: table => new
                 {
                     Id = table.Column<int>(type: "int", nullable: false),
-                    Name = table.Column<string>(type: "nvarchar(max)", nullable: false)
+                    Name = table.Column<string>(type: "nvarchar(max)", nullable: true)
                 },
                 constraints: table =>
                 {
@@ -276,20 +276,20 @@ namespace Bellavex.Restaurant.Data.Migrations
                     Id = table.Column<int>(type: "int", nullable: false)
                         .Annotation("SqlServer:Identity", "1, 1"),
                     SystemLanguageId = table.Column<int>(type: "int", nullable: false),
-                    SystemLanguageCode = table.Column<string>(type: "nvarchar(max)", nullable: false),
+                    SystemLanguageCode = table.Column<string>(type: "nvarchar(max)", nullable: true),
                     CentralApi = table.Column<bool>(type: "bit", nullable: false),
                     SystemDefinedOrganizationId = table.Column<int>(type: "int", nullable: true),
                     SystemDefinedCompanyId = table.Column<int>(type: "int", nullable: true),
                     CurrencyUnitId = table.Column<int>(type: "int", nullable: false),
-                    CurrencyUnitCode = table.Column<string>(type: "nvarchar(max)", nullable: false),
-                    ErrorMessageLanguageCode = table.Column<string>(type: "nvarchar(max)", nullable: false),
+                    CurrencyUnitCode = table.Column<string>(type: "nvarchar(max)", nullable: true),
+                    ErrorMessageLanguageCode = table.Column<string>(type: "nvarchar(max)", nullable: true),
                     SystemDefined = table.Column<bool>(type: "bit", nullable: false),
                     BranchNotProcessRecord = table.Column<bool>(type: "bit", nullable: false),
                     BranchAdminManageCentral = table.Column<bool>(type: "bit", nullable: false),
                     BranchNotProcessCentralRecord = table.Column<bool>(type: "bit", nullable: false),
                     BranchClonedInCentralApi = table.Column<bool>(type: "bit", nullable: false),
                     BranchNotProcessInCentralApi = table.Column<bool>(type: "bit", nullable: false),
-                    Authority = table.Column<string>(type: "nvarchar(max)", nullable: false)
+                    Authority = table.Column<string>(type: "nvarchar(max)", nullable: true)
                 },
                 constraints: table =>
                 {
@@ -301,7 +301,7 @@ namespace Bellavex.Restaurant.Data.Migrations
                 columns: table => new
                 {
                     Id = table.Column<int>(type: "int", nullable: false),
-                    Name = table.Column<string>(type: "nvarchar(2048)", maxLength: 2048, nullable: false)
+                    Name = table.Column<string>(type: "nvarchar(2048)", maxLength: 2048, nullable: true)
                 },
                 constraints: table =>
                 {
@@ -313,7 +313,7 @@ namespace Bellavex.Restaurant.Data.Migrations
                 columns: table => new
                 {
                     Id = table.Column<int>(type: "int", nullable: false),
-                    Name = table.Column<string>(type: "nvarchar(2048)", maxLength: 2048, nullable: false)
+                    Name = table.Column<string>(type: "nvarchar(2048)", maxLength: 2048, nullable: true)
                 },
                 constraints: table =>
                 {
@@ -328,9 +328,9 @@ namespace Bellavex.Restaurant.Data.Migrations
                         .Annotation("SqlServer:Identity", "1, 1"),
                     CreateDate = table.Column<DateTime>(type: "datetime2", nullable: false),
                     Deleted = table.Column<bool>(type: "bit", nullable: false),
-                    PrinterName = table.Column<string>(type: "nvarchar(max)", nullable: false),
+                    PrinterName = table.Column<string>(type: "nvarchar(max)", nullable: true),
                     AppClientId = table.Column<int>(type: "int", nullable: false),
-                    ClientUuid = table.Column<string>(type: "nvarchar(max)", nullable: false)
+                    ClientUuid = table.Column<string>(type: "nvarchar(max)", nullable: true)
                 },
                 constraints: table =>
                 {
@@ -347,11 +347,11 @@ namespace Bellavex.Restaurant.Data.Migrations
                     Deleted = table.Column<bool>(type: "bit", nullable: false),
                     IsProcess = table.Column<bool>(type: "bit", nullable: false),
                     PrinterName = table.Column<string>(type: "nvarchar(max)", nullable: true),
-                    MrtContent = table.Column<string>(type: "nvarchar(max)", nullable: false),
+                    MrtContent = table.Column<string>(type: "nvarchar(max)", nullable: true),
                     ReportTypeId = table.Column<int>(type: "int", nullable: false),
-                    MrtName = table.Column<string>(type: "nvarchar(max)", nullable: false),
+                    MrtName = table.Column<string>(type: "nvarchar(max)", nullable: true),
                     AppClientId = table.Column<int>(type: "int", nullable: true),
-                    ClientUuid = table.Column<string>(type: "nvarchar(max)", nullable: false),
+                    ClientUuid = table.Column<string>(type: "nvarchar(max)", nullable: true),
                     OrderId = table.Column<int>(type: "int", nullable: false),
                     RePrint = table.Column<bool>(type: "bit", nullable: false),
                     MainId = table.Column<int>(type: "int", nullable: false)
@@ -366,7 +366,7 @@ namespace Bellavex.Restaurant.Data.Migrations
                 columns: table => new
                 {
                     Id = table.Column<int>(type: "int", nullable: false),
-                    Name = table.Column<string>(type: "nvarchar(2048)", maxLength: 2048, nullable: false)
+                    Name = table.Column<string>(type: "nvarchar(2048)", maxLength: 2048, nullable: true)
                 },
                 constraints: table =>
                 {
@@ -378,7 +378,7 @@ namespace Bellavex.Restaurant.Data.Migrations
                 columns: table => new
                 {
                     Id = table.Column<int>(type: "int", nullable: false),
-                    Name = table.Column<string>(type: "nvarchar(max)", nullable: false),
+                    Name = table.Column<string>(type: "nvarchar(max)", nullable: true),
                     Deleted = table.Column<bool>(type: "bit", nullable: false)
                 },
                 constraints: table =>
@@ -392,7 +392,7 @@ namespace Bellavex.Restaurant.Data.Migrations
                 {
                     Id = table.Column<int>(type: "int", nullable: false)
                         .Annotation("SqlServer:Identity", "1, 1"),
-                    Name = table.Column<string>(type: "nvarchar(max)", nullable: false),
+                    Name = table.Column<string>(type: "nvarchar(max)", nullable: true),
                     Deleted = table.Column<bool>(type: "bit", nullable: false),
                     OrganizationId = table.Column<int>(type: "int", nullable: false)
                 },
@@ -407,7 +407,7 @@ namespace Bellavex.Restaurant.Data.Migrations
                 {
                     Id = table.Column<int>(type: "int", nullable: false)
                         .Annotation("SqlServer:Identity", "1, 1"),
-                    Name = table.Column<string>(type: "nvarchar(max)", nullable: false),
+                    Name = table.Column<string>(type: "nvarchar(max)", nullable: true),
                     Active = table.Column<bool>(type: "bit", nullable: false),
                     DisplayOrder = table.Column<int>(type: "int", nullable: false),
                     Deleted = table.Column<bool>(type: "bit", nullable: false),
@@ -424,7 +424,7 @@ namespace Bellavex.Restaurant.Data.Migrations
                 columns: table => new
                 {
                     Id = table.Column<int>(type: "int", nullable: false),
-                    Status = table.Column<string>(type: "nvarchar(max)", nullable: false)
+                    Status = table.Column<string>(type: "nvarchar(max)", nullable: true)
                 },
                 constraints: table =>
                 {
@@ -437,8 +437,8 @@ namespace Bellavex.Restaurant.Data.Migrations
                 {
                     Id = table.Column<int>(type: "int", nullable: false)
                         .Annotation("SqlServer:Identity", "1, 1"),
-                    Key = table.Column<string>(type: "nvarchar(max)", nullable: false),
-                    Value = table.Column<string>(type: "nvarchar(max)", nullable: false),
+                    Key = table.Column<string>(type: "nvarchar(max)", nullable: true),
+                    Value = table.Column<string>(type: "nvarchar(max)", nullable: true),
                     Deleted = table.Column<bool>(type: "bit", nullable: false),
                     Shared = table.Column<bool>(type: "bit", nullable: false),
                     Indelible = table.Column<bool>(type: "bit", nullable: false),
@@ -510,7 +510,7 @@ namespace Bellavex.Restaurant.Data.Migrations
                 {
                     Id = table.Column<int>(type: "int", nullable: false),
                     CountryId = table.Column<int>(type: "int", nullable: false),
-                    Name = table.Column<string>(type: "nvarchar(max)", nullable: false)
+                    Name = table.Column<string>(type: "nvarchar(max)", nullable: true)
                 },
                 constraints: table =>
                 {
@@ -530,9 +530,9 @@ namespace Bellavex.Restaurant.Data.Migrations
                     Id = table.Column<int>(type: "int", nullable: false)
                         .Annotation("SqlServer:Identity", "1, 1"),
                     Deleted = table.Column<bool>(type: "bit", nullable: false),
-                    Name = table.Column<string>(type: "nvarchar(max)", nullable: false),
+                    Name = table.Column<string>(type: "nvarchar(max)", nullable: true),
                     RecordScopeId = table.Column<int>(type: "int", nullable: false),
-                    ErpIntegrationKey = table.Column<string>(type: "nvarchar(max)", nullable: false),
+                    ErpIntegrationKey = table.Column<string>(type: "nvarchar(max)", nullable: true),
                     CreateDate = table.Column<DateTime>(type: "datetime2", nullable: false),
                     UpdateDate = table.Column<DateTime>(type: "datetime2", nullable: false),
                     LanguageId = table.Column<int>(type: "int", nullable: false),
@@ -566,7 +566,7 @@ namespace Bellavex.Restaurant.Data.Migrations
                 {
                     Id = table.Column<int>(type: "int", nullable: false)
                         .Annotation("SqlServer:Identity", "1, 1"),
-                    Name = table.Column<string>(type: "nvarchar(max)", nullable: false),
+                    Name = table.Column<string>(type: "nvarchar(max)", nullable: true),
                     UseTakeaway = table.Column<bool>(type: "bit", nullable: false),
                     UsePayment = table.Column<bool>(type: "bit", nullable: false),
                     SystemDefined = table.Column<bool>(type: "bit", nullable: false),
@@ -595,7 +595,7 @@ namespace Bellavex.Restaurant.Data.Migrations
                 {
                     Id = table.Column<int>(type: "int", nullable: false)
                         .Annotation("SqlServer:Identity", "1, 1"),
-                    Name = table.Column<string>(type: "nvarchar(max)", nullable: false),
+                    Name = table.Column<string>(type: "nvarchar(max)", nullable: true),
                     ChairCount = table.Column<int>(type: "int", nullable: false),
                     TableGroupId = table.Column<int>(type: "int", nullable: false),
                     Deleted = table.Column<bool>(type: "bit", nullable: false),
@@ -605,7 +605,7 @@ namespace Bellavex.Restaurant.Data.Migrations
                     Show = table.Column<bool>(type: "bit", nullable: false),
                     StatusId = table.Column<int>(type: "int", nullable: false),
                     CombinedId = table.Column<int>(type: "int", nullable: true),
-                    CombinedLog = table.Column<string>(type: "nvarchar(max)", nullable: false),
+                    CombinedLog = table.Column<string>(type: "nvarchar(max)", nullable: true),
                     StartSessionDate = table.Column<DateTime>(type: "datetime2", nullable: false),
                     FinishSessionDate = table.Column<DateTime>(type: "datetime2", nullable: false),
                     CreateDate = table.Column<DateTime>(type: "datetime2", nullable: false),
@@ -659,7 +659,7 @@ namespace Bellavex.Restaurant.Data.Migrations
                 {
                     Id = table.Column<int>(type: "int", nullable: false)
                         .Annotation("SqlServer:Identity", "1, 1"),
-                    Name = table.Column<string>(type: "nvarchar(max)", nullable: false),
+                    Name = table.Column<string>(type: "nvarchar(max)", nullable: true),
                     PaymentMethodId = table.Column<int>(type: "int", nullable: false),
                     ErpIntegrationKey = table.Column<string>(type: "nvarchar(max)", nullable: true),
                     SystemDefinedKey = table.Column<int>(type: "int", nullable: true),
@@ -684,7 +684,7 @@ namespace Bellavex.Restaurant.Data.Migrations
                 {
                     Id = table.Column<int>(type: "int", nullable: false)
                         .Annotation("SqlServer:Identity", "1, 1"),
-                    Name = table.Column<string>(type: "nvarchar(max)", nullable: false),
+                    Name = table.Column<string>(type: "nvarchar(max)", nullable: true),
                     CountryId = table.Column<int>(type: "int", nullable: false),
                     ProvinceId = table.Column<int>(type: "int", nullable: false),
                     MainId = table.Column<int>(type: "int", nullable: false),
@@ -693,12 +693,12 @@ namespace Bellavex.Restaurant.Data.Migrations
                     CreateDate = table.Column<DateTime>(type: "datetime2", nullable: false),
                     UpdateDate = table.Column<DateTime>(type: "datetime2", nullable: false),
                     Deleted = table.Column<bool>(type: "bit", nullable: false),
-                    District = table.Column<string>(type: "nvarchar(max)", nullable: false),
-                    GeneralAddress = table.Column<string>(type: "nvarchar(max)", nullable: false),
+                    District = table.Column<string>(type: "nvarchar(max)", nullable: true),
+                    GeneralAddress = table.Column<string>(type: "nvarchar(max)", nullable: true),
                     Latitude = table.Column<decimal>(type: "decimal(12,9)", precision: 12, scale: 9, nullable: true),
                     Longitude = table.Column<decimal>(type: "decimal(12,9)", precision: 12, scale: 9, nullable: true),
-                    PhoneNumber = table.Column<string>(type: "nvarchar(450)", nullable: false),
-                    AltPhoneNumber = table.Column<string>(type: "nvarchar(450)", nullable: false)
+                    PhoneNumber = table.Column<string>(type: "nvarchar(450)", nullable: true),
+                    AltPhoneNumber = table.Column<string>(type: "nvarchar(450)", nullable: true)
                 },
                 constraints: table =>
                 {
@@ -722,22 +722,22 @@ namespace Bellavex.Restaurant.Data.Migrations
                 {
                     Id = table.Column<int>(type: "int", nullable: false)
                         .Annotation("SqlServer:Identity", "1, 1"),
-                    Name = table.Column<string>(type: "nvarchar(max)", nullable: false),
+                    Name = table.Column<string>(type: "nvarchar(max)", nullable: true),
                     CompanyId = table.Column<int>(type: "int", nullable: true),
                     AddressId = table.Column<int>(type: "int", nullable: true),
                     Deleted = table.Column<bool>(type: "bit", nullable: false),
                     Info = table.Column<string>(type: "nvarchar(max)", nullable: true),
                     CreateDate = table.Column<DateTime>(type: "datetime2", nullable: false),
                     UpdateDate = table.Column<DateTime>(type: "datetime2", nullable: false),
-                    ReferenceKey = table.Column<string>(type: "nvarchar(450)", nullable: false),
+                    ReferenceKey = table.Column<string>(type: "nvarchar(450)", nullable: true),
                     RecordScopeId = table.Column<int>(type: "int", nullable: true),
                     IsBranch = table.Column<bool>(type: "bit", nullable: false),
                     SystemDefined = table.Column<bool>(type: "bit", nullable: false),
                     HeadOfficeId = table.Column<int>(type: "int", nullable: true),
-                    WarehouseCode = table.Column<string>(type: "nvarchar(max)", nullable: false),
+                    WarehouseCode = table.Column<string>(type: "nvarchar(max)", nullable: true),
                     DefaultLanguageId = table.Column<int>(type: "int", nullable: false),
                     DefaultCurrencyUnitId = table.Column<int>(type: "int", nullable: false),
-                    PermissionKey = table.Column<string>(type: "nvarchar(max)", nullable: false),
+                    PermissionKey = table.Column<string>(type: "nvarchar(max)", nullable: true),
                     RecordIdentity = table.Column<int>(type: "int", nullable: false),
                     GenerateServeOrderNo = table.Column<bool>(type: "bit", nullable: false, defaultValue: true),
                     GeneratePacketOrderNo = table.Column<bool>(type: "bit", nullable: false, defaultValue: true),
@@ -817,15 +817,15 @@ namespace Bellavex.Restaurant.Data.Migrations
                 {
                     Id = table.Column<int>(type: "int", nullable: false)
                         .Annotation("SqlServer:Identity", "1, 1"),
-                    ActivationKey = table.Column<string>(type: "nvarchar(max)", nullable: false),
+                    ActivationKey = table.Column<string>(type: "nvarchar(max)", nullable: true),
                     Active = table.Column<bool>(type: "bit", nullable: false),
                     OrganizationId = table.Column<int>(type: "int", nullable: false),
                     CreateDate = table.Column<DateTime>(type: "datetime2", nullable: false),
                     UpdateDate = table.Column<DateTime>(type: "datetime2", nullable: false),
                     EndDate = table.Column<DateTime>(type: "datetime2", nullable: false),
                     Deleted = table.Column<bool>(type: "bit", nullable: false),
-                    RawLic = table.Column<byte[]>(type: "varbinary(max)", nullable: false),
-                    RawClients = table.Column<byte[]>(type: "varbinary(max)", nullable: false)
+                    RawLic = table.Column<byte[]>(type: "varbinary(max)", nullable: true),
+                    RawClients = table.Column<byte[]>(type: "varbinary(max)", nullable: true)
                 },
                 constraints: table =>
                 {
@@ -844,17 +844,17 @@ namespace Bellavex.Restaurant.Data.Migrations
                 {
                     Id = table.Column<int>(type: "int", nullable: false)
                         .Annotation("SqlServer:Identity", "1, 1"),
-                    Name = table.Column<string>(type: "nvarchar(max)", nullable: false),
-                    LastName = table.Column<string>(type: "nvarchar(max)", nullable: false),
+                    Name = table.Column<string>(type: "nvarchar(max)", nullable: true),
+                    LastName = table.Column<string>(type: "nvarchar(max)", nullable: true),
                     CreateDate = table.Column<DateTime>(type: "datetime2", nullable: false),
                     UpdateDate = table.Column<DateTime>(type: "datetime2", nullable: false),
                     Deleted = table.Column<bool>(type: "bit", nullable: false),
                     Active = table.Column<bool>(type: "bit", nullable: false),
-                    Pin = table.Column<string>(type: "nvarchar(max)", nullable: false),
+                    Pin = table.Column<string>(type: "nvarchar(max)", nullable: true),
                     DefaultTranslateLanguageId = table.Column<int>(type: "int", nullable: false),
                     LastLoginDate = table.Column<DateTime>(type: "datetime2", nullable: false),
                     OrganizationId = table.Column<int>(type: "int", nullable: false),
-                    AltPhoneNumber = table.Column<string>(type: "nvarchar(450)", nullable: false),
+                    AltPhoneNumber = table.Column<string>(type: "nvarchar(450)", nullable: true),
                     UserName = table.Column<string>(type: "nvarchar(256)", maxLength: 256, nullable: true),
                     NormalizedUserName = table.Column<string>(type: "nvarchar(256)", maxLength: 256, nullable: true),
                     Email = table.Column<string>(type: "nvarchar(256)", maxLength: 256, nullable: true),
@@ -896,8 +896,8 @@ namespace Bellavex.Restaurant.Data.Migrations
                     StartDate = table.Column<DateTime>(type: "datetime2", nullable: false),
                     EndDate = table.Column<DateTime>(type: "datetime2", nullable: true),
                     OrganizationId = table.Column<int>(type: "int", nullable: false),
-                    StartDateNote = table.Column<string>(type: "nvarchar(max)", nullable: false),
-                    EndDateNote = table.Column<string>(type: "nvarchar(max)", nullable: false),
+                    StartDateNote = table.Column<string>(type: "nvarchar(max)", nullable: true),
+                    EndDateNote = table.Column<string>(type: "nvarchar(max)", nullable: true),
                     Open = table.Column<bool>(type: "bit", nullable: false),
                     DailyNo = table.Column<int>(type: "int", nullable: true),
                     MaxOrderNo = table.Column<int>(type: "int", nullable: true),
@@ -924,7 +924,7 @@ namespace Bellavex.Restaurant.Data.Migrations
                 {
                     Id = table.Column<int>(type: "int", nullable: false)
                         .Annotation("SqlServer:Identity", "1, 1"),
-                    Name = table.Column<string>(type: "nvarchar(max)", nullable: false),
+                    Name = table.Column<string>(type: "nvarchar(max)", nullable: true),
                     LanguageId = table.Column<int>(type: "int", nullable: false),
                     RecordScopeId = table.Column<int>(type: "int", nullable: false),
                     MultipleSelect = table.Column<bool>(type: "bit", nullable: true),
@@ -962,7 +962,7 @@ namespace Bellavex.Restaurant.Data.Migrations
                 {
                     Id = table.Column<int>(type: "int", nullable: false)
                         .Annotation("SqlServer:Identity", "1, 1"),
-                    Name = table.Column<string>(type: "nvarchar(max)", nullable: false),
+                    Name = table.Column<string>(type: "nvarchar(max)", nullable: true),
                     AdditionalPrice = table.Column<decimal>(type: "decimal(18,6)", precision: 18, scale: 6, nullable: true),
                     LanguageId = table.Column<int>(type: "int", nullable: false),
                     RecordScopeId = table.Column<int>(type: "int", nullable: false),
@@ -1004,8 +1004,8 @@ namespace Bellavex.Restaurant.Data.Migrations
                 {
                     Id = table.Column<int>(type: "int", nullable: false)
                         .Annotation("SqlServer:Identity", "1, 1"),
-                    Name = table.Column<string>(type: "nvarchar(max)", nullable: false),
-                    ErpIntegrationKey = table.Column<string>(type: "nvarchar(max)", nullable: false),
+                    Name = table.Column<string>(type: "nvarchar(max)", nullable: true),
+                    ErpIntegrationKey = table.Column<string>(type: "nvarchar(max)", nullable: true),
                     OrganizationId = table.Column<int>(type: "int", nullable: false),
                     CreateDate = table.Column<DateTime>(type: "datetime2", nullable: false),
                     UpdateDate = table.Column<DateTime>(type: "datetime2", nullable: false),
@@ -1036,7 +1036,7 @@ namespace Bellavex.Restaurant.Data.Migrations
                 {
                     Id = table.Column<int>(type: "int", nullable: false)
                         .Annotation("SqlServer:Identity", "1, 1"),
-                    Name = table.Column<string>(type: "nvarchar(max)", nullable: false),
+                    Name = table.Column<string>(type: "nvarchar(max)", nullable: true),
                     LanguageId = table.Column<int>(type: "int", nullable: false),
                     RecordScopeId = table.Column<int>(type: "int", nullable: false),
                     MainId = table.Column<int>(type: "int", nullable: true),
@@ -1082,7 +1082,7 @@ namespace Bellavex.Restaurant.Data.Migrations
                 {
                     Id = table.Column<int>(type: "int", nullable: false)
                         .Annotation("SqlServer:Identity", "1, 1"),
-                    Name = table.Column<string>(type: "nvarchar(max)", nullable: false),
+                    Name = table.Column<string>(type: "nvarchar(max)", nullable: true),
                     LanguageId = table.Column<int>(type: "int", nullable: false),
                     RecordScopeId = table.Column<int>(type: "int", nullable: false),
                     MainId = table.Column<int>(type: "int", nullable: true),
@@ -1118,7 +1118,7 @@ namespace Bellavex.Restaurant.Data.Migrations
                 {
                     Id = table.Column<int>(type: "int", nullable: false)
                         .Annotation("SqlServer:Identity", "1, 1"),
-                    Name = table.Column<string>(type: "nvarchar(max)", nullable: false),
+                    Name = table.Column<string>(type: "nvarchar(max)", nullable: true),
                     Deleted = table.Column<bool>(type: "bit", nullable: false),
                     CreateDate = table.Column<DateTime>(type: "datetime2", nullable: false),
                     UpdateDate = table.Column<DateTime>(type: "datetime2", nullable: false),
@@ -1167,13 +1167,13 @@ namespace Bellavex.Restaurant.Data.Migrations
                     Id = table.Column<int>(type: "int", nullable: false)
                         .Annotation("SqlServer:Identity", "1, 1"),
                     PaymentMethodId = table.Column<int>(type: "int", nullable: false),
-                    PaymentMethodName = table.Column<string>(type: "nvarchar(max)", nullable: false),
+                    PaymentMethodName = table.Column<string>(type: "nvarchar(max)", nullable: true),
                     PaymentMethodErpIntegrationKey = table.Column<string>(type: "nvarchar(max)", nullable: true),
                     PaymentToolId = table.Column<int>(type: "int", nullable: true),
-                    PaymentToolName = table.Column<string>(type: "nvarchar(max)", nullable: false),
+                    PaymentToolName = table.Column<string>(type: "nvarchar(max)", nullable: true),
                     PaymentToolErpIntegrationKey = table.Column<string>(type: "nvarchar(max)", nullable: true),
                     PaymentSourceId = table.Column<int>(type: "int", nullable: false),
-                    PaymentSourceName = table.Column<string>(type: "nvarchar(max)", nullable: false),
+                    PaymentSourceName = table.Column<string>(type: "nvarchar(max)", nullable: true),
                     EndOfDayId = table.Column<int>(type: "int", nullable: false),
                     OrganizationId = table.Column<int>(type: "int", nullable: false),
                     TotalPrice = table.Column<decimal>(type: "decimal(18,6)", precision: 18, scale: 6, nullable: false),
@@ -1197,8 +1197,8 @@ namespace Bellavex.Restaurant.Data.Migrations
                     Id = table.Column<int>(type: "int", nullable: false)
                         .Annotation("SqlServer:Identity", "1, 1"),
                     SystemDefinedKey = table.Column<int>(type: "int", nullable: true),
-                    Name = table.Column<string>(type: "nvarchar(2048)", maxLength: 2048, nullable: false),
-                    Content = table.Column<byte[]>(type: "varbinary(max)", nullable: false),
+                    Name = table.Column<string>(type: "nvarchar(2048)", maxLength: 2048, nullable: true),
+                    Content = table.Column<byte[]>(type: "varbinary(max)", nullable: true),
                     ReportCategoryId = table.Column<int>(type: "int", nullable: false),
                     ReportCategoryEnum = table.Column<int>(type: "int", nullable: false),
                     ReportTypeId = table.Column<int>(type: "int", nullable: false),
@@ -1209,7 +1209,7 @@ namespace Bellavex.Restaurant.Data.Migrations
                     OrganizationId = table.Column<int>(type: "int", nullable: true),
                     CreateDate = table.Column<DateTime>(type: "datetime2", nullable: false),
                     UpdateDate = table.Column<DateTime>(type: "datetime2", nullable: true),
-                    SeedFileName = table.Column<string>(type: "nvarchar(max)", nullable: false),
+                    SeedFileName = table.Column<string>(type: "nvarchar(max)", nullable: true),
                     ClonedFromId = table.Column<int>(type: "int", nullable: true)
                 },
                 constraints: table =>
@@ -1241,8 +1241,8 @@ namespace Bellavex.Restaurant.Data.Migrations
                 {
                     Id = table.Column<int>(type: "int", nullable: false)
                         .Annotation("SqlServer:Identity", "1, 1"),
-                    Name = table.Column<string>(type: "nvarchar(max)", nullable: false),
-                    PrinterName = table.Column<string>(type: "nvarchar(max)", nullable: false),
+                    Name = table.Column<string>(type: "nvarchar(max)", nullable: true),
+                    PrinterName = table.Column<string>(type: "nvarchar(max)", nullable: true),
                     ClientUUID = table.Column<string>(type: "nvarchar(max)", nullable: true),
                     PrinterClientDeviceId = table.Column<int>(type: "int", nullable: false),
                     OrganizationId = table.Column<int>(type: "int", nullable: false),
@@ -1287,11 +1287,11 @@ namespace Bellavex.Restaurant.Data.Migrations
                     Id = table.Column<int>(type: "int", nullable: false)
                         .Annotation("SqlServer:Identity", "1, 1"),
                     ProductId = table.Column<int>(type: "int", nullable: false),
-                    ProductName = table.Column<string>(type: "nvarchar(max)", nullable: false),
-                    ProductErpIntegrationKey = table.Column<string>(type: "nvarchar(max)", nullable: false),
+                    ProductName = table.Column<string>(type: "nvarchar(max)", nullable: true),
+                    ProductErpIntegrationKey = table.Column<string>(type: "nvarchar(max)", nullable: true),
                     ProductCount = table.Column<int>(type: "int", nullable: false),
                     ServingId = table.Column<int>(type: "int", nullable: false),
-                    ServingTypeName = table.Column<string>(type: "nvarchar(max)", nullable: false),
+                    ServingTypeName = table.Column<string>(type: "nvarchar(max)", nullable: true),
                     TotalPrice = table.Column<decimal>(type: "decimal(18,6)", precision: 18, scale: 6, nullable: false),
                     TotalProductPrice = table.Column<decimal>(type: "decimal(18,6)", precision: 18, scale: 6, nullable: false),
                     TotalFeaturePrice = table.Column<decimal>(type: "decimal(18,6)", precision: 18, scale: 6, nullable: false),
@@ -1318,7 +1318,7 @@ namespace Bellavex.Restaurant.Data.Migrations
                 {
                     Id = table.Column<int>(type: "int", nullable: false)
                         .Annotation("SqlServer:Identity", "1, 1"),
-                    Name = table.Column<string>(type: "nvarchar(max)", nullable: false),
+                    Name = table.Column<string>(type: "nvarchar(max)", nullable: true),
                     CreateDate = table.Column<DateTime>(type: "datetime2", nullable: false),
                     UpdateDate = table.Column<DateTime>(type: "datetime2", nullable: false),
                     MainId = table.Column<int>(type: "int", nullable: true),
@@ -1354,7 +1354,7 @@ namespace Bellavex.Restaurant.Data.Migrations
                 {
                     Id = table.Column<int>(type: "int", nullable: false)
                         .Annotation("SqlServer:Identity", "1, 1"),
-                    Name = table.Column<string>(type: "nvarchar(max)", nullable: false),
+                    Name = table.Column<string>(type: "nvarchar(max)", nullable: true),
                     MinimumPrice = table.Column<decimal>(type: "decimal(18,6)", precision: 18, scale: 6, nullable: false),
                     OrganizationId = table.Column<int>(type: "int", nullable: true),
                     CreateDate = table.Column<DateTime>(type: "datetime2", nullable: false),
@@ -1377,7 +1377,7 @@ namespace Bellavex.Restaurant.Data.Migrations
                 {
                     Id = table.Column<int>(type: "int", nullable: false)
                         .Annotation("SqlServer:Identity", "1, 1"),
-                    Name = table.Column<string>(type: "nvarchar(max)", nullable: false),
+                    Name = table.Column<string>(type: "nvarchar(max)", nullable: true),
                     Tax = table.Column<int>(type: "int", nullable: false),
                     SystemDefined = table.Column<bool>(type: "bit", nullable: false),
                     SystemDefinedKey = table.Column<int>(type: "int", nullable: true),
@@ -1402,8 +1402,8 @@ namespace Bellavex.Restaurant.Data.Migrations
                 {
                     Id = table.Column<int>(type: "int", nullable: false)
                         .Annotation("SqlServer:Identity", "1, 1"),
-                    Key = table.Column<string>(type: "nvarchar(max)", nullable: false),
-                    Value = table.Column<string>(type: "nvarchar(max)", nullable: false),
+                    Key = table.Column<string>(type: "nvarchar(max)", nullable: true),
+                    Value = table.Column<string>(type: "nvarchar(max)", nullable: true),
                     SystemDefinedKey = table.Column<int>(type: "int", nullable: true),
                     LanguageId = table.Column<int>(type: "int", nullable: false),
                     Deleted = table.Column<bool>(type: "bit", nullable: false),
@@ -1433,9 +1433,9 @@ namespace Bellavex.Restaurant.Data.Migrations
                     Id = table.Column<int>(type: "int", nullable: false)
                         .Annotation("SqlServer:Identity", "1, 1"),
                     Deleted = table.Column<bool>(type: "bit", nullable: false),
-                    IdentityStamp = table.Column<string>(type: "nvarchar(max)", nullable: false),
-                    ClientName = table.Column<string>(type: "nvarchar(255)", maxLength: 255, nullable: false),
-                    UUID = table.Column<string>(type: "nvarchar(255)", maxLength: 255, nullable: false),
+                    IdentityStamp = table.Column<string>(type: "nvarchar(max)", nullable: true),
+                    ClientName = table.Column<string>(type: "nvarchar(255)", maxLength: 255, nullable: true),
+                    UUID = table.Column<string>(type: "nvarchar(255)", maxLength: 255, nullable: true),
                     OrganizationId = table.Column<int>(type: "int", nullable: false),
                     ApplicationId = table.Column<int>(type: "int", nullable: false),
                     ActivationKeyId = table.Column<int>(type: "int", nullable: false),
@@ -1611,10 +1611,10 @@ namespace Bellavex.Restaurant.Data.Migrations
                     Id = table.Column<int>(type: "int", nullable: false)
                         .Annotation("SqlServer:Identity", "1, 1"),
                     UserId = table.Column<int>(type: "int", nullable: false),
-                    ClientStamp = table.Column<string>(type: "nvarchar(max)", nullable: false),
-                    RefreshSecurityStamp = table.Column<string>(type: "nvarchar(max)", nullable: false),
-                    TokenSecurityStamp = table.Column<string>(type: "nvarchar(max)", nullable: false),
-                    Ip = table.Column<string>(type: "nvarchar(max)", nullable: false),
+                    ClientStamp = table.Column<string>(type: "nvarchar(max)", nullable: true),
+                    RefreshSecurityStamp = table.Column<string>(type: "nvarchar(max)", nullable: true),
+                    TokenSecurityStamp = table.Column<string>(type: "nvarchar(max)", nullable: true),
+                    Ip = table.Column<string>(type: "nvarchar(max)", nullable: true),
                     Deleted = table.Column<bool>(type: "bit", nullable: false)
                 },
                 constraints: table =>
@@ -1755,7 +1755,7 @@ namespace Bellavex.Restaurant.Data.Migrations
                         .Annotation("SqlServer:Identity", "1, 1"),
                     Amount = table.Column<decimal>(type: "decimal(18,6)", precision: 18, scale: 6, nullable: false),
                     Multiplier = table.Column<int>(type: "int", nullable: false, defaultValue: 1),
-                    Description = table.Column<string>(type: "nvarchar(max)", nullable: false),
+                    Description = table.Column<string>(type: "nvarchar(max)", nullable: true),
                     EndOfDayId = table.Column<int>(type: "int", nullable: false),
                     CreatedOn = table.Column<DateTime>(type: "datetime2", nullable: false),
                     TransDate = table.Column<DateTime>(type: "datetime2", nullable: false),
@@ -1787,8 +1787,8 @@ namespace Bellavex.Restaurant.Data.Migrations
                     CreateDate = table.Column<DateTime>(type: "datetime2", nullable: false),
                     UpdateDate = table.Column<DateTime>(type: "datetime2", nullable: false),
                     EmployeeId = table.Column<int>(type: "int", nullable: false),
-                    EmployeeName = table.Column<string>(type: "nvarchar(max)", nullable: false),
-                    EmployeeLastName = table.Column<string>(type: "nvarchar(max)", nullable: false),
+                    EmployeeName = table.Column<string>(type: "nvarchar(max)", nullable: true),
+                    EmployeeLastName = table.Column<string>(type: "nvarchar(max)", nullable: true),
                     OrderTypeId = table.Column<int>(type: "int", nullable: false),
                     SubTotalPrice = table.Column<decimal>(type: "decimal(18,2)", precision: 18, scale: 2, nullable: false),
                     SubDiscountPrice = table.Column<decimal>(type: "decimal(18,2)", precision: 18, scale: 2, nullable: false),
@@ -1802,7 +1802,7 @@ namespace Bellavex.Restaurant.Data.Migrations
                     OrganizationId = table.Column<int>(type: "int", nullable: false),
                     ChairCount = table.Column<int>(type: "int", nullable: true),
                     TableId = table.Column<int>(type: "int", nullable: true),
-                    TableName = table.Column<string>(type: "nvarchar(max)", nullable: false),
+                    TableName = table.Column<string>(type: "nvarchar(max)", nullable: true),
                     Deleted = table.Column<bool>(type: "bit", nullable: false),
                     OrderReceived = table.Column<bool>(type: "bit", nullable: false),
                     EndOfDayId = table.Column<int>(type: "int", nullable: false),
@@ -1811,29 +1811,29 @@ namespace Bellavex.Restaurant.Data.Migrations
                     PaymentProcessStarted = table.Column<bool>(type: "bit", nullable: false),
                     DeliveryDate = table.Column<DateTime>(type: "datetime2", nullable: true),
                     CustomerId = table.Column<int>(type: "int", nullable: true),
-                    CustomerName = table.Column<string>(type: "nvarchar(max)", nullable: false),
-                    CustomerLastName = table.Column<string>(type: "nvarchar(max)", nullable: false),
-                    CustomerPhoneNumber = table.Column<string>(type: "nvarchar(max)", nullable: false),
+                    CustomerName = table.Column<string>(type: "nvarchar(max)", nullable: true),
+                    CustomerLastName = table.Column<string>(type: "nvarchar(max)", nullable: true),
+                    CustomerPhoneNumber = table.Column<string>(type: "nvarchar(max)", nullable: true),
                     OrderSourceId = table.Column<int>(type: "int", nullable: false),
                     OrderStatusId = table.Column<int>(type: "int", nullable: false),
                     AddressId = table.Column<int>(type: "int", nullable: true),
                     PaymentPreferenceId = table.Column<int>(type: "int", nullable: true),
-                    PaymentMethodPreference = table.Column<string>(type: "nvarchar(max)", nullable: false),
+                    PaymentMethodPreference = table.Column<string>(type: "nvarchar(max)", nullable: true),
                     CourierId = table.Column<int>(type: "int", nullable: true),
-                    CourierName = table.Column<string>(type: "nvarchar(max)", nullable: false),
-                    CourierLastName = table.Column<string>(type: "nvarchar(max)", nullable: false),
-                    Country = table.Column<string>(type: "nvarchar(max)", nullable: false),
-                    Province = table.Column<string>(type: "nvarchar(max)", nullable: false),
-                    District = table.Column<string>(type: "nvarchar(max)", nullable: false),
-                    GeneralAddress = table.Column<string>(type: "nvarchar(max)", nullable: false),
+                    CourierName = table.Column<string>(type: "nvarchar(max)", nullable: true),
+                    CourierLastName = table.Column<string>(type: "nvarchar(max)", nullable: true),
+                    Country = table.Column<string>(type: "nvarchar(max)", nullable: true),
+                    Province = table.Column<string>(type: "nvarchar(max)", nullable: true),
+                    District = table.Column<string>(type: "nvarchar(max)", nullable: true),
+                    GeneralAddress = table.Column<string>(type: "nvarchar(max)", nullable: true),
                     TakeAwayAreaAmount = table.Column<decimal>(type: "decimal(18,2)", precision: 18, scale: 2, nullable: true),
                     Latitude = table.Column<decimal>(type: "decimal(12,9)", precision: 12, scale: 9, nullable: true),
                     Longitude = table.Column<decimal>(type: "decimal(12,9)", precision: 12, scale: 9, nullable: true),
                     LastPrintedDate = table.Column<DateTime>(type: "datetime2", nullable: false),
                     OrderNo = table.Column<int>(type: "int", nullable: false, defaultValue: 0),
-                    LastEditedByClientName = table.Column<string>(type: "nvarchar(255)", maxLength: 255, nullable: false),
+                    LastEditedByClientName = table.Column<string>(type: "nvarchar(255)", maxLength: 255, nullable: true),
                     LastEditedByClientId = table.Column<int>(type: "int", nullable: false),
-                    LastEditedByClientUuid = table.Column<string>(type: "nvarchar(255)", maxLength: 255, nullable: false),
+                    LastEditedByClientUuid = table.Column<string>(type: "nvarchar(255)", maxLength: 255, nullable: true),
                     FreeProductCount = table.Column<int>(type: "int", nullable: true),
                     OrderProductCount = table.Column<int>(type: "int", nullable: true),
                     FreeProductTotalPrice = table.Column<decimal>(type: "decimal(18,2)", precision: 18, scale: 2, nullable: true),
@@ -1904,7 +1904,7 @@ namespace Bellavex.Restaurant.Data.Migrations
                 columns: table => new
                 {
                     Id = table.Column<Guid>(type: "uniqueidentifier", nullable: false),
-                    Description = table.Column<string>(type: "nvarchar(max)", nullable: false),
+                    Description = table.Column<string>(type: "nvarchar(max)", nullable: true),
                     StockReceiptType = table.Column<int>(type: "int", nullable: false),
                     EndOfDayId = table.Column<int>(type: "int", nullable: false),
                     TranDate = table.Column<DateTime>(type: "datetime2", nullable: false),
@@ -1973,18 +1973,18 @@ namespace Bellavex.Restaurant.Data.Migrations
                     Id = table.Column<int>(type: "int", nullable: false)
                         .Annotation("SqlServer:Identity", "1, 1"),
                     ProductId = table.Column<int>(type: "int", nullable: false),
-                    ProductName = table.Column<string>(type: "nvarchar(max)", nullable: false),
-                    ProductErpIntegrationKey = table.Column<string>(type: "nvarchar(max)", nullable: false),
+                    ProductName = table.Column<string>(type: "nvarchar(max)", nullable: true),
+                    ProductErpIntegrationKey = table.Column<string>(type: "nvarchar(max)", nullable: true),
                     MaterialId = table.Column<int>(type: "int", nullable: true),
-                    MaterialName = table.Column<string>(type: "nvarchar(max)", nullable: false),
-                    MaterialErpIntegrationKey = table.Column<string>(type: "nvarchar(max)", nullable: false),
+                    MaterialName = table.Column<string>(type: "nvarchar(max)", nullable: true),
+                    MaterialErpIntegrationKey = table.Column<string>(type: "nvarchar(max)", nullable: true),
                     ServingId = table.Column<int>(type: "int", nullable: false),
-                    ServingTypeName = table.Column<string>(type: "nvarchar(max)", nullable: false),
+                    ServingTypeName = table.Column<string>(type: "nvarchar(max)", nullable: true),
                     EndOfDayId = table.Column<int>(type: "int", nullable: false),
                     TotalQuantity = table.Column<decimal>(type: "decimal(18,6)", precision: 18, scale: 6, nullable: false),
                     MeasureUnitId = table.Column<int>(type: "int", nullable: false),
-                    MeasureUnitName = table.Column<string>(type: "nvarchar(max)", nullable: false),
-                    MeasureUnitErpIntegrationKey = table.Column<string>(type: "nvarchar(max)", nullable: false),
+                    MeasureUnitName = table.Column<string>(type: "nvarchar(max)", nullable: true),
+                    MeasureUnitErpIntegrationKey = table.Column<string>(type: "nvarchar(max)", nullable: true),
                     OrganizationId = table.Column<int>(type: "int", nullable: false),
                     CreateDate = table.Column<DateTime>(type: "datetime2", nullable: false),
                     ItemCount = table.Column<int>(type: "int", nullable: true),
@@ -2044,7 +2044,7 @@ namespace Bellavex.Restaurant.Data.Migrations
                 {
                     Id = table.Column<int>(type: "int", nullable: false)
                         .Annotation("SqlServer:Identity", "1, 1"),
-                    Name = table.Column<string>(type: "nvarchar(max)", nullable: false),
+                    Name = table.Column<string>(type: "nvarchar(max)", nullable: true),
                     LanguageId = table.Column<int>(type: "int", nullable: false),
                     RecordScopeId = table.Column<int>(type: "int", nullable: true),
                     CreateDate = table.Column<DateTime>(type: "datetime2", nullable: false),
@@ -2108,7 +2108,7 @@ namespace Bellavex.Restaurant.Data.Migrations
                         .Annotation("SqlServer:Identity", "1, 1"),
                     AppClientId = table.Column<int>(type: "int", nullable: false),
                     CallerIdStatus = table.Column<bool>(type: "bit", nullable: false),
-                    CallerIdUrl = table.Column<string>(type: "nvarchar(max)", nullable: false),
+                    CallerIdUrl = table.Column<string>(type: "nvarchar(max)", nullable: true),
                     MenuId = table.Column<int>(type: "int", nullable: true),
                     OrderAutoClose = table.Column<bool>(type: "bit", nullable: false, defaultValue: true),
                     OrderAutoSend = table.Column<bool>(type: "bit", nullable: false, defaultValue: true),
@@ -2170,7 +2170,7 @@ namespace Bellavex.Restaurant.Data.Migrations
                     WaiterId = table.Column<int>(type: "int", nullable: true),
                     Editable = table.Column<bool>(type: "bit", nullable: false, defaultValue: true),
                     OrderAutoSend = table.Column<bool>(type: "bit", nullable: false),
-                    PushNotificationToken = table.Column<string>(type: "nvarchar(max)", nullable: false),
+                    PushNotificationToken = table.Column<string>(type: "nvarchar(max)", nullable: true),
                     HideServingDrawer = table.Column<bool>(type: "bit", nullable: false),
                     OrderAutoPrint = table.Column<bool>(type: "bit", nullable: false),
                     IsCancelNoteMandatoryForOrder = table.Column<bool>(type: "bit", nullable: false, defaultValue: true),
@@ -2231,7 +2231,7 @@ namespace Bellavex.Restaurant.Data.Migrations
                         .Annotation("SqlServer:Identity", "1, 1"),
                     OrderId = table.Column<int>(type: "int", nullable: false),
                     AltOrderStatusId = table.Column<int>(type: "int", nullable: false),
-                    Status = table.Column<string>(type: "nvarchar(max)", nullable: false),
+                    Status = table.Column<string>(type: "nvarchar(max)", nullable: true),
                     CreateDate = table.Column<DateTime>(type: "datetime2", nullable: false),
                     StatusNote = table.Column<string>(type: "nvarchar(max)", nullable: true)
                 },
@@ -2253,17 +2253,17 @@ namespace Bellavex.Restaurant.Data.Migrations
                     Id = table.Column<int>(type: "int", nullable: false)
                         .Annotation("SqlServer:Identity", "1, 1"),
                     Price = table.Column<decimal>(type: "decimal(18,2)", precision: 18, scale: 2, nullable: false),
-                    CurrencyUnit = table.Column<string>(type: "nvarchar(max)", nullable: false),
+                    CurrencyUnit = table.Column<string>(type: "nvarchar(max)", nullable: true),
                     PaymentTypeId = table.Column<int>(type: "int", nullable: false),
-                    PaymentTypeName = table.Column<string>(type: "nvarchar(max)", nullable: false),
+                    PaymentTypeName = table.Column<string>(type: "nvarchar(max)", nullable: true),
                     PaymentMethodId = table.Column<int>(type: "int", nullable: false),
-                    PaymentMethodName = table.Column<string>(type: "nvarchar(max)", nullable: false),
+                    PaymentMethodName = table.Column<string>(type: "nvarchar(max)", nullable: true),
                     PaymentToolId = table.Column<int>(type: "int", nullable: true),
-                    PaymentToolName = table.Column<string>(type: "nvarchar(max)", nullable: false),
+                    PaymentToolName = table.Column<string>(type: "nvarchar(max)", nullable: true),
                     OrderId = table.Column<int>(type: "int", nullable: false),
                     EmployeeId = table.Column<int>(type: "int", nullable: false),
-                    EmployeeName = table.Column<string>(type: "nvarchar(max)", nullable: false),
-                    EmployeeLastName = table.Column<string>(type: "nvarchar(max)", nullable: false),
+                    EmployeeName = table.Column<string>(type: "nvarchar(max)", nullable: true),
+                    EmployeeLastName = table.Column<string>(type: "nvarchar(max)", nullable: true),
                     EndOfDayId = table.Column<int>(type: "int", nullable: false),
                     CreateDate = table.Column<DateTime>(type: "datetime2", nullable: false),
                     UpdateDate = table.Column<DateTime>(type: "datetime2", nullable: false)
@@ -2403,7 +2403,7 @@ namespace Bellavex.Restaurant.Data.Migrations
                     Value = table.Column<decimal>(type: "decimal(18,6)", precision: 18, scale: 6, nullable: false),
                     Default = table.Column<bool>(type: "bit", nullable: false),
                     RecordScopeId = table.Column<int>(type: "int", nullable: false),
-                    Barcode = table.Column<string>(type: "nvarchar(max)", nullable: false),
+                    Barcode = table.Column<string>(type: "nvarchar(max)", nullable: true),
                     ServingTypeId = table.Column<int>(type: "int", nullable: false),
                     Price = table.Column<decimal>(type: "decimal(18,6)", precision: 18, scale: 6, nullable: false),
                     DisplayOrder = table.Column<int>(type: "int", nullable: false),
@@ -2515,7 +2515,7 @@ namespace Bellavex.Restaurant.Data.Migrations
                     TotalPrice = table.Column<decimal>(type: "decimal(18,6)", precision: 18, scale: 6, nullable: true),
                     CurrencyTotalPrice = table.Column<decimal>(type: "decimal(18,6)", precision: 18, scale: 6, nullable: true),
                     OrganizationCurrencyExchangeRate = table.Column<decimal>(type: "decimal(18,6)", precision: 18, scale: 6, nullable: false),
-                    Description = table.Column<string>(type: "nvarchar(max)", nullable: false),
+                    Description = table.Column<string>(type: "nvarchar(max)", nullable: true),
                     EndOfDayId = table.Column<int>(type: "int", nullable: false),
                     TranDate = table.Column<DateTime>(type: "datetime2", nullable: false),
                     CreatedByUserId = table.Column<int>(type: "int", nullable: false),
@@ -2566,7 +2566,7 @@ namespace Bellavex.Restaurant.Data.Migrations
                 {
                     Id = table.Column<int>(type: "int", nullable: false)
                         .Annotation("SqlServer:Identity", "1, 1"),
-                    Name = table.Column<string>(type: "nvarchar(max)", nullable: false),
+                    Name = table.Column<string>(type: "nvarchar(max)", nullable: true),
                     FeatureId = table.Column<int>(type: "int", nullable: false),
                     ServingId = table.Column<int>(type: "int", nullable: false),
                     OrganizationId = table.Column<int>(type: "int", nullable: false),
@@ -2597,10 +2597,10 @@ namespace Bellavex.Restaurant.Data.Migrations
                     Id = table.Column<int>(type: "int", nullable: false)
                         .Annotation("SqlServer:Identity", "1, 1"),
                     ProductId = table.Column<int>(type: "int", nullable: false),
-                    ProductName = table.Column<string>(type: "nvarchar(max)", nullable: false),
+                    ProductName = table.Column<string>(type: "nvarchar(max)", nullable: true),
                     OrderId = table.Column<int>(type: "int", nullable: false),
                     ServingId = table.Column<int>(type: "int", nullable: false),
-                    ServingName = table.Column<string>(type: "nvarchar(max)", nullable: false),
+                    ServingName = table.Column<string>(type: "nvarchar(max)", nullable: true),
                     StatusId = table.Column<int>(type: "int", nullable: false),
                     Price = table.Column<decimal>(type: "decimal(18,2)", precision: 18, scale: 2, nullable: false),
                     TaxAmount = table.Column<decimal>(type: "decimal(18,2)", precision: 18, scale: 2, nullable: false),
@@ -2608,14 +2608,14 @@ namespace Bellavex.Restaurant.Data.Migrations
                     Extra = table.Column<bool>(type: "bit", nullable: false),
                     LastOrder = table.Column<bool>(type: "bit", nullable: false),
                     Selected = table.Column<bool>(type: "bit", nullable: false),
-                    CurrencyUnit = table.Column<string>(type: "nvarchar(max)", nullable: false),
+                    CurrencyUnit = table.Column<string>(type: "nvarchar(max)", nullable: true),
                     CurrencyUnitId = table.Column<int>(type: "int", nullable: false),
                     ProductMainId = table.Column<int>(type: "int", nullable: false),
                     Note = table.Column<string>(type: "nvarchar(max)", nullable: true),
                     StatusNote = table.Column<string>(type: "nvarchar(max)", nullable: true),
                     CreateDate = table.Column<DateTime>(type: "datetime2", nullable: false),
                     UpdateDate = table.Column<DateTime>(type: "datetime2", nullable: false),
-                    LastEditedByClientName = table.Column<string>(type: "nvarchar(max)", nullable: false)
+                    LastEditedByClientName = table.Column<string>(type: "nvarchar(max)", nullable: true)
                 },
                 constraints: table =>
                 {
@@ -2652,7 +2652,7 @@ namespace Bellavex.Restaurant.Data.Migrations
                 {
                     Id = table.Column<int>(type: "int", nullable: false)
                         .Annotation("SqlServer:Identity", "1, 1"),
-                    Name = table.Column<string>(type: "nvarchar(max)", nullable: false),
+                    Name = table.Column<string>(type: "nvarchar(max)", nullable: true),
                     ServingId = table.Column<int>(type: "int", nullable: false),
                     OrganizationId = table.Column<int>(type: "int", nullable: false),
                     Deleted = table.Column<bool>(type: "bit", nullable: false),
@@ -2707,9 +2707,9 @@ namespace Bellavex.Restaurant.Data.Migrations
                         .Annotation("SqlServer:Identity", "1, 1"),
                     OrderProductId = table.Column<int>(type: "int", nullable: false),
                     FeatureId = table.Column<int>(type: "int", nullable: false),
-                    FeatureName = table.Column<string>(type: "nvarchar(max)", nullable: false),
+                    FeatureName = table.Column<string>(type: "nvarchar(max)", nullable: true),
                     AdditionalPrice = table.Column<decimal>(type: "decimal(18,2)", precision: 18, scale: 2, nullable: false),
-                    CurrencyUnit = table.Column<string>(type: "nvarchar(max)", nullable: false)
+                    CurrencyUnit = table.Column<string>(type: "nvarchar(max)", nullable: true)
                 },
                 constraints: table =>
                 {
@@ -3263,7 +3263,8 @@ namespace Bellavex.Restaurant.Data.Migrations
                 name: "IX_Organizations_ReferenceKey",
                 table: "Organizations",
                 column: "ReferenceKey",
-                unique: true);
+                unique: true,
+                filter: "[ReferenceKey] IS NOT NULL");
 
             migrationBuilder.CreateIndex(
                 name: "IX_PaymentMethods_PaymentSourceId",
