@@ -9,9 +9,10 @@ namespace PrisaRel.Client;
 public static class PelvetroFlurlExtensions
 {
     /// <summary>
-    /// Sent as X-Licence-ApplicationId on every request, including sign-in.
+    /// Sent as X-Licence-ApplicationId on every request, including sign-in: the ERP tool's
+    /// application ("Bellavex Entegrasyon" in the API's application list).
     /// </summary>
-    private const string CLIENT_APP_ID = "YOUR_APPLICATION_ID";
+    private const string CLIENT_APP_ID = "8013";
 
     public static IFlurlRequest WithClientAppIdHeader(this Url url)
     {

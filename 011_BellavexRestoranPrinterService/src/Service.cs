@@ -54,7 +54,7 @@ namespace Bellavex.Restoran.PrinterService
             }
 
             #region Init_and_Start_Timer
-            // The timer is reused across restarts, but Elapsed is subscribed again on every Start.
+            // Stop disposes the timer, so every Start makes a new one with one Elapsed handler.
             if (_timer is null)
             {
                 _timer = new Timer();
@@ -71,6 +71,8 @@ namespace Bellavex.Restoran.PrinterService
         public bool Stop(HostControl hostControl)
         {
             _log.Information("Service Stopped.");
+            _timer?.Dispose();
+            _timer = null;
             return true;
         }
 
@@ -82,9 +84,9 @@ namespace Bellavex.Restoran.PrinterService
         {
             // Stopping the timer during the run keeps poll cycles from overlapping when printing
             // takes longer than the three-second interval.
-            _timer.Stop(); //Pause
+            _timer?.Stop(); //Pause
             await PrintReportAndUpdateProcessId();
-            _timer.Start(); //Continuation
+            _timer?.Start(); //Continuation
         }
 
         private async Task PrintReportAndUpdateProcessId()

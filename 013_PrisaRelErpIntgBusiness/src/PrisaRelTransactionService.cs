@@ -66,7 +66,7 @@ namespace PrisaRel.ErpIntg.Business
                 Endpoint = API_SEGMENT_LOGIN,
                 JsonBody = new
                 {
-                    username = _config.Username,
+                    userNameOrMail = _config.Username,
                     password = _config.Password,
                     clientId = _config.ClientId,
                     ip = _config.Ip

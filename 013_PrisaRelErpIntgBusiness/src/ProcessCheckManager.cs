@@ -1,4 +1,5 @@
 using PrisaRel.ErpIntg.Business.Dto;
+using PrisaRel.ErpIntg.Business.Results;
 
 namespace PrisaRel.ErpIntg.Business
 {
@@ -52,9 +53,17 @@ namespace PrisaRel.ErpIntg.Business
         }
 
         /// <summary>
+        /// A result passes only when it succeeded and carries data.
+        /// </summary>
+        public static bool CheckDataError<T>(this Result<T> result)
+        {
+            return result.Success && CheckDataError(result.Data);
+        }
+
+        /// <summary>
         /// Returns false for null or empty, so an empty list counts as an error.
         /// </summary>
-        public static bool CheckRangeDataError<T>(List<T> data)
+        public static bool CheckRangeDataError<T>(this List<T> data)
         {
             if (data == null || data?.Count <= 0)
             {

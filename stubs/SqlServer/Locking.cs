@@ -9,33 +9,41 @@ using Microsoft.EntityFrameworkCore.Diagnostics;
 
 namespace Microsoft.EntityFrameworkCore.SqlServerStandIn;
 
-public sealed class SqliteLockingInterceptor : IDbConnectionInterceptor, IDbTransactionInterceptor
+// Two interceptors, as EF Core 5's interceptor interfaces have no default members (their base classes have).
+public sealed class SqliteLockingInterceptor : DbConnectionInterceptor
 {
     public static readonly SqliteLockingInterceptor Instance = new();
 
-    public void ConnectionOpened(DbConnection connection, ConnectionEndEventData eventData) => UseWal(connection);
+    public override void ConnectionOpened(DbConnection connection, ConnectionEndEventData eventData) => UseWal(connection);
 
-    public Task ConnectionOpenedAsync(DbConnection connection, ConnectionEndEventData eventData, CancellationToken cancellationToken = default)
+    public override Task ConnectionOpenedAsync(DbConnection connection, ConnectionEndEventData eventData, CancellationToken cancellationToken = default)
     {
         UseWal(connection);
         return Task.CompletedTask;
     }
 
-    public InterceptionResult<DbTransaction> TransactionStarting(DbConnection connection, TransactionStartingEventData eventData,
+    private static void UseWal(DbConnection connection)
+    {
+        // EF opens a read-only connection to see whether the file exists; WAL is set on the next writable one.
+        if (connection is SqliteConnection && new SqliteConnectionStringBuilder(connection.ConnectionString).Mode == SqliteOpenMode.ReadOnly) return;
+        using var command = connection.CreateCommand();
+        command.CommandText = "PRAGMA journal_mode=WAL;";
+        command.ExecuteNonQuery();
+    }
+}
+
+public sealed class SqliteDeferredTransactionInterceptor : DbTransactionInterceptor
+{
+    public static readonly SqliteDeferredTransactionInterceptor Instance = new();
+
+    public override InterceptionResult<DbTransaction> TransactionStarting(DbConnection connection, TransactionStartingEventData eventData,
         InterceptionResult<DbTransaction> result) => Begin(connection, eventData, result);
 
-    public ValueTask<InterceptionResult<DbTransaction>> TransactionStartingAsync(DbConnection connection, TransactionStartingEventData eventData,
+    public override ValueTask<InterceptionResult<DbTransaction>> TransactionStartingAsync(DbConnection connection, TransactionStartingEventData eventData,
         InterceptionResult<DbTransaction> result, CancellationToken cancellationToken = default) => new(Begin(connection, eventData, result));
 
     private static InterceptionResult<DbTransaction> Begin(DbConnection connection, TransactionStartingEventData eventData,
         InterceptionResult<DbTransaction> result) =>
         eventData.IsolationLevel == IsolationLevel.Serializable || connection is not SqliteConnection sqlite ? result
             : InterceptionResult<DbTransaction>.SuppressWithResult(sqlite.BeginTransaction(deferred: true));
-
-    private static void UseWal(DbConnection connection)
-    {
-        using var command = connection.CreateCommand();
-        command.CommandText = "PRAGMA journal_mode=WAL;";
-        command.ExecuteNonQuery();
-    }
 }

@@ -15,7 +15,7 @@ namespace Microsoft.EntityFrameworkCore
         {
             optionsBuilder.UseSqlite(ToSqliteConnectionString(connectionString));
             sqlServerOptionsAction?.Invoke(new SqlServerDbContextOptionsBuilder(optionsBuilder));
-            return SqliteServices.Apply(optionsBuilder).AddInterceptors(TSqlInterceptor.Instance, SqliteLockingInterceptor.Instance);
+            return SqliteServices.Apply(optionsBuilder).AddInterceptors(TSqlInterceptor.Instance, SqliteLockingInterceptor.Instance, SqliteDeferredTransactionInterceptor.Instance);
         }
 
         public static DbContextOptionsBuilder<TContext> UseSqlServer<TContext>(this DbContextOptionsBuilder<TContext> optionsBuilder,

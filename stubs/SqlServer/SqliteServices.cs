@@ -1,5 +1,6 @@
-// Stand-in for the NuGet package Microsoft.EntityFrameworkCore.SqlServer: the EF Core 8 services that make SQLite take what the
-// SQL Server provider would (shared/DESIGN.md). This file is tied to EF Core 8's SQLite internals; an EF Core 5 target would get its own.
+// Stand-in for the NuGet package Microsoft.EntityFrameworkCore.SqlServer: the EF Core services that make SQLite take what the
+// SQL Server provider would (shared/DESIGN.md). This file is tied to EF's SQLite internals: those of EF Core 8, and of EF Core 5
+// (the netstandard2.1 target, symbol EFCORE5) where they differ.
 using System.Reflection;
 using System.Text.RegularExpressions;
 using Microsoft.EntityFrameworkCore.Diagnostics;
@@ -20,6 +21,14 @@ public static class SqliteServices
         .ReplaceService<IMigrationsSqlGenerator, SqlServerOnSqliteMigrationsSqlGenerator>()
         .ReplaceService<IModelCustomizer, SqlServerOnSqliteModelCustomizer>()
         .ReplaceService<IMethodCallTranslatorProvider, SqlServerOnSqliteMethodCallTranslatorProvider>();
+
+    // SaveChanges' own SQL is left as EF wrote it for SQLite. EF Core 5 does not tell a command's source: there every command
+    // is rewritten (SaveChanges' SQL has none of the T-SQL forms that TSql rewrites).
+#if EFCORE5
+    public static bool FromSaveChanges(CommandEventData e) => false;
+#else
+    public static bool FromSaveChanges(CommandEventData e) => e.CommandSource == CommandSource.SaveChanges;
+#endif
 }
 
 // SQL Server migrations on SQLite: store types -> SQLite types, SqlServer:Identity -> INTEGER PRIMARY KEY AUTOINCREMENT,
@@ -58,8 +67,9 @@ public class SqlServerOnSqliteModelCustomizer(ModelCustomizerDependencies d) : R
         foreach (var p in modelBuilder.Model.GetEntityTypes().SelectMany(e => e.GetDeclaredProperties()))
             if ((Nullable.GetUnderlyingType(p.ClrType) ?? p.ClrType) == typeof(decimal) && p.GetValueConverter() == null && p.GetProviderClrType() == null)
             {
-                var zero = new decimal(0, 0, 0, false, (byte)(p.GetScale() ?? 2)); // adding 0.00 sets the scale
-                p.SetValueConverter(new ValueConverter<decimal, double>(v => (double)v, x => decimal.Round((decimal)x, zero.Scale) + zero));
+                var scale = (byte)(p.GetScale() ?? 2);
+                var zero = new decimal(0, 0, 0, false, scale); // adding 0.00 sets the scale
+                p.SetValueConverter(new ValueConverter<decimal, double>(v => (double)v, x => decimal.Round((decimal)x, scale) + zero));
             }
     }
 }

@@ -16,7 +16,7 @@ public sealed class TSqlInterceptor : DbCommandInterceptor
     // Returns the rows affected when the command ran a stored procedure (EXEC), else null.
     private static int? R(DbCommand c, CommandEventData e, bool wantsRows)
     {
-        if (e.CommandSource == CommandSource.SaveChanges) return null;
+        if (SqliteServices.FromSaveChanges(e)) return null;
         try { return Procedures.Rewrite(c, wantsRows); }
         catch (SqliteException se) { throw SqlException.From(se); }
     }

@@ -9,6 +9,7 @@ using Microsoft.AspNetCore.Hosting;
 using Microsoft.AspNetCore.Mvc;
 using Microsoft.AspNetCore.Mvc.Testing;
 using Microsoft.AspNetCore.TestHost;
+using Microsoft.Extensions.Configuration;
 using Microsoft.Extensions.DependencyInjection;
 
 // The API's own Program/Startup on a fresh stand-in database that the migrator's code (ApplicationInitializer) has
@@ -23,8 +24,8 @@ public sealed class ApiHost : IAsyncLifetime
 
     public async Task InitializeAsync()
     {
-        _licensed = new WebApplicationFactory<Startup>().WithWebHostBuilder(b =>
-            b.UseSetting("ConnectionStrings:MSSQL", $"Server=.;Database={_database};Trusted_Connection=True"));
+        _licensed = new WebApplicationFactory<Startup>().WithWebHostBuilder(b => b.ConfigureAppConfiguration(c =>
+            c.AddInMemoryCollection(new Dictionary<string, string?> { ["ConnectionStrings:MSSQL"] = $"Server=.;Database={_database};Trusted_Connection=True" })));
         _unlicensed = _licensed.WithWebHostBuilder(b => b.ConfigureTestServices(s =>
             s.Configure<MvcOptions>(o =>
             {
@@ -46,6 +47,11 @@ public sealed class ApiHost : IAsyncLifetime
     public HttpClient LicensedClient() => _licensed.CreateClient();
 
     public HttpClient Client() => _unlicensed.CreateClient();
+
+    /// <summary>A client of a second host on the same database with extra settings (e.g. AppConfig:WebHooks:Urls:0).</summary>
+    public HttpClient ClientWith(params (string Key, string Value)[] settings) =>
+        _unlicensed.WithWebHostBuilder(b => b.ConfigureAppConfiguration(c =>
+            c.AddInMemoryCollection(settings.Select(s => new KeyValuePair<string, string?>(s.Key, s.Value))))).CreateClient();
 
     /// <summary>A client logged in with the seeded user, sending the organization header the routes read.</summary>
     public async Task<HttpClient> LoginAsync(string userName = "admin", string password = "admin", int organizationId = 1)

@@ -123,6 +123,9 @@ namespace Bellavex.Restaurant.Business.Core
                 await _measureUnitService.SeedSystemDefinedAsync(_seedDataUpdate);
 
                 _logger.LogInformation("SetupDataInitializer: Seeding Stimulsoft general reports");
+                await using var context = _factory.CreateDbContext();
+                foreach (var organizationId in await context.Organizations.Select(x => x.Id).ToListAsync())
+                    await _pelvetroReportsService.SeedForOrganizationAsync(organizationId);
             }
             catch (Exception e)
             {
@@ -153,9 +156,8 @@ namespace Bellavex.Restaurant.Business.Core
             // organizations yet.
             var configRecord = await _clientService.GetSystemDefinedApiConfigAsync();
             var organizations = await context.Organizations.ToListAsync();
-            // On the first run only the organization and its menu are created. Reports are seeded
-            // for every existing organization on later runs, so a brand-new database gets its
-            // reports at the next startup.
+            // On the first run only the organization and its menu are created; its reports are
+            // seeded by the report step of InitializeAsync.
             if (organizations.Count == 0)
             {
                 OrganizationCreateDto orgData = new()
@@ -330,6 +332,17 @@ namespace Bellavex.Restaurant.Business.Core
                         // This uses userRole.Id after CreateRoleAsync, so it relies on that call
                         // filling in the generated id on the same instance.
                         await _authorityClaimService.AddRoleClaimsAsync(userRole.Id, role.RoleClaims);
+                    }
+                }
+                else if (_seedDataUpdate)
+                {
+                    // As with the other seed data, SeedDataUpdate brings the roles already in place
+                    // to the claims RoleDataSet gives them now (users take them on their next role).
+                    foreach (var role in roles)
+                    {
+                        var userRole = await context.Roles.FirstOrDefaultAsync(x => x.Name == role.Name);
+                        if (userRole != null)
+                            await _authorityClaimService.AddRoleClaimsAsync(userRole.Id, role.RoleClaims);
                     }
                 }
             }

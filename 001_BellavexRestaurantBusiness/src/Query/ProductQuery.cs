@@ -277,8 +277,8 @@ public class ProductQuery
                                 Divisor = 1,
                                 MeasureUnit = new MeasureUnitKeyValueDto
                                 {
-                                    Id = x.StockMeasureUnit.Id,
-                                    Name = x.StockMeasureUnit.Name
+                                    Id = y.Product.StockMeasureUnit.Id,
+                                    Name = y.Product.StockMeasureUnit.Name
                                 }
                             }
                         },
@@ -347,8 +347,8 @@ public class ProductQuery
                                 Divisor = 1,
                                 MeasureUnit = new MeasureUnitKeyValueDto
                                 {
-                                    Id = x.StockMeasureUnit.Id,
-                                    Name = x.StockMeasureUnit.Name
+                                    Id = y.Product.StockMeasureUnit.Id,
+                                    Name = y.Product.StockMeasureUnit.Name
                                 }
                             }
                         },

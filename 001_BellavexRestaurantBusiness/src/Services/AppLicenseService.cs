@@ -349,6 +349,7 @@ namespace Bellavex.Restaurant.Business.Services
                     }
                     catch (Exception ex)
                     {
+                        Serilog.Log.Error(ex, "Can not update application license {Id}", lic.Key);
                         itemProcessResult.SetError(ex);
                     }
                 }

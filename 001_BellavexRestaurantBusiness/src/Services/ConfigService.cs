@@ -214,8 +214,8 @@ public class ConfigService(DbContextFactory factory, ValidatorManager validator,
         return result;
     }
 
-    public async Task<ServiceResult<List<ApplicationConfigDto>>> GetAllOrganizationConfigAsync(int organizationId,
-        int appId)
+    public async Task<ServiceResult<List<ApplicationConfigDto>>> GetAllOrganizationConfigAsync(int appId,
+        int organizationId)
     {
        
 

@@ -269,6 +269,8 @@ public class CourierService
             OrganizationId = organizationId
         };
 
+        await _userService.CheckUserNameFreeAsync(data.UserName);
+
         // Identity creates the user and the detail row; the role and organisation links are added
         // afterwards in separate calls, so a failure there leaves a user without them.
         var createStatus = await _userManager.CreateAsync(user, data.Pin.ToString());
@@ -286,9 +288,12 @@ public class CourierService
 
         ProcessCheckManager.CheckValidation(_validator.Validate<CourierUpdateValidator>(data));
 
-        // A missing id is not checked before the fields are assigned, so an unknown id throws
-        // there.
-        var user = await _userManager.Users.Where(x => x.Id == id).FirstOrDefaultAsync();
+        // Only a live courier is updated here; any other id is reported as CourierNotFound.
+        var user = await _userManager.Users
+            .Where(x => x.Id == id && !x.Deleted && x.Roles.Any(y => y.RoleId == RoleEnum.Courier.GetHashCode()))
+            .FirstOrDefaultAsync();
+        ProcessCheckManager.CheckGetError(user, ErrorTypeEnum.CourierNotFound);
+        await _userService.CheckUserNameFreeAsync(data.UserName, id);
 
         // Only names and username change; PIN, active flag and email stay as they were.
         user.Name = data.Name;

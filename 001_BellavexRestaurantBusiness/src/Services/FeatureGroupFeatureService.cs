@@ -46,9 +46,9 @@ public class FeatureGroupFeatureService
         // leaves the feature with no links.
         await context.SaveChangesAsync();
 
-        // An empty list means "clear all links"; the method reports true even when there was
+        // An empty or missing list means "clear all links"; the method reports true even when there was
         // nothing to delete.
-        if (featureGroupIds.Length == 0)
+        if (featureGroupIds is not { Length: > 0 })
         {
             return true;
         }
@@ -65,7 +65,7 @@ public class FeatureGroupFeatureService
         context.FeatureGroupFeatures.RemoveRange(existingFeatureGroupFeatures);
         await context.SaveChangesAsync();
 
-        if (featureIds.Length == 0)
+        if (featureIds is not { Length: > 0 })
         {
             return true;
         }

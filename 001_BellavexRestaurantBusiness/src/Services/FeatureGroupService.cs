@@ -170,7 +170,7 @@ public class FeatureGroupService
         result.Data = await context.UpdateAsyncExt(featureGroup);
         ProcessCheckManager.CheckSaveError(result.Data);
         
-        if (data.FeatureIds?.Length != 0)
+        if (data.FeatureIds?.Length > 0)
             ProcessCheckManager.CheckSaveError(await _featureGroupFeatureService.FeatureGroupAddAsync(
                 featureGroup.Id, data.FeatureIds, context));
 

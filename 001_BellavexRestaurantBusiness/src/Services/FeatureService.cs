@@ -62,7 +62,7 @@ namespace Bellavex.Restaurant.Business.Services
             else
             {
                 result.Data = await querySelect.ToListAsync();
-                ExceptionHandler.ProcessCheckManager.CheckGetAllError(result.Data, ErrorTypeEnum.DataSaveFailed);
+                ExceptionHandler.ProcessCheckManager.CheckGetAllError(result.Data, ErrorTypeEnum.FeatureNotFound);
 
                 result.Data = result.Data.OrderBy(x => x.DisplayOrder).ToList();
                 return result;
@@ -93,7 +93,7 @@ namespace Bellavex.Restaurant.Business.Services
             else
             {
                 result.Data = await querySelect.ToListAsync();
-                ExceptionHandler.ProcessCheckManager.CheckGetAllError(result.Data, ErrorTypeEnum.DataSaveFailed);
+                ExceptionHandler.ProcessCheckManager.CheckGetAllError(result.Data, ErrorTypeEnum.FeatureNotFound);
 
                 result.Data = result.Data.OrderBy(x => x.DisplayOrder).ToList();
                 return result;
@@ -124,7 +124,7 @@ namespace Bellavex.Restaurant.Business.Services
             else
             {
                 result.Data = await querySelect.ToListAsync();
-                ExceptionHandler.ProcessCheckManager.CheckGetAllError(result.Data, ErrorTypeEnum.DataSaveFailed);
+                ExceptionHandler.ProcessCheckManager.CheckGetAllError(result.Data, ErrorTypeEnum.FeatureNotFound);
 
                 result.Data = result.Data.OrderBy(x => x.DisplayOrder).ToList();
                 return result;
@@ -165,7 +165,7 @@ namespace Bellavex.Restaurant.Business.Services
             var querySelect = _querySchema.SelectDetail(query, context);
 
             result.Data = await querySelect.FirstOrDefaultAsync();
-            ExceptionHandler.ProcessCheckManager.CheckGetError(result.Data, ErrorTypeEnum.DataSaveFailed);
+            ExceptionHandler.ProcessCheckManager.CheckGetError(result.Data, ErrorTypeEnum.FeatureNotFound);
 
             return result;
         }
@@ -238,7 +238,7 @@ namespace Bellavex.Restaurant.Business.Services
 
 
             //link feature Group
-            if (data.FeatureGroupIds.Length > 0)
+            if (data.FeatureGroupIds?.Length > 0)
             {
                 ExceptionHandler.ProcessCheckManager.CheckSaveError(await _featureGroupFeatureService.FeatureAddAsync(entity.Id, data.FeatureGroupIds, context));
             }
@@ -263,7 +263,7 @@ namespace Bellavex.Restaurant.Business.Services
                 ExceptionHandler.ProcessCheckManager.CheckValidation(_validator.Validate<FeatureUpdateValidator>(data));
                 #region Entity
                 var entity = WithinOrganization(await context.GetAsync<Entity.Feature>(id), organizationId);
-                ExceptionHandler.ProcessCheckManager.CheckGetError(entity, ErrorTypeEnum.DataSaveFailed);
+                ExceptionHandler.ProcessCheckManager.CheckGetError(entity, ErrorTypeEnum.FeatureNotFound);
                 entity.Name = data.Name;
                 entity.LanguageId = data.LanguageId;
                 entity.AdditionalPrice = data.AdditionalPrice;
@@ -297,7 +297,7 @@ namespace Bellavex.Restaurant.Business.Services
             var result = new ServiceResult<Feature>();
 
             var entity = WithinOrganization(await context.GetAsync<Entity.Feature>(id, null, true), organizationId);
-            ExceptionHandler.ProcessCheckManager.CheckGetError(entity, ErrorTypeEnum.DataSaveFailed);
+            ExceptionHandler.ProcessCheckManager.CheckGetError(entity, ErrorTypeEnum.FeatureNotFound);
 
             if (prm.Deleted.HasValue)
                 entity.Deleted = prm.Deleted.Value;
@@ -320,7 +320,7 @@ namespace Bellavex.Restaurant.Business.Services
             var result = new ServiceResult<Feature>();
 
             var entity = WithinOrganization(await context.GetAsync<Entity.Feature>(id), organizationId);
-            ExceptionHandler.ProcessCheckManager.CheckGetError(entity, ErrorTypeEnum.DataSaveFailed);
+            ExceptionHandler.ProcessCheckManager.CheckGetError(entity, ErrorTypeEnum.FeatureNotFound);
 
             ExceptionHandler.ProcessCheckManager.CheckDeleteError(await context.SoftDeleteAndLogChangesAsync(entity));
             return result;

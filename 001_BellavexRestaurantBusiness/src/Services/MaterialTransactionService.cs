@@ -212,9 +212,9 @@ namespace Bellavex.Restaurant.Business.Services
 
         /// <summary>
         /// Option totals are kept per product, serving, material and unit so they can be added onto
-        /// matching serving-recipe rows.
+        /// matching serving-recipe rows, or stand as rows of their own where none matches.
         /// </summary>
-        private async Task<List<OrderProductFeatureRecipes>?> GetOrderProductFeatureRecipe(int endOfDayId, int organizationId, PrisarelContext context)
+        private async Task<List<OrderProductRecipes>?> GetOrderProductFeatureRecipe(int endOfDayId, int organizationId, PrisarelContext context)
         {
             // Joined on feature and serving rather than through nested SelectMany, so no APPLY
             // is needed; deleted recipes and items consume nothing.
@@ -226,10 +226,17 @@ namespace Bellavex.Restaurant.Business.Services
                                      (z, i) => new
                                      {
                                          ProductId = z.Products.ProductId,
+                                         ProductName = z.Products.ProductName,
+                                         ProductErpIntegrationKey = z.Products.Product.ErpIntegrationKey,
                                          ServingId = i.FeatureServingRecipe.ServingId,
+                                         ServingTypeName = z.Products.ServingName,
                                          FeatureId = i.FeatureServingRecipe.FeatureId,
                                          MaterialId = i.MaterialId,
+                                         MaterialName = i.Material.Name,
+                                         MaterialErpIntegrationKey = i.Material.ErpIntegrationKey,
                                          MeasureUnitId = i.Material.StockMeasureUnit.Id,
+                                         MeasureUnitName = i.Material.StockMeasureUnit.Name,
+                                         MeasureUnitErpIntegrationKey = i.Material.StockMeasureUnit.ErpIntegrationKey,
                                          Quantity = i.Quantity
                                      }
                                 ).ToListAsync();
@@ -245,13 +252,21 @@ namespace Bellavex.Restaurant.Business.Services
                     MaterialId = g.MaterialId,
                     MeasureUnitId = g.MeasureUnitId
                 })?
-                .Select(y => new OrderProductFeatureRecipes
+                .Select(y => new OrderProductRecipes
                 {
                     ProductId = y.Key.ProductId,
+                    ProductName = y.First().ProductName,
+                    ProductErpIntegrationKey = y.First().ProductErpIntegrationKey,
                     ServingId = y.Key.ServingId,
+                    ServingTypeName = y.First().ServingTypeName,
                     MaterialId = y.Key.MaterialId,
+                    MaterialName = y.First().MaterialName,
+                    MaterialErpIntegrationKey = y.First().MaterialErpIntegrationKey,
                     MeasureUnitId = y.Key.MeasureUnitId,
+                    MeasureUnitName = y.First().MeasureUnitName,
+                    MeasureUnitErpIntegrationKey = y.First().MeasureUnitErpIntegrationKey,
                     TotalQuantity = y.Sum(q => q.Quantity),
+                    ItemCount = y.Count(),
                 }).ToList();
         }
 
@@ -269,13 +284,19 @@ namespace Bellavex.Restaurant.Business.Services
             var featureRecipes = await GetOrderProductFeatureRecipe(endOfDayId, organizationId, context);
 
 
+            // An option's material that the serving recipe does not use is consumed on a row of its own.
+            var featureOnlyRecipes = featureRecipes.Where(x => !productRecipes.Any(p => !p.IsProductTran && p.ProductId == x.ProductId && p.ServingId == x.ServingId &&
+                p.MaterialId == x.MaterialId && p.MeasureUnitId == x.MeasureUnitId)).ToList();
+
             List<MaterialTransaction> materials = new();
-            foreach (var productItem in productRecipes)
+            foreach (var productItem in productRecipes.Concat(featureOnlyRecipes))
             {
                 // Only the first matching option total is added. Option rows are grouped by
                 // product, serving, material and unit, so at most one matches. Example: serving
                 // recipe gives 0.30 of a material, options add 0.05, the stored total is 0.35.
-                var featureItem = featureRecipes.FirstOrDefault(x => x.ProductId == productItem.ProductId && x.ServingId == productItem.ServingId &&
+                // A product counted as itself (its MaterialId is the product's id) takes none.
+                var featureItem = productItem.IsProductTran || featureOnlyRecipes.Contains(productItem) ? null
+                : featureRecipes.FirstOrDefault(x => x.ProductId == productItem.ProductId && x.ServingId == productItem.ServingId &&
                 x.MaterialId == productItem.MaterialId && x.MeasureUnitId == productItem.MeasureUnitId);
 
                 materials.Add(new MaterialTransaction

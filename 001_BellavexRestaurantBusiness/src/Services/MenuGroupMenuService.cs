@@ -31,8 +31,8 @@ public class MenuGroupMenuService
 
         context.MenuGroupMenus.RemoveRange(menuGroupMenu);
         await context.SaveChangesAsync();
-        // An empty group list only clears links and counts as success.
-        if (menuGroupIds.Length == 0)
+        // An empty or missing group list only clears links and counts as success.
+        if (menuGroupIds is not { Length: > 0 })
         {
             return true;
         }

@@ -116,7 +116,7 @@ public class MenuGroupService
 
         using var context = _factory.CreateDbContext();
         var result = new ServiceResult<List<MenuGroupTreeModelKeyValueDto>>();
-        var query = context.MenuGroups.Where(x => x.Deleted == false).AsNoTracking().AsQueryable();
+        var query = context.MenuGroups.Where(x => x.Deleted == false && x.OrganizationId == organizationId).AsNoTracking().AsQueryable();
         var treeModel = new List<MenuGroup>();
         query = _querySchema.SelectTreeKeyValue(query, organizationId);
 
@@ -143,7 +143,7 @@ public class MenuGroupService
 
         using var context = _factory.CreateDbContext();
         var result = new ServiceResult<List<MenuGroupTreeModelDto>>();
-        var query = context.MenuGroups.Where(x => x.Deleted == false).AsNoTracking().AsQueryable();
+        var query = context.MenuGroups.Where(x => x.Deleted == false && x.OrganizationId == organizationId).AsNoTracking().AsQueryable();
         var treeModel = new List<MenuGroup>();
         query = _querySchema.SelectTree(query, organizationId);
 
@@ -151,7 +151,8 @@ public class MenuGroupService
 
         ProcessCheckManager.CheckGetAllError(entities);
 
-        var parents = entities.Where(x => x.SubMenuGroup == false && !x.ParentId.HasValue).ToList();
+        // SelectTree maps a root group's ParentId to 0.
+        var parents = entities.Where(x => x.SubMenuGroup == false && (x.ParentId ?? 0) == 0).ToList();
 
         foreach (var parent in parents)
         {
@@ -259,11 +260,7 @@ public class MenuGroupService
         {
             var parent = await context.MenuGroups.Include(x => x.Menus).Where(x => x.Id == data.ParentId)
                 .FirstOrDefaultAsync();
-            if (parent == null)
-            {
-                result.ErrorCode = ErrorTypeEnum.MenuGroupNotFound;
-                return result;
-            }
+            ProcessCheckManager.CheckGetError(parent, ErrorTypeEnum.MenuGroupNotFound);
             layer = parent.Layer;
             parentGroupId = parent.ParentGroupId;
         }

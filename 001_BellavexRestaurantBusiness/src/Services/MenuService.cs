@@ -218,7 +218,7 @@ public class MenuService
         
         ProcessCheckManager.CheckUpdateError(result.Data);
 
-        if (data.MenuGroupIds.Length > 0)
+        if (data.MenuGroupIds?.Length > 0)
         {
             var groupResult =await _menuGroupMenuService.MenuAddAsync(newRow.Id, organizationId, data.MenuGroupIds, context);
             

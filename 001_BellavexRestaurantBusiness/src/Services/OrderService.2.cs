@@ -209,7 +209,7 @@ namespace Bellavex.Restaurant.Business.Services
 
 				// Only orders with nothing left to pay can be moved; any remaining amount blocks
 				// the move.
-				RaiseConditionalError(order.RemainingPrice == decimal.Zero, ErrorTypeEnum.MoveOrderOnlyRemainingPriceIsZero);
+				RaiseConditionalError(order.RemainingPrice > decimal.Zero, ErrorTypeEnum.MoveOrderOnlyRemainingPriceIsZero);
 				RaiseConditionalError(order.OrderStatusEnum == OrderStatusEnums.Delivery ||
 					order.OrderStatusEnum == OrderStatusEnums.OrderClosed ||
 					order.OrderStatusEnum == OrderStatusEnums.Canceled, ErrorTypeEnum.OrderStatusInvalid);

@@ -256,6 +256,7 @@ namespace Bellavex.Restaurant.Business.Services
 
                     order.OrderStatusEnum = OrderStatusEnums.OrderClosed;
                     orderList.Add(order);
+                    await _AddOrderHistoryAsync(context, order);
 
                     var payments = await context.Payments.Where(x => x.OrderId == orderId)
                         .ToListAsync();

@@ -85,9 +85,9 @@ namespace Bellavex.Restaurant.Business.Services
 
             ProcessCheckManager.CheckUpdateError(await ctx.UpdateAndLogChangesAsync(order));
             await _UpdateTableStatusAsync(ctx, order?.TableId);
-            // Stock movements are removed only when an item is made Free. Cancelled items keep
-            // their stock transactions.
-            if (orderItemStatus == OrderItemStatusEnum.Free && order.Organization.TrackStocks)
+            // Stock movements are removed only when an item is cancelled, as when the whole order is
+            // cancelled. Free items are still served and keep their stock transactions.
+            if (orderItemStatus == OrderItemStatusEnum.Canceled && order.Organization.TrackStocks)
             {
                 await _DeleteStockTransactionsOfOrderProductAsync(ctx, orderProduct.Id);
             }
@@ -166,9 +166,10 @@ namespace Bellavex.Restaurant.Business.Services
                         // The tax rate is stored as a percentage and prices include tax. A rate of
                         // 8 gives a divider of 1.08.
                         var taxDivider = decimal.One + ((decimal)product.TaxDefinition.Tax / 100);
-                        // Takes the tax portion out of a gross price. Example: 108.00 - 108.00 /
-                        // 1.08 = 8.00.
-                        var taxAmount = serving.Price - (serving.Price / taxDivider); // (P×R÷(1+R))
+                        // Takes the tax portion out of a gross price, rounded to cents as the line's
+                        // column keeps it, so the order's tax stays the sum of its lines. Example:
+                        // 108.00 - 108.00 / 1.08 = 8.00.
+                        var taxAmount = Math.Round(serving.Price - (serving.Price / taxDivider), 2, MidpointRounding.AwayFromZero); // (P×R÷(1+R))
                         subTotalPrice += serving.Price;
                         totalPrice += serving.Price;
                         totalTaxAmount += taxAmount;

@@ -31,6 +31,7 @@ public partial class OrderService
             {
                 List<Order> orders = new List<Order>();
                 List<Payment> payments = new List<Payment>();
+                var gpsUpdates = new List<(int AddressId, decimal Latitude, decimal Longitude)>();
 
                 var employee = await db.Users.Where(x =>
                             x.Id == data.CourierId &&
@@ -69,8 +70,11 @@ public partial class OrderService
                     {
                         order.Latitude = packetOrderPachDeliveredDto.Latitude;
                         order.Longitude = packetOrderPachDeliveredDto.Longitude;
-                        var updateGpsResult = await _addressService.UpdateGPSAsync(order.AddressId.Value,
-                            packetOrderPachDeliveredDto.Latitude.Value, packetOrderPachDeliveredDto.Longitude.Value);
+                        // A typed-in address has no saved address to update.
+                        if (order.AddressId != null)
+                        {
+                            gpsUpdates.Add((order.AddressId.Value, packetOrderPachDeliveredDto.Latitude.Value, packetOrderPachDeliveredDto.Longitude.Value));
+                        }
                     }
 
                     var paymentMethods = await db.PaymentMethods.ToListAsync();
@@ -108,6 +112,13 @@ public partial class OrderService
                 ProcessCheckManager.CheckRangeSaveError(await db.AddRangeAsyncExt(payments));
 
                 await transaction.CommitAsync();
+
+                // AddressService saves on its own connection, so the saved addresses take the position
+                // after the commit rather than while this transaction holds the orders.
+                foreach (var gps in gpsUpdates)
+                {
+                    await _addressService.UpdateGPSAsync(gps.AddressId, gps.Latitude, gps.Longitude);
+                }
             }
             catch (Exception exception)
             {

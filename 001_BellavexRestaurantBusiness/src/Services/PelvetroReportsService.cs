@@ -315,7 +315,7 @@ public class PelvetroReportsService
             await tx.RollbackAsync();
         }
 
-        return ProcessResult.Success();
+        return result.ErrorCode.HasValue ? ProcessResult.Error(result.ErrorCode.Value) : ProcessResult.Success();
     }
 
     public async Task<ServiceResult<object>> UpdateDetails(PelvetroReportUpdateDetailsDto dto, int organizationId)

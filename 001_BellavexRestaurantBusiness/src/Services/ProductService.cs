@@ -234,6 +234,8 @@ public class ProductService
         {
             Id = model.Id,
             Name = model.Name,
+            ErpIntegrationKey = model.ErpIntegrationKey,
+            StockMeasureUnitId = model.StockMeasureUnitId,
             Favorite = model.Favorite,
             DisplayOrder = model.DisplayOrder,
             TrackStock = model.TrackStock,
@@ -507,17 +509,17 @@ public class ProductService
         
         #region
 
-        if (data.FeatureGroupIds.Length > 0)
+        if (data.FeatureGroupIds?.Length > 0)
         {
-            await _productFeatureGroupService.ProductAddAsync(product.Id, organizationId, data.FeatureGroupIds,
-                ctx);
+            await _productFeatureGroupService.ProductAddAsync(product.Id, organizationId,
+                data.FeatureGroupIds.Except(defaultFeatureGroupIds).ToArray(), ctx);
         }
         
         #endregion
 
         #region
 
-        if (data.MenuGroupIds.Length > 0)
+        if (data.MenuGroupIds?.Length > 0)
         {
             bool result1 =
                 await _productMenuGroupService.ProductAddAsync(product.Id, organizationId, data.MenuGroupIds, ctx);
@@ -568,7 +570,7 @@ public class ProductService
         {
             ProcessCheckManager.CheckValidation(_validator.Validate<ProductUpdateValidator>(data));
 
-            Product product = await context.GetAsync<Product>(productId, null, false, null);
+            Product product = await context.GetAsync<Product>(productId, new[] { nameof(Product.Printers) }, false, null);
             ProcessCheckManager.CheckGetError(product);
 
             if (product.OrganizationId != organizationId)
@@ -627,6 +629,7 @@ public class ProductService
         var result = new ServiceResult<Product>();
 
         Product product = await context.GetAsync<Product>(id, null, true, null);
+        ProcessCheckManager.CheckGetError(product, ErrorTypeEnum.ProductNotFound);
 
         if (product is not null && product.OrganizationId != organizationId)
         {

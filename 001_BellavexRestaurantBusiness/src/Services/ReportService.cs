@@ -51,14 +51,14 @@ public partial class ReportService
     }
 
     /// <summary>
-    /// Totals the orders of one end-of-day record per order type, and returns their sum and count.
+    /// Totals the orders of one end-of-day record per order status, with each order type's sum and count.
     /// </summary>
     public async Task<ServiceListResult<SumOrderTypePaymentDto>> SumOrderTypePayment(int endOfDayId, int organizationId,
         int? orderStatusId = null)
     {
-        // A null or zero status selects orders with no status, and any other value selects orders
-        // that have one. The value only picks "is" or "is not". The parameter passed below is not
-        // compared in this text.
+        return await GetSumOrderPaymentStatusByOrderTypeAsync(organizationId, endOfDayId, orderStatusId);
+        // Another code base's model (OrderTypes.OrderTypeName, Orders.OrderSum, one row per order type); its rows do not fit SumOrderTypePaymentDto.
+#if FOREIGN_CODE
         string condition = (!orderStatusId.HasValue || orderStatusId == 0) ? "is not" : "is";
         var data = await _factory.ExecuteText(@$"
 SELECT
@@ -96,6 +96,7 @@ ORDER BY
         }
 
         return result;
+#endif
     }
     
     public async Task<ServiceResult<SumOrderProductSummaryDto>> SumOrderProductSummary(int endOfDayId, int organizationId)
@@ -268,12 +269,15 @@ ORDER BY
             var lastEndOfDay = await _endOfDayService.GetStartDay(organizationId);
             args.Add(("ord.EndOfDayId", lastEndOfDay.Data.Id));
         }
-        // With no status ids given, the query is told to match orders whose status is null, and
-        // the not-null flag is set to 0.
+        else if (prm.EndOfDayId.HasValue)
+        {
+            args.Add(("ord.EndOfDayId", prm.EndOfDayId.Value));
+        }
+        // With no status ids given, no status is asked for: every order has one, so asking for a null
+        // status would match none.
         if (prm.OrderStatusIds.IsNotAny())
         {
-            args.Add(("ord.OrderStatusId", null));
-            args.Add(("ord.OrderStatus_is_not_null", 0));
+            args.Add(("ord.OrderStatus_is_not_null", 1));
         }
         if (prm.OrganizationId.HasValue)
         {

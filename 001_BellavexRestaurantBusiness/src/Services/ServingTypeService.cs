@@ -226,6 +226,8 @@ namespace Bellavex.Restaurant.Business.Services
                 if (existingRecord != null && organizationId > 0 && existingRecord.OrganizationId != organizationId)
                     existingRecord = null;
                 ProcessCheckManager.CheckGetError(existingRecord, ErrorTypeEnum.ServingTypeNotFound);
+                if (existingRecord.SystemDefined)
+                    ProcessCheckManager.ThrowCustomException(ErrorTypeEnum.ServingTypeDefinedNotDelete);
                 // The organization's rule set is checked against the record's scope before any
                 // field is changed.
                 await _management.UpdateProcessRuleSet(organizationId, existingRecord.RecordScopeId);

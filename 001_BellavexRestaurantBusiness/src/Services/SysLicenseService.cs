@@ -48,11 +48,10 @@ namespace Bellavex.Restaurant.Business.Services
         public async Task<SysApplicationDto> GetApplicationForKey(string key = null)
         {
             // This lookup is a GET with the key in the query string and no authorization header.
-            // GetStringAsync throws HttpRequestException on a non-success status, so no status
-            // check is done here.
+            // A non-success status or an unreachable server reports the detail service error.
             var baseUrl = $"https://licensing.example/v2/smr_api.php?evnt=getLicenceDetail&code={key}";
             var client = _clientFactory.CreateClient();
-            var response = await client.GetStringAsync(baseUrl);
+            var response = await CallAsync(client.GetStringAsync(baseUrl), Entity.Enums.ErrorTypeEnum.LicenseServiceLicenseDetailNotFound);
 
             // The snake-case resolver maps response fields such as hardware_id onto PascalCase
             // properties. With ProcessDictionaryKeys set, dictionary keys are converted too.
@@ -76,7 +75,7 @@ namespace Bellavex.Restaurant.Business.Services
             // StringContent without a media type is sent as text/plain in UTF-8.
             var content = new StringContent(JsonConvert.SerializeObject(new { key }));
 
-            var response = await client.PostAsync(baseUrl, content);
+            var response = await CallAsync(client.PostAsync(baseUrl, content), Entity.Enums.ErrorTypeEnum.LicenseServiceLicenseDetailNotFound);
             // Only 200 is accepted. Any other status, including other 2xx codes such as 204,
             // reports the detail service error.
             if (response.StatusCode != System.Net.HttpStatusCode.OK)
@@ -113,7 +112,7 @@ namespace Bellavex.Restaurant.Business.Services
             // true or false.
             var content = new StringContent(JsonConvert.SerializeObject(new { key, hardware_id = hardwareId, organization_key = organizationKey, status = status ? 1 : 0 }));
 
-            var response = await client.PostAsync(baseUrl, content);
+            var response = await CallAsync(client.PostAsync(baseUrl, content), Entity.Enums.ErrorTypeEnum.LicenseServiceAppLicenseUpdateFailed);
             if (response.StatusCode != System.Net.HttpStatusCode.OK)
             {
                 ProcessCheckManager.ThrowCustomException(Entity.Enums.ErrorTypeEnum.LicenseServiceAppLicenseUpdateFailed);
@@ -144,7 +143,7 @@ namespace Bellavex.Restaurant.Business.Services
 
             var content = new StringContent(JsonConvert.SerializeObject(new { key }));
 
-            var response = await client.PostAsync(baseUrl, content);
+            var response = await CallAsync(client.PostAsync(baseUrl, content), Entity.Enums.ErrorTypeEnum.LicenseServiceAppLicenseClientNotFound);
             if (response.StatusCode != System.Net.HttpStatusCode.OK)
             {
                 ProcessCheckManager.ThrowCustomException(Entity.Enums.ErrorTypeEnum.LicenseServiceAppLicenseClientNotFound);
@@ -178,7 +177,7 @@ namespace Bellavex.Restaurant.Business.Services
             // names are not converted for requests.
             var content = new StringContent(JsonConvert.SerializeObject(new { key, appId, userHandler }));
 
-            var response = await client.PostAsync(baseUrl, content);
+            var response = await CallAsync(client.PostAsync(baseUrl, content), Entity.Enums.ErrorTypeEnum.LicenseServiceAppLicenseClientAddFailed);
             if (response.StatusCode != System.Net.HttpStatusCode.OK)
             {
                 ProcessCheckManager.ThrowCustomException(Entity.Enums.ErrorTypeEnum.LicenseServiceAppLicenseClientAddFailed);
@@ -210,7 +209,7 @@ namespace Bellavex.Restaurant.Business.Services
             // sysId is sent camelCase, matching the other client calls.
             var content = new StringContent(JsonConvert.SerializeObject(new { key, sysId }));
 
-            var response = await client.PostAsync(baseUrl, content);
+            var response = await CallAsync(client.PostAsync(baseUrl, content), Entity.Enums.ErrorTypeEnum.LicenseServiceAppLicenseClientDeleteFailed);
             if (response.StatusCode != System.Net.HttpStatusCode.OK)
             {
                 ProcessCheckManager.ThrowCustomException(Entity.Enums.ErrorTypeEnum.LicenseServiceAppLicenseClientDeleteFailed);
@@ -243,7 +242,7 @@ namespace Bellavex.Restaurant.Business.Services
             // EditAppLicenseDetail.
             var content = new StringContent(JsonConvert.SerializeObject(new { key, sysId, sysStatus, userHandler }));
 
-            var response = await client.PostAsync(baseUrl, content);
+            var response = await CallAsync(client.PostAsync(baseUrl, content), Entity.Enums.ErrorTypeEnum.LicenseServiceAppLicenseClientUpdateFailed);
             if (response.StatusCode != System.Net.HttpStatusCode.OK)
             {
                 ProcessCheckManager.ThrowCustomException(Entity.Enums.ErrorTypeEnum.LicenseServiceAppLicenseClientUpdateFailed);
@@ -274,7 +273,7 @@ namespace Bellavex.Restaurant.Business.Services
 
             var content = new StringContent(JsonConvert.SerializeObject(new { key }));
 
-            var response = await client.PostAsync(baseUrl, content);
+            var response = await CallAsync(client.PostAsync(baseUrl, content), Entity.Enums.ErrorTypeEnum.LicenseServiceTokenNotFound);
 
             // There is no authorization header on this call. The activation key alone obtains the
             // token.
@@ -300,6 +299,23 @@ namespace Bellavex.Restaurant.Business.Services
             }
 
             return result;
+        }
+
+        /// <summary>
+        /// An unreachable licence server (no name, no connection, time-out) fails the call with the
+        /// same error as a refused answer; the cause is logged.
+        /// </summary>
+        private static async Task<T> CallAsync<T>(Task<T> call, Entity.Enums.ErrorTypeEnum error)
+        {
+            try
+            {
+                return await call;
+            }
+            catch (Exception ex) when (ex is HttpRequestException or TaskCanceledException)
+            {
+                Serilog.Log.Error(ex, "Licence server call failed: {Error}", error);
+                throw ExceptionBuilder.Build(error);
+            }
         }
 
     }

@@ -186,6 +186,7 @@ namespace Bellavex.Restaurant.Business.Services {
                 await ManagedOrganizationIdsAsync(context, user, role);
             }
             await CheckPasswordRulesAsync(user, data.Password, customRules: false);
+            await CheckUserNameFreeAsync(data.UserName);
 
             var createStatus = await _userManager.CreateAsync(user, data.Password);
             ProcessCheckManager.CheckIdentityValidation(createStatus, ErrorTypeEnum.DataSaveFailed);
@@ -219,6 +220,7 @@ namespace Bellavex.Restaurant.Business.Services {
                 OrganizationId = organizationId
             };
             await CheckPasswordRulesAsync(user, data.Password, customRules: false);
+            await CheckUserNameFreeAsync(data.UserName);
 
             // As in CourierService, the role, organization and detail rows are added after Identity
             // has created the user, in separate calls.
@@ -253,6 +255,7 @@ namespace Bellavex.Restaurant.Business.Services {
             user.UpdateDate = DateTime.Now;
             user.OrganizationId = organizationId;
             await CheckPasswordRulesAsync(user, data.Password, customRules: true);
+            await CheckUserNameFreeAsync(data.UserName);
 
             var createStatus = await _userManager.CreateAsync(user, data.Password);
             ProcessCheckManager.CheckIdentityValidation(createStatus, ErrorTypeEnum.DataSaveFailed);
@@ -351,6 +354,7 @@ namespace Bellavex.Restaurant.Business.Services {
         public async Task<ServiceResult<UserDetailDto>> Update(int id, UserUpdateDto data) {
             ProcessCheckManager.CheckValidation(_validator.Validate<UserUpdateValidator>(data));
             var user = await GetUserEntityAsync(id);
+            await CheckUserNameFreeAsync(data.UserName, id);
 
             _mapper.Map(data, user);
             user.UpdateDate = DateTime.Now;
@@ -363,6 +367,7 @@ namespace Bellavex.Restaurant.Business.Services {
         public async Task<ServiceResult<UserDetailDto>> UpdateEmployee(int id, EmployeeUpdateDto data) {
             ProcessCheckManager.CheckValidation(_validator.Validate<EmployeeUpdateValidator>(data));
             var user = await GetUserEntityAsync(id);
+            await CheckUserNameFreeAsync(data.UserName, id);
 
             user.Name = data.Name;
             user.LastName = data.LastName;
@@ -465,6 +470,7 @@ namespace Bellavex.Restaurant.Business.Services {
             }
 
             if (prm.UserName != null) {
+                await CheckUserNameFreeAsync(prm.UserName, id);
                 user.UserName = prm.UserName;
             }
 
@@ -633,6 +639,15 @@ namespace Bellavex.Restaurant.Business.Services {
             var user = await _userManager.Users.Where(x => x.Id == id && !x.Deleted).FirstOrDefaultAsync();
             ProcessCheckManager.CheckGetError(user, ErrorTypeEnum.UserNotFound);
             return user;
+        }
+
+        /// <summary>
+        /// User names are unique (Identity refuses a taken one with a bare save failure), so a name
+        /// held by another user, deleted or not, is reported as NameAlreadyExists.
+        /// </summary>
+        public async Task CheckUserNameFreeAsync(string userName, int userId = 0) {
+            var owner = await _userManager.FindByNameAsync(userName ?? string.Empty);
+            ProcessCheckManager.RaiseConditionalError(owner != null && owner.Id != userId, ErrorTypeEnum.NameAlreadyExists);
         }
 
         private async Task<Role> GetRoleAsync(int roleId) {

@@ -22,9 +22,10 @@ public class WebHooksConfig
     }
 
     /// <summary>
-    /// Off by default, with Urls left null.
+    /// Off by default, with Urls left null. A new instance each time: AppSettingsConfig starts its
+    /// WebHooks from it and the configuration binder fills that instance in.
     /// </summary>
-    public static WebHooksConfig Default { get; } = new()
+    public static WebHooksConfig Default => new()
     {
         Enabled = false
     };

@@ -85,7 +85,7 @@ namespace Bellavex.Restoran.PrinterService.Services
                 Content = new StringContent(content, Encoding.UTF8, CONTENT_TYPE),
                 Headers =
                 {
-                    {"X-Licence-ApplicationId", "YOUR_APPLICATION_ID" }
+                    {"X-Licence-ApplicationId", "8011" } // Yazıcı Servisi (005 ApplicationDataSet)
                 }
             };
         }

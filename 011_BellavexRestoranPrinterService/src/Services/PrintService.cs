@@ -81,30 +81,38 @@ namespace Bellavex.Restoran.PrinterService.Services
             {
                 foreach (var item in printerReportLogList)
                 {
-                    // A non-Base64 MrtContent throws and ends the loop, leaving later jobs
-                    // unprinted in this cycle.
-                    var reportBytes = Convert.FromBase64String(item.MrtContent);
-
-                    report.PrinterSettings.PrinterName = item.PrinterName;
-                    report.LoadDocument(reportBytes);
-                    #region Printed_Control
-                    // Reset before each print so a Printed event from the previous job does not
-                    // mark this one as done.
-                    _printedControl = false;
-                    #endregion
-                    // false prints without showing the printer dialog, which a service cannot
-                    // display.
-                    report.Print(false);
-
-                    #region Printed_Control2
-                    if (_printedControl is true)
+                    // A malformed job (e.g. non-Base64 MrtContent) fails alone: it is reported in
+                    // the result and the later jobs are still printed.
+                    try
                     {
-                        result.Data.ProcessedIds.Add(new PrinterReportLogUpdateProcessSubDto()
+                        var reportBytes = Convert.FromBase64String(item.MrtContent);
+
+                        report.PrinterSettings.PrinterName = item.PrinterName;
+                        report.LoadDocument(reportBytes);
+                        #region Printed_Control
+                        // Reset before each print so a Printed event from the previous job does not
+                        // mark this one as done.
+                        _printedControl = false;
+                        #endregion
+                        // false prints without showing the printer dialog, which a service cannot
+                        // display.
+                        report.Print(false);
+
+                        #region Printed_Control2
+                        if (_printedControl is true)
                         {
-                            ProcessedId = item.Id
-                        });
+                            result.Data.ProcessedIds.Add(new PrinterReportLogUpdateProcessSubDto()
+                            {
+                                ProcessedId = item.Id
+                            });
+                        }
+                        #endregion
                     }
-                    #endregion
+                    catch (Exception e)
+                    {
+                        result.Success = false;
+                        result.Message += $"Job {item.Id}: {e.Message} ";
+                    }
                 }
             }
             finally
@@ -145,7 +153,7 @@ namespace Bellavex.Restoran.PrinterService.Services
 
             var printReportResult = PrintReportLog(getPrinterReportLog.Data, cpuId);
 
-            if (!getPrinterReportLog.Success)
+            if (!printReportResult.Success)
             {
                 result.Success = false;
                 result.Message = printReportResult.Message;

@@ -32,6 +32,8 @@ namespace Bellavex.Restaurant.Business.Services.Query
                 {
                     Id = x.Id,
                     Name = x.Name,
+                    CreateDate = x.CreateDate,
+                    UpdateDate = x.UpdateDate,
                     Language = new LanguageDto
                     {
                         Id = x.Language.Id,
@@ -53,6 +55,7 @@ namespace Bellavex.Restaurant.Business.Services.Query
                             Name = y.Feature.Name,
                             AdditionalPrice = y.Feature.AdditionalPrice.GetValueOrDefault(),
                             CreateDate = y.Feature.CreateDate,
+                            UpdateDate = y.Feature.UpdateDate,
                             DisplayOrder = y.Feature.DisplayOrder,
                             Active = y.Feature.Active,
                             Language = new LanguageDto

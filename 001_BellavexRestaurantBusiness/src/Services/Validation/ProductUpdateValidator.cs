@@ -22,9 +22,9 @@ namespace Bellavex.Restaurant.Business.Services.Validation
             RuleFor(x => x.MenuGroupIds).NotNull();
             RuleFor(x => x.PrinterIds).NotNull();
             // Each list entry must be non-zero. An empty array passes with no checks.
-            RuleForEach(x => x.FeatureGroupIds).NotEqual(0).When(x => x.FeatureGroupIds.Length > 0);
-            RuleForEach(x => x.MenuGroupIds).NotEqual(0).When(x => x.MenuGroupIds.Length > 0);
-            RuleForEach(x => x.PrinterIds).NotEqual(0).When(x => x.PrinterIds.Length > 0);
+            RuleForEach(x => x.FeatureGroupIds).NotEqual(0).When(x => x.FeatureGroupIds is { Length: > 0 });
+            RuleForEach(x => x.MenuGroupIds).NotEqual(0).When(x => x.MenuGroupIds is { Length: > 0 });
+            RuleForEach(x => x.PrinterIds).NotEqual(0).When(x => x.PrinterIds is { Length: > 0 });
             RuleFor(x => x.StockMeasureUnitId).GreaterThan(0);
         }
     }

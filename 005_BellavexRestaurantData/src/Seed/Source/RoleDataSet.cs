@@ -22,7 +22,9 @@ namespace Bellavex.Restaurant.Data.Seed.Source
             new RoleSeedSchema { Name = nameof(RoleEnum.Waiter), RoleScore = (int)RoleScoreEnum.Waiter, BranchRole = true, RoleClaims = ViewClaims },
             // Address (73), payment (69) and takeaway area (85) views are what a courier's deliveries need.
             new RoleSeedSchema { Name = nameof(RoleEnum.Courier), RoleScore = (int)RoleScoreEnum.Courier, BranchRole = true, RoleClaims = new List<int> { 69, 73, 85 } },
-            new RoleSeedSchema { Name = nameof(RoleEnum.Customer), RoleScore = (int)RoleScoreEnum.Customer, RoleClaims = new List<int>() },
+            // Address (73-76): the customer's own addresses; any claim also lets the customer through the
+            // every-user policies (log out, own profile), which require an Authority claim.
+            new RoleSeedSchema { Name = nameof(RoleEnum.Customer), RoleScore = (int)RoleScoreEnum.Customer, RoleClaims = new List<int> { 73, 74, 75, 76 } },
         };
     }
 }

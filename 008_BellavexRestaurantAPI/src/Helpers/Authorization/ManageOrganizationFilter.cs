@@ -19,6 +19,12 @@ namespace Bellavex.Restaurant.API.Helpers.Authorization
                 context.Result = new ObjectResult(resAna) { StatusCode = 400 };
                 return;
             }
+            // Only an anonymous action (customer self sign-up) gets here without a user, who manages
+            // nothing yet; PolicyAuthorizeFilter has already refused anonymous calls to every other route.
+            if (context.HttpContext.User.Identity?.IsAuthenticated != true)
+            {
+                return;
+            }
             // Items are set by PolicyAuthorizeFilter; an action without it reads the same claims from the user.
             var role = context.HttpContext.Items["Role"]?.ToString() ?? context.HttpContext.User.FindFirst(ClaimTypes.Role)?.Value;
             if (role == "CentralOfficeAdmin") // Merkez admin den gelen isteklere müdahale edilmez.
