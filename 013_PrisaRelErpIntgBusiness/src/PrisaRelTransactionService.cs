@@ -28,7 +28,7 @@ namespace PrisaRel.ErpIntg.Business
         private const string API_SEGMENT_MATERIALTRANSACTIONS = "/ErpIntegration/material-transaction";
         private const string API_SEGMENT_PAYMENTTRANSACTİONS = "/ErpIntegration/payment-transaction";
         private readonly Mapper _mapper;
-        private readonly string secretKey = "YOUR_SECRET_KEY";
+        public const string secretKey = "YOUR_SECRET_KEY";
 
         public PrisaRelTransactionService(ClientService clientService, PrisaRelDbContextFactory factory, UserConfigParams config)
         {

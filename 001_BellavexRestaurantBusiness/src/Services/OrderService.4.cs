@@ -242,8 +242,8 @@ namespace Bellavex.Restaurant.Business.Services
                     var order = await context.Orders.Where(x => x.Id == orderId && x.CourierId == data.CourierId)
                         .FirstOrDefaultAsync();
                     ProcessCheckManager.CheckGetError(order, ErrorTypeEnum.OrderNotFound);
-                    // Repayment applies only to orders that are OnWay and of type
-                    // FromCourierToShop. Both checks must pass.
+                    // Repayment applies only to orders that are in Delivery and of type
+                    // Packet. Both checks must pass.
                     if (order.OrderStatusEnum != OrderStatusEnums.Delivery)
                     {
                         ProcessCheckManager.ThrowCustomException(ErrorTypeEnum.UndeliveredCannotBeRepayment);

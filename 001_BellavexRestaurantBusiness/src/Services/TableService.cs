@@ -154,7 +154,7 @@ namespace Bellavex.Restaurant.Business.Services
 
             //check table name already exist and delete flag
             await CheckNameAlreadyAsync(data.Name);
-            // New tables start visible, not deleted, not combined and in the EMPTY status, with
+            // New tables start visible, not deleted, not combined and in the Empty status, with
             // creation and update set to the same time.
             Table table = new Table {
                 Name = data.Name, 

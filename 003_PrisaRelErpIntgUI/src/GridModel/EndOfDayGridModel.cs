@@ -7,6 +7,12 @@ namespace PrisaRel.ErpIntg.UI.GridModel
     /// </summary>
     public class EndOfDayGridModel
     {
+        /// <summary>
+        /// Starts with the _null resource image, so the column never holds a null reference. Declared first and as a
+        /// Bitmap, so the grid makes it column 0 as an image column: the tick column that frmMain reads.
+        /// </summary>
+        public Bitmap? Check { get; set; } = Resources._null;
+
         public int Id { get; set; }
 
         public int OrganizationId { get; set; }
@@ -22,11 +28,6 @@ namespace PrisaRel.ErpIntg.UI.GridModel
         public bool Open { get; set; }
 
         public bool IsProcessed { get; set; }
-
-        /// <summary>
-        /// Starts with the _null resource image, so the column never holds a null reference.
-        /// </summary>
-        public Image? Check { get; set; } = Resources._null;
 
     }
 }

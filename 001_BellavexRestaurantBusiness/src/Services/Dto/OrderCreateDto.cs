@@ -25,7 +25,7 @@ namespace Bellavex.Restaurant.Business.Services.Dto
         }
 
         /// <summary>
-        /// Maps the order type to the report it prints on; ComeGet prints as TakeAway.
+        /// Maps the order type to the report it prints on.
         /// </summary>
         public ReportTypesEnum ReportType
         {
