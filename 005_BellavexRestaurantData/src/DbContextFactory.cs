@@ -98,41 +98,6 @@ public class DbContextFactory : IDesignTimeDbContextFactory<PrisarelContext>
     /// <summary>Where ExecuteSql puts the conditions of its args.</summary>
     public const string SqlFilters = "/*filters*/";
 
-    /// <summary>
-    /// Given SQL text, run as written by Map; each arg is sent as the parameter @alias_Column (for
-    /// "alias.Column"), for the text to use where it needs it.
-    /// </summary>
-    public SqlText ExecuteText(string sql, (string key, object? value)[] args) => new(this, sql, args);
-
-    public sealed class SqlText
-    {
-        private readonly DbContextFactory _factory;
-        private readonly string _sql;
-        private readonly (string key, object? value)[] _args;
-
-        internal SqlText(DbContextFactory factory, string sql, (string key, object? value)[] args)
-        {
-            _factory = factory;
-            _sql = sql;
-            _args = args;
-        }
-
-        /// <summary>Runs the text and maps its rows to T by column name (every property of T needs its column).</summary>
-        public async Task<List<T>> Map<T>()
-        {
-            await using var context = _factory.CreateDbContext();
-            using var command = context.Database.GetDbConnection().CreateCommand();
-            var parameters = _args.Select(arg =>
-            {
-                var parameter = command.CreateParameter();
-                parameter.ParameterName = "@" + Regex.Replace(arg.key.Trim(), @"\W", "_");
-                parameter.Value = arg.value ?? DBNull.Value;
-                return parameter;
-            }).ToArray<object>();
-            return await context.Database.SqlQueryRaw<T>(_sql, parameters).ToListAsync();
-        }
-    }
-
     private static IConfigurationRoot BuildConfiguration()
     {
         // Paths are resolved relative to the working directory, so the tools must run from a
