@@ -191,9 +191,7 @@ namespace Bellavex.Restaurant.Business
             if (serving == null)
                 return false;
 
-            // Soft-deleted servings are included, so the earliest created row chosen as fallback
-            // can be a deleted one.
-            var pservings = await ctx.Servings.Where(x => x.ProductId == serving.ProductId).OrderBy(x => x.CreateDate).ToListAsync();
+            var pservings = await ctx.Servings.Where(x => x.ProductId == serving.ProductId && !x.Deleted).OrderBy(x => x.CreateDate).ToListAsync();
             var pserving = pservings.FirstOrDefault();
             // Clearing all first means a request with defaultServing true moves the default rather
             // than adding a second one.

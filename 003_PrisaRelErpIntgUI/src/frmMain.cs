@@ -253,11 +253,9 @@ namespace PrisaRel.ErpIntg.UI
                     return;
                 }
 
-                // The full remote list is passed, not only the missing closings; the transaction
-                // lists hold lines for the missing closings only.
                 var addEndOfDayDto = new AddRangeEndOfDayDto
                 {
-                    EndOfDay = endOfDay.Data,
+                    EndOfDay = diffEndOfDay,
                     salesTransactionsDtos = salesTransactions,
                     materialTransactionsDtos = materialTransactions,
                     paymentTransactionsDtos = paymentTransactions

@@ -176,6 +176,10 @@ public class CatalogueTests(ApiHost api)
         var servings = await ListAsync(admin, $"/api/v1/Serving?productId={product}");
         Assert.Equal(second, (int)servings.Single(s => (bool)s!["default"]!)!["id"]!);
         await ApiHost.Send(admin, Delete, $"/api/v1/Serving/{first}");
+        // Giving up the default leaves it on the earliest live serving, never on the deleted one.
+        await ApiHost.Send(admin, Patch, $"/api/v1/Serving/{second}", new { @default = false });
+        Assert.True((bool)(await ApiHost.Send(admin, Get, $"/api/v1/Serving/{second}"))["data"]!["default"]!);
+        Assert.Equal(second, (int)(await ListAsync(admin, "/api/v1/Product/cashierapp")).Single(p => (int)p!["id"]! == product)!["servings"]!["id"]!);
     }
 
     [Fact]

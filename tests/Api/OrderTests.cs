@@ -70,7 +70,14 @@ public class OrderTests(ApiHost api)
         Assert.Contains(log["data"]!.AsArray(), l => (int)l!["order_id"]! == saved && (decimal)l["payment_amount"]! == 150m);
 
         var again = await shop.OpenAsync(cashier, "packet", new { address_id = address, customer_id = Shop.UserId(admin) });
-        var typed = await shop.OpenAsync(cashier, "packet", new { customer_name = "Veli", general_address = "Cadde 2", payment_preference_id = 1 });
+        var typed = await shop.OpenAsync(cashier, "packet", new
+        {
+            customer_name = "Veli", customer_last_name = "Kaya", customer_phone_number = "5551112233", district = "Kadıköy",
+            general_address = "Cadde 2", latitude = 40.99m, longitude = 29.02m, payment_preference_id = 1
+        });
+        var typedIn = await Shop.GetAsync(cashier, typed);
+        Assert.Equal(("Veli", "Kaya", "5551112233", "Kadıköy", "Cadde 2", 40.99m, 29.02m), ((string)typedIn["customer_name"]!, (string)typedIn["customer_last_name"]!,
+            (string)typedIn["customer_phone_number"]!, (string)typedIn["district"]!, (string)typedIn["general_address"]!, (decimal)typedIn["latitude"]!, (decimal)typedIn["longitude"]!));
         await shop.AddAsync(cashier, again, (shop.Serving150, []));
         await shop.AddAsync(cashier, typed, (shop.Serving100, []));
         await ApiHost.Send(cashier, HttpMethod.Patch, "/api/v1/Order/packet/delivery", new { courier_id = courierId, take_over = true, order_ids = new[] { again, typed } });

@@ -48,11 +48,12 @@ public class PrintingTests(ApiHost api)
         return new Setup(admin, uuid, kitchen, cashier, kitchenId, billId, product, table, order, Id(day));
     }
 
-    /// <summary>A product of the seeded tax, report group and unit, with one serving at the given price.</summary>
+    /// <summary>A product of the seeded 8 % tax, report group and unit, with one serving at the given price.</summary>
     private static async Task<JsonNode> ProductAsync(HttpClient admin, string name, decimal price)
     {
         var servingType = (int)(await ApiHost.Send(admin, Get, "/api/v1/ServingType"))["data"]![0]!["id"]!;
-        return (await ApiHost.Send(admin, Post, "/api/v1/Product", new { name, active = true, tax_definition_id = 1, report_group_id = 1,
+        var tax = (int)(await ApiHost.Send(admin, Get, "/api/v1/TaxDefinition"))["data"]!.AsArray().First(t => (int)t!["tax"]! == 8)!["id"]!;
+        return (await ApiHost.Send(admin, Post, "/api/v1/Product", new { name, active = true, tax_definition_id = tax, report_group_id = 1,
             stock_measure_unit_id = 1, feature_group_ids = Array.Empty<int>(), menu_group_ids = Array.Empty<int>(),
             printer_ids = Array.Empty<int>(), default_serving = new { serving_type_id = servingType, value = 1, price } }))["data"]!;
     }
@@ -127,6 +128,9 @@ public class PrintingTests(ApiHost api)
         Assert.Equal((s.OrderId, "Hesap Fişi"), ((int)bill["order_id"]!, (string)bill["mrt_name"]!));
         Assert.Contains("150.50 TRY", Text(bill));
         Assert.Contains("Toplam: 150.50", Text(bill));
+        var tax = (decimal)(await ApiHost.Send(s.Admin, Get, $"/api/v1/Order/{s.OrderId}"))["data"]!["total_tax_amount"]!;
+        Assert.True(tax > 0);
+        Assert.Contains($"KDV: {tax.ToString(System.Globalization.CultureInfo.InvariantCulture)}", Text(bill));
     }
 
     [Fact]

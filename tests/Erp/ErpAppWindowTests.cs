@@ -1,57 +1,131 @@
 using System.Diagnostics;
+using System.Net;
+using System.Net.Http.Headers;
 using System.Reflection;
+using System.Text.Json.Nodes;
+using ErpDatabase;
 using Microsoft.EntityFrameworkCore;
 using PrisaRel.Data;
-using PrisaRel.Data.Domain;
 
-// Job P4 (the ERP integration desktop app, 003, as built for Mono): started under Xvfb on a seeded local database, it
-// takes the login of its settings (admin/admin in its appsettings.json) and opens its main window. Needs mono, xvfb-run
-// and xdotool (.ci/run installs them).
-public sealed class ErpAppWindowTests
+// Job P4 (the ERP integration desktop app, 003, as built for Mono): started under Xvfb against the API test host, it
+// takes the login of its settings (admin/admin in its appsettings.json), opens its main window and, on "Entegrasyon
+// Verilerini Getir", stores the closed days of the date range in its local database; a day closed after that is stored
+// by the next fetch. Needs mono, xvfb-run and xdotool (.ci/run installs them).
+[Collection("api")]
+public sealed class ErpAppWindowTests(ApiHost api)
 {
-    // Types the login as a user would and prints a line once the main window is open; the app is stopped either way.
+    // Types the login as a user would and prints a line once the main window is open; then every line read clicks the
+    // fetch button (in the left panel, below the organization row). The app is stopped when the input ends.
     private const string Script = """
         mono "$1" & app=$!
         login=$(timeout 60 xdotool search --sync --name 'Entegrasyon Giri' | head -1) && xdotool windowfocus --sync "$login" &&
           xdotool type admin && xdotool key Tab && xdotool type admin && xdotool key Return &&
-          timeout 60 xdotool search --sync --name 'BELLAVEX Restoran ERP Entegrasyon' > /dev/null && echo 'main window open'
+          main=$(timeout 60 xdotool search --sync --name 'BELLAVEX Restoran ERP Entegrasyon' | head -1) && echo 'main window open' &&
+          while read click; do xdotool mousemove --window "$main" 160 144 click 1; done
         kill $app
         """;
 
-    [Fact]
-    public async Task The_app_logs_in_and_opens_its_main_window_under_Xvfb()
+    // Hands the app's requests to the API test host, which a Mono process cannot reach in memory.
+    private static HttpListener Relay(HttpClient api, out string url)
     {
-        var data = Directory.CreateTempSubdirectory().FullName;
-        // The app's settings name the local database PrisaRel, kept by the SQL Server stand-in in SQLSERVER_DATA_DIR.
-        using (var local = new PrisarelContext(new DbContextOptionsBuilder<PrisarelContext>().UseSqlServer($"Server=.;Database={data}/PrisaRel;Trusted_Connection=True").Options))
+        var port = Random.Shared.Next(20000, 60000);
+        var listener = new HttpListener();
+        listener.Prefixes.Add($"http://127.0.0.1:{port}/");
+        listener.Start();
+        _ = Task.Run(async () =>
         {
-            local.Database.Migrate();
-            local.EndOfDays.Add(new EndOfDay { Id = 1, OrganizationId = 1, StartDate = DateTime.Today, EndDate = DateTime.Now, EndDateNote = "Gün sonu" });
-            local.SaveChanges();
-        }
+            while (listener.IsListening)
+            {
+                var context = await listener.GetContextAsync();
+                using var request = new HttpRequestMessage(new HttpMethod(context.Request.HttpMethod), context.Request.Url!.PathAndQuery);
+                if (context.Request.HasEntityBody)
+                {
+                    request.Content = new StreamContent(context.Request.InputStream);
+                    request.Content.Headers.ContentType = MediaTypeHeaderValue.Parse(context.Request.ContentType!);
+                }
+                foreach (var name in context.Request.Headers.AllKeys) request.Headers.TryAddWithoutValidation(name!, context.Request.Headers[name]);
+                using var response = await api.SendAsync(request);
+                context.Response.StatusCode = (int)response.StatusCode;
+                await response.Content.CopyToAsync(context.Response.OutputStream);
+                context.Response.Close();
+            }
+        });
+        url = $"http://127.0.0.1:{port}/api/v1";
+        return listener;
+    }
+
+    [Fact]
+    public async Task The_app_logs_in_and_a_second_fetch_stores_the_day_closed_since_the_first()
+    {
+        // The app asks for the organization's warehouse (its ERP depot) before it fetches.
+        var admin = await api.LoginAsync();
+        var organization = (await ApiHost.Send(admin, HttpMethod.Get, "/api/v1/Organization/1"))["data"]!.AsObject();
+        organization["warehouse_code"] = "DEPO-01";
+        organization["language_for_translate_ids"] = new JsonArray(1);
+        await ApiHost.Send(admin, HttpMethod.Put, "/api/v1/Organization/1", organization);
+        var closed = await ErpIntegrationTests.CloseADayWithAnOrder(api);
+        var data = Directory.CreateTempSubdirectory().FullName;
         var root = AppContext.BaseDirectory;
         while (!File.Exists(Path.Combine(root, "Bellavex.sln"))) root = Path.GetDirectoryName(root)!;
         var configuration = typeof(ErpAppWindowTests).Assembly.GetCustomAttribute<AssemblyConfigurationAttribute>()!.Configuration;
-        var app = Path.Combine(root, "003_PrisaRelErpIntgUI", "bin", configuration, "net48", "PrisaRel.ErpIntg.UI.exe");
+        var built = Path.Combine(root, "003_PrisaRelErpIntgUI", "bin", configuration, "net48");
+        // The day's lines are shown once the ERP answers too; its stand-in database sits beside PrisaRel.
+        GalvaTiaDatabase.Create($"Server=.;Database={data}/GalvaTia;Trusted_Connection=True");
+        // A copy of the app whose settings name the relay; its local database PrisaRel is kept by the SQL Server
+        // stand-in in SQLSERVER_DATA_DIR.
+        var folder = Directory.CreateDirectory(Path.Combine(data, "app")).FullName;
+        foreach (var file in Directory.GetFiles(built)) File.Copy(file, Path.Combine(folder, Path.GetFileName(file)));
+        using var relay = Relay(api.Client(), out var url);
+        var settings = JsonNode.Parse(File.ReadAllText(Path.Combine(built, "appsettings.json")))!;
+        settings["UserConfig"]!["API_URL"] = url;
+        File.WriteAllText(Path.Combine(folder, "appsettings.json"), settings.ToJsonString());
 
-        var start = new ProcessStartInfo("xvfb-run", ["-a", "-s", "-screen 0 1280x800x24", "sh", "-c", Script, "sh", app])
+        var start = new ProcessStartInfo("xvfb-run", ["-a", "-s", "-screen 0 1280x800x24", "sh", "-c", Script, "sh", Path.Combine(folder, "PrisaRel.ErpIntg.UI.exe")])
         {
-            RedirectStandardOutput = true, RedirectStandardError = true,
+            RedirectStandardInput = true, RedirectStandardOutput = true, RedirectStandardError = true,
             Environment = { ["LANG"] = "tr_TR.UTF-8", ["SQLSERVER_DATA_DIR"] = data },
         };
         using var run = Process.Start(start)!;
-        var (output, errors) = (run.StandardOutput.ReadToEndAsync(), run.StandardError.ReadToEndAsync());
-        using var timeout = new CancellationTokenSource(TimeSpan.FromMinutes(3));
+        var errors = run.StandardError.ReadToEndAsync();
+        // The app writes its own lines to the same output.
+        async Task<string?> Opened()
+        {
+            string? line;
+            while ((line = await run.StandardOutput.ReadLineAsync()) is not null && line != "main window open") { }
+            return line;
+        }
+        var opened = await Opened().WaitAsync(TimeSpan.FromMinutes(2));
+        var options = new DbContextOptionsBuilder<PrisarelContext>().UseSqlServer($"Server=.;Database={data}/PrisaRel;Trusted_Connection=True").Options;
+        // Clicks until the day is stored locally (a click while the window still loads is ignored) or a minute passes.
+        async Task<bool> FetchUntilStored(int day)
+        {
+            for (var i = 0; i < 12; i++)
+            {
+                await run.StandardInput.WriteLineAsync("click");
+                await run.StandardInput.FlushAsync();
+                await Task.Delay(TimeSpan.FromSeconds(5));
+                using var local = new PrisarelContext(options);
+                if (local.EndOfDays.Any(d => d.Id == day && d.OrganizationId == 1)) return true;
+            }
+            return false;
+        }
+        var (first, second) = (false, false);
         try
         {
-            await run.WaitForExitAsync(timeout.Token);
+            first = opened == "main window open" && await FetchUntilStored(closed.Id);
+            second = first && await FetchUntilStored((await ErpIntegrationTests.CloseADayWithAnOrder(api)).Id);
         }
         finally
         {
-            if (!run.HasExited) run.Kill(entireProcessTree: true);
+            run.StandardInput.Close();
+            using var timeout = new CancellationTokenSource(TimeSpan.FromMinutes(1));
+            try { await run.WaitForExitAsync(timeout.Token); } catch (OperationCanceledException) { run.Kill(entireProcessTree: true); }
+            Microsoft.Data.Sqlite.SqliteConnection.ClearAllPools();
             Directory.Delete(data, true);
         }
 
-        Assert.True((await output).Contains("main window open"), await output + await errors);
+        Assert.True(opened == "main window open", opened + await errors);
+        Assert.True(first, "the first fetch stored no closed day");
+        Assert.True(second, "the second fetch did not store the day closed since the first");
     }
 }

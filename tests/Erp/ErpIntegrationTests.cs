@@ -27,7 +27,7 @@ public sealed class ErpIntegrationTests(ApiHost api)
     public async Task A_closed_day_is_fetched_looked_up_and_posted_into_the_ERP()
     {
         CultureInfo.CurrentCulture = CultureInfo.GetCultureInfo("tr-TR");
-        var day = await CloseADayWithAnOrder();
+        var day = await CloseADayWithAnOrder(api);
         using var tool = new ErpTool(api);
 
         // Fetch (frmMain "Entegrasyon Verilerini Getir"): token, organizations, closed days, their lines -> local database.
@@ -107,11 +107,11 @@ public sealed class ErpIntegrationTests(ApiHost api)
             "(SELECT COUNT(*) FROM STOCKRECEIPTITEM), (SELECT COUNT(*) FROM STOCKTRANS)"));
     }
 
-    private sealed record ClosedDay(int Id, DateTime Start, string Product, string Cash, string Bank);
+    internal sealed record ClosedDay(int Id, DateTime Start, string Product, string Cash, string Bank);
 
     // Through the API's routes: payment methods with the ERP's cash and bank codes, a product that is its own stock card
     // (STK-001, 2 units a serving), an order of two servings paid 60 cash + 40 card and closed, and the day closed.
-    private async Task<ClosedDay> CloseADayWithAnOrder()
+    internal static async Task<ClosedDay> CloseADayWithAnOrder(ApiHost api)
     {
         var client = await api.LoginAsync();
         var n = Guid.NewGuid().ToString("N")[..8];

@@ -65,6 +65,7 @@ namespace Bellavex.Restaurant.Business.AutoMapper
                 .ForMember(s => s.SubTotalPrice, o => o.MapFrom(d => d.TotalPrice))
                 .ForMember(s => s.Remainder, o => o.MapFrom(d => d.TotalPrice - d.TotalPaidPrice))
                 .ForMember(s => s.TotalPayment, o => o.MapFrom(d => d.TotalPaidPrice))
+                .ForMember(s => s.TotalTax, o => o.MapFrom(d => d.TotalTaxAmount))
                 .ForMember(s => s.EndOfDay,
                     o => o.MapFrom(d =>
                         d.EndOfDay.EndDate != null ? ((DateTime)d.EndOfDay.EndDate).ToString("dd/MM/yyyy HH:mm", CultureInfo.InvariantCulture) : ""));

@@ -58,7 +58,7 @@ namespace Bellavex.Restaurant.API.Controllers
         [PolicyAuthorize(PolicyEnum.UpdateSettings)]
         public async Task<IActionResult> PatchClient(int clientId, [FromBody]AppClientPatchDto data, [FromHeader] int organizationId)
         {
-            await _appClientService.PatchAppClient(clientId, data );
+            await _appClientService.PatchAppClient(clientId, data, organizationId);
             return Ok(_res.Success());
         }
 

@@ -15,7 +15,18 @@ public class OrderPacketCreateDto
     public int? AddressId { get; set; }
 
     public int OrderSourceId { get; set; }
+
+    public string CustomerName { get; set; }
+    public string CustomerLastName { get; set; }
+    public int CourierId { get; set; }
+    public string Country { get; set; }
+    public string Province { get; set; }
+    public string District { get; set; }
+    public string GeneralAddress { get; set; }
+    public decimal? Latitude { get; set; }
+    public decimal? Longitude { get; set; }
     public int EndOfDayId { get; set; }
+    public string CustomerPhoneNumber { get; set; }
 
     /// <summary>
     /// How the customer means to pay on delivery.
