@@ -16,6 +16,17 @@ using Serilog;
 using Bellavex.Restaurant.Entity;
 using Bellavex.Restaurant.Entity.Common;
 using Bellavex.Restaurant.Utils;
+#if FOREIGN_CODE
+using Bellavex.Restaurant.Business.ProxyServices.Transaction;
+using Bellavex.Restaurant.Business.Services.Params.Delete;
+using Bellavex.Restaurant.Business.Shared.Services.Validation;
+using Bellavex.Restaurant.Data.Dto.Transaction;
+using Bellavex.Restaurants.Utils;
+using Bellavex.Restaurant.Data.Common.Exceptions;
+using Bellavex.Restaurant.Entity.Resources;
+using Bellavex.Restaurant.Entity.Schema;
+using BellavexCore.PriceEngine;
+#endif
 
 namespace Bellavex.Restaurant.Business.Services
 {
@@ -381,6 +392,101 @@ namespace Bellavex.Restaurant.Business.Services
             return stockTransactions;
         }
 
+        // The first commit's body, written for another code base's model (Product.UnitId, product types, FeatureProducts); replaced by the one above.
+#if FOREIGN_CODE
+        private async Task<List<StockTransaction>>
+            _CreateOrderProductStockTransactionsAsync(PrisarelContext ctx, OrderProduct orderProduct, int endOfDayId, int organizationId, List<MaterialUnitPrice> materialUnitPrices = null)
+        {
+            return await Task.Run(async () =>
+            {
+                var stockTransactions = new List<StockTransaction>();
+
+                // Unit prices are loaded again for each product when the caller did not pass them
+                // in.
+                var materialUnitPrices2 = materialUnitPrices ?? await _stockService.GetMaterialUnitPrices(organizationId);
+
+                var addStockTransaction = (
+                    StockTransactionTypeEnum transactionType,
+                    Product product,
+                    decimal quantity) => 
+                {
+                    // The price is matched on both material and unit. With no match the movement
+                    // is booked at price 0 rather than failing.
+                    var materialUnitPrice = materialUnitPrices2
+                        .FirstOrDefault(x => x.MaterialId == product.Id && x.UnitId == product.UnitId);
+                    return new StockTransaction
+                    {
+                        TransactionTypeEnum = transactionType,
+                        MaterialId = product.Id,
+                        OrganizationId = organizationId,
+                        Quantity = quantity,
+                        Price = materialUnitPrice?.Price ?? 0m,
+                        OrderId = orderProduct.OrderId,
+                        OrderProductId = orderProduct.Id,
+                        RowIndex = orderProduct.RowIndex,
+                        EndOfDayId = endOfDayId,
+                        Date = DateTimeUtil.Now()
+                    };
+                };
+
+                // Create StockTransaction for sold Product
+                var product = orderProduct.Product;
+                // Only Standard products book themselves. A Container books its Standard features
+                // instead, and other types book nothing here.
+                if (product.ProductTypeId == (int)ProductTypeEnum.Standard)
+                {
+                    var stockTransaction = addStockTransaction(
+                        StockTransactionTypeEnum.Sales,
+                        product,
+                        orderProduct.Quantity
+                    );
+                    stockTransactions.Add(stockTransaction);
+                }
+                // Create StockTransaction for Standard SubProducts
+                else if (product.ProductTypeId == (int)ProductTypeEnum.Container)
+                {
+                    orderProduct.Features.Where(x => x.Feature.ProductTypeId == (int)ProductTypeEnum.Standard)
+                        .ForEach(x =>
+                        {
+                            var feaProd = x.Feature.ChildProduct;
+                            // The stock quantity is the child's own quantity times the feature
+                            // quantity. Example: a child quantity of 0.5 chosen twice books 1
+                            // unit.
+                            var quantity = feaProd.Quantity * x.Quantity;
+                            var stockTransaction = addStockTransaction(
+                                StockTransactionTypeEnum.Sales,
+                                feaProd,
+                                quantity
+                            );
+                            stockTransactions.Add(stockTransaction);
+                        });
+                }
+
+                // Create StockTransaction for Standard Parents
+                var parents = await ctx.FeatureProducts
+                    .Include(x => x.Product)
+                    .Where(x => x.ChildId == orderProduct.ProductId)
+                    .ToListAsync();
+
+                parents.Where(x => x.Product.ProductTypeId == (int)ProductTypeEnum.Standard)
+                    .ForEach(x =>
+                    {
+                        var parentProduct = x.Product;
+                        // A missing link quantity counts as 0. Example: a parent linked with
+                        // quantity 2, on an order line of quantity 3, books 6 units of the parent.
+                        var quantity = (x.Quantity ?? 0m) * orderProduct.Quantity;
+                        var stockTransaction = addStockTransaction(
+                            StockTransactionTypeEnum.Sales,
+                            parentProduct,
+                            quantity);
+                        stockTransactions.Add(stockTransaction);
+                    });
+
+                return stockTransactions;
+            });
+        }
+#endif
+
         private async Task<bool> _DeleteStockTransactionsOfOrderProductAsync(PrisarelContext ctx, int orderProductId)
         {
             var stockTransactions =
@@ -435,5 +541,121 @@ namespace Bellavex.Restaurant.Business.Services
         {
             await CalcOrderTotal(ctx, orderId);
         }
+
+        // The first commit's body, written for another code base's model (its price engine, order and item totals); replaced by the one above.
+#if FOREIGN_CODE
+        private async Task _RecalculateOrderPricesAsync(PrisarelContext ctx, int orderId)
+        {
+            // Items and their features must be loaded here. The loop below reads Features for the
+            // option price, and the missing order throws NotFoundException.
+            var order = await ctx.Orders
+                .Include(x => x.Priority)
+                .Include(x => x.OrderProduct)
+                .ThenInclude(x => x.Features).ThenInclude(x => x.Feature)
+                .FirstOrDefaultAsync(x => x.Id == orderId)
+                ?? throw new NotFoundException($"Order not found with ID {orderId}");
+            
+            // Tax key 0 matches the TaxTypeId of 0 set on every item. Prices are treated as
+            // already including tax.
+            var priceEngine = new OrderPriceEngine(new OrderConfig
+            {
+                TaxRates = new Dictionary<int, decimal> { {0, 0.18m} },
+                IsTaxInclusive = true,
+            });
+
+            // Add product items
+            foreach (var orderProduct in order.OrderProduct)
+            {
+                var productItem = new ProductItem
+                {
+                    Id = orderProduct.Id,
+                    Name = orderProduct.Product.Name,
+                    ItemTypeEnum = ItemTypeEnum.Product,
+                    Quantity = orderProduct.Quantity,
+                    BasePrice = orderProduct.Price,
+                    OptionPrice = orderProduct.Features.Sum(x => x.AdditionalPrice),
+                    TaxTypeId = 0,
+                    TaxAmount = orderProduct.TaxAmount
+                };
+                priceEngine.AddItem(productItem);
+            }
+
+            // Apply discount
+            if (order.Priority != null)
+            {
+                // A failure while building the discount is logged and swallowed. The totals are
+                // then calculated and saved without that discount.
+                try
+                {
+                    var discountId = 1;
+                    var ruleId = 1;
+                    // A percentage rate takes precedence. A fixed amount applies only when the
+                    // rate is not positive, so at most one order-level discount is added.
+                    if (order.Priority.Rate > 0)
+                    {
+                        // Rate is stored in percent and divided by 100 before being passed as
+                        // Percentage.
+                        var rate = order.Priority.Rate / 100;
+                        priceEngine.AddDiscount(new Discount
+                        {
+                            Id = discountId++,
+                            RuleId = ruleId++,
+                            Name = order.Priority.Comment,
+                            Percentage = rate,
+                            Scope = DiscountScopeEnum.Order,
+                        });
+                    }
+                    else if (order.Priority.Amount > 0)
+                    {
+                        var rule = new DiscountRule(order.Priority.Amount);
+                        priceEngine.AddDiscount(new Discount
+                        {
+                            Id = discountId++,
+                            RuleId = rule.Id,
+                            Name = order.Priority.Comment,
+                            Amount = rule.Amount,
+                            Scope = DiscountScopeEnum.Order,
+                        });
+                    }
+                }
+                catch (Exception ex)
+                {
+                    Log.Error(ex, $"Indirim uygulanırken hata oluştu. OrderId: {order.Id}");
+                }
+            }
+
+            // Calculate totals
+            var totals = priceEngine.CalculateOrderTotals();
+            // The discount total is taken from the order-level discount list. The tax total is the
+            // sum over items.
+            var discountTotal = totals.Discounts.Sum(x=>x.DiscountAmount);
+            var taxTotal = totals.Items.Sum(x=>x.TaxAmount);
+            var total = totals.FinalTotal;
+
+            order.Total = total;
+            order.DiscountTotal = discountTotal;
+            order.TaxTotal = taxTotal;
+
+            // Update order items
+            foreach (var itemTotal in totals.Items)
+            {
+                if (itemTotal.ItemType == ItemTypeEnum.Product)
+                {
+                    // Items are matched back by Id, because ItemId comes from the OrderProduct Id
+                    // set above. Items with no matching line are skipped.
+                    var orderProduct = order.OrderProduct.FirstOrDefault(x => x.Id == itemTotal.ItemId);
+                    if (orderProduct != null)
+                    {
+                        orderProduct.Total = itemTotal.FinalTotal;
+                        orderProduct.DiscountTotal = itemTotal.DiscountAmount;
+                        orderProduct.TaxTotal = itemTotal.TaxAmount;
+                    }
+                }
+            }
+
+            // Save changes
+            await ctx.SaveChangesAsync();
+        }
+#endif
     }
 }

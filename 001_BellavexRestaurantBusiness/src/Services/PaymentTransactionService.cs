@@ -138,6 +138,133 @@ public class PaymentTransactionService
         return new ServiceResult<PaymentTransactionDto>();
     }
 
+    // The first commit's body, written for another code base's model (OrderPayments, CashierOperations, PaymentInOut, ResSettings); replaced by the one above.
+#if FOREIGN_CODE
+    // The payment orders has closed after endOfDay is closed will add on the next endOfDay
+    public async Task<ServiceResult<PaymentTransactionDto>> AddAsync(PrisarelContext ctx, int endOfDayId, int organizationId)
+    {
+        var currentEndOfDayPayments = await ctx.PaymentTransactions.Where(x => x.EndOfDayId == endOfDayId && x.OrganizationId == organizationId).ToListAsync();
+
+        // Paid-in rows come from OrderPayments with EndOfDayStatus true, skipping any payment
+        // method that already has a transaction in this end of day. The rows are not filtered by
+        // endOfDayId.
+        var paidIn = await ctx.OrderPayments.Where(x => x.EndOfDayStatus == true && x.OrganizationId == organizationId
+        && !currentEndOfDayPayments.Select(m => m.PaymentMethodId).Contains(x.PaymentMethodId)
+        ).Select(x => new
+        {
+            x.PaymentMethodId,
+            x.PaymentMethod.ErpIntegrationKey,
+            x.PaymentToolId,
+            PaymentToolErpIntegrationKey = x.PaymentToolId != null ? x.PaymentTool.ErpIntegrationKey : string.Empty,
+            PaymentInOut = (int)PaymentInOutEnum.PAID_IN,
+            x.PaidTotal
+        }).ToListAsync();
+
+        // Cashier operations not yet tied to an end of day are the paid-out side. TotalPayment is
+        // negated, so a 25 paid out is stored as -25.
+        var paidOut = await ctx.CashierOperations.Where(x => x.EndOfDayId == null && x.OrganizationId == organizationId).Select(x => new
+        {
+            x.PaymentMethodId,
+            x.PaymentMethod.ErpIntegrationKey,
+            x.PaymentToolId,
+            PaymentToolErpIntegrationKey = x.PaymentToolId != null ? x.PaymentTool.ErpIntegrationKey : string.Empty,
+            PaymentInOut = (int)PaymentInOutEnum.PAID_OUT,
+            PaidTotal = x.TotalPayment * -1
+        }).ToListAsync();
+
+        // Union removes duplicate anonymous rows, so two payments with the same method, tool,
+        // keys, direction and total become a single transaction.
+        var allPayments = paidIn.Union(paidOut).Select(x => new PaymentTransaction
+        {
+            PaymentMethodId = x.PaymentMethodId,
+            PaymentMethodErpIntegrationKey = x.ErpIntegrationKey,
+            PaymentToolId = x.PaymentToolId,
+            PaymentToolErpIntegrationKey = x.PaymentToolErpIntegrationKey,
+            PaymentInOut = x.PaymentInOut,
+            Amount = x.PaidTotal
+        }).ToList();
+
+        //Override Service Payment on End of day paymentss
+        foreach (var payment in allPayments)
+        {
+            // A restaurant-service payment without a tool gets one chosen from the organization's
+            // IssuingAndSalesService setting. If no settings row exists it falls back to the
+            // RESTAURANT tool. Its ERP key is then the English localization whose KeyWord is the
+            // tool id, or null if none is found.
+            if(payment.PaymentMethodId == (int)PaymentMethodEnum.RESTAURANT_SERVICE && payment.PaymentToolId == null)
+            {
+                var resSettings = ctx.ResSettings.FirstOrDefault(x => x.OrganizationId == organizationId);
+
+                var issuingService = resSettings != null ? resSettings.IssuingAndSalesService : false;
+
+                payment.PaymentToolId = issuingService ? (int)PaymentToolEnum.KEPE : (int)PaymentToolEnum.RESTAURANT;
+
+                var name = ctx.DataLocalizations.Where(x => x.LanguageId == LanguageIdEnum.English).FirstOrDefault(x => x.KeyWord == payment.PaymentToolId.ToString());
+
+                payment.PaymentToolErpIntegrationKey = name?.Translation;
+            }
+        }
+
+        var data = new List<PaymentTransaction>(allPayments);
+
+        var totalOpenOrderPaymentsTransferredFromEndOfDay = await GetOpenOrderPaymentsTransferredFromEndOfDayAsync(endOfDayId, organizationId);
+
+        // The carried-out total becomes a cash paid-in and an equal negative cash paid-out marked
+        // IsTransferred, so the pair nets to zero for the day. A null sum fails the comparison and
+        // adds no rows. Example: 40 carried out gives +40 in and -40 out.
+        if (totalOpenOrderPaymentsTransferredFromEndOfDay > 0)
+        {
+            data.AddRange(new List<PaymentTransaction>
+            {
+                // added as Paid In, means they will debit cash register
+                new PaymentTransaction
+                {
+                    PaymentMethodId =  (int)PaymentMethodEnum.CASH,
+                    PaymentMethodErpIntegrationKey = "NAKİT",
+                    PaymentToolId = null,
+                    PaymentInOut = (int)PaymentInOutEnum.PAID_IN,
+                    Amount = totalOpenOrderPaymentsTransferredFromEndOfDay
+                },
+                // added as Paid Out, means they will credit transferring (defter mapping might be confusing)
+                new PaymentTransaction
+                {
+                    PaymentMethodId =  (int)PaymentMethodEnum.CASH,
+                    PaymentMethodErpIntegrationKey = "NAKİT",
+                    PaymentToolId = null,
+                    PaymentInOut = (int)PaymentInOutEnum.PAID_OUT,
+                    Amount = totalOpenOrderPaymentsTransferredFromEndOfDay * -1,
+                    IsTransferred = true
+                }
+            });
+        }
+
+        // This total need to be handled when closing order
+        var totalOpenOrderPaymentsTransferredToEndOfDay = await GetOpenOrderPaymentsTransferredToEndOfDayAsync(endOfDayId, organizationId);
+
+        // Only a negative sum is booked, as one cash paid-out row marked IsTransferred; a zero or
+        // positive PaidOnDay total for orders carried into this day adds nothing. The value
+        // already has the sign of a paid-out amount, so it is not negated.
+        if (totalOpenOrderPaymentsTransferredToEndOfDay < 0)
+        {
+            data.Add(new PaymentTransaction
+            {
+                PaymentMethodId = (int)PaymentMethodEnum.CASH,
+                PaymentMethodErpIntegrationKey = "NAKİT",
+                PaymentToolId = null,
+                PaymentInOut = (int)PaymentInOutEnum.PAID_OUT,
+                Amount = totalOpenOrderPaymentsTransferredToEndOfDay,
+                IsTransferred = true
+            });
+        }
+
+        // Rows are only added to ctx and are not saved here. The caller owns the context and
+        // decides when to save.
+        await ctx.PaymentTransactions.AddRangeAsync(data);
+
+        return new ServiceResult<PaymentTransactionDto>("");
+    }
+#endif
+
     /// <summary>
     /// Creates one transfer per ongoing order of this end of day that is not overpaid. PaidOnDay
     /// starts as the full paid total. If the order was already carried into this day, PaidOnDay
