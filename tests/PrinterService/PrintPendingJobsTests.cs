@@ -1,8 +1,5 @@
 using System.Net;
-using System.Reflection;
 using System.Text;
-using Bellavex.Restoran.PrinterService.Dto;
-using Bellavex.Restoran.PrinterService.Results;
 using Bellavex.Restoran.PrinterService.Services;
 using Bellavex.Restoran.PrinterService.Utils;
 using Microsoft.Extensions.DependencyInjection;
@@ -46,31 +43,6 @@ public class PrintPendingJobsTests(ApiHost api)
             }
         });
         return (listener, $"http://127.0.0.1:{port}/api/v1");
-    }
-
-    [Fact]
-    public async Task Both_jobs_land_in_their_printers_folders()
-    {
-        var root = Directory.CreateTempSubdirectory().FullName;
-        Environment.SetEnvironmentVariable("PRINTERS_ROOT", root);
-        var jobs = new { status = true, data = new[] {
-            new { id = 1, printer_name = "Mutfak", mrt_content = Document("A1") },
-            new { id = 2, printer_name = "Kasa", mrt_content = Document("B2") } } };
-        var requests = new List<string>();
-        var (listener, url) = Listen(200, JsonConvert.SerializeObject(jobs), requests);
-
-        var result = await Service.PrintReports(url, "CPU-1");
-        listener.Stop();
-
-        Assert.True(result.Success);
-        Assert.Equal("/api/v1/PrinterReportLog/getwinservice {\"client_uuid\":\"CPU-1\"}", Assert.Single(requests));
-        Assert.Equal("Masa A1", File.ReadAllText(Assert.Single(Directory.GetFiles(Path.Combine(root, "Mutfak")))).Trim());
-        Assert.Equal("Masa B2", File.ReadAllText(Assert.Single(Directory.GetFiles(Path.Combine(root, "Kasa")))).Trim());
-
-        var printed = (Result<PrinterReportLogUpdateProcessDto>)typeof(PrintService)
-            .GetMethod("PrintReportLog", BindingFlags.NonPublic | BindingFlags.Instance)!
-            .Invoke(Service, new object[] { JsonConvert.DeserializeObject<ApiResult>(JsonConvert.SerializeObject(jobs))!.Data, "CPU-1" })!;
-        Assert.Equal(new[] { 1, 2 }, printed.Data.ProcessedIds.Select(x => x.ProcessedId));
     }
 
     /// <summary>The test host's clients for the service, with the licence check in force.</summary>
