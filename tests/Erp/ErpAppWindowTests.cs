@@ -94,7 +94,6 @@ public sealed class ErpAppWindowTests(ApiHost api)
             while ((line = await run.StandardOutput.ReadLineAsync()) is not null && line != "main window open") { }
             return line;
         }
-        var opened = await Opened().WaitAsync(TimeSpan.FromMinutes(2));
         var options = new DbContextOptionsBuilder<PrisarelContext>().UseSqlServer($"Server=.;Database={data}/PrisaRel;Trusted_Connection=True").Options;
         // Clicks until the day is stored locally (a click while the window still loads is ignored) or a minute passes.
         async Task<bool> FetchUntilStored(int day)
@@ -109,9 +108,10 @@ public sealed class ErpAppWindowTests(ApiHost api)
             }
             return false;
         }
-        var (first, second) = (false, false);
+        var (opened, first, second) = ((string?)null, false, false);
         try
         {
+            opened = await Opened().WaitAsync(TimeSpan.FromMinutes(2));
             first = opened == "main window open" && await FetchUntilStored(closed.Id);
             second = first && await FetchUntilStored((await ErpIntegrationTests.CloseADayWithAnOrder(api)).Id);
         }

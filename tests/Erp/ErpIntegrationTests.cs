@@ -161,7 +161,7 @@ public sealed class ErpIntegrationTests(ApiHost api)
             FlurlHttp.ConfigureClient("http://localhost", c => c.Settings.HttpClientFactory = new TestHostClientFactory(handler));
             var config = new UserConfigParams
             {
-                Username = "admin", Password = EncryptionDecryption.EncryptString("YOUR_SECRET_KEY", "admin"), API_URL = "http://localhost/api/v1",
+                Username = "admin", Password = EncryptionDecryption.EncryptString(PrisaRelTransactionService.secretKey, "admin"), API_URL = "http://localhost/api/v1",
                 ClientId = "erp-test", Ip = "127.0.0.1", CompanyID = 1, CPeriodID = 1,
                 GalvaTiaCon = $"Server=.;Database={_folder}/GalvaTia;Trusted_Connection=True", PrisaRelCon = $"Server=.;Database={_folder}/PrisaRel;Trusted_Connection=True",
             };
