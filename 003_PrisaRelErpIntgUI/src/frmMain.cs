@@ -26,9 +26,9 @@ namespace PrisaRel.ErpIntg.UI
         private readonly AppLogger _appLogger;
 
         /// <summary>
-        /// Set to zero at the start of each transaction grid fill and read to enable the transfer
-        /// button; nothing in this form raises it, so the button ends up enabled after every
-        /// successful fill.
+        /// Set to zero at the start of each transaction grid fill and raised for each material or
+        /// payment line left without an ERP card; the transfer button is enabled only while it is
+        /// zero.
         /// </summary>
         private int CardIDErrorCount;
 
@@ -164,7 +164,7 @@ namespace PrisaRel.ErpIntg.UI
                 Result<List<EndOfDay>>? currentEndOfDays = null;
                 await WithStatusMessage("Karşılaştırma için yerel gün sonu kayıtları alınıyor...", async () =>
                 {
-                    currentEndOfDays = await _prisaRelTransactionService.GetAllEndOfDayFromDb(organizationId);
+                    currentEndOfDays = await _prisaRelTransactionService.GetAllEndOfDayFromDb(organizationId, includeProcessed: true);
                 });
 
                 if (currentEndOfDays.Success == false)
@@ -402,6 +402,10 @@ namespace PrisaRel.ErpIntg.UI
                     // Card lookup runs once per line, synchronously on the UI thread.
                     x.CardID = _galvaTiaService.GetID("STOCK", x.MaterialErpIntegrationKey).Data;
                 }
+                if (x.CardID == 0)
+                {
+                    CardIDErrorCount++;
+                }
             });
 
 
@@ -413,6 +417,10 @@ namespace PrisaRel.ErpIntg.UI
                     // Payment source 1 is looked up as a cash card; any other source as a bank
                     // card.
                     x.CardID = _galvaTiaService.GetID(x.PaymentSourceId == 1 ? "CASH" : "BANK", x.PaymentMethodErpIntegrationKey).Data;
+                }
+                if (x.CardID == 0)
+                {
+                    CardIDErrorCount++;
                 }
 
             });

@@ -275,17 +275,17 @@ namespace PrisaRel.ErpIntg.Business
         }
 
         /// <summary>
-        /// Lists unprocessed closings for one organization. There is no id check here, so zero or a
-        /// negative value just yields an empty list.
+        /// Lists unprocessed closings for one organization, or every stored one when includeProcessed
+        /// is set. There is no id check here, so zero or a negative value just yields an empty list.
         /// </summary>
-        public async Task<Result<List<PrisaRel.Data.Domain.EndOfDay>>> GetAllEndOfDayFromDb(int organizationId)
+        public async Task<Result<List<PrisaRel.Data.Domain.EndOfDay>>> GetAllEndOfDayFromDb(int organizationId, bool includeProcessed = false)
         {
             var result = new Result<List<PrisaRel.Data.Domain.EndOfDay>>();
 
             using (var context = _factory.CreateContext())
             {
                 var data = await context.EndOfDays
-                                        .Where(x => x.OrganizationId == organizationId && x.IsProcessed == false)
+                                        .Where(x => x.OrganizationId == organizationId && (includeProcessed || x.IsProcessed == false))
                                         .ToListAsync();
 
                 result.Data = data;

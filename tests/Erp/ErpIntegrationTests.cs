@@ -110,8 +110,8 @@ public sealed class ErpIntegrationTests(ApiHost api)
     internal sealed record ClosedDay(int Id, DateTime Start, string Product, string Cash, string Bank);
 
     // Through the API's routes: payment methods with the ERP's cash and bank codes, a product that is its own stock card
-    // (STK-001, 2 units a serving), an order of two servings paid 60 cash + 40 card and closed, and the day closed.
-    internal static async Task<ClosedDay> CloseADayWithAnOrder(ApiHost api)
+    // (STK-001 unless told, 2 units a serving), an order of two servings paid 60 cash + 40 card and closed, and the day closed.
+    internal static async Task<ClosedDay> CloseADayWithAnOrder(ApiHost api, string stockCode = "STK-001")
     {
         var client = await api.LoginAsync();
         var n = Guid.NewGuid().ToString("N")[..8];
@@ -126,7 +126,7 @@ public sealed class ErpIntegrationTests(ApiHost api)
         var tax = (int)(await ApiHost.Send(client, HttpMethod.Get, "/api/v1/TaxDefinition"))["data"]!.AsArray()[0]!["id"]!;
         var product = await Post("/api/v1/Product", new
         {
-            name = "ERP Ürün " + n, active = true, report_group_id = 1, tax_definition_id = tax, erp_integration_key = "STK-001", stock_measure_unit_id = 1,
+            name = "ERP Ürün " + n, active = true, report_group_id = 1, tax_definition_id = tax, erp_integration_key = stockCode, stock_measure_unit_id = 1,
             default_serving = new { serving_type_id = 18, value = 2m, price = 50m },
         });
 
