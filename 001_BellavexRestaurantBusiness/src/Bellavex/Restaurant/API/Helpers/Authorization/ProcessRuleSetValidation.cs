@@ -27,7 +27,7 @@ namespace Bellavex.Restaurant.API.Helpers.Authorization
 
             if (role == "BranchOfficeAdmin")
             {
-                return true;
+                return AdminEditRuleSet(userId, role);
             }
 
             return (role == "BranchOfficeAdmin" || role == "Admin") && AdminEditRuleSet(userId, role);
@@ -80,12 +80,12 @@ namespace Bellavex.Restaurant.API.Helpers.Authorization
                 return true;
             }
 
-            if (role == "BranchOfficeAdmin")
+            if (role == "BranchOfficeAdmin" || role == "Admin")
             {
-                return true;
+                return (int)Enum.Parse(typeof(RoleScoreEnum), role) >= _roleManager.Roles
+                    .Where(x => x.Id == roleId)
+                    .Select(x => x.RoleScore).FirstOrDefault();
             }
-
-            if (role == "Admin") return true;
 
             var roleResult = _roleManager.Roles
                 .Where(x => x.Id == roleId)
