@@ -48,11 +48,11 @@ namespace Bellavex.Restaurant.Business
             }
             else if (!prm.StartDate.HasValue && !prm.EndDate.HasValue)
             {
-                // With no order and no dates, the window defaults to the current UTC day, written
-                // back into prm. For example, at 14:30 UTC the range runs from 00:00:00 to
+                // With no order and no dates, the window defaults to the current local day, written
+                // back into prm. For example, at 14:30 local time the range runs from 00:00:00 to
                 // 23:59:59.9999999, since one tick is subtracted from the next midnight.
-                prm.StartDate = DateTime.UtcNow.Date;
-                prm.EndDate = DateTime.UtcNow.Date.AddDays(1).AddTicks(-1);
+                prm.StartDate = DateTime.Now.Date;
+                prm.EndDate = DateTime.Now.Date.AddDays(1).AddTicks(-1);
                 query = query.Where(x => x.CreateDate >= prm.StartDate && x.CreateDate <= prm.EndDate);
             }
             else if (prm.StartDate.HasValue && prm.EndDate.HasValue)
