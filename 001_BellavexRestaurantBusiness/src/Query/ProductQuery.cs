@@ -139,13 +139,13 @@ public class ProductQuery
                 DisplayOrder = x.DisplayOrder,
                 StockMeasureUnitId = x.StockMeasureUnitId,
                 TrackStock = x.TrackStock,
-                TaxDefinition = new TaxDefinitionDto
+                TaxDefinition = x.TaxDefinition != null ? new TaxDefinitionDto
                 {
-                    Id = x.TaxDefinition!.Id,
+                    Id = x.TaxDefinition.Id,
                     Name = x.TaxDefinition.Name,
                     SystemDefined = x.TaxDefinition.SystemDefined,
                     Tax = x.TaxDefinition.Tax,
-                },
+                } : null,
                 Active = x.Active,
                 Language = new LanguageDto
                 {
@@ -312,13 +312,13 @@ public class ProductQuery
                 Favorite = x.Favorite,
                 StockMeasureUnitId = x.StockMeasureUnitId,
                 TrackStock = x.TrackStock,
-                TaxDefinition = new TaxDefinitionDto
+                TaxDefinition = x.TaxDefinition != null ? new TaxDefinitionDto
                 {
-                    Id = x.TaxDefinition!.Id,
+                    Id = x.TaxDefinition.Id,
                     Name = x.TaxDefinition.Name,
                     SystemDefined = x.TaxDefinition.SystemDefined,
                     Tax = x.TaxDefinition.Tax,
-                },
+                } : null,
                 Info = x.Info,
                 Servings = x.Servings
                     .Where(y => !y.Deleted && y.Active && y.Default)
@@ -380,13 +380,13 @@ public class ProductQuery
             ErpIntegrationKey = x.ErpIntegrationKey,
             StockMeasureUnitId = x.StockMeasureUnitId,
             TrackStock = x.TrackStock,
-            TaxDefinition = new TaxDefinitionDto
+            TaxDefinition = x.TaxDefinition != null ? new TaxDefinitionDto
             {
-                Id = x.TaxDefinition!.Id,
+                Id = x.TaxDefinition.Id,
                 Name = x.TaxDefinition.Name,
                 SystemDefined = x.TaxDefinition.SystemDefined,
                 Tax = x.TaxDefinition.Tax,
-            },
+            } : null,
             Active = x.Active,
             Clone = x.Clone,
             Info = x.Info
