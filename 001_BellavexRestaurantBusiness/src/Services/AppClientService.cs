@@ -180,7 +180,6 @@ namespace Bellavex.Restaurant.Business.Services
               .WhereIf(organizationId.HasValue, x => x.License.OrganizationId == organizationId)
               .WhereIf(organizationId.HasValue, x => x.OrganizationId == organizationId)
               .Where(x => x.Id == clientId)
-              .Where(x => x.OrganizationId == organizationId)
               .Where(x => !x.Deleted)
               .FirstOrDefaultAsync();
 
