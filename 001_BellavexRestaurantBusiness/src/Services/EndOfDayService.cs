@@ -227,9 +227,8 @@ public class EndOfDayService
     var transactionWrapper = ctx.BeginTransactionWrapper(IsolationLevel.Serializable);
     try
     {
-      // The open day is picked without an organization filter, matching the single-open-day rule
-      // in StartDayAsync.
-      endOfDay = await ctx.EndOfDays.FirstOrDefaultAsync(x => x.Open == true);
+      // The open day is picked for the given organization only.
+      endOfDay = await ctx.EndOfDays.FirstOrDefaultAsync(x => x.Open == true && x.OrganizationId == organizationId);
 
       ProcessCheckManager.RaiseConditionalError(endOfDay == null, ErrorTypeEnum.EndOfDayNotFound);
 
