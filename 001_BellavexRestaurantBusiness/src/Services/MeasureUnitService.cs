@@ -285,9 +285,11 @@ namespace Bellavex.Restaurant.Business.Services
                 await SeedSystemDefinedAsync(ctx, seedDataUpdate);
                 await tx.CommitAsync();
             }
-            catch
+            catch (Exception exception)
             {
+                Log.Error(exception, "Can not seed system defined measure units");
                 await tx.RollbackAsync();
+                throw;
             }
         }
         private async Task SeedSystemDefinedAsync(PrisarelContext ctx, bool seedDataUpdate)
