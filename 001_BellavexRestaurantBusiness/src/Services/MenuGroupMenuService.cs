@@ -60,11 +60,19 @@ public class MenuGroupMenuService
                             && x.HeadOfficeId == organizationId)
                 .Select(x => x.Id)
                 .ToListAsync();
-            // With no active branches this returns true as soon as the old links are gone.
+            // With no active branches only the head office's own links are written.
             if (childOrganizationIds.Count() == 0)
             {
-                return true;
+                await context.MenuGroupMenus.AddRangeAsync(newRelationGroup);
+                return await context.SaveChangesAsync() > 0;
             }
+            var childMenuGroupMenu = await context.MenuGroupMenus
+                .Where(x => x.MenuId == menuId)
+                .Where(x => childOrganizationIds.Contains(x.OrganizationId))
+                .AsNoTracking()
+                .ToListAsync();
+            context.MenuGroupMenus.RemoveRange(childMenuGroupMenu);
+            await context.SaveChangesAsync();
             foreach (var menuGroupId in menuGroupIds)
             {
                 foreach (var organizationIdChildId in childOrganizationIds)
@@ -126,8 +134,16 @@ public class MenuGroupMenuService
                 .ToListAsync();
             if (childOrganizationIds.Count() == 0)
             {
-                return true;
+                await context.MenuGroupMenus.AddRangeAsync(newRelationGroup);
+                return await context.SaveChangesAsync() > 0;
             }
+            var childMenuGroupMenu = await context.MenuGroupMenus
+                .Where(x => x.MenuId == menuId)
+                .Where(x => childOrganizationIds.Contains(x.OrganizationId))
+                .AsNoTracking()
+                .ToListAsync();
+            context.MenuGroupMenus.RemoveRange(childMenuGroupMenu);
+            await context.SaveChangesAsync();
             // One extra row per active branch, so a head office with 3 branches writes 4 rows.
             foreach (var organizationIdChildId in childOrganizationIds)
             {
