@@ -258,7 +258,7 @@ public class MenuGroupService
 
         if (data.ParentId.HasValue && data.ParentId != 0)
         {
-            var parent = await context.MenuGroups.Include(x => x.Menus).Where(x => x.Id == data.ParentId)
+            var parent = await context.MenuGroups.Include(x => x.Menus).Where(x => x.Id == data.ParentId && x.OrganizationId == organizationId)
                 .FirstOrDefaultAsync();
             ProcessCheckManager.CheckGetError(parent, ErrorTypeEnum.MenuGroupNotFound);
             layer = parent.Layer;
