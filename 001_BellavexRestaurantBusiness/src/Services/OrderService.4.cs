@@ -179,6 +179,7 @@ namespace Bellavex.Restaurant.Business.Services
             if (data.CourierId > 0)
             {
                 var courier = await context.Users.Where(x => x.Id == data.CourierId).FirstOrDefaultAsync();
+                ProcessCheckManager.CheckGetError(courier, ErrorTypeEnum.CourierNotFound);
                 order.CourierId = data.CourierId;
                 order.CourierName = courier.Name;
                 order.CourierLastName = courier.LastName;
@@ -196,6 +197,7 @@ namespace Bellavex.Restaurant.Business.Services
             if (data.EmployeeId > 0)
             {
                 var employee = await context.Users.Where(x => x.Id == data.EmployeeId).FirstOrDefaultAsync();
+                ProcessCheckManager.CheckGetError(employee, ErrorTypeEnum.UserNotFound);
                 order.EmployeeId = data.EmployeeId;
                 order.EmployeeName = employee.Name;
                 order.EmployeeLastName = employee.LastName;
@@ -204,6 +206,7 @@ namespace Bellavex.Restaurant.Business.Services
             if (data.CustomerId > 0)
             {
                 var customer = await context.Users.Where(x => x.Id == data.CustomerId).FirstOrDefaultAsync();
+                ProcessCheckManager.CheckGetError(customer, ErrorTypeEnum.UserNotFound);
                 order.CustomerId = data.CustomerId;
                 order.CustomerName = customer.Name;
                 order.CustomerLastName = customer.LastName;
