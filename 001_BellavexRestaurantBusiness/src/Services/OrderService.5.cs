@@ -221,7 +221,7 @@ namespace Bellavex.Restaurant.Business.Services
                     {
                         if (order.AddressId != null)
                         {
-                            await _CheckMinimumPriceForPacket(order.AddressId.Value, totalPrice, oldTotalPrice, ctx);
+                            await _CheckMinimumPriceForPacket(order.AddressId.Value, totalPrice - oldTotalPrice, oldTotalPrice, ctx);
                         }
                     }
 
