@@ -200,12 +200,12 @@ namespace Bellavex.Restaurant.Business.Services
                     foreach (var productMaterial in product.Materials.Where(x => x.Material.Stock != null))
                     {
                         // Example: Quantity 0.25 and 4 ordered pieces give 1, so the entry records
-                        // Quantity -1 and the material's stock minus 1.
+                        // Quantity 1 and the material's stock plus 1.
                         var proportionPiece = productMaterial.Quantity * (decimal)orderProd.Piece;
                         // Products without their own stock get one transaction per tracked
                         // material instead of one per product.
                         returnTransactions.Add(new StockTransaction() { ProductId = product.Id, Transaction = "Sipariş iptali stok geri girişi" });
-                        returnTransactions.Last().StockTransactionItems.Add(new StockTransactionItem() { MaterialId = productMaterial.Material.Id, Quantity = -proportionPiece, Stock = productMaterial.Material.Stock.GetValueOrDefault() - proportionPiece });
+                        returnTransactions.Last().StockTransactionItems.Add(new StockTransactionItem() { MaterialId = productMaterial.Material.Id, Quantity = proportionPiece, Stock = productMaterial.Material.Stock.GetValueOrDefault() + proportionPiece });
                     }
                 }
             }
