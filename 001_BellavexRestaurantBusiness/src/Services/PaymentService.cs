@@ -86,8 +86,15 @@ public class PaymentService
         {
             var result = await _AddAsync(data, context);
             await tx.CommitAsync();
-            var e = SmrEvent.Create(SmrEventTypes.PaymentReceived, new { data, appClientName = _currentUser.AppClientName, appClientUuid = _currentUser.AppClientUuid });
-            await _webHookProducer.SendAsync(e);
+            try
+            {
+                var e = SmrEvent.Create(SmrEventTypes.PaymentReceived, new { data, appClientName = _currentUser.AppClientName, appClientUuid = _currentUser.AppClientUuid });
+                await _webHookProducer.SendAsync(e);
+            }
+            catch (Exception ex)
+            {
+                Log.Error(ex, "Can not send payment received event");
+            }
             return result;
         }
         catch (Exception e)
@@ -269,20 +276,27 @@ public class PaymentService
             (await context.UpdateAndLogChangesAsync(payment)).CheckUpdateError();
             (await context.UpdateAndLogChangesAsync(order)).CheckUpdateError();
             await tx.CommitAsync();
-            await _webHookProducer.SendAsync(SmrEvent.Create(SmrEventTypes.PaymentCancelled, new
+            try
             {
-                paymentId = payment.Id,
-                orderId = payment.OrderId,
-                orderTableId = order.TableId,
-                subTotalPrice = order.SubTotalPrice,
-                totalPrice = order.TotalPrice,
-                totalPaidPrice = order.TotalPaidPrice,
-                totalRound = order.TotalRound,
-                totalTaxAmount = order.TotalTaxAmount,
-                subDiscountPrice = order.SubDiscountPrice,
-                appClientName = _currentUser.AppClientName,
-                appClientUuid = _currentUser.AppClientUuid
-            }));
+                await _webHookProducer.SendAsync(SmrEvent.Create(SmrEventTypes.PaymentCancelled, new
+                {
+                    paymentId = payment.Id,
+                    orderId = payment.OrderId,
+                    orderTableId = order.TableId,
+                    subTotalPrice = order.SubTotalPrice,
+                    totalPrice = order.TotalPrice,
+                    totalPaidPrice = order.TotalPaidPrice,
+                    totalRound = order.TotalRound,
+                    totalTaxAmount = order.TotalTaxAmount,
+                    subDiscountPrice = order.SubDiscountPrice,
+                    appClientName = _currentUser.AppClientName,
+                    appClientUuid = _currentUser.AppClientUuid
+                }));
+            }
+            catch (Exception ex)
+            {
+                Log.Error(ex, "Can not send payment cancelled event");
+            }
         }
         catch (Exception e)
         {
@@ -308,11 +322,59 @@ public class PaymentService
         var payment = await context.Payments.FirstOrDefaultAsync(x => x.Id == paymentId);
         payment.CheckGetError(ErrorTypeEnum.PaymentNotFound);
 
+        var order = await context.Orders.FirstOrDefaultAsync(x => x.Id == payment.OrderId);
+        order.CheckGetError(ErrorTypeEnum.OrderNotFound);
+        await using var tx = context.BeginTransactionWrapper();
+
+        switch (payment.PaymentTypeId)
+        {
+            case (int)PaymentTypeEnum.Discount:
+                order.TotalPrice -= payment.Price;
+                order.SubDiscountPrice -= payment.Price;
+                break;
+            case (int)PaymentTypeEnum.Increase:
+                order.TotalPrice -= payment.Price;
+                break;
+            case (int)PaymentTypeEnum.Payment:
+            case (int)PaymentTypeEnum.PaymentForProduct:
+            case (int)PaymentTypeEnum.TipPayment:
+                order.TotalPaidPrice -= payment.Price;
+                break;
+            case (int)PaymentTypeEnum.Round:
+                order.TotalRound -= payment.Price;
+                order.TotalPrice -= payment.Price;
+                break;
+        }
+
         payment.PaymentMethodId = data.PaymentMethodId;
         payment.PaymentTypeId = data.PaymentTypeId;
         payment.Price = data.Price;
+        payment.PaymentTypeName = await context.PaymentTypes.Where(x => x.Id == data.PaymentTypeId).Select(x => x.Name).FirstOrDefaultAsync();
+        payment.PaymentMethodName = await context.PaymentMethods.Where(x => x.Id == data.PaymentMethodId).Select(x => x.Name).FirstOrDefaultAsync();
+
+        switch (payment.PaymentTypeId)
+        {
+            case (int)PaymentTypeEnum.Discount:
+                order.TotalPrice += payment.Price;
+                order.SubDiscountPrice += payment.Price;
+                break;
+            case (int)PaymentTypeEnum.Increase:
+                order.TotalPrice += payment.Price;
+                break;
+            case (int)PaymentTypeEnum.Payment:
+            case (int)PaymentTypeEnum.PaymentForProduct:
+            case (int)PaymentTypeEnum.TipPayment:
+                order.TotalPaidPrice += payment.Price;
+                break;
+            case (int)PaymentTypeEnum.Round:
+                order.TotalRound += payment.Price;
+                order.TotalPrice += payment.Price;
+                break;
+        }
 
         (await context.UpdateAndLogChangesAsync(payment)).CheckUpdateError();
+        (await context.UpdateAndLogChangesAsync(order)).CheckUpdateError();
+        await tx.CommitAsync();
         return result;
     }
 }
