@@ -172,9 +172,9 @@ public class PaymentTransactionService
             PaidTotal = x.TotalPayment * -1
         }).ToListAsync();
 
-        // Union removes duplicate anonymous rows, so two payments with the same method, tool,
-        // keys, direction and total become a single transaction.
-        var allPayments = paidIn.Union(paidOut).Select(x => new PaymentTransaction
+        // Concat keeps every row, so two payments with the same method, tool, keys, direction
+        // and total stay separate transactions.
+        var allPayments = paidIn.Concat(paidOut).Select(x => new PaymentTransaction
         {
             PaymentMethodId = x.PaymentMethodId,
             PaymentMethodErpIntegrationKey = x.ErpIntegrationKey,
