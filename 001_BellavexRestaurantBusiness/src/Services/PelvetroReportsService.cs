@@ -134,9 +134,11 @@ public class PelvetroReportsService
                     Pagination = paginationResult.Pagination
                 });
             }
-
-            var entities = await whereCase.ToListAsync();
-            result.Data = _mapper.Map<List<PelvetroReportBaseDto>>(entities);
+            else
+            {
+                var entities = await whereCase.ToListAsync();
+                result.Data = _mapper.Map<List<PelvetroReportBaseDto>>(entities);
+            }
         }
 
         finally
