@@ -22,7 +22,7 @@ namespace Bellavex.Restaurant.Business.Services
             // When endOfDayId is null, EF Core compares against NULL, so only order products
             // without an end-of-day are used.
             var orderProducts = this.context.OrderProducts
-                .Where(x => x.EndOfDayId == endOfDayId)
+                .Where(x => x.EndOfDayId == endOfDayId && x.Order.OrganizationId == organizationId)
                 .Select(x => new
                 {
                     x.Order.OrderId,
@@ -251,7 +251,7 @@ namespace Bellavex.Restaurant.Business.Services
                             SystemDefinedKey = g.Key.SystemDefinedKey,
                             Count = g.Count(),
                             Price = g.Sum(x => x.Price),
-                            CalcPercent = (g.Sum(x => x.Price) / query.Sum(x => x.TotalPrice))
+                            CalcPercent = query.Sum(x => x.TotalPrice) != 0 ? (g.Sum(x => x.Price) / query.Sum(x => x.TotalPrice)) : 0
                         }).ToList();
                     
                     // FindIndex always finds the first entry with the matching key. When several
