@@ -28,11 +28,11 @@ namespace Bellavex.Restaurant.Business.Services
 
 
                 
-                var sql = "select DISTINCT  ot.Name as [PaymentName], (SELECT COUNT(vo.Id)  FROM dbo.[Orders] o Inner join dbo.[VisitOrders] vo on vo.Id=o.VisitOrderId " +
-                    "Inner Join dbo.VisitCheckLists vc on vc.Id =vo.VisitCheckId Where o.EndOfDayId= @p0 AND o.OrderStatusId = o.OrderStatusId AND o.OrderTypeId = o.OrderTypeId) as [PaymentCount], " +
-                    "o.OrderTypeId ,  (SELECT SUM(Vo.PaymentPrice)  from dbo.[Orders] o Inner join dbo.[VisitOrders] vo " +
-                    "on vo.Id=o.VisitOrderId Inner Join dbo.VisitCheckLists vc on vc.Id =vo.VisitCheckId Where o.EndOfDayId= @p0 AND o.OrderStatusId = o.OrderStatusId " +
-                    "AND o.OrderTypeId = o.OrderTypeId) as PaymentTotalPrice from dbo.[VisitOrders] as vo Inner join [dbo].[Orders] o on o.VisitOrderId=vo.Id  Inner Join dbo.OrderTypes ot on ot.Id=o.OrderTypeId " +
+                var sql = "select DISTINCT  ot.Name as [PaymentName], (SELECT COUNT(svo.Id)  FROM dbo.[Orders] so Inner join dbo.[VisitOrders] svo on svo.Id=so.VisitOrderId " +
+                    "Inner Join dbo.VisitCheckLists svc on svc.Id =svo.VisitCheckId Where so.EndOfDayId= @p0 AND so.OrderStatusId = o.OrderStatusId AND so.OrderTypeId = o.OrderTypeId) as [PaymentCount], " +
+                    "o.OrderTypeId ,  (SELECT SUM(svo.PaymentPrice)  from dbo.[Orders] so Inner join dbo.[VisitOrders] svo " +
+                    "on svo.Id=so.VisitOrderId Inner Join dbo.VisitCheckLists svc on svc.Id =svo.VisitCheckId Where so.EndOfDayId= @p0 AND so.OrderStatusId = o.OrderStatusId " +
+                    "AND so.OrderTypeId = o.OrderTypeId) as PaymentTotalPrice from dbo.[VisitOrders] as vo Inner join [dbo].[Orders] o on o.VisitOrderId=vo.Id  Inner Join dbo.OrderTypes ot on ot.Id=o.OrderTypeId " +
                     "WHERE o.EndOfDayId = @p0  AND o.OrderStatusId= @p1 AND o.Deleted != 1 AND vo.PaymentTypeId = ot.Id  and o.OrderTypeId = o.OrderTypeId ";
 
 
