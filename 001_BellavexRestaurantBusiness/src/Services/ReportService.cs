@@ -59,7 +59,7 @@ public partial class ReportService
         return await GetSumOrderPaymentStatusByOrderTypeAsync(organizationId, endOfDayId, orderStatusId);
         // Another code base's model (OrderTypes.OrderTypeName, Orders.OrderSum, one row per order type); its rows do not fit SumOrderTypePaymentDto.
 #if FOREIGN_CODE
-        string condition = (!orderStatusId.HasValue || orderStatusId == 0) ? "is not" : "is";
+        string condition = (!orderStatusId.HasValue || orderStatusId == 0) ? "is" : "is not";
         var data = await _factory.ExecuteText(@$"
 SELECT
   Ord.OrderTypeId,
@@ -195,7 +195,7 @@ ORDER BY
         // and Status.Status, so each product's Status must be present.
         var products = await context.Orders.Include(d => d.Products).ThenInclude(op => op.Status)
             .Where(x => x.Deleted == false).Where(x => x.OrganizationId == organizationId).Where(x => x.EndOfDayId == endOfDayId)
-            .SelectMany(x => x.Products)
+            .SelectMany(x => x.Products).Include(op => op.Status)
             .ToListAsync();
 
         var groupedData = products
