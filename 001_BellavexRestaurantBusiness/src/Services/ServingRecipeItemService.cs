@@ -95,6 +95,15 @@ public class ServingRecipeItemService
 
         ProcessCheckManager.CheckValidation(_validator.Validate<ServingRecipeItemCreateValidator>(data));
 
+        var recipeOwned = await context!.Set<ServingRecipe>()
+            .Where(x => x.Id == data.ServingRecipeId)
+            .Where(x => x.Serving!.Product!.OrganizationId == organizationId)
+            .AnyAsync();
+        if (!recipeOwned)
+        {
+            ProcessCheckManager.ThrowCustomException(ErrorTypeEnum.ServingRecipeNotFound);
+        }
+
         // Set properties
         entity.ServingRecipeId = data.ServingRecipeId;
         entity.MaterialId = data.MaterialId;
