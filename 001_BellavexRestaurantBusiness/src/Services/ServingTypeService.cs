@@ -136,7 +136,7 @@ namespace Bellavex.Restaurant.Business.Services
                 // The name match ignores case: "Dine In" and "dine in" count as the same name.
                 // When id is non-zero, that record is excluded, so a rename that keeps the current
                 // name passes.
-                if ((await context.ServingTypes.Where(x => id == 0 || x.Id != id).Where(x => x.Name.ToLower().Equals(name.ToLower())).AsNoTracking().FirstOrDefaultAsync()) != null)
+                if ((await context.ServingTypes.Where(x => id == 0 || x.Id != id).WhereIf(organizationId > 0, x => x.OrganizationId == organizationId).Where(x => x.Name.ToLower().Equals(name.ToLower())).AsNoTracking().FirstOrDefaultAsync()) != null)
                     ProcessCheckManager.ThrowCustomException(ErrorTypeEnum.NameAlreadyExists);
             }
             finally
@@ -319,6 +319,7 @@ namespace Bellavex.Restaurant.Business.Services
                 catch
                 {
                     await transaction.RollbackAsync();
+                    throw;
                 }
             }
             finally
