@@ -282,18 +282,16 @@ namespace Bellavex.Restaurant.Business.Services
             var updatedTables = new List<Table>();
             foreach (var table in data.Tables)
             {
-                // These are new, detached objects carrying only the listed fields; every other
-                // column on them keeps its default value when the range update is written.
-                updatedTables.Add(new Table
-                {
-                    Id = table.Id,
-                    Name = table.Name,
-                    ChairCount = table.ChairCount,
-                    TableGroupId = table.TableGroupId,
-                    Deleted = false,
-                    UpdateDate = DateTime.Now,
-                    Active = table.Active,
-                });
+                // Each row is loaded first and only the listed fields are changed; every other
+                // column keeps its stored value when the range update is written.
+                var updatedTable = await context.Tables.Where(x => x.Id == table.Id).FirstOrDefaultAsync();
+                ProcessCheckManager.CheckGetError(updatedTable, ErrorTypeEnum.TableNotFound);
+                updatedTable.Name = table.Name;
+                updatedTable.ChairCount = table.ChairCount;
+                updatedTable.TableGroupId = table.TableGroupId;
+                updatedTable.UpdateDate = DateTime.Now;
+                updatedTable.Active = table.Active;
+                updatedTables.Add(updatedTable);
             }
             ProcessCheckManager.CheckUpdateError(await context.UpdateRangeAsyncExt(updatedTables));
             result.Data = await context.GetAllAsync<Table>();
