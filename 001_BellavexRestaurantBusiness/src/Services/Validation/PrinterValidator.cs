@@ -26,6 +26,6 @@ public class PrinterUpdateValidator : AbstractValidator<PrinterUpdateDto>
         RuleFor(x => x.PrinterClientDeviceId).GreaterThan(0);
         RuleFor(x => x.TableGroupId).GreaterThan(0).When(x => x.TableGroupId.HasValue);
         // The per-item check runs only when the array has entries, so an empty array passes.
-        RuleForEach(x => x.ProductIds).GreaterThan(0).When(x => x.ProductIds.Length > 0);
+        RuleForEach(x => x.ProductIds).GreaterThan(0).When(x => x.ProductIds != null && x.ProductIds.Length > 0);
     }
 }
