@@ -54,7 +54,7 @@ namespace PrisaRel.ErpIntg.UI
                 .ConfigureServices((hostContext, services) =>
                 {
                     // get user config params from configurations
-                    services.AddSingleton(hostContext.Configuration.GetSection("UserConfig").Get<UserConfigParams>()!);
+                    services.AddSingleton<UserConfigParams>(sp => hostContext.Configuration.GetSection("UserConfig").Get<UserConfigParams>()!);
 
                     // register erp db context
                     services.AddDbContextFactory<GalvaTiaContext>(x => x.UseSqlServer(hostContext.Configuration.GetSection("UserConfig").Get<UserConfigParams>()!.GalvaTiaCon), ServiceLifetime.Transient);
