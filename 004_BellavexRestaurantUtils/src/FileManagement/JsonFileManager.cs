@@ -15,9 +15,9 @@ namespace Bellavex.Restaurant.Utils.FileManagement
         public string JsonFileReader(string fileName, string filePath = "")
         {
             // The folder comes from the first command-line argument, the program's own path, not
-            // the current working directory. With an empty filePath the second part starts with
-            // "/", which on Unix is a rooted path, so Path.Combine drops the base folder.
-            using (StreamReader JfileString = new StreamReader(Path.Combine(Path.GetDirectoryName(Environment.GetCommandLineArgs()[0]), filePath + "/" + fileName), Encoding.UTF8))
+            // the current working directory. An empty filePath is skipped by Path.Combine, so the
+            // file is then looked up directly in that folder.
+            using (StreamReader JfileString = new StreamReader(Path.Combine(Path.GetDirectoryName(Environment.GetCommandLineArgs()[0]), filePath, fileName), Encoding.UTF8))
             {
                 return JfileString.ReadToEnd();
             }
