@@ -28,9 +28,9 @@ internal class OrganizationConfiguration : IEntityTypeConfiguration<Organization
         // existing rows mean.
         builder.Property(x => x.MovedOrderReprintMode).HasConversion<int>().HasDefaultValue(MovedOrderReprintModes.Always);
 
-        builder.Property(p => p.GenerateServeOrderNo).HasDefaultValue(true);
-        builder.Property(p => p.GeneratePacketOrderNo).HasDefaultValue(true);
-        builder.Property(p => p.GenerateComeGetOrderNo).HasDefaultValue(true);
+        builder.Property(p => p.GenerateServeOrderNo).HasDefaultValue(true).ValueGeneratedNever();
+        builder.Property(p => p.GeneratePacketOrderNo).HasDefaultValue(true).ValueGeneratedNever();
+        builder.Property(p => p.GenerateComeGetOrderNo).HasDefaultValue(true).ValueGeneratedNever();
 
         // Defaults apply only when the insert leaves the column unset; an explicit 0 in code is
         // not sent and the default is used instead.
