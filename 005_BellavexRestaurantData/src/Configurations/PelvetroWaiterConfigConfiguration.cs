@@ -10,12 +10,12 @@ namespace Bellavex.Restaurant.Data.Configurations
         public void Configure(
             EntityTypeBuilder<PelvetroWaiterConfig> builder)
         {
-            // These defaults apply only when EF omits the column on insert. A bool still at false
-            // is omitted, so false is stored as true.
-            builder.Property(b => b.IsCancelNoteMandatoryForOrder).HasDefaultValue(true);
-            builder.Property(b => b.IsCancelNoteMandatoryForOrderProduct).HasDefaultValue(true);
-            builder.Property(b => b.Editable).HasDefaultValue(true);
-            builder.Property(b => b.IsNamedModuleActive).HasDefaultValue(true);
+            // These defaults apply only when EF omits the column on insert. EF always sends
+            // these values, so false is stored as false.
+            builder.Property(b => b.IsCancelNoteMandatoryForOrder).HasDefaultValue(true).ValueGeneratedNever();
+            builder.Property(b => b.IsCancelNoteMandatoryForOrderProduct).HasDefaultValue(true).ValueGeneratedNever();
+            builder.Property(b => b.Editable).HasDefaultValue(true).ValueGeneratedNever();
+            builder.Property(b => b.IsNamedModuleActive).HasDefaultValue(true).ValueGeneratedNever();
         }
     }
 }
