@@ -11,6 +11,6 @@ public class PrinterConfiguration : IEntityTypeConfiguration<Printer>
         // Rows inserted without a type get PrinterTypeId 10, which must exist in PrinterTypes.
         builder.Property(p => p.PrinterTypeId).HasDefaultValue(10);
 
-        builder.Property(p => p.IsActive).HasDefaultValue(true);
+        builder.Property(p => p.IsActive).HasDefaultValue(true).ValueGeneratedNever();
     }
 }
