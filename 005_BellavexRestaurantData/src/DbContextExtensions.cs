@@ -28,9 +28,9 @@ public static class DbContextExtensions
         bool deletedRecord = false,
         bool noTracking = false) where TEntity : class, ISoftDeleteEntityWithIntKey
     {
-        // The query always starts without tracking, so the noTracking flag and the later
-        // AsNoTracking call change nothing; the returned entities are never tracked.
-        var query = context.Set<TEntity>().AsNoTracking().AsQueryable();
+        // Tracking is turned off only when noTracking is set; otherwise the returned entities
+        // are tracked by the context.
+        var query = context.Set<TEntity>().AsQueryable();
 
         if (noTracking) query = query.AsNoTracking();
 
@@ -47,7 +47,7 @@ public static class DbContextExtensions
         // returned entity keeps its default values.
         if (fields is not null) return await query.Select(fields).ToListAsync();
 
-        return await query.AsNoTracking().ToListAsync();
+        return await query.ToListAsync();
     }
 
     public static async Task<TEntity> GetAsync<TEntity>(this PrisarelContext context, int id = 0,
@@ -216,11 +216,9 @@ public static class DbContextExtensions
         where TEntity : class, ISoftDeleteEntityWithIntKey
     {
         var query = context.Set<TEntity>().AsQueryable()
-            .Where(x => !x.Deleted)
             .AsQueryable();
 
-        // The base query already filters out deleted rows, so deleted rows are never counted, even
-        // when deletedRecord is true.
+        // Deleted rows are filtered out unless deletedRecord is true.
         if (!deletedRecord) query = query.Where(x => !x.Deleted);
         if (predicate is not null) query = query.Where(predicate);
         return await query.AsNoTracking().CountAsync();
