@@ -7,8 +7,6 @@ using Bellavex.Restaurant.Entity.Enums;
 
 namespace Bellavex.Restaurant.Data.Migrations
 {
-    [DbContext(typeof(PrisarelContext))]
-    [Migration("20220513095429_PelvetroCashierConfig_SelfServideModule_RenameCol")]
     public partial class PelvetroCashierConfig_SelfServideModule_RenameCol : Migration
     {
         /// <summary>
