@@ -3,8 +3,6 @@ using Microsoft.EntityFrameworkCore.Migrations;
 
 namespace Bellavex.Restaurant.Data.Migrations
 {
-    [DbContext(typeof(PrisarelContext))]
-    [Migration("20220430074813_RemoveMeasureUnit_From_ServingRecipe_And_FeatureRecipe_Items")]
     public partial class RemoveMeasureUnit_From_ServingRecipe_And_FeatureRecipe_Items : Migration
     {
         protected override void Up(MigrationBuilder migrationBuilder)
