@@ -87,15 +87,18 @@ namespace Bellavex.Restaurant.Data.Migrations
                 oldType: "int",
                 oldNullable: true);
 
-            // Every existing transaction gets StockMeasureUnitId 0 and a multiplier of 0. The
-            // foreign key on this column is created later in Up and checks existing rows, so the
-            // migration fails on a non-empty table unless MeasureUnits contains Id 0.
+            // Every existing transaction takes its MeasureUnitId as StockMeasureUnitId and gets a
+            // multiplier of 0. The foreign key on this column is created later in Up and checks
+            // existing rows, so each row must already reference a real measure unit.
             migrationBuilder.AddColumn<int>(
                 name: "StockMeasureUnitId",
                 table: "StockTransactions",
                 type: "int",
                 nullable: false,
                 defaultValue: 0);
+
+            migrationBuilder.Sql(
+                "UPDATE [StockTransactions] SET [StockMeasureUnitId] = [MeasureUnitId];");
 
             // The multiplier is stored as decimal(18,2), so factors are kept to two decimal
             // places: a factor such as 0.125 cannot be stored exactly and is rounded by SQL Server
