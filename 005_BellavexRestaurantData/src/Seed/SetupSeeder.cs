@@ -660,7 +660,7 @@ public class SetupSeeder
             context.PelvetroReports.Where(x => x.IsTemplate == true).AsNoTracking().ToListAsync();
         foreach (var data in seedData)
         {
-            var existingRecord = existingData.FirstOrDefault(x => x.SystemDefinedKey == data.SystemDefinedKey && data.OrganizationId == null);
+            var existingRecord = existingData.FirstOrDefault(x => x.SystemDefinedKey == data.SystemDefinedKey && x.OrganizationId == null);
 
             // The embedded resource is read for every seed entry, so a missing SeedFileName
             // resource fails the whole transaction.
