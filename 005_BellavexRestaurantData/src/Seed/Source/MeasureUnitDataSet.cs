@@ -27,7 +27,7 @@ namespace Bellavex.Restaurant.Data.Seed.Source
         /// <summary>
         /// Maps a unit name to its base unit and the factor that converts into it. Litre and
         /// Kilogram are bases themselves and hold (null, null). For example, 250 Gram at 0.001
-        /// gives 0.25 Kilogram, and 33 Santilitre at 0.1 gives 3.3 Litre.
+        /// gives 0.25 Kilogram, and 33 Santilitre at 0.01 gives 0.33 Litre.
         /// </summary>
         private static readonly Dictionary<string, (string baseUnit, decimal? coefficient)> _baseMeasureUnitMap = new()
         {
@@ -35,7 +35,7 @@ namespace Bellavex.Restaurant.Data.Seed.Source
             { "Kilogram", new() },
             { "Gram", new("Kilogram", 0.001M) },
             { "Mililitre", new("Litre", 0.001M) },
-            { "Santilitre", new("Litre", 0.1M) }
+            { "Santilitre", new("Litre", 0.01M) }
         };
 
         /// <summary>
