@@ -120,6 +120,7 @@ namespace Bellavex.Restaurant.API.Controllers
         }
 
         [HttpGet("symwaiter/config/{id}")]
+        [PolicyAuthorize(PolicyEnum.UpdateSettings)]
         public async Task<IActionResult> GetPelvetroWaiterConfig(int id)
         {
             var r = await _appClientService.GetWaiterConfigAsync(id);
