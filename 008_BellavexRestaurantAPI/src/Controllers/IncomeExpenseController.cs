@@ -71,10 +71,10 @@ namespace Bellavex.Restaurant.API.Controllers
         }
 
         /// <summary>
-        /// This route checks MenuMenage, not IncomeExpense, so users need menu management rights to
+        /// This route checks IncomeExpense, so users need income/expense rights to
         /// reach it.
         /// </summary>
-        [PolicyAuthorize(PolicyEnum.MenuMenage, AuthorityClaimEnum.Read)]
+        [PolicyAuthorize(PolicyEnum.IncomeExpense, AuthorityClaimEnum.Read)]
         [HttpDelete()]
         public async Task<IActionResult> Delete([FromQuery] int id)
         {
