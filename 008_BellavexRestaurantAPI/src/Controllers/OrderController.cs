@@ -27,6 +27,7 @@ namespace Bellavex.Restaurant.API.Controllers
             _res = res;
         }
 
+        [PolicyAuthorize]
         [HttpGet]
         public async Task<IActionResult> GetAllOrder([FromQuery] OrderGetAllParams prm)
         {
