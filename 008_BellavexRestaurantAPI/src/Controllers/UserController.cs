@@ -69,14 +69,14 @@ namespace Bellavex.Restaurant.API.Controllers
         }
 
         [HttpPut("cashier/detail/{detailId}")]
-        [PolicyAuthorize(PolicyEnum.All, AuthorityClaimEnum.Update)]
+        [PolicyAuthorize(PolicyEnum.Admin, AuthorityClaimEnum.Update)]
         public async Task<IActionResult> UpdateCashierDetail(int detailId,CashierDetailUpdateDto data)
         {
             var result = await _userService.UpdateCashierDetail(detailId, data);
             return Ok(_res.Success(result));
         }
         [HttpPut("waiter/detail/{detailId}")]
-        [PolicyAuthorize(PolicyEnum.All, AuthorityClaimEnum.Update)]
+        [PolicyAuthorize(PolicyEnum.Admin, AuthorityClaimEnum.Update)]
         public async Task<IActionResult> UpdateWaiterDetail(int detailId,WaiterDetailUpdateDto data)
         {
             var result = await _userService.UpdateWaiterDetail(detailId, data);
@@ -142,7 +142,7 @@ namespace Bellavex.Restaurant.API.Controllers
         }
 
         [HttpPatch("courier/{id}/payment")]
-        [PolicyAuthorize(PolicyEnum.AdminAndCashier, AuthorityClaimEnum.Read)]
+        [PolicyAuthorize(PolicyEnum.AdminAndCashier, AuthorityClaimEnum.Update)]
         public async Task<IActionResult> PatchCourierPaymentLog(int id, CourierPaymentPatchDto data)
         {
             await _courierService.PatchReceivedPaymentAsync(id, data);
