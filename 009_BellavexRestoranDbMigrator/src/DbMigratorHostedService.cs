@@ -25,6 +25,8 @@ public class DbMigratorHostedService : IHostedService
         // The host awaits this before it counts as started, so all initialisation and migration
         // finishes inside startup and any exception aborts the run.
         await _appInitializer.StartAsync();
+
+        _hostApplicationLifetime.StopApplication();
     }
 
 
