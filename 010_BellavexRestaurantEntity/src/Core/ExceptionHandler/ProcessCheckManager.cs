@@ -21,8 +21,7 @@ public static class ProcessCheckManager
 
     public static bool CheckIdentityValidation([NotNullWhen(true)] IdentityResult identityResult, ErrorTypeEnum code = default)
     {
-        // Only the first error is ever looked at, because both branches in the loop throw;
-        // validationError is filled but never passed on.
+        // All errors are collected into validationError and passed on with the thrown exception.
         if (!identityResult.Succeeded)
         {
             List<ValidationErrorResult> validationError = new List<ValidationErrorResult>();
@@ -44,11 +43,11 @@ public static class ProcessCheckManager
                     ValidationType = error.Code,
                     ValidationMessage = error.Description
                 });
-                if (code.GetHashCode() == 0)
-                    throw ExceptionBuilder.Build(ErrorTypeEnum.DataSaveFailed);
-
-                throw ExceptionBuilder.Build(code);
             }
+            if (code.GetHashCode() == 0)
+                throw ExceptionBuilder.Build(ErrorTypeEnum.DataSaveFailed, validationError);
+
+            throw ExceptionBuilder.Build(code, validationError);
         }
 
         return true;
@@ -279,7 +278,7 @@ public static class ProcessCheckManager
     public static bool CheckValidation([NotNullWhen(true)] this List<ValidationErrorResult>? validations)
     {
         // A null list passes; only a non-empty list throws.
-        return RaiseConditionalError(validations?.Count > 0, errorType: ErrorTypeEnum.DataValidationFailed);
+        return RaiseConditionalError(validations?.Count > 0, errorType: ErrorTypeEnum.DataValidationFailed, validationError: validations);
     }
 
     public static bool CheckProcessResult([NotNullWhen(true)] ProcessResult? result)
