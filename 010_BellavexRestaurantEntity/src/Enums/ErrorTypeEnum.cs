@@ -705,13 +705,13 @@ public enum ErrorTypeEnum
     StockReceiptNotFound,
 
     /// <summary>
-    /// StockReceiptAlreadyProcessed and StockReceiptNotProcessed carry the same message. Only codes
-    /// 20071 and 20072 distinguish them.
+    /// StockReceiptAlreadyProcessed and StockReceiptNotProcessed carry opposite messages, with codes
+    /// 20071 and 20072.
     /// </summary>
     [ErrorDescription(Code = 20071, Message = "Stok fişi entegre edilmiş.",StatusCode = 400)]
     StockReceiptAlreadyProcessed,
 
-    [ErrorDescription(Code = 20072, Message = "Stok fişi entegre edilmiş.",StatusCode = 400)]
+    [ErrorDescription(Code = 20072, Message = "Stok fişi entegre edilmemiş.",StatusCode = 400)]
     StockReceiptNotProcessed,
 
     [ErrorDescription(Code = 20073, Message = "Stok ölçü birimi tanımlı değil.",StatusCode = 400)]
