@@ -624,7 +624,7 @@ namespace PrisaRel.ErpIntg.Business
                     ROOT = 852,
                     ROOTID = ReceiptID,
                     ROOTRECEIPTNO = ReceiptID.ToString(),
-                    ROOTRECEIPTITEMNO = itemNo,
+                    ROOTRECEIPTITEMNO = itemNo + 1,
                     CURRCODE = currCode,
                     CURRCREDIT = 0,
                     CURRDEBIT = ((double)totalPrice),
