@@ -21,11 +21,11 @@ namespace SharedConfig
 
             foreach (var assemblyName in a.GetReferencedAssemblies())
             {
+                // Load the assembly.
+                var loadedAssembly = Assembly.Load(assemblyName);
                 // If an assembly's code base wasn't in the set, then it's new to us.
-                if (!visitedAssemblies.Contains(assemblyName.EscapedCodeBase))
+                if (!visitedAssemblies.Contains(loadedAssembly.GetName().EscapedCodeBase))
                 {
-                    // Load the assembly.
-                    var loadedAssembly = Assembly.Load(assemblyName);
                     // The assembly is yielded before its own references, so parents always come
                     // first.
                     yield return loadedAssembly;
