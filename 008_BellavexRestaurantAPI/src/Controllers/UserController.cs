@@ -309,7 +309,7 @@ namespace Bellavex.Restaurant.API.Controllers
         {
             var roleName = HttpContext.Items["Role"].ToString();
             var userId = (int)HttpContext.Items["Id"];
-            var isValidate = _processValidation.UserEditRuleSet(id, roleName, userId);
+            var isValidate = _processValidation.UserEditRuleSet(id, roleName, userId) && _processValidation.AdminAddRuleSet(roleName, data.RoleId);
             if (!isValidate) return StatusCode(StatusCodes.Status403Forbidden, _res.Forbidden());
 
             var result = await _userService.PatchUserRole(id, data);
