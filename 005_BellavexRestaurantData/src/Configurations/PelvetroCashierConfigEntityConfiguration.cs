@@ -8,13 +8,13 @@ namespace Bellavex.Restaurant.Data.Configurations
     {
         public void Configure(EntityTypeBuilder<PelvetroCashierConfig> builder)
         {
-            // Database defaults apply only when the column is omitted from the insert; a bool
-            // false set in code is treated as unset, so it still ends up true.
-            builder.Property(b => b.IsCancelNoteMandatoryForOrder).HasDefaultValue(true);
-            builder.Property(b => b.IsCancelNoteMandatoryForOrderProduct).HasDefaultValue(true);
-            builder.Property(b => b.IsTableOrderModuleActive).HasDefaultValue(true);
-            builder.Property(b => b.IsPacketOrderModuleActive).HasDefaultValue(true);
-            builder.Property(b => b.IsComeGetModuleActive).HasDefaultValue(true);
+            // Database defaults apply only when the column is omitted from the insert. EF always
+            // sends these values, so false is stored as false.
+            builder.Property(b => b.IsCancelNoteMandatoryForOrder).HasDefaultValue(true).ValueGeneratedNever();
+            builder.Property(b => b.IsCancelNoteMandatoryForOrderProduct).HasDefaultValue(true).ValueGeneratedNever();
+            builder.Property(b => b.IsTableOrderModuleActive).HasDefaultValue(true).ValueGeneratedNever();
+            builder.Property(b => b.IsPacketOrderModuleActive).HasDefaultValue(true).ValueGeneratedNever();
+            builder.Property(b => b.IsComeGetModuleActive).HasDefaultValue(true).ValueGeneratedNever();
         }
     }
 }
