@@ -258,6 +258,7 @@ public class MenuService
         catch
         {
             await tx.RollbackAsync();
+            throw;
         }
     }
 

@@ -62,6 +62,7 @@ public class PelvetroReportsService
         catch
         {
             await tx.RollbackAsync();
+            throw;
         }
     }
 

@@ -264,6 +264,7 @@ public class TextDataService
         catch
         {
             await tx.RollbackAsync();
+            throw;
         }
     }
 
