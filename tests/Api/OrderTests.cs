@@ -16,6 +16,7 @@ public class OrderTests(ApiHost api)
         var (waiter, cashier) = (await api.LoginAsync("garson", "garson"), await api.LoginAsync("kasiyer", "kasiyer"));
         var order = await shop.OpenAsync(waiter, "serve", new { table_id = shop.Tables[0], chair_count = 2 });
         Assert.Equal("Dolu", await Shop.TableStatusAsync(waiter, shop.Tables[0]));
+        Assert.Equal(401, (await ApiHost.Try(api.Client(), HttpMethod.Get, "/api/v1/Order?serve=true")).Status);
 
         var lines = await shop.AddAsync(waiter, order, (shop.Serving100, [shop.Feature]), (shop.Serving150, []), (shop.Serving100, []), (shop.Serving100, []));
         Assert.Equal((452.5m, 33.34m), Shop.Totals(await Shop.GetAsync(waiter, order)));

@@ -210,6 +210,15 @@ public class UserTests(ApiHost api)
         Assert.Equal(403, (await ApiHost.Try(admin, HttpMethod.Delete, $"{User}/{peer}")).Status);
     }
 
+    [Fact]
+    public async Task An_admin_cannot_add_a_user_or_give_a_role_ranking_above_its_own()
+    {
+        var admin = await api.LoginAsync();
+        Assert.Equal(403, (await ApiHost.Try(admin, HttpMethod.Post, User, NewUser(Unique("ust"), 1))).Status);
+        var cashier = Id(await ApiHost.Send(admin, HttpMethod.Post, User, NewUser(Unique("ksy"), 4)));
+        Assert.Equal(403, (await ApiHost.Try(admin, HttpMethod.Patch, $"{User}/{cashier}/role", new { role_id = 1, manage_organization_ids = new[] { 1 } })).Status);
+    }
+
     private static async Task<(int, string?)> StatusAndError(HttpClient client, HttpMethod method, string url, object? body = null)
     {
         var (status, json) = await ApiHost.Try(client, method, url, body);

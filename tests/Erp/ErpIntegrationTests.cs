@@ -75,7 +75,7 @@ public sealed class ErpIntegrationTests(ApiHost api)
         Assert.Equal([1L, 60.0, 852L, 1L, day.Id.ToString(), cashItem[0], 1L, date],
             tool.Row("SELECT CASHID, CREDIT, ROOT, ROOTID, ROOTRECEIPTNO, ROOTRECEIPTITEMNO, ITEMNO, TRANSDATE FROM CASHTRANS WHERE CASHID = 1"));
         Assert.Equal([1L, 40.0, 852L, 1L, bankItem[0], 1L], tool.Row("SELECT BANKID, CREDIT, ROOT, ROOTID, ROOTRECEIPTITEMNO, ITEMNO FROM BANKTRANS WHERE BANKID = 1"));
-        Assert.Equal([837L, total, 852L, 1L, 1L], tool.Row("SELECT ACTID, DEBIT, ROOT, ROOTID, ITEMNO FROM ACTTRANS"));
+        Assert.Equal([837L, total, 852L, 1L, 1L, lines[^1][0]], tool.Row("SELECT ACTID, DEBIT, ROOT, ROOTID, ITEMNO, ROOTRECEIPTITEMNO FROM ACTTRANS"));
 
         // Stock receipt: the product (its own stock card, no recipe) issued at the last purchase price 12.5 with VAT 10%.
         var item = tool.Row("SELECT ITEMNO, UNITID, DEPOTID, PRICE, QUANTITY, TOTAL, VAT FROM STOCKRECEIPTITEM WHERE RECEIPTID = 1 AND STOCKID = 1");
