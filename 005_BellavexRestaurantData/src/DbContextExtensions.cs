@@ -215,8 +215,7 @@ public static class DbContextExtensions
         Expression<Func<TEntity, bool>> predicate = null, bool deletedRecord = false)
         where TEntity : class, ISoftDeleteEntityWithIntKey
     {
-        var query = context.Set<TEntity>().AsQueryable()
-            .AsQueryable();
+        var query = context.Set<TEntity>().AsQueryable();
 
         // Deleted rows are filtered out unless deletedRecord is true.
         if (!deletedRecord) query = query.Where(x => !x.Deleted);

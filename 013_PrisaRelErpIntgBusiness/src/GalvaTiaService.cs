@@ -510,7 +510,7 @@ namespace PrisaRel.ErpIntg.Business
                     AddParams(SqlParams, "INSERTDATE", DateTime.Now);
                     AddParams(SqlParams, "INSERTUSERID", -5053);
                     var methodType = "";
-                    var cartId = 0;
+                    var cardId = 0;
                     // Any PaymentSourceId other than 1 or 2 writes no cash or bank movement. Its
                     // line still goes in with an empty TRANSCODE and CARDID 0.
                     if (item.PaymentSourceId == 1) //nakit ödeme
@@ -518,18 +518,18 @@ namespace PrisaRel.ErpIntg.Business
                         methodType = "CASH";
                         // A payment method key with no match gives 0, and the movement is then
                         // posted against CASHID 0.
-                        cartId = GetIDQuery(methodType, _config.CompanyID, item.PaymentMethodErpIntegrationKey,_context);
+                        cardId = GetIDQuery(methodType, _config.CompanyID, item.PaymentMethodErpIntegrationKey,_context);
 
                         var cashReceiptItem = new CASHTRANS()
                         {
                             COMPANYID = _config.CompanyID,
                             CPERIODID = _config.CPeriodID,
                             ACTID = 0,
-                            CASHID = cartId,
+                            CASHID = cardId,
                             CREDIT = ((double)item.TotalPrice),
                             DEBIT = 0,
                             DESCRIPTION = endOfDay.EndDateNote,
-                            ITEMNO = GetTransMaxItem("CASH", cartId.ToString(), endOfDay.EndDate.Date.ToString(),_context),
+                            ITEMNO = GetTransMaxItem("CASH", cardId.ToString(), endOfDay.EndDate.Date.ToString(),_context),
                             ROOT = 852,
                             ROOTID = ReceiptID,
                             ROOTRECEIPTNO = item.EndOfDayId.ToString(),
@@ -547,19 +547,19 @@ namespace PrisaRel.ErpIntg.Business
                     else if (item.PaymentSourceId == 2) // banka ödeme
                     {
                         methodType = "BANK";
-                        cartId = GetIDQuery(methodType, _config.CompanyID, item.PaymentMethodErpIntegrationKey,_context);
+                        cardId = GetIDQuery(methodType, _config.CompanyID, item.PaymentMethodErpIntegrationKey,_context);
 
                         var bankReceiptItem = new BANKTRANS()
                         {
                             COMPANYID = _config.CompanyID,
                             CPERIODID = _config.CPeriodID,
                             ACTID = 0,
-                            BANKID = cartId,
+                            BANKID = cardId,
                             CREDIT = ((double)item.TotalPrice),
                             DEBIT = 0,
                             DESCRIPTION = endOfDay.EndDateNote,
                             DUEDATE = endOfDay.EndDate.Date,
-                            ITEMNO = GetTransMaxItem("BANK", cartId.ToString(), endOfDay.EndDate.Date.ToString(), _context),
+                            ITEMNO = GetTransMaxItem("BANK", cardId.ToString(), endOfDay.EndDate.Date.ToString(), _context),
                             ROOT = 852,
                             ROOTID = ReceiptID,
                             ROOTRECEIPTNO = item.EndOfDayId.ToString(),
@@ -576,7 +576,7 @@ namespace PrisaRel.ErpIntg.Business
                         AddBankTrans(bankReceiptItem,_context);
                     }
                     AddParams(SqlParams, "TRANSCODE", methodType);
-                    AddParams(SqlParams, "CARDID", cartId);
+                    AddParams(SqlParams, "CARDID", cardId);
                     // The payment tool name is used when present; otherwise the payment method
                     // name is used.
                     AddParams(SqlParams, "DESCRIPTION", item.PaymentToolName != null? item.PaymentToolName : item.PaymentMethodName);

@@ -75,13 +75,13 @@ public class MenuGroupMenuService
             await context.SaveChangesAsync();
             foreach (var menuGroupId in menuGroupIds)
             {
-                foreach (var organizationIdChildId in childOrganizationIds)
+                foreach (var childOrganizationId in childOrganizationIds)
                 {
                     newRelationGroup.Add(new MenuGroupMenu
                     {
                         MenuGroupId = menuGroupId,
                         MenuId = menuId,
-                        OrganizationId = organizationIdChildId
+                        OrganizationId = childOrganizationId
                     });
                 }
             }
@@ -145,13 +145,13 @@ public class MenuGroupMenuService
             context.MenuGroupMenus.RemoveRange(childMenuGroupMenu);
             await context.SaveChangesAsync();
             // One extra row per active branch, so a head office with 3 branches writes 4 rows.
-            foreach (var organizationIdChildId in childOrganizationIds)
+            foreach (var childOrganizationId in childOrganizationIds)
             {
                 newRelationGroup.Add(new MenuGroupMenu
                 {
                     MenuGroupId = menuGroupId,
                     MenuId = menuId,
-                    OrganizationId = organizationIdChildId
+                    OrganizationId = childOrganizationId
                 });
             }
         }

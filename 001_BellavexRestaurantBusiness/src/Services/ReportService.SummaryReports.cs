@@ -197,7 +197,7 @@ namespace Bellavex.Restaurant.Business.Services
                         var serveStatusPrice = new_order_list.Where(x => x.OrderTypeId == 1 && x.OrderStatusId == status.OrderStatusId).Sum(x => x.Price);
                         var serveStatusCount = new_order_list.Where(x => x.OrderTypeId == 1 && x.OrderStatusId == status.OrderStatusId).Count();
                         
-                        var packertStatusPrice = new_order_list.Where(x => x.OrderTypeId == 2 && x.OrderStatusId == status.OrderStatusId).Sum(x => x.Price);
+                        var packetStatusPrice = new_order_list.Where(x => x.OrderTypeId == 2 && x.OrderStatusId == status.OrderStatusId).Sum(x => x.Price);
                         var packetStatusCount = new_order_list.Where(x => x.OrderTypeId == 2 && x.OrderStatusId == status.OrderStatusId).Count();
                         
                         var comeGetItStatusPrice = new_order_list.Where(x => x.OrderTypeId == 3 && x.OrderStatusId == status.OrderStatusId).Sum(x => x.Price);
@@ -221,7 +221,7 @@ namespace Bellavex.Restaurant.Business.Services
                             CalcPercent = serveStatusPrice != 0 ? (serveStatusPrice / totalStatusCount) * 100 : 0,
                             TotalPrice = serveStatusPrice,
                             
-                            PacketPrice = packertStatusPrice,
+                            PacketPrice = packetStatusPrice,
                             PacketAmount = packetStatusCount,
                             
                             ComeGetItPrice = comeGetItStatusPrice,

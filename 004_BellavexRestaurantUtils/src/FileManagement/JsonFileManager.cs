@@ -17,9 +17,9 @@ namespace Bellavex.Restaurant.Utils.FileManagement
             // The folder comes from the first command-line argument, the program's own path, not
             // the current working directory. An empty filePath is skipped by Path.Combine, so the
             // file is then looked up directly in that folder.
-            using (StreamReader JfileString = new StreamReader(Path.Combine(Path.GetDirectoryName(Environment.GetCommandLineArgs()[0]), filePath, fileName), Encoding.UTF8))
+            using (StreamReader fileReader = new StreamReader(Path.Combine(Path.GetDirectoryName(Environment.GetCommandLineArgs()[0]), filePath, fileName), Encoding.UTF8))
             {
-                return JfileString.ReadToEnd();
+                return fileReader.ReadToEnd();
             }
         }
     }
