@@ -14,6 +14,7 @@ using Bellavex.Restaurant.Business.Services.Dto;
 using Bellavex.Restaurant.Data;
 using Bellavex.Restaurant.Data.Seed.Source;
 using Bellavex.Restaurant.Entity;
+using Bellavex.Restaurant.Entity.Enums;
 
 namespace Bellavex.Restaurant.Business.Core
 {
@@ -199,7 +200,7 @@ namespace Bellavex.Restaurant.Business.Core
                     PhoneNumber = "00000000000",
                     Password = "admin",
                     Pin = 1234,
-                    RoleId = 2, //admin
+                    RoleId = (int)RoleEnum.BranchOfficeAdmin,
                     Active = true,
                     ManageOrganizationIds= new int[] { AppConfig.DefaultOrganizationId }
                 };
@@ -226,7 +227,7 @@ namespace Bellavex.Restaurant.Business.Core
                         Pin = 1234,
                         Password = "kasiyer",
                         Active = true,
-                        RoleId = 4 //cashier
+                        RoleId = (int)RoleEnum.Cashier
                     },
                     new EmployeeCreateDto
                     {
@@ -238,7 +239,7 @@ namespace Bellavex.Restaurant.Business.Core
                         Pin = 1234,
                         Password = "garson",
                         Active = true,
-                        RoleId = 5 //waiter
+                        RoleId = (int)RoleEnum.Waiter
                     },
                     new EmployeeCreateDto
                     {
@@ -250,7 +251,7 @@ namespace Bellavex.Restaurant.Business.Core
                         Pin = 1234,
                         Password = "kurye",
                         Active = true,
-                        RoleId = 6 //courier
+                        RoleId = (int)RoleEnum.Courier
                     }
                 };
                 // Employees are added one at a time in list order. If one fails, the ones before

@@ -86,7 +86,7 @@ public class EndOfDayService
       ProcessCheckManager.CheckSaveError(endOfDay);
 
       //Endday ile birlikte kapatılan ve collectPayment yapılmayıp end of daye eklenen orderları kendisine dahil et
-      var orders = await ctx.Orders.Where(x => x.OrderStatusId != 7 && x.OrderStatusId != 4 && x.DoEndOfDay == false).ToListAsync();
+      var orders = await ctx.Orders.Where(x => x.OrderStatusId != (int)OrderStatusEnums.OrderClosed && x.OrderStatusId != (int)OrderStatusEnums.Canceled && x.DoEndOfDay == false).ToListAsync();
       if (orders.Count > 0)
       {
         foreach (var item in orders)
@@ -233,7 +233,7 @@ public class EndOfDayService
       ProcessCheckManager.RaiseConditionalError(endOfDay == null, ErrorTypeEnum.EndOfDayNotFound);
 
       //CollectPayment yapılmayıp End of daye eklenen orderları bulup toplatıyoruz
-      var orders = await ctx.Orders.Where(x => (x.OrderStatusId == 7 || x.OrderStatusId == 4) && x.EndOfDayId == endOfDay.Id).ToListAsync();
+      var orders = await ctx.Orders.Where(x => (x.OrderStatusId == (int)OrderStatusEnums.OrderClosed || x.OrderStatusId == (int)OrderStatusEnums.Canceled) && x.EndOfDayId == endOfDay.Id).ToListAsync();
       if (orders.Count > 0)
       {
         foreach (var item in orders)

@@ -89,7 +89,7 @@ namespace Bellavex.Restaurant.Business.Services
             // SelectMany, so the query needs no APPLY (which SQLite lacks); deleted recipes and
             // items consume nothing.
             var orderProductRecipes = await ctx.OrderProducts
-                            .Where(x => x.Order.EndOfDayId == endOfDayId && x.Order.OrganizationId == organizationId && x.Order.DoEndOfDay && x.StatusId != 3)
+                            .Where(x => x.Order.EndOfDayId == endOfDayId && x.Order.OrganizationId == organizationId && x.Order.DoEndOfDay && x.StatusId != (int)OrderItemStatusEnum.Canceled)
                             .Join(ctx.ServingRecipeItems.Where(i => !i.Deleted && !i.ServingRecipe.Deleted),
                                 w => w.ServingId, i => i.ServingRecipe.ServingId, (w, i) => new
                             {
@@ -156,7 +156,7 @@ namespace Bellavex.Restaurant.Business.Services
                             .Include(x => x.Order)
                             .Include(x => x.Product)
                             .Include(x => x.Serving)
-                            .Where(x => x.Order.EndOfDayId == endOfDayId && x.Order.OrganizationId == organizationId && x.Order.DoEndOfDay && x.StatusId != 3)
+                            .Where(x => x.Order.EndOfDayId == endOfDayId && x.Order.OrganizationId == organizationId && x.Order.DoEndOfDay && x.StatusId != (int)OrderItemStatusEnum.Canceled)
                             .Select(z => new
                             {
                                 ProductId = z.ProductId,
@@ -219,7 +219,7 @@ namespace Bellavex.Restaurant.Business.Services
             // Joined on feature and serving rather than through nested SelectMany, so no APPLY
             // is needed; deleted recipes and items consume nothing.
             var orderProductTypeValueRecipes = await context.OrderProductFeatures
-                                .Where(x => x.Products.Order.EndOfDayId == endOfDayId && x.Products.Order.OrganizationId == organizationId && x.Products.Order.DoEndOfDay && x.Products.StatusId != 3)
+                                .Where(x => x.Products.Order.EndOfDayId == endOfDayId && x.Products.Order.OrganizationId == organizationId && x.Products.Order.DoEndOfDay && x.Products.StatusId != (int)OrderItemStatusEnum.Canceled)
                                 .Join(context.FeatureServingRecipeItems.Where(i => !i.Deleted && !i.FeatureServingRecipe.Deleted),
                                      z => new { z.FeatureId, z.Products.ServingId },
                                      i => new { i.FeatureServingRecipe.FeatureId, i.FeatureServingRecipe.ServingId },

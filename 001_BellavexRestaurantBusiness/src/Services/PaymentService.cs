@@ -121,7 +121,7 @@ public class PaymentService
         foreach (var payment in data.Payments)
         {
             var unpaidOrderAmount = order.TotalPrice - order.TotalPaidPrice;
-            if (payment.PaymentMethodId != 1 && payment.Price > unpaidOrderAmount)
+            if (payment.PaymentMethodId != (int)PaymentMethodEnum.Cash && payment.Price > unpaidOrderAmount)
             {
                 ProcessCheckManager.ThrowCustomException(ErrorTypeEnum.PaidMoreThanRemaining);
             }

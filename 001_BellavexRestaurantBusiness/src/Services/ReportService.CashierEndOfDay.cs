@@ -8,6 +8,7 @@ using Stimulsoft.Report;
 using Bellavex.Restaurant.Business.Helpers;
 using Bellavex.Restaurant.Business.Services.Dto;
 using Bellavex.Restaurant.Data;
+using Bellavex.Restaurant.Entity.Enums;
 
 namespace Bellavex.Restaurant.Business.Services
 {
@@ -83,16 +84,16 @@ namespace Bellavex.Restaurant.Business.Services
                                          })
                         .ToListAsync();
             // Status 3 feeds the cancelled-product figures and status 4 the free-product figures.
-            summary.TotalCancelledProductCount = orderProductCount.FirstOrDefault(x => x.StatusId == 3)?.Count ?? 0;
-            summary.TotalCancelledProductPrice = orderProductCount.FirstOrDefault(x => x.StatusId == 3)?.TotalPrice ?? 0;
+            summary.TotalCancelledProductCount = orderProductCount.FirstOrDefault(x => x.StatusId == (int)OrderItemStatusEnum.Canceled)?.Count ?? 0;
+            summary.TotalCancelledProductPrice = orderProductCount.FirstOrDefault(x => x.StatusId == (int)OrderItemStatusEnum.Canceled)?.TotalPrice ?? 0;
 
-            summary.TotalFreeProductCount = orderProductCount.FirstOrDefault(x => x.StatusId == 4)?.Count ?? 0;
-            summary.TotalFreeProductPrice = orderProductCount.FirstOrDefault(x => x.StatusId == 4)?.TotalPrice ?? 0;
+            summary.TotalFreeProductCount = orderProductCount.FirstOrDefault(x => x.StatusId == (int)OrderItemStatusEnum.Free)?.Count ?? 0;
+            summary.TotalFreeProductPrice = orderProductCount.FirstOrDefault(x => x.StatusId == (int)OrderItemStatusEnum.Free)?.TotalPrice ?? 0;
 
             // These are counted at order level, separate from the product-level figures above. An
             // order with status 4 and its products can appear in both.
-            summary.TotalCanceledOrderCount = await orders.Where(x => x.OrderStatusId == 4).CountAsync();
-            summary.TotalCanceledOrderPrice = await orders.Where(x => x.OrderStatusId == 4).SumAsync(x => x.TotalPrice);
+            summary.TotalCanceledOrderCount = await orders.Where(x => x.OrderStatusId == (int)OrderStatusEnums.Canceled).CountAsync();
+            summary.TotalCanceledOrderPrice = await orders.Where(x => x.OrderStatusId == (int)OrderStatusEnums.Canceled).SumAsync(x => x.TotalPrice);
             
             data.Data = summary;
             return data;

@@ -4,6 +4,7 @@ using Bellavex.Restaurant.Business.Helpers;
 using Bellavex.Restaurant.Business.Services.Dto;
 using Bellavex.Restaurant.Data;
 using Bellavex.Restaurant.Entity;
+using Bellavex.Restaurant.Entity.Enums;
 
 namespace Bellavex.Restaurant.Business.Services;
 
@@ -56,20 +57,20 @@ public partial class ReportService
 		  {
 			  OrderStatusId = g.Key.OrderStatusId,
 			  OrderStatusName = g.Key.OrderStatusName,
-			  ComeGetItOrderCount = g.Where(x => x.OrderTypeId == 3).Sum(x => x.countOrder),
-			  ComeGetItTotalPrice = g.Where(x => x.OrderTypeId == 3).Sum(x => x.sumOrder),
+			  ComeGetItOrderCount = g.Where(x => x.OrderTypeId == (int)OrderTypeEnums.ComeGetIt).Sum(x => x.countOrder),
+			  ComeGetItTotalPrice = g.Where(x => x.OrderTypeId == (int)OrderTypeEnums.ComeGetIt).Sum(x => x.sumOrder),
 
-			  SelfServiceOrderCount = g.Where(x => x.OrderTypeId == 4).Sum(x => x.countOrder),
-			  SelfServiceTotalPrice = g.Where(x => x.OrderTypeId == 4).Sum(x => x.sumOrder),
+			  SelfServiceOrderCount = g.Where(x => x.OrderTypeId == (int)OrderTypeEnums.SelfService).Sum(x => x.countOrder),
+			  SelfServiceTotalPrice = g.Where(x => x.OrderTypeId == (int)OrderTypeEnums.SelfService).Sum(x => x.sumOrder),
 
-			  NamedServiceOrderCount = g.Where(x => x.OrderTypeId == 5).Sum(x => x.countOrder),
-			  NamedServiceTotalPrice = g.Where(x => x.OrderTypeId == 5).Sum(x => x.sumOrder),
+			  NamedServiceOrderCount = g.Where(x => x.OrderTypeId == (int)OrderTypeEnums.NamedService).Sum(x => x.countOrder),
+			  NamedServiceTotalPrice = g.Where(x => x.OrderTypeId == (int)OrderTypeEnums.NamedService).Sum(x => x.sumOrder),
 
-			  PacketOrderCount = g.Where(x => x.OrderTypeId == 2).Sum(x => x.countOrder),
-			  PacketTotalPrice = g.Where(x => x.OrderTypeId == 2).Sum(x => x.sumOrder),
+			  PacketOrderCount = g.Where(x => x.OrderTypeId == (int)OrderTypeEnums.Packet).Sum(x => x.countOrder),
+			  PacketTotalPrice = g.Where(x => x.OrderTypeId == (int)OrderTypeEnums.Packet).Sum(x => x.sumOrder),
 
-			  ServeOrderCount = g.Where(x => x.OrderTypeId == 1).Sum(x => x.countOrder),
-			  ServeTotalPrice = g.Where(x => x.OrderTypeId == 1).Sum(x => x.sumOrder),
+			  ServeOrderCount = g.Where(x => x.OrderTypeId == (int)OrderTypeEnums.Serve).Sum(x => x.countOrder),
+			  ServeTotalPrice = g.Where(x => x.OrderTypeId == (int)OrderTypeEnums.Serve).Sum(x => x.sumOrder),
 
 		  }).ToList();
 

@@ -8,6 +8,7 @@ using Bellavex.Restaurant.Data;
 using Bellavex.Restaurant.Entity;
 using Bellavex.Restaurant.Entity.Core.ExceptionHandler;
 using Bellavex.Restoran.Contracts;
+using Bellavex.Restaurant.Entity.Enums;
 
 namespace Bellavex.Restaurant.Business.Services;
 
@@ -38,7 +39,7 @@ public partial class ReportService
             x => x.Id,
             y => y.OrderId,
             (x, y) => new { x, y }
-        ).Where(h=>h.y.PaymentTypeId == 1 || h.y.PaymentTypeId == 5 || h.y.PaymentTypeId == 3);
+        ).Where(h=>h.y.PaymentTypeId == (int)PaymentTypeEnum.Payment || h.y.PaymentTypeId == (int)PaymentTypeEnum.Remainder || h.y.PaymentTypeId == (int)PaymentTypeEnum.Increase);
         // Grouping also by method name and id means two methods sharing one system key give two
         // rows.
         var groupedPayments = queryJoin.GroupBy(h => new

@@ -3,6 +3,7 @@ using Microsoft.EntityFrameworkCore;
 using Bellavex.Restaurant.Business.Services.Dto;
 using Bellavex.Restaurant.Business.Services.Params;
 using Bellavex.Restaurant.Entity;
+using Bellavex.Restaurant.Entity.Enums;
 
 namespace Bellavex.Restaurant.Business.Services.Query;
 
@@ -455,10 +456,10 @@ public class OrderQuery
         if (!prm.All)
         {
             if (prm.HideCanceled)
-                query = query.Where(x => x.OrderStatusId != 4);
+                query = query.Where(x => x.OrderStatusId != (int)OrderStatusEnums.Canceled);
 
             if (prm.OpenOrder)
-                query = query.Where(x => x.OrderStatusId != 7);
+                query = query.Where(x => x.OrderStatusId != (int)OrderStatusEnums.OrderClosed);
         }
 
         return query;
