@@ -25,11 +25,6 @@ namespace Bellavex.Restaurant.API.Helpers.Authorization
                 return true;
             }
 
-            if (role == "BranchOfficeAdmin")
-            {
-                return AdminEditRuleSet(userId, role);
-            }
-
             return (role == "BranchOfficeAdmin" || role == "Admin") && AdminEditRuleSet(userId, role);
         }
 
