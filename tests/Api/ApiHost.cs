@@ -5,6 +5,8 @@ using System.Text.Json.Nodes;
 using Bellavex.Restaurant.API;
 using Bellavex.Restaurant.API.Authorization;
 using Bellavex.Restaurant.Business;
+using Bellavex.Restaurant.Business.Services;
+using Bellavex.Restaurant.Business.Services.Dto;
 using Microsoft.AspNetCore.Hosting;
 using Microsoft.AspNetCore.Mvc;
 using Microsoft.AspNetCore.Mvc.Testing;
@@ -61,6 +63,23 @@ public sealed class ApiHost : IAsyncLifetime
         client.DefaultRequestHeaders.Authorization = new AuthenticationHeaderValue("Bearer", (string)login["data"]!["token"]!);
         client.DefaultRequestHeaders.Add("OrganizationId", organizationId.ToString());
         return client;
+    }
+
+    private Task<(HttpClient Central, int Organization)>? _other;
+
+    /// <summary>A second organization (added once) and a client of a central admin, who manages every organization,
+    /// sending its header: what that client adds belongs to the second organization.</summary>
+    public Task<(HttpClient Central, int Organization)> OtherOrganizationAsync() => _other ??= AddOtherOrganizationAsync();
+
+    private async Task<(HttpClient, int)> AddOtherOrganizationAsync()
+    {
+        var name = "central" + Guid.NewGuid().ToString("N")[..8];
+        using var scope = Services.CreateScope();
+        var organization = (await scope.ServiceProvider.GetRequiredService<OrganizationService>().AddAsync(new OrganizationCreateDto
+            { Name = "Ikinci Sube", CompanyId = 1, DefaultLanguageId = 1, DefaultCurrencyUnitId = 1 })).Data.Id;
+        await scope.ServiceProvider.GetRequiredService<UserService>().AddAsync(new UserCreateDto
+            { Name = "Merkez", LastName = "Yonetici", UserName = name, Email = name + "@x.example", Password = "Secret123", RoleId = 1, Active = true }, 1);
+        return (await LoginAsync(name, "Secret123", organization), organization);
     }
 
     /// <summary>Sends a request and returns its JSON body; fails the test unless the status is 2xx.</summary>

@@ -86,6 +86,10 @@ public class CatalogueTests(ApiHost api)
         Assert.Equal((405, "MenuGroupDeletePermission"), (status, (string)body!["error"]!));
         await ApiHost.Send(admin, Delete, $"/api/v1/MenuGroup/{sub}");
         await ApiHost.Send(admin, Delete, $"/api/v1/MenuGroup/{root}");
+        var (central, _) = await api.OtherOrganizationAsync();
+        var foreign = await IdAsync(central, "/api/v1/MenuGroup", new { name, active = true, menu_id = await IdAsync(central, "/api/v1/Menu", new { name, active = true, @default = false }) });
+        Assert.Equal("DataNotFound", await ErrorAsync(admin, Delete, $"/api/v1/MenuGroup/{foreign}"));
+        await ApiHost.Send(central, Get, $"/api/v1/MenuGroup/{foreign}");
 
         Assert.Equal("MenuGroupNotFound", await ErrorAsync(admin, Post, "/api/v1/MenuGroup", new { name, active = true, menu_id = menu, parent_id = int.MaxValue }));
     }
@@ -260,6 +264,10 @@ public class CatalogueTests(ApiHost api)
         await ApiHost.Send(admin, Patch, "/api/v1/Feature/order-display", new { items = new[] { new { item_id = alone, order_display = 4 } } });
         var read = (await ApiHost.Send(admin, Get, $"/api/v1/Feature/{alone}"))["data"]!;
         Assert.Equal((false, 4), ((bool)read["active"]!, (int)read["display_order"]!));
+        var (central, _) = await api.OtherOrganizationAsync();
+        var foreign = await IdAsync(central, "/api/v1/Feature", new { name, additional_price = 1m, active = true });
+        Assert.Equal("DataNotFound", await ErrorAsync(admin, Patch, "/api/v1/Feature/order-display", new { items = new[] { new { item_id = foreign, order_display = 9 } } }));
+        Assert.NotEqual(9, (int)(await ApiHost.Send(central, Get, $"/api/v1/Feature/{foreign}"))["data"]!["display_order"]!);
 
         await ApiHost.Send(admin, Delete, $"/api/v1/Feature/{alone}");
         Assert.Equal("FeatureNotFound", await ErrorAsync(admin, Get, $"/api/v1/Feature/{alone}"));

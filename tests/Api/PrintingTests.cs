@@ -114,9 +114,17 @@ public class PrintingTests(ApiHost api)
     public async Task A32_an_order_ticket_and_a_bill_are_rendered_into_the_print_queue_of_their_printers()
     {
         var s = await OrderWithPrintersAsync(api, Unique("PC-"));
+        // A bill printer of another organization prints none of this one's bills.
+        var (central, _) = await api.OtherOrganizationAsync();
+        var elsewhere = Unique("PC-");
+        await ApiHost.Send(api.LicensedClient(), Post, "/api/v1/PrinterClientDevice/addorupdate", new { client_uuid = elsewhere, printer_name_list = new[] { new { printer_name = "Kasa" } } });
+        var device = (int)(await ApiHost.Send(central, Get, "/api/v1/PrinterClientDevice/get", new { client_uuid = elsewhere }))["data"]![0]!["id"]!;
+        await ApiHost.Send(central, Post, "/api/v1/Printer", new { name = Unique("Kasa"), printer_client_device_id = device,
+            product_ids = Array.Empty<int>(), printer_type_id = 20, serve_writer = true, is_active = true });
 
         await ApiHost.Send(s.Admin, Post, $"/api/v1/PelvetroReports/print/order?id={s.OrderId}");
         await ApiHost.Send(s.Admin, Post, $"/api/v1/PelvetroReports/print/bill?id={s.OrderId}");
+        Assert.Empty(await FetchAsync(elsewhere));
 
         var jobs = await FetchAsync(s.Uuid);
         var tickets = jobs.Where(j => (string)j!["printer_name"]! == s.Kitchen).Select(j => Text(j!)).ToList();

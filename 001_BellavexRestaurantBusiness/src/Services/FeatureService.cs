@@ -131,14 +131,14 @@ namespace Bellavex.Restaurant.Business.Services
             }
         }
 
-        public async Task PatchOrderDisplay(OrderDisplayPatchDto data)
+        public async Task PatchOrderDisplay(OrderDisplayPatchDto data, int organizationId)
         {
             await using var context = _factory.CreateDbContext();
             var items = new List<Feature>();
 
             foreach (var item in data.Items)
             {
-                var entity = await context.Features.Where(x => x.Id == item.ItemId).FirstOrDefaultAsync();
+                var entity = await context.Features.Where(x => x.Id == item.ItemId).WhereIf(organizationId > 0, x => x.OrganizationId == organizationId).FirstOrDefaultAsync();
                 ExceptionHandler.ProcessCheckManager.CheckGetError(entity);
                 entity.DisplayOrder = item.OrderDisplay;
 

@@ -427,14 +427,14 @@ public class MenuGroupService
         return result;
     }
     
-    public async Task<ServiceResult<MenuGroup>> DeleteAsync(int id)
+    public async Task<ServiceResult<MenuGroup>> DeleteAsync(int id, int organizationId)
     {
         ProcessCheckManager.CheckIdError(id);
         
         using var context = _factory.CreateDbContext();
         var result = new ServiceResult<MenuGroup>();
         
-        var entity = await context.MenuGroups.Include(x => x.Children).Where(x => x.Id == id).FirstOrDefaultAsync();
+        var entity = await context.MenuGroups.Include(x => x.Children).Where(x => x.Id == id && x.OrganizationId == organizationId).FirstOrDefaultAsync();
 
         ProcessCheckManager.CheckGetError(entity);
 

@@ -457,11 +457,11 @@ namespace Bellavex.Restaurant.Business.Services
                 .FirstOrDefaultAsync();
             ProcessCheckManager.CheckGetError(order, ErrorTypeEnum.OrderNotFound);
 
-            // Bill printers are not linked to products. They are chosen per order from all active
-            // bill printers.
+            // Bill printers are not linked to products. They are chosen per order from the
+            // organization's active bill printers.
             var productAllPrinters =
                 await context.Printers
-                    .Where(x => x.PrinterTypeId == PrinterTypesEnum.Bill.GetHashCode())
+                    .Where(x => x.PrinterTypeId == PrinterTypesEnum.Bill.GetHashCode() && x.OrganizationId == organizationId)
                     .Where(x => x.Deleted == false && x.IsActive == true)
                     .Select(x =>
                         new

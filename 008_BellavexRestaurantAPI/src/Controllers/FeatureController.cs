@@ -85,7 +85,7 @@ namespace Bellavex.Restaurant.API.Controllers
         public async Task<IActionResult> PatchOrderDisplay(
             [FromBody] Business.Common.Dto.Predicate.OrderDisplayPatchDto prm, [FromHeader] int organizationId)
         {
-            await _featureService.PatchOrderDisplay(prm);
+            await _featureService.PatchOrderDisplay(prm, organizationId);
             return Ok(_res.Success());
         }
 

@@ -142,13 +142,12 @@ public class MenuGroupController : ControllerBase
     /// Delete a specific menu group as a specific organization
     /// </summary>
     /// <param name="id">Menu group ID</param>
+    /// <param name="organizationId">Organization ID</param>
     [HttpDelete("{id}")]
     [PolicyAuthorize(PolicyEnum.OrganizationAdmin, AuthorityClaimEnum.CanDeleteMenuGroup)]
     [ManageOrganizationFilter]
-    public async Task<IActionResult> Delete(int id) {
-        // As with menus, only the id is passed down, so organization scoping depends on the filter
-        // attribute and the service.
-        await _menuGroupService.DeleteAsync(id);
+    public async Task<IActionResult> Delete(int id, [FromHeader] int organizationId) {
+        await _menuGroupService.DeleteAsync(id, organizationId);
         return Ok(_res.Success());
     }
 }
