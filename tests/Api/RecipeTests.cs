@@ -79,6 +79,15 @@ public class RecipeTests(ApiHost api)
         await ApiHost.Send(admin, Delete, $"/api/v1/FeatureRecipeItem/{item}");
         Assert.Equal("DataNotFound", await ErrorAsync(admin, $"/api/v1/FeatureRecipeItem/{item}"));
 
+        // An admin whose feature claims were taken away may no longer change recipes.
+        var limited = CatalogueTests.Unique("adm").Replace(" ", "");
+        var user = await CatalogueTests.IdAsync(admin, "/api/v1/User", new { name = "Ad", last_name = "Soyad", user_name = limited, email = limited + "@x.example",
+            phone_number = "05550000000", password = "Secret123", role_id = 3, active = true, manage_organization_ids = new[] { 1 } });
+        await ApiHost.Send(admin, Put, $"/api/v1/User/{user}/authority", new[] { 18, 19, 20 }.Select(claim => new { id = claim, status = false }).ToArray());
+        var client = await api.LoginAsync(limited, "Secret123");
+        Assert.Equal(403, (await ApiHost.Try(client, Post, "/api/v1/FeatureRecipe", new { name, feature_id = feature, serving_id = serving, items = Array.Empty<object>() })).Status);
+        Assert.Equal(403, (await ApiHost.Try(client, Delete, $"/api/v1/FeatureRecipe/{id}")).Status);
+
         await ApiHost.Send(admin, Delete, $"/api/v1/FeatureRecipe/{id}");
         Assert.Equal("DataNotFound", await ErrorAsync(admin, $"/api/v1/FeatureRecipe/{id}"));
     }

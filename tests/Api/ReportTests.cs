@@ -62,6 +62,10 @@ public class ReportTests(ApiHost api)
         Assert.Equal((80m, 100m), ((decimal)methods["total_cash"]!, (decimal)methods["total_credit_card"]!));
         Assert.Equal([(day, 25m)], Pick(await Rows($"income-expense/sum?endOfDayId={day}"), "end_of_day_id", "income_total"));
         Assert.Equal([(me, 25m)], Pick(await Rows($"income-expense/sum-by-employee?endOfDayId={day}"), "employee_id", "total"));
+
+        // The reports want a login, and one of the organization asked for.
+        Assert.Equal(401, (await ApiHost.Try(api.Client(), HttpMethod.Get, $"/api/v1/Report/order/sum?{closed}")).Status);
+        Assert.Equal(403, (await ApiHost.Try(await api.LoginAsync(organizationId: 2), HttpMethod.Get, $"/api/v1/Report/order/sum?{closed}")).Status);
     }
 
     [Fact]

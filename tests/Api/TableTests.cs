@@ -25,6 +25,12 @@ public class TableTests(ApiHost api)
         var group = (await ApiHost.Send(admin, HttpMethod.Get, $"/api/v1/TableGroup/{id}"))["data"]!;
         Assert.Equal((name + "2", 7, false), ((string)group["name"]!, (int)group["display_order"]!, (bool)group["active"]!));
 
+        // Only an admin changes table groups.
+        var waiter = await api.LoginAsync("garson", "garson");
+        Assert.Equal(403, (await ApiHost.Try(waiter, HttpMethod.Post, "/api/v1/TableGroup", new { name = Unique("Teras"), active = true })).Status);
+        Assert.Equal(403, (await ApiHost.Try(waiter, HttpMethod.Delete, $"/api/v1/TableGroup/{id}")).Status);
+        Assert.Equal(401, (await ApiHost.Try(api.Client(), HttpMethod.Delete, $"/api/v1/TableGroup/{id}")).Status);
+
         await ApiHost.Send(admin, HttpMethod.Delete, $"/api/v1/TableGroup/{id}");
         Assert.Equal("DataNotFound", Error(await ApiHost.Send(admin, HttpMethod.Get, $"/api/v1/TableGroup/{id}")));
     }

@@ -47,7 +47,7 @@ namespace Bellavex.Restaurant.API.Controllers
         /// افزودن یک برنامه پخت جدید
         /// </summary>
         [HttpPost]
-        [PolicyAuthorize(PolicyEnum.ManageFeatureCrud, AuthorityClaimEnum.Read)]
+        [PolicyAuthorize(PolicyEnum.ManageFeatureCrud, AuthorityClaimEnum.FeatureCreate)]
         [ManageOrganizationFilter]
         public async Task<IActionResult> Add([FromBody] FeatureServingRecipeCreateDto featureServingRecipe, [FromHeader] int OrganizationId)
         {
@@ -57,7 +57,7 @@ namespace Bellavex.Restaurant.API.Controllers
         }
 
         [HttpPatch("{id}")]
-        [PolicyAuthorize(PolicyEnum.ManageFeatureCrud, AuthorityClaimEnum.Read)]
+        [PolicyAuthorize(PolicyEnum.ManageFeatureCrud, AuthorityClaimEnum.FeatureUpdate)]
         [ManageOrganizationFilter]
         public async Task<IActionResult> Patch(int id, [FromBody] FeatureServingRecipePatchDto  prm, [FromHeader] int OrganizationId)
         {
@@ -67,7 +67,7 @@ namespace Bellavex.Restaurant.API.Controllers
 
 
         [HttpPut("{id}")]
-        [PolicyAuthorize(PolicyEnum.ManageFeatureCrud, AuthorityClaimEnum.Read)]
+        [PolicyAuthorize(PolicyEnum.ManageFeatureCrud, AuthorityClaimEnum.FeatureUpdate)]
         [ManageOrganizationFilter]
         public async Task<IActionResult> Update(int id, [FromBody] FeatureServingRecipeUpdateDto featureServingRecipe,[FromHeader] int OrganizationId)
         {
@@ -75,7 +75,7 @@ namespace Bellavex.Restaurant.API.Controllers
             return Ok(_res.Success(res));
         }
 
-        [PolicyAuthorize(PolicyEnum.ManageFeatureCrud, AuthorityClaimEnum.Read)]
+        [PolicyAuthorize(PolicyEnum.ManageFeatureCrud, AuthorityClaimEnum.FeatureDelete)]
         [HttpDelete("{id}")]
         [ManageOrganizationFilter]
         public async Task<IActionResult> Delete(int id, [FromHeader] int OrganizationId)

@@ -1,6 +1,7 @@
 using Microsoft.AspNetCore.Mvc;
 using Bellavex.Restaurant.API.Core;
 using Bellavex.Restaurant.API.Helpers.Attributes;
+using Bellavex.Restaurant.API.Helpers.Authorization;
 using Bellavex.Restaurant.Business.Services;
 using Bellavex.Restaurant.Business.Services.IncomeExpense;
 using Bellavex.Restaurant.Business.Services.IncomeExpense.Params;
@@ -12,6 +13,8 @@ namespace Bellavex.Restaurant.API.Controllers
 {
     [ApiController]
     [Route("api/v1/[controller]")]
+    [PolicyAuthorize(PolicyEnum.AdminAndCashier)]
+    [ManageOrganizationFilter]
     public class ReportController : ControllerBase
     {
         private readonly ReportService _reportService;

@@ -36,6 +36,7 @@ public class TableGroupController : Controller
     }
 
     [HttpPatch("order-display")]
+    [PolicyAuthorize(PolicyEnum.Admin, AuthorityClaimEnum.TableGroupEdit)]
     public async Task<IActionResult> PatchOrderDisplay([FromBody] OrderDisplayPatchDto prm)
     {
         await _tableGroupService.PatchOrderDisplay(prm);
@@ -50,6 +51,7 @@ public class TableGroupController : Controller
     }
 
     [HttpPatch("{id}")]
+    [PolicyAuthorize(PolicyEnum.Admin, AuthorityClaimEnum.TableGroupEdit)]
     public async Task<IActionResult> Patch(int id, [FromBody] TableGroupPatchParams prm)
     {
         var result = await _tableGroupService.PatchAsync(id, prm);
@@ -57,6 +59,7 @@ public class TableGroupController : Controller
     }
 
     [HttpPost]
+    [PolicyAuthorize(PolicyEnum.Admin, AuthorityClaimEnum.TableGroupAdd)]
     public async Task<IActionResult> Add([FromBody] TableGroupCreateDto tableGroup)
     {
         var result = await _tableGroupService.AddAsync(tableGroup);
@@ -64,6 +67,7 @@ public class TableGroupController : Controller
     }
 
     [HttpPut("{id}")]
+    [PolicyAuthorize(PolicyEnum.Admin, AuthorityClaimEnum.TableGroupEdit)]
     public async Task<IActionResult> Update(int id, [FromBody] TableGroupCreateDto tableGroup)
     {
         var result = await _tableGroupService.UpdateAsync(id, tableGroup);
@@ -71,6 +75,7 @@ public class TableGroupController : Controller
     }
 
     [HttpDelete("{id}")]
+    [PolicyAuthorize(PolicyEnum.Admin, AuthorityClaimEnum.TableGroupDelete)]
     public async Task<IActionResult> Delete(int id)
     {
         var result = await _tableGroupService.Delete(id);
