@@ -103,6 +103,8 @@ public class UserTests(ApiHost api)
         Assert.Equal(("Iki", 50m), ((string)courier["last_name"]!, (decimal)courier["detail"]!["received_payment"]!));
         var log = await ApiHost.Send(cashier, HttpMethod.Get, $"{User}/courier/{id}/log");
         Assert.Equal(50m, (decimal)Assert.Single(log["data"]!.AsArray())!["payment_amount"]!);
+        await ApiHost.Send(await api.LoginAsync(), HttpMethod.Put, $"{User}/courier/{id}", new { name = "Kurye", last_name = "Iki", user_name = name, active = false });
+        Assert.False((bool)(await ApiHost.Send(cashier, HttpMethod.Get, $"{User}/courier/{id}"))["data"]!["active"]!);
     }
 
     [Fact]

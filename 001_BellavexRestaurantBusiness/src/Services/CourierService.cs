@@ -295,10 +295,11 @@ public class CourierService
         ProcessCheckManager.CheckGetError(user, ErrorTypeEnum.CourierNotFound);
         await _userService.CheckUserNameFreeAsync(data.UserName, id);
 
-        // Only names and username change; PIN, active flag and email stay as they were.
+        // Names, username and active flag change; PIN and email stay as they were.
         user.Name = data.Name;
         user.LastName = data.LastName;
         user.UserName = data.UserName;
+        user.Active = data.Active;
 
         var updateStatus = await _userManager.UpdateAsync(user);
         ProcessCheckManager.CheckIdentityValidation(updateStatus, ErrorTypeEnum.DataSaveFailed);
