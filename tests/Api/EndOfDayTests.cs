@@ -85,6 +85,10 @@ public class EndOfDayTests(ApiHost api)
         Assert.Equal((15m, 1, 40m), ((decimal)sum["deleted_total"]!, (int)sum["deleted_count"]!, (decimal)sum["total"]!));
         await ApiHost.Send(admin, HttpMethod.Delete, $"/api/v1/IncomeExpense?id={income}");
         Assert.Equal([expense], (await DayBook.Get(admin, $"IncomeExpense?endOfDayId={day}")).AsArray().Select(e => (int)e!["id"]!));
+        // An employee's total is income less expense, as the day's.
+        await DayBook.Post(admin, "IncomeExpense", new { amount = 30m, multiplier = 1, description = "tips", trans_date = DateTime.Now, employee_id = me });
+        await DayBook.Post(admin, "IncomeExpense", new { amount = 10m, multiplier = -1, description = "ice", trans_date = DateTime.Now, employee_id = me });
+        Assert.Equal(20m, (decimal)(await DayBook.Get(admin, $"IncomeExpense/sum/emplyee?endOfDayId={day}")).AsArray().Single(e => (int)e!["employee_id"]! == me)!["total"]!);
     }
 
     [Fact]

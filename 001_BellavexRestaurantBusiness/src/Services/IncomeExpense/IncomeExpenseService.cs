@@ -187,9 +187,8 @@ namespace Bellavex.Restaurant.Business.Services.IncomeExpense
                     .ToListAsync();
 
 
-                // Unlike the per-day report, these totals are not multiplied by the multiplier, so
-                // ExpenseTotal and Total here add raw amounts regardless of income or outcome
-                // direction.
+                // Unlike the per-day report, ExpenseTotal here adds raw amounts; Total, as there,
+                // subtracts expenses from income.
                 return new ServiceListResult<IncomeExpenseSumByEmployeeDto>
                 {
                     Data = data.GroupBy(x => new { x.EndOfDayId, x.CreatedByUserId, x.Name, x.LastName })
@@ -208,7 +207,7 @@ namespace Bellavex.Restaurant.Business.Services.IncomeExpense
                             DeletedTotal = g.Where(x => x.Multiplier == MoneyTransMultipliers.Deleted).Select(m => m.AmountSum).Sum(),
                             DeletedCount = g.Where(x => x.Multiplier == MoneyTransMultipliers.Deleted).Select(m => m.ItemCount).Sum(),
 
-                            Total = g.Where(x => x.Multiplier != MoneyTransMultipliers.Deleted).Select(m => m.AmountSum).Sum(),
+                            Total = g.Where(x => x.Multiplier != MoneyTransMultipliers.Deleted).Select(m => m.AmountSum * (int)m.Multiplier).Sum(),
                             TotalCount = g.Where(x => x.Multiplier != MoneyTransMultipliers.Deleted).Select(m => m.ItemCount).Sum(),
                         })
                         .ToList()
