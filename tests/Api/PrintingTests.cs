@@ -102,6 +102,8 @@ public class PrintingTests(ApiHost api)
         Assert.Equal((s.Kitchen + "2", s.Kitchen, other), ((string)updated["name"]!, (string)updated["printer_name"]!, (int)Assert.Single(updated["products"]!.AsArray())!["id"]!));
         await ApiHost.Send(s.Admin, Patch, $"/api/v1/Printer/{s.KitchenId}", new { is_active = false });
         Assert.Contains((await ApiHost.Send(s.Admin, Get, "/api/v1/Printer?isActive=false&keyValue=true"))["data"]!.AsArray(), p => (int)p!["id"]! == s.KitchenId);
+        var notPacket = (await ApiHost.Send(s.Admin, Get, "/api/v1/Printer?isActive=false&packetWriter=false&keyValue=true"))["data"] as JsonArray ?? [];
+        Assert.DoesNotContain(notPacket, p => (int)p!["id"]! == s.KitchenId);
 
         await ApiHost.Send(s.Admin, HttpMethod.Delete, $"/api/v1/Printer/{s.KitchenId}");
         Assert.Equal("DataNotFound", Error(await ApiHost.Send(s.Admin, Get, $"/api/v1/Printer/{s.KitchenId}")));
