@@ -182,8 +182,8 @@ namespace Bellavex.Restaurant.Business
 
         /// <summary>
         /// Keeps exactly one default per product: every serving of the product is cleared, then
-        /// either the given serving or the earliest created one is set. Returns false only when the
-        /// serving id does not exist.
+        /// either the given serving, the product's other current default or the earliest created one
+        /// is set. Returns false only when the serving id does not exist.
         /// </summary>
         private async Task<bool> _CheckAndUpdateDefaultServing(int servingId, bool defaultServing, PrisarelContext ctx)
         {
@@ -192,7 +192,7 @@ namespace Bellavex.Restaurant.Business
                 return false;
 
             var pservings = await ctx.Servings.Where(x => x.ProductId == serving.ProductId && !x.Deleted).OrderBy(x => x.CreateDate).ToListAsync();
-            var pserving = pservings.FirstOrDefault();
+            var pserving = pservings.FirstOrDefault(x => x.Default && x.Id != servingId) ?? pservings.FirstOrDefault();
             // Clearing all first means a request with defaultServing true moves the default rather
             // than adding a second one.
             pservings.ForEach(w => w.Default = false);

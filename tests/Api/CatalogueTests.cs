@@ -179,6 +179,10 @@ public class CatalogueTests(ApiHost api)
         await ApiHost.Send(admin, Patch, $"/api/v1/Serving/{second}", new { @default = true });
         var servings = await ListAsync(admin, $"/api/v1/Serving?productId={product}");
         Assert.Equal(second, (int)servings.Single(s => (bool)s!["default"]!)!["id"]!);
+        await IdAsync(admin, "/api/v1/Serving",
+            new { serving_type_id = servingType, value = 3m, price = 90m, active = true, @default = false, product_id = product });
+        await ApiHost.Send(admin, Put, $"/api/v1/Serving/{first}", new { serving_type_id = servingType, value = 1m, price = 40m, active = true, @default = false });
+        Assert.Equal(second, (int)(await ListAsync(admin, $"/api/v1/Serving?productId={product}")).Single(s => (bool)s!["default"]!)!["id"]!);
         await ApiHost.Send(admin, Delete, $"/api/v1/Serving/{first}");
         // Giving up the default leaves it on the earliest live serving, never on the deleted one.
         await ApiHost.Send(admin, Patch, $"/api/v1/Serving/{second}", new { @default = false });
