@@ -186,7 +186,7 @@ public class ProductQuery
                 DisplayOrder = p.DisplayOrder,
                 StockMeasureUnitId = p.StockMeasureUnitId,
                 TrackStock = p.TrackStock,
-                Servings = p.Servings.Select(y => new ServingCaseDto
+                Servings = p.Servings.Where(y => !y.Deleted && y.Active && y.Default).Select(y => new ServingCaseDto
                 {
                     Id = y.Id,
                     ServingType = new ServingTypeCaseDto
