@@ -10,27 +10,27 @@ namespace Bellavex.Restaurant.Data.Migrations
     {
         protected override void Up(MigrationBuilder migrationBuilder)
         {
-            // Rows already in the table receive 0 so the column can be non-nullable.
+            // Rows already in the table receive the first organization, 1, so the column can be
+            // non-nullable.
             migrationBuilder.AddColumn<int>(
                 name: "OrganizationId",
                 table: "StockTransactions",
-                type: "int", nullable: false, defaultValue:0);
+                type: "int", nullable: false, defaultValue: 1);
 
 
-            // Rows already in the table receive 0.
+            // Rows already in the table receive 1.
             migrationBuilder.AddColumn<int>(
                 name: "OrganizationId",
                 table: "MaterialUnitPrices",
-                type: "int", nullable: false, defaultValue: 0);
+                type: "int", nullable: false, defaultValue: 1);
 
             migrationBuilder.CreateIndex(
                 name: "IX_StockTransactions_OrganizationId",
                 table: "StockTransactions",
                 column: "OrganizationId");
 
-            // Existing rows hold 0 at this point, so the key can only be created if every stored
-            // value matches an Organizations Id. Restrict blocks deleting an organization while
-            // stock transactions still reference it.
+            // Existing rows hold 1 at this point, the first organization, as the key requires.
+            // Restrict blocks deleting an organization while stock transactions still reference it.
             migrationBuilder.AddForeignKey(
                  name: "FK_StockTransactions_Organizations_OrganizationId",
                  table: "StockTransactions",
