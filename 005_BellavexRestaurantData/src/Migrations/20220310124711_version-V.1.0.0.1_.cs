@@ -7,8 +7,6 @@ using Bellavex.Restaurant.Data.Repositories;
 
 namespace Bellavex.Restaurant.Data.Migrations
 {
-    [DbContext(typeof(PrisarelContext))]
-    [Migration("20220310124711_version-V1.0.0.1")]
     public partial class versionV1001 : Migration
     {
         /// <summary>

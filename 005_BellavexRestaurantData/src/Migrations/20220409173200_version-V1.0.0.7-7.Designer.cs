@@ -9,8 +9,6 @@ using Bellavex.Restoran.Data;
 
 namespace Bellavex.Restaurant.Data.Migrations
 {
-    [DbContext(typeof(PrisarelContext))]
-    [Migration("20220409173200_version-V1.0.0.7-7")]
     public partial class versionV10077 : Migration
     {
 

@@ -7,8 +7,6 @@ using Bellavex.Restaurant.Data;
 
 namespace Bellavex.Restaurant.Data.Migrations
 {
-    [DbContext(typeof(PrisarelContext))]
-    [Migration("20220512111209_ApplicationLicences_Lic")]
     public partial class ApplicationLicences_Lic : Migration
     {
     }

@@ -8,8 +8,6 @@ using Bellavex.Restaurant.Data;
 
 namespace Bellavex.Restaurant.Data.Migrations
 {
-    [DbContext(typeof(PrisarelContext))]
-    [Migration("20220512063240_PelvetroCashierConfig_IsSelfServiceModuleActive")]
     public partial class PelvetroCashierConfig_IsSelfServiceModuleActive : Migration
     {
     }

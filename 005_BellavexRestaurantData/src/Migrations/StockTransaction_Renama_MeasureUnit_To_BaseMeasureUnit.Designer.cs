@@ -9,8 +9,6 @@ using Bellavex.Restaurant.Entity.Entities;
 
 namespace Bellavex.Restaurant.Data.Migrations
 {
-    [DbContext(typeof(PrisarelContext))]
-    [Migration("20220427150939_StockTransaction_Renama_MeasureUnit_To_BaseMeasureUnit")]
     public partial class StockTransaction_Renama_MeasureUnit_To_BaseMeasureUnit : Migration
     {
     }

@@ -5,8 +5,6 @@ using Microsoft.EntityFrameworkCore.Migrations;
 
 namespace Bellavex.Restaurant.Data.Migrations
 {
-    [DbContext(typeof(PrisarelContext))]
-    [Migration("20220421154049_z_MaterialTransaction_IsProductTran")]
     public partial class z_MaterialTransaction_IsProductTran : Migration
     {
     }

@@ -5,8 +5,6 @@ using Bellavex.Restaurant.Data;
 
 namespace Bellavex.Restaurant.Data.Migrations
 {
-    [DbContext(typeof(PrisarelContext))]
-    [Migration("20220423074249_z_OrderPaymentTransfers_RenemaPaid_Add_PaidOnDay")]
     public partial class z_OrderPaymentTransfers_RenemaPaid_Add_PaidOnDay : Migration
     {
     }

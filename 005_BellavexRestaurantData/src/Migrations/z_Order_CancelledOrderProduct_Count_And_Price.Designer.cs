@@ -9,8 +9,6 @@ using Bellavex.Restaurant.Data;
 
 namespace Bellavex.Restaurant.Data.Migrations
 {
-    [DbContext(typeof(PrisarelContext))]
-    [Migration("20220423105042_z_Order_CancelledOrderProduct_Count_And_Price")]
     public partial class z_Order_CancelledOrderProduct_Count_And_Price : Migration
     {
     }
